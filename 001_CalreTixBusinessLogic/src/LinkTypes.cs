@@ -1,0 +1,12 @@
+namespace CalreTix.BusinessLogic
+{
+    public enum LinkTypes
+    {
+        /// <summary>
+        /// The numeric values are explicit, so renumbering would change any stored or transmitted
+        /// value.
+        /// </summary>
+        SSO = 0,
+        NONSSO = 1
+    }
+}

@@ -1,0 +1,11 @@
+namespace CalreTix.BusinessLogic
+{
+    public enum WebViewTypes
+    {
+        /// <summary>
+        /// MANAGEPROFILE is 0, the enum's default value.
+        /// </summary>
+        MANAGEPROFILE = 0,
+        DEFAULT = 1
+    }
+}

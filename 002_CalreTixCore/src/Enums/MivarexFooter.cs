@@ -1,0 +1,11 @@
+namespace CalreTix.Core.Enums
+{
+    /// <summary>
+    /// Which footer tab is treated as active.
+    /// </summary>
+    public enum MivarexFooter
+    {
+        Home,
+        SelmeTec
+    }
+}

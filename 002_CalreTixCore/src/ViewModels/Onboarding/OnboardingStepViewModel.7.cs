@@ -1,0 +1,57 @@
+using System;
+using CalreTix.Core.BlockModels;
+using CalreTix.Core.Models;
+using CalreTix.Core.Models.Bindable;
+using CalreTix.Core.Models.Parameters;
+using CalreTix.Core.Models.Response;
+using CalreTix.Core.Properties;
+using CalreTix.Core.Utlility.Constant;
+using CalreTix.Core.Utlility.Helper;
+using CalreTix.Core.ViewModels.Base;
+using System.Linq;
+using CalreTix.Core.Services.Onboarding;
+using CommunityToolkit.Mvvm.Messaging;
+using CalreTix.Core.Messages;
+using CalreTix.BusinessLogic.Models.Onboarding;
+using CommunityToolkit.Mvvm.Input;
+
+namespace CalreTix.Core.ViewModels.Onboarding
+{
+    public partial class OnboardingStepViewModel : BaseViewModel<OnboardingStepsParamenterModel, OnboardingFormReturnParameterModel>
+    {
+        #region Method
+
+        /// <summary>This method applies the visibility and editability of dependent fields.</summary>
+        /// <param name="tupleParameter">DependentList, IsVisiable</param>
+        async void DependentFieldChangingAction(DependentFieldParameterModel tupleParameter)
+        {
+            // With no dependent list nothing changes; an empty list matches no field and also
+            // leaves the step untouched.
+            if (tupleParameter.DependentList != null)
+            {
+                // Fields are matched by MappingField, so every field sharing a listed mapping is
+                // affected, and a listed name with no field is ignored.
+                var dependentFields = onboardingStepBindableModel.Fields.FindAll(f => tupleParameter.DependentList.Contains(f.MappingField));
+
+                if (dependentFields != null && dependentFields.Any())
+                {
+                    foreach (var field in dependentFields)
+                    {
+                        field.IsVisible = tupleParameter.IsVisiable;
+                        // A field is editable exactly when it is visible, so a hidden field can
+                        // never be edited.
+                        field.IsEditable = tupleParameter.IsVisiable;
+                        // Hidden fields are cleared so they submit no stale values; showing a
+                        // field again keeps its current text.
+                        if (!tupleParameter.IsVisiable)
+                            field.Text = string.Empty;
+                        // Text is changed without a matching notification here.
+                        await field.RaisePropertyChanged(nameof(field.IsVisible));
+                        await field.RaisePropertyChanged(nameof(field.IsEditable));
+                    }
+                }
+            }
+        }
+        #endregion
+    }
+}
