@@ -1,6 +1,5 @@
 using CalreTix.BusinessLogic.Exceptions;
 using CalreTix.BusinessLogic.Models.Profile;
-using CalreTix.BusinessLogic.Multimedia;
 using CalreTix.BusinessLogic.Services.Interfaces;
 using System;
 

@@ -1104,6 +1104,18 @@ namespace CalreTix.BusinessLogic
         /// The number is the control's identity when cast from int, so new types go at the end and
         /// existing numbers must not move.
         /// </summary>
+        public static class Common
+        {
+            public const string Unknown = UserTypeStatus.UnknownUserType;
+
+            /// <summary>
+            /// Menu types shown only to workers whose profile allows them (see GetMenuItems).
+            /// </summary>
+            public const int TripMenuType = 3;
+
+            public const int HolidayMenuType = 23;
+        }
+
         public enum ControlTypes
         {
             Hidden = 0,
@@ -1680,7 +1692,23 @@ namespace CalreTix.BusinessLogic
 
             NotificationPage = 3,
 
-            DashBoardPage = 4
+            DashBoardPage = 4,
+
+            Saved,
+
+            History,
+
+            Dashboard,
+
+            Notification,
+
+            Notifications,
+
+            DetailsViewRecPage,
+
+            DetailsViewSavePage,
+
+            DeepLink
         }
 
         public static class NotificationHub

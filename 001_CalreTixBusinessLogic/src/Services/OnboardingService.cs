@@ -1,8 +1,8 @@
 using CalreTix.BusinessLogic.Models.Onboarding;
-using CalreTix.BusinessLogic.Enums;
 using CalreTix.BusinessLogic.Services.Interfaces;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
+using static CalreTix.BusinessLogic.Constants;
 using static CalreTix.BusinessLogic.Constants.ApiConstants;
 using CalreTix.BusinessLogic.Exceptions;
 
@@ -43,7 +43,7 @@ namespace CalreTix.BusinessLogic.Services
             try
             {
                 string url = ApiConstants.GetOnboardingPath + "?SetName=" + typeOfOnboarding + "&appVersion=" + appVersion + "&countryCode=" + countryCode;
-                var response = await RestApiClient.GetResponseAsync(url);
+                var response = await RestApiClient.GetResponseAsync(url, HttpMethod.Get);
                 return response;
             }
             catch (Exception ex)
@@ -196,7 +196,7 @@ namespace CalreTix.BusinessLogic.Services
             try
             {
                 string url = ApiConstants.GetRegisteredInfoPath;
-                var responseString = await RestApiClient.GetResponseAsync(url);
+                var responseString = await RestApiClient.GetResponseAsync(url, HttpMethod.Get);
                 _logger.Log(responseString, "GetRegisteredInfo");
                 var responseObject = JsonConvert.DeserializeObject(responseString);
                 if (responseObject == null)
@@ -563,7 +563,7 @@ namespace CalreTix.BusinessLogic.Services
         /// <returns></returns>
         public async Task<string?> GenerateDocument(string payrollTaxId)
         {
-            return await RestApiClient.GetResponseAsync(ApiConstants.GenerateDocument + "?PayrollTaxId=" + payrollTaxId);
+            return await RestApiClient.GetResponseAsync(ApiConstants.GenerateDocument + "?PayrollTaxId=" + payrollTaxId, HttpMethod.Get);
         }
 
         /// <summary>
@@ -573,7 +573,7 @@ namespace CalreTix.BusinessLogic.Services
         /// <returns></returns>
         public async Task<string?> ApproveDocument(string payrollTaxId)
         {
-            return await RestApiClient.GetResponseAsync(ApiConstants.ApproveDocument + "?PayrollTaxId=" + payrollTaxId);
+            return await RestApiClient.GetResponseAsync(ApiConstants.ApproveDocument + "?PayrollTaxId=" + payrollTaxId, HttpMethod.Get);
         }
 
         /// <summary>

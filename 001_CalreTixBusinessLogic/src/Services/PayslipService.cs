@@ -8,7 +8,7 @@ using CalreTix.BusinessLogic.Models.Payslips.PayslipsOverview;
 using CalreTix.BusinessLogic.Models.Payslips.Reservation;
 using CalreTix.BusinessLogic.Models.Payslips.SalarySlips;
 using CalreTix.BusinessLogic.Services.Interfaces;
-using CalreTix.Constants;
+using static CalreTix.BusinessLogic.Constants;
 
 namespace CalreTix.BusinessLogic.Services;
 

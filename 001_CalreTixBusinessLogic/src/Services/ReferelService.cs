@@ -1,6 +1,6 @@
 using CalreTix.BusinessLogic.Models.Referrals;
 using CalreTix.BusinessLogic.Services.Interfaces;
-using CalreTix.Constants;
+using static CalreTix.BusinessLogic.Constants;
 
 namespace CalreTix.BusinessLogic.Services;
 

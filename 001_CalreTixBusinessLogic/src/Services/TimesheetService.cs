@@ -1,5 +1,5 @@
 using Newtonsoft.Json;
-using CalreTix.BusinessLogic.Constants;
+using static CalreTix.BusinessLogic.Constants;
 using CalreTix.BusinessLogic.Models.Timesheets.ContractsOverview;
 using CalreTix.BusinessLogic.Models.Timesheets.ContractTimesheets;
 using CalreTix.BusinessLogic.Models.Timesheets.TimesheetDay;
@@ -95,7 +95,7 @@ public class TimesheetService : BaseApiService, ITimesheetService
         multipartContent.Add(new StringContent(attachmentModel.IsIt.ToString()), "IsIt");
         multipartContent.Add(new StringContent(attachmentModel.FileName ?? ""), "FileName");
         var uploadAttachmentURL = ApiConstants.GetTimesheetsPath + "/" + timesheetId + "/" + "document";
-        return await RestApiClient.PostDataAsync(uploadAttachmentURL, multipartContent);
+        return await RestApiClient.PostDataAsync<IRestApiClient>(uploadAttachmentURL, multipartContent);
     }
 
     public async Task<bool> CreateTimesheetAsync(DateTime selectedDate)

@@ -1,4 +1,4 @@
-using CalreTix.BusinessLogic.Constants;
+using static CalreTix.BusinessLogic.Constants;
 using CalreTix.BusinessLogic.Helpers;
 using CalreTix.BusinessLogic.Models.Profile;
 using CalreTix.BusinessLogic.Services.Interfaces;

@@ -1,5 +1,5 @@
 using Newtonsoft.Json;
-using static CalreTix.BusinessLogic.Constants.Constants;
+using static CalreTix.BusinessLogic.Constants;
 
 namespace CalreTix.BusinessLogic.Models.SearchJob;
 

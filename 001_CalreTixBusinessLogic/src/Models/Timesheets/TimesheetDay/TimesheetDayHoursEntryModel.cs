@@ -1,4 +1,3 @@
-using CalreTix.BusinessLogic.Models.CustomControls;
 
 namespace CalreTix.BusinessLogic.Models.Timesheets.TimesheetDay;
 /// <summary>

@@ -5,13 +5,13 @@ using System.Collections.Generic;
 using System.Linq;
 using CalreTix.BusinessLogic;
 
-namespace CalreTix.Core.Models
+namespace CalreTix.BusinessLogic.Models.Configuration
 {
     /// <summary>
-    /// Country row stored in SQLite. Interfaces holds a JSON list that is re-parsed on every access
-    /// to the computed properties.
+    /// A country of the app, as the API lists it and as the selected one is stored in SQLite.
+    /// Interfaces holds a JSON list that is re-parsed on every access to the computed properties.
     /// </summary>
-    public class AppCountrySqlData
+    public class AppCountries
     {
         [PrimaryKey, AutoIncrement]
         public int CountryId { get; set; }
@@ -22,6 +22,12 @@ namespace CalreTix.Core.Models
         public string CountryName { get; set; }
         public string ImageName { get; set; }
         public string CountryCodeMpo { get; set; }
+        public string DefaultLanguage { get; set; }
+        public string ForceLogoutInterval { get; set; }
+        public string ForceLogoutType { get; set; }
+
+        [Ignore]
+        public List<string> SupportedLanguages { get; set; }
 
         /// <summary>
         /// [Ignore] keeps computed values out of the table. Returns null for empty or unparsable
