@@ -12,7 +12,7 @@ using CalreTix.BusinessLogic.Services.Interfaces;
 using CalreTix.Core.Models.Parameters;
 using CalreTix.Core.Enums;
 using CalreTix.Core.ViewModels;
-using CalreTix.BusinessLogic.Constants;
+using static CalreTix.BusinessLogic.Constants;
 using System;
 using Microsoft.Maui.Graphics;
 

@@ -1,4 +1,3 @@
-using CalreTix.Core.Business.Onboarding.ViewModels;
 using CalreTix.Core.Models.Bindable;
 
 namespace CalreTix.Core.BlockModels

@@ -9,7 +9,7 @@ using System.Globalization;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Input;
-using CalreTix.BusinessLogic.Constants;
+using static CalreTix.BusinessLogic.Constants;
 using CalreTix.BusinessLogic.Models.Configuration;
 using CalreTix.BusinessLogic.Models.SearchJob;
 using CalreTix.BusinessLogic.Services.Interfaces;

@@ -5,7 +5,6 @@ using CalreTix.BusinessLogic;
 using CalreTix.BusinessLogic.Helpers;
 using CalreTix.BusinessLogic.Models.Onboarding;
 using CalreTix.BusinessLogic.Services.Interfaces;
-using CalreTix.Core.Extensions;
 using CalreTix.Core.Services;
 using CalreTix.Core.Services.Interfaces;
 using CalreTix.Core.ViewModels;

@@ -5,7 +5,7 @@ using CommunityToolkit.Mvvm.ComponentModel;
 using CommunityToolkit.Mvvm.Input;
 using CalreTix.Core.Services.Interfaces;
 using CalreTix.BusinessLogic.Services.Interfaces;
-using CalreTix.BusinessLogic.Constants;
+using static CalreTix.BusinessLogic.Constants;
 using CalreTix.BusinessLogic.Helpers;
 
 namespace CalreTix.Core.BlockModels;

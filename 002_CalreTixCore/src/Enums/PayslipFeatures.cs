@@ -1,4 +1,3 @@
-using CalreTix.BusinessLogic.DataLayerContracts.Models;
 
 namespace CalreTix.Core.Enums
 {

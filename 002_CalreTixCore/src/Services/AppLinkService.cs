@@ -1,13 +1,11 @@
 using CommunityToolkit.Maui.Core.Extensions;
-using CalreTix.BusinessLogic.Constants;
-using CalreTix.BusinessLogic.Extensions;
+using static CalreTix.BusinessLogic.Constants;
 using CalreTix.BusinessLogic.Helpers;
 using CalreTix.BusinessLogic.Services.Interfaces;
 using CalreTix.Core.Models;
 using CalreTix.Core.Models.Bindable;
 using CalreTix.Core.Models.Parameters;
 using CalreTix.Core.Services.Interfaces;
-using CalreTix.Core.ViewModels.JobManagement;
 using CalreTix.Core.ViewModels.Notifications;
 using CalreTix.Core.ViewModels.PinManagement;
 using CalreTix.Core.ViewModels.Salaryslips;

@@ -244,10 +244,20 @@ namespace CalreTix.Core.Services
         /// No file_picker flag is set here, unlike the picking methods. Cancelling returns null.
         /// </summary>
         public async Task<AttachmentModel> TakePhotoAsync(bool isFromTimesheet = true, int? maxFileSize = null, string uploadFileType = null)
+            => await TakePhotoAsync(isFromTimesheet, maxFileSize, uploadFileType, null);
+
+        /// <summary>
+        /// The camera compresses the photo to compressionRatio (0-100); customPhotoSize, a share of
+        /// the camera's size, has no counterpart in the picker's options and is not applied.
+        /// </summary>
+        public Task<AttachmentModel> TakePhotoMediaPlugin(bool isFromTimesheet = true, int? maxFileSize = null, string? uploadFileType = null, int compressionRatio = 90, int customPhotoSize = 90)
+            => TakePhotoAsync(isFromTimesheet, maxFileSize, uploadFileType, new MediaPickerOptions { CompressionQuality = compressionRatio });
+
+        private async Task<AttachmentModel> TakePhotoAsync(bool isFromTimesheet, int? maxFileSize, string uploadFileType, MediaPickerOptions options)
         {
             bool isFileSizeExceed = false;
             bool isValidFileType = true;
-            var photo = await MediaPicker.CapturePhotoAsync();
+            var photo = await MediaPicker.CapturePhotoAsync(options);
             if (photo == null)
             {
                 return null;

@@ -1,4 +1,4 @@
-using CalreTix.BusinessLogic.Constants;
+using static CalreTix.BusinessLogic.Constants;
 using CalreTix.Core.Services.Interfaces;
 using CalreTix.Core.Resources;
 using System.Security.Cryptography;

@@ -5,7 +5,6 @@ using CalreTix.BusinessLogic.Services;
 using CalreTix.BusinessLogic.Services.Interfaces;
 using CalreTix.BusinessLogic.Services.Interfaces.Azure;
 using CalreTix.Core.Models;
-using CalreTix.Core.Resources.Translations;
 using CalreTix.Core.Services;
 using CalreTix.Core.Services.Interfaces;
 using CalreTix.Core.ViewModels.Base;

@@ -2,7 +2,6 @@ using CalreTix.BusinessLogic;
 using CalreTix.BusinessLogic.Models.Configuration;
 using CalreTix.BusinessLogic.Services;
 using CalreTix.BusinessLogic.Services.Interfaces;
-using CalreTix.Core.Resources.Translations;
 using CalreTix.Core.Services;
 using CalreTix.Core.Services.Interfaces;
 using CalreTix.Core.ViewModels.Base;

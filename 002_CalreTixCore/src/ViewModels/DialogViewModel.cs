@@ -1,10 +1,8 @@
-using CalreTix.BusinessLogic.Constants;
-using CalreTix.Core.Services.Mocks;
+using static CalreTix.BusinessLogic.Constants;
 using CommunityToolkit.Mvvm.ComponentModel;
 using CalreTix.Core.ViewModels.Base;
 using CalreTix.Core.Models.Parameters;
 using CalreTix.Core.Services.Interfaces;
-using ResourcesCalreTix.Resources;
 using System.Windows.Input;
 using CalreTix.Core.Enums;
 
@@ -15,7 +13,7 @@ namespace CalreTix.Core.ViewModels
     /// from the dialog type, and the commands set a Clicked flag and close the popup so the caller
     /// can read which button ended the dialog.
     /// </summary>
-    public class DialogViewModel : BaseViewModel<DialogViewParameterModel, ReturnButton>
+    public partial class DialogViewModel : BaseViewModel<DialogViewParameterModel, ReturnButton>
     {
 
         public string SubmitMoreFeedbackButtonName

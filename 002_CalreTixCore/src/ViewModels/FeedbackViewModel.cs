@@ -1,13 +1,12 @@
 using System.Windows.Input;
 using CommunityToolkit.Mvvm.ComponentModel;
-using CalreTix.BusinessLogic.Constants;
+using static CalreTix.BusinessLogic.Constants;
 using CalreTix.BusinessLogic.Models.Configuration;
 using CalreTix.BusinessLogic.Models.Feedback;
 using CalreTix.BusinessLogic.Services.Interfaces;
 using CalreTix.Core.BlockModels;
 using CalreTix.Core.Enums;
 using CalreTix.Core.Models.Parameters;
-using CalreTix.Core.Resources.Languages;
 using CalreTix.Core.Services;
 using CalreTix.Core.Services.Interfaces;
 using CalreTix.Core.ViewModels.Base;

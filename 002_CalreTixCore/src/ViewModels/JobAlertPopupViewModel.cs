@@ -10,20 +10,14 @@ using CommunityToolkit.Mvvm.ComponentModel;
 using CalreTix.Core.Services;
 using CalreTix.Core.Models.Parameters;
 using Newtonsoft.Json;
-using CalreTix.BusinessLogic.Constants;
+using static CalreTix.BusinessLogic.Constants;
 using CalreTix.Core.Models;
 using CalreTix.BusinessLogic.Models.SearchJob;
-using CalreTix.BusinessLogic.Models.ViewSavedJobs;
 using CalreTix.BusinessLogic.Services.Interfaces;
-using CalreTix.BusinessLogic.Services.Helpers;
-using CalreTix.BusinessLogic.Shared.Responses;
 using Microsoft.Maui.Graphics;
 using Application = Microsoft.Maui.Controls.Application;
 using CalreTix.BusinessLogic.Models.Notifications;
-using CalreTix.BusinessLogic.Models.Request;
-using CalreTix.Core.Views;
 using CalreTix.Core.Models.Onboarding;
-using CalreTix.Core.ViewModels.ModelCV.ViewBlocks;
 using CalreTix.Core.BlockModels;
 
 namespace CalreTix.Core.ViewModels

@@ -1,7 +1,6 @@
 using CommunityToolkit.Mvvm.ComponentModel;
 using CalreTix.Core.BlockModels;
 using CalreTix.Core.Enums;
-using CalreTix.Core.Services.Base;
 using CalreTix.Core.Services.Interfaces;
 using CalreTix.Core.ViewModels.Base;
 using System.Collections.ObjectModel;

@@ -1,5 +1,5 @@
 using System.Windows.Input;
-using CalreTix.BusinessLogic.Constants;
+using static CalreTix.BusinessLogic.Constants;
 using CalreTix.Core.Models.Parameters;
 using CalreTix.Core.Services.Interfaces;
 using CalreTix.Core.ViewModels.Base;

@@ -1,4 +1,4 @@
-using CalreTix.BusinessLogic.Constants;
+using static CalreTix.BusinessLogic.Constants;
 using CalreTix.Core.Models.Onboarding;
 
 namespace CalreTix.Core.Models.Parameters

@@ -1,4 +1,4 @@
-using CalreTix.BusinessLogic.Constants;
+using static CalreTix.BusinessLogic.Constants;
 using CalreTix.BusinessLogic.Models.Timesheets.TimesheetDay;
 
 namespace CalreTix.Core.Models.Parameters

@@ -1,4 +1,4 @@
-using CalreTix.BusinessLogic.Constants;
+using static CalreTix.BusinessLogic.Constants;
 using CalreTix.BusinessLogic.Models.SearchJob;
 
 namespace CalreTix.Core.Models.Parameters

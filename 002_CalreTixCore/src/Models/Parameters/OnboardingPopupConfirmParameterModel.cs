@@ -1,4 +1,4 @@
-using CalreTix.BusinessLogic.Constants;
+using static CalreTix.BusinessLogic.Constants;
 
 namespace CalreTix.Core.Models.Parameters
 {

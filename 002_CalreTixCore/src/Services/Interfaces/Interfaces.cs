@@ -2,7 +2,6 @@ using CalreTix.BusinessLogic.Models.Configuration;
 using CalreTix.BusinessLogic.Models.Expenses;
 using CalreTix.BusinessLogic.Models.Onboarding;
 using CalreTix.BusinessLogic.Models.Timesheets;
-using CalreTix.Core.Messages;
 using CalreTix.Core.Models;
 using CalreTix.Core.Services.Interfaces;
 using CalreTix.Core.ViewModels.BackgroundProcess.Handler;

@@ -1,6 +1,6 @@
 using System.Runtime;
 using CommunityToolkit.Mvvm.ComponentModel;
-using CalreTix.BusinessLogic.Constants;
+using static CalreTix.BusinessLogic.Constants;
 using CalreTix.BusinessLogic.Exceptions;
 using CalreTix.BusinessLogic.Models.Expenses;
 using CalreTix.BusinessLogic.Models.Timesheets.TimesheetDay;
@@ -30,7 +30,7 @@ using static CalreTix.BusinessLogic.Constants.TypeButton;
 
 namespace CalreTix.Core.ViewModels.Expenses;
 
-public class ExpenseAddViewModel : BaseViewModel<int, bool>
+public partial class ExpenseAddViewModel : BaseViewModel<int, bool>
 {
     private bool _enableEditOption = true;
     private string _header = string.Empty;

@@ -1,7 +1,6 @@
 using System.ComponentModel;
 using System.Windows.Input;
-using CalreTix.BusinessLogic.Constants;
-using CalreTix.BusinessLogic.Models.BottomSheetPopup;
+using static CalreTix.BusinessLogic.Constants;
 using CalreTix.BusinessLogic.Models.Faqs;
 using CalreTix.Core.Models.Parameters;
 using CalreTix.Core.Services.Interfaces;

@@ -1,6 +1,5 @@
 using System.Windows.Input;
-using CalreTix.BusinessLogic.Constants;
-using CalreTix.BusinessLogic.Models.BottomSheetPopup;
+using static CalreTix.BusinessLogic.Constants;
 using CalreTix.BusinessLogic.Models.Faqs;
 using CalreTix.BusinessLogic.Services.Interfaces;
 using CalreTix.Core.Models.Parameters;

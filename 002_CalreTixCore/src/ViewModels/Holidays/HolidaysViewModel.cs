@@ -5,7 +5,6 @@ using CalreTix.BusinessLogic.Models.Holidays;
 using CalreTix.BusinessLogic.Services.Interfaces;
 using CalreTix.Core.Services.Interfaces;
 using CalreTix.Core.ViewModels.Base;
-using CalreTix.Core.ViewModels.Contract;
 
 namespace CalreTix.Core.ViewModels.Holidays;
 

@@ -1,9 +1,7 @@
 using System.Windows.Input;
-using Manpower.MAUI.NewRelic;
 using CalreTix.BusinessLogic.Services.Interfaces;
 using CalreTix.Core.Services.Interfaces;
 using CalreTix.Core.ViewModels.Base;
-using CalreTix.Core.ViewModels.Dashboard;
 using CalreTix.Core.ViewModels.SearchJobManagement;
 using CalreTix.Core.ViewModels.SmartNudges;
 

@@ -1,4 +1,4 @@
-using CalreTix.BusinessLogic.Constants;
+using static CalreTix.BusinessLogic.Constants;
 using CalreTix.Core.Models.Parameters;
 using CalreTix.Core.Services.Interfaces;
 using CalreTix.Core.ViewModels.Base;

@@ -1,4 +1,4 @@
-using CalreTix.BusinessLogic.Constants;
+using static CalreTix.BusinessLogic.Constants;
 using CalreTix.BusinessLogic.Models.Onboarding;
 using CalreTix.Core.BlockModels;
 using CalreTix.Core.Models.Bindable;

@@ -1,6 +1,5 @@
 #nullable disable
 using static CalreTix.BusinessLogic.Constants;
-using CalreTix.BusinessLogic.Enums.Onboarding;
 using CalreTix.BusinessLogic.Helpers;
 using CalreTix.BusinessLogic.Models.Onboarding;
 using CalreTix.BusinessLogic.Models.Timesheets.TimesheetDay;
@@ -8,15 +7,12 @@ using CalreTix.BusinessLogic.Services.Interfaces;
 using CalreTix.Core.BlockModels;
 using CalreTix.Core.Exceptions;
 using CalreTix.Core.Models.Bindable;
-using CalreTix.Core.Models.Communication;
 using CalreTix.Core.Models.Parameters;
 using CalreTix.Core.Resources;
 using CalreTix.Core.Services.Interfaces;
-using CalreTix.Core.Services.Interfaces.Hub;
 using CalreTix.Core.ViewModels.Base;
 using CalreTix.Core.ViewModels.DocumentManagement;
 using CalreTix.Core.ViewModels.Onboarding.Handler;
-using CalreTix.Core.ViewModels.Onboarding.Handler.FloatingAndDefaultFieldHandler;
 using CalreTix.Core.ViewModels.Onboarding.Handler.SaveHandler;
 using Microsoft.Maui.Controls;
 using Microsoft.Maui.Devices;
@@ -32,25 +28,8 @@ using System.Threading.Tasks;
 
 namespace CalreTix.Core.ViewModels.Onboarding
 {
-    public class OnboardingStepViewModel : BaseViewModel<OnboardingStepsParamenterModel, OnboardingFormReturnParameterModel>
+    public partial class OnboardingStepViewModel : BaseViewModel<OnboardingStepsParamenterModel, OnboardingFormReturnParameterModel>
     {
-        private readonly IEssentialsService _xamarinEssentialsService;
-        private readonly IFileService _fileService;
-        private readonly ILoadHandlerService _loadHandlerService;
-        private string UserEmail { get; set; }
-        SaveHandler _saveHandler = null;
-        public ObservableCollection<OnboardingStepBindableModel> BaseWindowItemSource { get; set; }
-        public List<OnboardingStepBindableModel> PopupWindowItemSource { get; set; }
-        public bool IsBottomPresent { get; set; }
-        public bool IsPopupDataUpdatedToModel { get; set; }
-        public int PageIndex { get; set; }
-        public bool IsUploadButtonClicked { get; set; }
-        public int CurrentIndex { get; set; }
-        private int PoupWindowId { get; set; }
-        private Command<BaseBlockModel> _previewDocumentCommand;
-        private Command<BaseBlockModel> _previewRectificationDocumentCommand;
-
-        private SaveHandler SaveHandler { get; set; }
 
         public Command CloseButtonClickedCommand
         {
@@ -203,14 +182,14 @@ namespace CalreTix.Core.ViewModels.Onboarding
                     // cleared; reversing these two calls would copy emptied values.
                     if (returnValue.DataReturn != null && returnValue.DataReturn.Count > 0)
                     {
-                        base.MapHiddenDictionaryValueToFieldBindableModel(returnValue.DataReturn, tupleParameter.BaseWindowStepData, null, false);
-                        base.CleanDataFromPopupWindowFields(popupScreenStepData, false);
+                        this.MapHiddenDictionaryValueToFieldBindableModel(returnValue.DataReturn, tupleParameter.BaseWindowStepData, null, false);
+                        this.CleanDataFromPopupWindowFields(popupScreenStepData, false);
                     }
 
                 }
                 else if (returnValue.ReturnButton == ReturnButton.RefreshBase)
                 {
-                    base.CleanDataFromPopupWindowFields(popupScreenStepData, false);
+                    this.CleanDataFromPopupWindowFields(popupScreenStepData, false);
                     await this.RefreshCurrentStep();
 
                     // CurrentIndex is treated as one-based here, so a value of 0 throws
@@ -241,7 +220,7 @@ namespace CalreTix.Core.ViewModels.Onboarding
                 }
                 else if(returnValue.ReturnButton == ReturnButton.Delete)
                 {
-                    base.CleanDataFromPopupWindowFields(popupScreenStepData, false);
+                    this.CleanDataFromPopupWindowFields(popupScreenStepData, false);
                 }
 
             }
@@ -570,7 +549,7 @@ namespace CalreTix.Core.ViewModels.Onboarding
 
                         // Leftover child entries from an earlier popup are cleared before the
                         // popup opens, and again after mapping, so each add starts empty.
-                        base.CleanDescendentDataFromPopupWindowFields(popupScreenStepData);
+                        this.CleanDescendentDataFromPopupWindowFields(popupScreenStepData);
 
                         DialogReturnParameterModel returnValue = (DialogReturnParameterModel)await NavigationService
                                                                             .ShowPopupAsync
@@ -594,9 +573,9 @@ namespace CalreTix.Core.ViewModels.Onboarding
                                 // both mappings and the cleanup have finished.
                                 this.IsPopupDataUpdatedToModel = false;
 
-                                base.MapDescendentDictionaryValueToFieldBindableModel(returnValue.DataReturn, tupleParameter.BaseWindowStepData, returnValue.SelctedDescendentIndex, null, false);
-                                base.MapDescendentDictionaryValueToCardViewFieldBindableModel(returnValue.DataReturn, tupleParameter.BaseWindowStepData, returnValue.SelctedDescendentIndex, null, false);
-                                base.CleanDescendentDataFromPopupWindowFields(popupScreenStepData);
+                                this.MapDescendentDictionaryValueToFieldBindableModel(returnValue.DataReturn, tupleParameter.BaseWindowStepData, returnValue.SelctedDescendentIndex, null, false);
+                                this.MapDescendentDictionaryValueToCardViewFieldBindableModel(returnValue.DataReturn, tupleParameter.BaseWindowStepData, returnValue.SelctedDescendentIndex, null, false);
+                                this.CleanDescendentDataFromPopupWindowFields(popupScreenStepData);
                                 
                                 this.IsPopupDataUpdatedToModel = true;
                             }
@@ -616,7 +595,7 @@ namespace CalreTix.Core.ViewModels.Onboarding
                     {
                         OnboardingStepBindableModel popupScreenStepData = tupleParameter.PopupStepData;
 
-                        base.CleanDescendentDataFromPopupWindowFields(popupScreenStepData);
+                        this.CleanDescendentDataFromPopupWindowFields(popupScreenStepData);
 
                         DialogReturnParameterModel returnValue = (DialogReturnParameterModel)await NavigationService
                                                                             .ShowPopupAsync
@@ -634,9 +613,9 @@ namespace CalreTix.Core.ViewModels.Onboarding
 
                             // Unlike the child command, the returned index is used without a range
                             // check.
-                            base.MapAncestorDictionaryValueToFieldBindableModel(returnValue.DataReturn, tupleParameter.BaseWindowStepData, returnValue.SelctedDescendentIndex, null, false);
-                            base.MapAncestorDictionaryValueToCardViewFieldBindableModel(returnValue.DataReturn, tupleParameter.BaseWindowStepData, returnValue.SelctedDescendentIndex, null, false);
-                            base.CleanDescendentDataFromPopupWindowFields(popupScreenStepData);
+                            this.MapAncestorDictionaryValueToFieldBindableModel(returnValue.DataReturn, tupleParameter.BaseWindowStepData, returnValue.SelctedDescendentIndex, null, false);
+                            this.MapAncestorDictionaryValueToCardViewFieldBindableModel(returnValue.DataReturn, tupleParameter.BaseWindowStepData, returnValue.SelctedDescendentIndex, null, false);
+                            this.CleanDescendentDataFromPopupWindowFields(popupScreenStepData);
                             this.IsPopupDataUpdatedToModel = true;
                         }
 

@@ -4,15 +4,11 @@ using CalreTix.BusinessLogic.Models.Timesheets.TimesheetDay;
 using CalreTix.Core.BlockModels;
 using CalreTix.Core.Enums;
 using CalreTix.Core.Models.Bindable;
-using CalreTix.Core.Models.Content;
 using CalreTix.Core.Models.Parameters;
 using CalreTix.Core.ViewModels.Base;
 using CalreTix.Core.ViewModels.Onboarding.Handler.SaveHandler;
 using CalreTix.Core.ViewModels.Onboarding.Handler.ValidatorHandler;
-using CalreTix.Core.ViewModels.Onboarding.Parameters;
-using CalreTix.BusinessLogic.Models.WidgetContents;
 using CalreTix.Core.Services.Interfaces;
-using CalreTix.Core.Models.GoogleService;
 using static CalreTix.BusinessLogic.Constants;
 
 namespace CalreTix.Core.ViewModels.Onboarding;

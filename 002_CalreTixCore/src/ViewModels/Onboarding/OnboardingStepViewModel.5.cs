@@ -1,29 +1,22 @@
 using System.Collections.Generic;
 using CalreTix.BusinessLogic;
-using CalreTix.BusinessLogic.Constants;
-using CalreTix.BusinessLogic.Enums;
-using CalreTix.BusinessLogic.Facades.Interfaces;
+using static CalreTix.BusinessLogic.Constants;
 using GlobalModels = CalreTix.BusinessLogic.Models.Onboarding;
 using CalreTix.BusinessLogic.Services.Interfaces;
 using CalreTix.Core.BlockModels;
 using CalreTix.Core.Enums;
-using CalreTix.Core.FieldSettingsModels;
 using CalreTix.Core.Models.Bindable;
 using CalreTix.Core.Models.Parameters;
 using CalreTix.Core.Services;
 using CalreTix.Core.Services.Interfaces;
 using CalreTix.Core.ViewModels.Base;
 using CalreTix.Core.ViewModels.Onboarding.Handler.LoadHandler;
-using CalreTix.Core.Views;
-using CalreTix.Core.Views.Onboading;
-using CalreTix.Core.Views.Popup;
 using Microsoft.Maui.Controls;
 using Newtonsoft.Json;
 
 using System;
 using System.Linq;
 using System.Threading.Tasks;
-using static CalreTix.Core.ViewModels.Base.BaseMasterViewModel;
 
 namespace CalreTix.Core.ViewModels.Onboarding
 {

@@ -3,15 +3,9 @@ using CalreTix.Core.BlockModels;
 using CalreTix.Core.Models;
 using CalreTix.Core.Models.Bindable;
 using CalreTix.Core.Models.Parameters;
-using CalreTix.Core.Models.Response;
-using CalreTix.Core.Properties;
-using CalreTix.Core.Utlility.Constant;
-using CalreTix.Core.Utlility.Helper;
 using CalreTix.Core.ViewModels.Base;
 using System.Linq;
-using CalreTix.Core.Services.Onboarding;
 using CommunityToolkit.Mvvm.Messaging;
-using CalreTix.Core.Messages;
 using CalreTix.BusinessLogic.Models.Onboarding;
 using CommunityToolkit.Mvvm.Input;
 

@@ -1,15 +1,11 @@
 using CommunityToolkit.Mvvm.Messaging;
 using CalreTix.BusinessLogic;
-using CalreTix.BusinessLogic.Enums;
 using CalreTix.Core.Models.Bindable;
 using CalreTix.Core.ViewModels.Base;
 using CalreTix.Core.Converters;
-using CalreTix.BusinessLogic.Utilities;
 using CalreTix.Core.BlockModels;
 using CalreTix.Core.Models.Onboarding;
 using CalreTix.Core.Models.Parameters;
-using CalreTix.Core.Models.StaticModels;
-using CalreTix.Core.Utilities;
 using System.Linq;
 using System.Threading.Tasks;
 
@@ -194,7 +190,6 @@ namespace CalreTix.Core.ViewModels.Onboarding
                 await Task.CompletedTask;
             }
         }
-        public delegate void StepviewChange();
 
         /// <summary>
         /// These handlers are async void wrappers that let event-style callbacks await the async

@@ -1,6 +1,5 @@
 using CommunityToolkit.Mvvm.ComponentModel;
-using CalreTix.BusinessLogic.Constants;
-using CalreTix.BusinessLogic.DTOs.Timesheets;
+using static CalreTix.BusinessLogic.Constants;
 using CalreTix.BusinessLogic.Exceptions;
 using CalreTix.BusinessLogic.Models.Onboarding;
 using CalreTix.BusinessLogic.Models.Timesheets.TimesheetDay;
@@ -14,8 +13,6 @@ using CalreTix.Core.Services.Interfaces;
 using CalreTix.Core.ViewModels.Base;
 using CalreTix.Core.ViewModels.Onboarding.Handler.LoadHandler;
 using CalreTix.Core.ViewModels.Onboarding.Handler.SaveHandler;
-using CalreTix.Core.ViewModels.Timesheet.TimesheetDays.TimesheetDayDetail;
-using Manpower.Biometric.Sdk.Interface;
 using Microsoft.Maui.Controls;
 using Microsoft.Maui.Devices;
 using Microsoft.Maui.Storage;

@@ -2,7 +2,6 @@ using CommunityToolkit.Mvvm.ComponentModel;
 using CalreTix.Core.BlockModels;
 using CalreTix.Core.Constants;
 using CalreTix.Core.Enums;
-using CalreTix.Core.Extentions;
 using CalreTix.Core.Models.Onboarding;
 using CalreTix.Core.Models.Parameters;
 using CalreTix.Core.Services.Interfaces;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using CommunityToolkit.Maui.Core.Extensions;
-using CommunityToolkit.Maui.Storage;
 using CommunityToolkit.Mvvm.ComponentModel;
 using CalreTix.BusinessLogic.Services.Interfaces;
 using CalreTix.Core.BlockModels;

@@ -7,14 +7,12 @@ using CalreTix.BusinessLogic.Models.Configuration;
 using CalreTix.BusinessLogic.Models.SmartNudges;
 using CalreTix.BusinessLogic.Services;
 using CalreTix.BusinessLogic.Services.Interfaces;
-using CalreTix.Core.Helper;
 using CalreTix.Core.Localization;
 using CalreTix.Core.Models.Messages;
 using CalreTix.Core.Models.Parameters;
 using CalreTix.Core.Services;
 using CalreTix.Core.Services.Interfaces;
 using CalreTix.Core.ViewModels.Base;
-using CalreTix.Core.ViewModels.Payslip;
 using Microsoft.Maui.Devices;
 
 namespace CalreTix.Core.ViewModels.PinManagement

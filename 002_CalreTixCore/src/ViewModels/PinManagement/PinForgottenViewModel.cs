@@ -1,6 +1,5 @@
 using System.Windows.Input;
 using CalreTix.BusinessLogic.Models.AzureB2C;
-using CalreTix.BusinessLogic.Models.Enums;
 using CalreTix.BusinessLogic.Services.Interfaces;
 using CalreTix.Core.Services.Interfaces;
 using CalreTix.Core.ViewModels.Base;

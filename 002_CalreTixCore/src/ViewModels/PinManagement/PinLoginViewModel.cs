@@ -9,7 +9,6 @@ using CalreTix.Core.ViewModels.PinManagement;
 using Manpower.Biometric;
 using Microsoft.Maui.Controls;
 using AsyncAwaitBestPractices;
-using CalreTix.Core.Constant;
 
 namespace CalreTix.Core.ViewModels.PinManagement;
 

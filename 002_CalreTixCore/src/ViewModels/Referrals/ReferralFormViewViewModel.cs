@@ -1,6 +1,6 @@
 using AsyncAwaitBestPractices;
 using CommunityToolkit.Mvvm.ComponentModel;
-using CalreTix.BusinessLogic.Constants;
+using static CalreTix.BusinessLogic.Constants;
 using CalreTix.BusinessLogic.Exceptions;
 using CalreTix.BusinessLogic.Helpers;
 using CalreTix.BusinessLogic.Models.Onboarding;

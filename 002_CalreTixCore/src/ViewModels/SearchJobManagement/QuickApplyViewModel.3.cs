@@ -1,36 +1,20 @@
 using System.Collections.ObjectModel;
 using System.Windows.Input;
 using CommunityToolkit.Maui.Core.Extensions;
-using CalreTix.BusinessLogic.Controllers.Account;
-using CalreTix.BusinessLogic.Controllers.Configuration;
-using CalreTix.BusinessLogic.Controllers.Document;
-using CalreTix.BusinessLogic.Controllers.Engagement;
-using CalreTix.BusinessLogic.Controllers.Globalization;
-using CalreTix.BusinessLogic.Controllers.Masterdata;
-using CalreTix.BusinessLogic.Controllers.Onboarding;
-using CalreTix.BusinessLogic.Controllers.SearchJob;
-using CalreTix.BusinessLogic.Controllers.Spain;
-using CalreTix.BusinessLogic.Models.Account;
 using CalreTix.BusinessLogic.Models.Configuration;
 using CalreTix.BusinessLogic.Models.Document;
-using CalreTix.BusinessLogic.Models.Engagement;
-using CalreTix.BusinessLogic.Models.Masterdata;
 using CalreTix.BusinessLogic.Models.Onboarding;
 using CalreTix.BusinessLogic.Models.Profile;
 using CalreTix.BusinessLogic.Models.SearchJob;
-using CalreTix.BusinessLogic.Models.Spain;
 using CalreTix.Core.BlockModels;
 using CalreTix.Core.Enums;
 using CalreTix.Core.Helpers;
-using CalreTix.Core.Models.Command;
 using CalreTix.Core.Models.Parameters;
 using CalreTix.Core.Services.Interfaces;
 using CalreTix.Core.ViewModels.Base;
-using CalreTix.Localization;
 using static CalreTix.BusinessLogic.Constants;
 using Convert = System.Convert;
 using AttachmentModel = CalreTix.BusinessLogic.Models.Timesheets.TimesheetDay.AttachmentModel;
-using ExperienceLength = CalreTix.Core.BlockModels.OnboardingResumeCvBlock.ExperienceLength;
 
 namespace CalreTix.Core.ViewModels.SearchJobManagement;
 
@@ -452,7 +436,7 @@ public partial class QuickApplyViewModel : BaseViewModel<Tuple<JobDetailsModel, 
         }
     }
 
-    public Command SelectedIndustryCommand => new Command(OnIndustrySelected);
+    public Command SelectedIndustryCommand => new Command(OnIndustrySelectionUpdated);
 
     public Command DeletedWorkTypeCommand => new Command(selectedItem =>
     {
@@ -466,7 +450,7 @@ public partial class QuickApplyViewModel : BaseViewModel<Tuple<JobDetailsModel, 
     {
     }
 
-    public Command DeletedIndustryCommand => new Command(OnIndustryDeleted);
+    public Command DeletedIndustryCommand => new Command(OnIndustryItemDeleted);
 
     public Command SelectedSkillDropDownCommand => new Command(selectedItem =>
     {

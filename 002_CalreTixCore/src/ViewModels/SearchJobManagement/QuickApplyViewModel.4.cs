@@ -1,9 +1,7 @@
 using System.Collections.ObjectModel;
-using CalreTix.BusinessLogic.Constants;
+using static CalreTix.BusinessLogic.Constants;
 using CalreTix.BusinessLogic.Exceptions;
-using CalreTix.BusinessLogic.Extensions;
 using CalreTix.BusinessLogic.Helpers;
-using CalreTix.BusinessLogic.Models.Check_payroll_status;
 using CalreTix.BusinessLogic.Models.Configuration;
 using CalreTix.BusinessLogic.Models.Document;
 using CalreTix.BusinessLogic.Models.Profile;
@@ -13,14 +11,10 @@ using CalreTix.BusinessLogic.Services.Interfaces;
 using CalreTix.Core.BlockModels;
 using CalreTix.Core.Constants;
 using CalreTix.Core.Helpers;
-using CalreTix.Core.IoCContainer;
 using CalreTix.Core.Models.Parameters;
 using CalreTix.Core.Services;
-using CalreTix.Core.Services.Implementation;
 using CalreTix.Core.Services.Interfaces;
 using CalreTix.Core.ViewModels.Base;
-using CalreTix.Core.ViewModels.SearchJobManagement.ConfirmationPopup;
-using CalreTix.Core.Views;
 using Microsoft.Maui.Storage;
 using AttachmentModel = CalreTix.BusinessLogic.Models.Timesheets.TimesheetDay.AttachmentModel;
 

@@ -1,30 +1,17 @@
 #pragma warning disable CA1416
 
-using CalreTix.BusinessLogic.Constants;
-using CalreTix.BusinessLogic.Enums;
+using static CalreTix.BusinessLogic.Constants;
 using CalreTix.BusinessLogic.Exceptions;
 using CalreTix.BusinessLogic.Models.Configuration;
-using CalreTix.BusinessLogic.Models.Consent;
 using CalreTix.BusinessLogic.Models.Document;
 using CalreTix.BusinessLogic.Models.Profile;
 using CalreTix.BusinessLogic.Models.SearchJob;
-using CalreTix.BusinessLogic.Models.Skillset;
 using CalreTix.BusinessLogic.Models.Timesheets;
-using CalreTix.BusinessLogic.Services.Configuration;
-using CalreTix.BusinessLogic.Services.Country;
-using CalreTix.BusinessLogic.Services.Language;
-using CalreTix.BusinessLogic.Services.OccupationTitle;
-using CalreTix.BusinessLogic.Services.SearchJob;
-using CalreTix.BusinessLogic.Services.Subscription;
-using CalreTix.BusinessLogic.Services.Timesheets;
-using CalreTix.Core.ContentView;
 using CalreTix.Core.Enums;
-using CalreTix.Core.Extensions;
 using CalreTix.Core.Models.Parameters;
 using CalreTix.Core.Resources;
 using CalreTix.Core.ViewModels.Base;
 using System.Net;
-using PageResources = CalreTix.Core.Resources.PageResources;
 
 namespace CalreTix.Core.ViewModels.SearchJobManagement
 {

@@ -1,23 +1,15 @@
-using CalreTix.BusinessLogic.Constants;
+using static CalreTix.BusinessLogic.Constants;
 using CalreTix.BusinessLogic.Exceptions;
 using CalreTix.BusinessLogic.Helpers;
-using CalreTix.BusinessLogic.Models.AppConfiguration;
-using CalreTix.BusinessLogic.Models.CommonModel;
 using CalreTix.BusinessLogic.Models.Document;
-using CalreTix.BusinessLogic.Models.Payroll;
 using CalreTix.BusinessLogic.Models.Profile;
 using CalreTix.BusinessLogic.Models.SearchJob;
 using CalreTix.BusinessLogic.Models.Timesheets.TimesheetDay;
 using CalreTix.Core.BlockModels;
 using CalreTix.Core.Enums;
 using CalreTix.Core.Helpers;
-using CalreTix.Core.Models.Common;
-using CalreTix.Core.Models.DynamicListViewModels;
 using CalreTix.Core.Models.Parameters;
-using CalreTix.Core.Models.Timesheets;
-using CalreTix.Core.PopupModels;
 using CalreTix.Core.ViewModels.Base;
-using CalreTix.Core.ViewModels.CommonViewModels;
 using Microsoft.Maui.Controls;
 using Microsoft.Maui.Devices;
 using Microsoft.Maui.Storage;
@@ -25,8 +17,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using static CalreTix.BusinessLogic.Constants.EvolutionConstants;
-using File = CalreTix.BusinessLogic.Models.SearchJob.File;
 
 namespace CalreTix.Core.ViewModels.SearchJobManagement
 {

@@ -1,7 +1,5 @@
 using CalreTix.BusinessLogic;
-using CalreTix.BusinessLogic.Models.JobApply;
 using CalreTix.BusinessLogic.Models.SearchJob;
-using CalreTix.BusinessLogic.Models.Shared;
 using CalreTix.Core.BlockModels;
 using CalreTix.Core.Enums;
 using CalreTix.Core.ViewModels.Base;
@@ -11,7 +9,6 @@ using Microsoft.Maui;
 using Microsoft.Maui.Controls;
 using System.Windows.Input;
 using CalreTix.BusinessLogic.Helpers;
-using CalreTix.Core.AppModels.JobApply;
 
 namespace CalreTix.Core.ViewModels.SearchJobManagement;
 
@@ -279,64 +276,5 @@ public partial class QuickApplyViewModel : BaseViewModel<Tuple<JobDetailsModel, 
         City = MivarexZipcodeControlBlockVM?.Locality;
     });
 
-    #endregion
-    #region ObservableProperties
-
-    [ObservableProperty]
-    private MivarexTextboxBlockModel firstNameBlockVM;
-
-    [ObservableProperty]
-    private MivarexTextboxBlockModel lastNameBlockVM;
-
-    [ObservableProperty]
-    private MivarexTextboxBlockModel secondSurnameBlockVM;
-
-    [ObservableProperty]
-    private MivarexTextboxBlockModel emailBlockVM;
-
-    [ObservableProperty]
-    private MivarexTextboxBlockModel reEmailBlockVM;
-
-    [ObservableProperty]
-    private MivarexTextboxBlockModel phoneBlockVM;
-
-    [ObservableProperty]
-    private MivarexTextboxBlockModel nieNifIdBlockVM;
-
-    [ObservableProperty]
-    private MivarexTextboxBlockModel postalCodeBlockVM;
-
-    [ObservableProperty]
-    private MivarexTextboxBlockModel currentJobBlockVM;
-
-    [ObservableProperty]
-    private MivarexTextboxBlockModel currentJobOrganizationBlockVM;
-
-    [ObservableProperty]
-    private MivarexTextboxBlockModel instituteBlockVM;
-
-    [ObservableProperty]
-    private MivarexTextboxBlockModel ugDiplomaBlockVM;
-
-    [ObservableProperty]
-    private SelectedFileViewControlBlockModel selectedFileVBModel;
-
-    [ObservableProperty]
-    private MivarexDatePickerBlockModel educationToDateBlockVm;
-
-    [ObservableProperty]
-    private MivarexDatePickerBlockModel educationFromDateBlockVm;
-
-    [ObservableProperty]
-    private MivarexDatePickerBlockModel jobDurationFromDateBlockVM;
-
-    [ObservableProperty]
-    private MivarexDatePickerBlockModel jobDurationToDateBlockVM;
-
-    [ObservableProperty]
-    private AutoSuggestionBlockModel spainEducationListBlockVm;
-
-    [ObservableProperty]
-    private AutoSuggestionBlockModel nifIdTypePickerBlockVm;
     #endregion
 }

@@ -8,7 +8,6 @@ using CommunityToolkit.Mvvm.Input;
 using CalreTix.BusinessLogic.Exceptions;
 using CalreTix.BusinessLogic.Models.Onboarding;
 using CalreTix.BusinessLogic.Models.SearchJob;
-using CalreTix.Biometric.ViewModels.Base;
 using CalreTix.Core.BlockModels;
 using CalreTix.Core.Constants;
 using CalreTix.Core.ViewModels.Base;
@@ -20,52 +19,6 @@ namespace CalreTix.Core.ViewModels.SearchJobManagement;
 
 public partial class QuickApplyViewModel : BaseViewModel<Tuple<JobDetailsModel, List<QuestionAnswer>, string>, bool>
 {
-    #region DataMembers
-
-    [ObservableProperty]
-    public AutoSuggestionBlockModel educationDegreePickerBlockVm = default!;
-
-    [ObservableProperty]
-    public AutoSuggestionBlockModel cVPickerBlockVm = default!;
-
-    [ObservableProperty]
-    public AutoSuggestionBlockModel incomePickerBlockVm = default!;
-
-    [ObservableProperty]
-    public AutoSuggestionBlockModel protectedCategoryPickerBlockVm = default!;
-
-    [ObservableProperty]
-    public AutoSuggestionBlockModel workingStatusPickerBlockVm = default!;
-
-    [ObservableProperty]
-    public MivarexSelectionViewBlockModel mivarexSelectionViewBlockVm = default!;
-
-    [ObservableProperty]
-    public MivarexZipcodeControlBlockModel mivarexZipcodeControlBlockVM = default!;
-
-    [ObservableProperty]
-    public MivarexUploadControlBlockModel mivarexUploadControlBlockModelVM = default!;
-
-    [ObservableProperty]
-    public MivarexButtonControlBlockModel roundDashedButtonControlVM = default!;
-
-    [ObservableProperty]
-    public MivarexSelectionViewBlockModel selectSkillLevelBlockVm = default!;
-
-    [ObservableProperty]
-    public AutoSuggestionBlockModel selectJobTypeLevelBlockVm = default!;
-
-    [ObservableProperty]
-    public MivarexSelectionViewBlockModel selectIndustryLevelBlockVm = default!;
-
-    [ObservableProperty]
-    public AutoSuggestionBlockModel professionalPositionLevelBlockVm = default!;
-
-    [ObservableProperty]
-    public bool isNoResumeDescriptionUnAuthVisible;
-
-    #endregion
-
     #region Methods
 
     private void OnIndustrySelectionUpdated(

@@ -2,7 +2,6 @@ using System.Windows.Input;
 using CommunityToolkit.Mvvm.ComponentModel;
 using CalreTix.Core.BlockModels;
 using CalreTix.Core.Enums;
-using CalreTix.Infrastructure;
 namespace CalreTix.Core.ViewModels.SearchJobManagement;
 
 using System;
@@ -10,7 +9,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using Microsoft.Maui.Graphics;
-using CalreTix.BusinessLogic.Constants;
+using static CalreTix.BusinessLogic.Constants;
 using CalreTix.BusinessLogic.Exceptions;
 using CalreTix.BusinessLogic.Models.SearchJob;
 using CalreTix.BusinessLogic.Services.Interfaces;
@@ -20,7 +19,6 @@ using CalreTix.Core.Services.Interfaces;
 using CalreTix.Core.ViewModels;
 using CalreTix.Core.ViewModels.Base;
 using CalreTix.Core.ViewModels.SearchJobManagement;
-using CalreTix.Core.Views;
 
 public partial class ScreenQuestionsViewModel(IColors colors,
    ISearchJobService searchJobService,

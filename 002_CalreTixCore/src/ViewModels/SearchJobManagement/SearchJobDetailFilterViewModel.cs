@@ -1,5 +1,4 @@
-using CommunityToolkit.Maui.Extensions;
-using CalreTix.BusinessLogic.Constants;
+using static CalreTix.BusinessLogic.Constants;
 using CalreTix.BusinessLogic.Exceptions;
 using CalreTix.BusinessLogic.Models.Configuration;
 using CalreTix.BusinessLogic.Models.SearchJob;

@@ -5,7 +5,7 @@ using Microsoft.Extensions.DependencyInjection;
 using System.Windows.Input;
 using Manpower.Biometric;
 using CalreTix.BusinessLogic;
-using CalreTix.BusinessLogic.Constants;
+using static CalreTix.BusinessLogic.Constants;
 using CalreTix.BusinessLogic.Exceptions;
 using CalreTix.BusinessLogic.Models.SearchJob;
 using CalreTix.BusinessLogic.Services.Interfaces;

@@ -1,4 +1,3 @@
-using CalreTix.BusinessLogic.Controller;
 using CalreTix.BusinessLogic.Models.Timesheets;
 using CalreTix.BusinessLogic.Models.Timesheets.TimesheetDay;
 using CalreTix.BusinessLogic.Services.Interfaces;

@@ -5,7 +5,6 @@ using CalreTix.BusinessLogic.Models.Document;
 using CalreTix.BusinessLogic.Models.Timesheets;
 using CalreTix.BusinessLogic.Models.Timesheets.TimesheetDay;
 using CalreTix.BusinessLogic.Models.Timesheets.TimesheetDetails;
-using CalreTix.BusinessLogic.Models.Timesheets.TimesheetsRequest;
 using CalreTix.BusinessLogic.Services.Interfaces;
 using CalreTix.Core.BlockModels;
 using CalreTix.Core.Enums;

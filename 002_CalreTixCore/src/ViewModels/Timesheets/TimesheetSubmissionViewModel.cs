@@ -1,7 +1,7 @@
 using System;
 using System.Linq;
 using System.Threading.Tasks;
-using CalreTix.BusinessLogic.Constants;
+using static CalreTix.BusinessLogic.Constants;
 using CalreTix.BusinessLogic.Models.Timesheets;
 using CalreTix.BusinessLogic.Models.Timesheets.TimesheetDay;
 using CalreTix.BusinessLogic.Models.Timesheets.TimesheetDetails;
@@ -9,7 +9,6 @@ using CalreTix.BusinessLogic.Services.Interfaces;
 using CalreTix.Core.Helpers;
 using CalreTix.Core.Services.Interfaces;
 using CalreTix.Core.ViewModels.Base;
-using CalreTix.Core.Views.Timesheets;
 using Microsoft.Maui;
 using CalreTix.Core.Models.Parameters;
 using CalreTix.BusinessLogic.Exceptions;

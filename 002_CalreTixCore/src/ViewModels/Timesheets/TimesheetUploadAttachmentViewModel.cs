@@ -7,7 +7,6 @@ using CalreTix.Core.Services;
 using CalreTix.Core.Services.Interfaces;
 using CalreTix.Core.ViewModels.Base;
 using CalreTix.Core.ViewModels.DocumentManagement;
-using CalreTix.Core.Views;
 using Microsoft.Maui.ApplicationModel;
 using Microsoft.Maui.Controls;
 using Microsoft.Maui.Devices;

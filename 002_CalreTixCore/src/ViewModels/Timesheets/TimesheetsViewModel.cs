@@ -1,5 +1,5 @@
 using System.Collections.ObjectModel;
-using CalreTix.BusinessLogic.Constants;
+using static CalreTix.BusinessLogic.Constants;
 using CalreTix.BusinessLogic.Models;
 using CalreTix.BusinessLogic.Models.Timesheets.ContractTimesheets;
 using CalreTix.BusinessLogic.Services.Interfaces;
@@ -10,7 +10,6 @@ using CalreTix.Core.Services.Interfaces;
 using CalreTix.Core.ViewModels.Base;
 using Command = Microsoft.Maui.Controls.Command;
 using Microsoft.Maui.Devices;
-using CalreTix.Core.Models.Constants;
 
 namespace CalreTix.Core.ViewModels.Timesheets;
 

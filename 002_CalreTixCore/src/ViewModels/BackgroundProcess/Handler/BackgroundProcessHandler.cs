@@ -7,7 +7,7 @@ using System.Linq;
 using System.Net;
 using System.Threading.Tasks;
 using CalreTix.Core.Models;
-using CalreTix.BusinessLogic.Constants;
+using static CalreTix.BusinessLogic.Constants;
 using CalreTix.Core.Services.Interfaces;
 using CalreTix.Core.Models.Parameters;
 using Newtonsoft.Json;

@@ -1,4 +1,4 @@
-using CalreTix.BusinessLogic.Constants;
+using static CalreTix.BusinessLogic.Constants;
 using CalreTix.BusinessLogic.Models.BackgroundProcess;
 using CalreTix.Core.Constants;
 using CalreTix.Core.Localization;
@@ -7,10 +7,7 @@ using CalreTix.Core.Models.Bindable;
 using CalreTix.Core.Models.Parameters;
 using CalreTix.Core.Services.Interfaces;
 using CalreTix.Core.ViewModels.Base;
-using CalreTix.Core.ViewModels.DetailPage;
 using CalreTix.Core.ViewModels.Onboarding.Handler;
-using CalreTix.Core.ViewModels.Pages;
-using CalreTix.Core.ViewModels.Popups.KeyPad;
 using CalreTix.Core.ViewModels.Timesheets;
 using Newtonsoft.Json;
 using System;

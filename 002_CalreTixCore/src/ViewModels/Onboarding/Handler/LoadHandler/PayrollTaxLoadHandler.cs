@@ -1,7 +1,7 @@
 namespace CalreTix.Core.ViewModels.Onboarding.Handler.LoadHandler;
 
 using System.Collections.ObjectModel;
-using BusinessLogic.Constants;
+using static CalreTix.BusinessLogic.Constants;
 using BusinessLogic.Services.Interfaces;
 using Models.Parameters;
 using Newtonsoft.Json.Linq;

@@ -1,0 +1,5 @@
+namespace CalreTix.Core.Constants;
+
+public static class AnalyticsConstants
+{
+}
