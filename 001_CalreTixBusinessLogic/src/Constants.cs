@@ -1008,6 +1008,17 @@ namespace CalreTix.BusinessLogic
             public const string SmartNudgeVersion = "SmartNudgeVersion";
         }
 
+        public static class AppCountryCode
+        {
+            public const string US = "US";
+
+            public const string CA = "CA";
+
+            public const string PL = "PL";
+
+            public const string NL = "NL";
+        }
+
         public static class AppRatingEvents
         {
             public const string JobApplySubmission = "JobApplySubmission";
@@ -1162,7 +1173,167 @@ namespace CalreTix.BusinessLogic
 
             SkillSelect = 21,
 
-            ZipCode = 22
+            ZipCode = 22,
+
+            AUTOSUGGESTIONS = 23,
+
+            AddCardButton = 24,
+
+            ArrayField = 25,
+
+            ArrayFieldWindow = 26,
+
+            Autocomplete = 27,
+
+            BUTTON = 28,
+
+            ButtonListBox = 29,
+
+            CHECKBOX = 30,
+
+            CHECK_BOX = 31,
+
+            CONTACTPICKER = 32,
+
+            CONTACT_PICKER = 33,
+
+            Calendar = 34,
+
+            Calender = 35,
+
+            CardView = 36,
+
+            CardViewChips = 37,
+
+            CarretDownIcon = 38,
+
+            CheckBox = 39,
+
+            CheckboxButton = 40,
+
+            ContactListBox = 41,
+
+            ContactPicker = 42,
+
+            CustomCardView = 43,
+
+            DATEPICKER = 44,
+
+            DATE_PICKER = 45,
+
+            DECIMAL = 46,
+
+            DIVIDER = 47,
+
+            DROPDOWN = 48,
+
+            DYNAMIC_CARDVIEW = 49,
+
+            DYNAMIC_CARD_VIEW_LIST = 50,
+
+            DYNAMIC_LABEL = 51,
+
+            DashedBorderButton = 52,
+
+            DatePicker = 53,
+
+            DateTime = 54,
+
+            Datepicker = 55,
+
+            DividerView = 56,
+
+            Dropdown = 57,
+
+            DynamicCardView = 58,
+
+            DynamicLabel = 59,
+
+            EditText = 60,
+
+            Entry = 61,
+
+            FILE_UPLOAD = 62,
+
+            FilePicker = 63,
+
+            FileUploadButton = 64,
+
+            HORIZONTALLABEL = 65,
+
+            Header = 66,
+
+            Image = 67,
+
+            Information = 68,
+
+            Input = 69,
+
+            InputButton = 70,
+
+            InputFocus = 71,
+
+            InputText = 72,
+
+            LABEL = 73,
+
+            LabelDetail = 74,
+
+            LabelText = 75,
+
+            MIVAREXButtonControl = 76,
+
+            MIVAREX_LABEL = 77,
+
+            MessageBox = 78,
+
+            NONE = 79,
+
+            NUMERIC_FIELD = 80,
+
+            NumberRange = 81,
+
+            PhoneNumber = 82,
+
+            ProgressLine = 83,
+
+            PtDropdownList = 84,
+
+            RADIO = 85,
+
+            RADIOBUTTON = 86,
+
+            RADIO_COLLECTION = 87,
+
+            REPEATER = 88,
+
+            RadioButton = 89,
+
+            SEARCH_CONSENT = 90,
+
+            SearchConsent = 91,
+
+            SecuredTextBox = 92,
+
+            SelectButton = 93,
+
+            SelectionView = 94,
+
+            StaticTextbox = 95,
+
+            TEXT_BOX = 96,
+
+            TITLE = 97,
+
+            TextView = 98,
+
+            Textbox = 99,
+
+            UploadButton = 100,
+
+            Validator = 101,
+
+            ZIPCODE = 102
         }
 
         public static class Country
@@ -1564,7 +1735,21 @@ namespace CalreTix.BusinessLogic
 
             Recommended = 1,
 
-            Applied = 2
+            Applied = 2,
+
+            Saved = 3,
+
+            History = 4,
+
+            FavouriteJobs = 5,
+
+            MyJob = 6,
+
+            ReEngageJobs = 7,
+
+            SelmeTec = 8,
+
+            Unknown = 9
         }
 
         public static class JobSearchAlertMessage
@@ -1837,7 +2022,93 @@ namespace CalreTix.BusinessLogic
 
             RespondedDisableScreenLock = 14,
 
-            CloseDueBackToForground = 15
+            CloseDueBackToForground = 15,
+
+            AcceptAndSubmit = 16,
+
+            Action = 17,
+
+            Alert = 18,
+
+            Cancel = 19,
+
+            CancelAndOk = 20,
+
+            Clear = 21,
+
+            Close = 22,
+
+            Compress = 23,
+
+            Confirm = 24,
+
+            Continue = 25,
+
+            Delete = 26,
+
+            Done = 27,
+
+            EmptyAlert = 28,
+
+            Exit = 29,
+
+            GoBack = 30,
+
+            IntialResult = 31,
+
+            LaunchSignpadControl = 32,
+
+            Leave = 33,
+
+            No = 34,
+
+            None = 35,
+
+            OK = 36,
+
+            OKAction = 37,
+
+            OK_Submit = 38,
+
+            Ok = 39,
+
+            OkButton = 40,
+
+            OkJob = 41,
+
+            OkSuccess = 42,
+
+            One = 43,
+
+            Proceed = 44,
+
+            RefreshBase = 45,
+
+            SameDayAlert = 46,
+
+            Save = 47,
+
+            SecondaryButtonClicked = 48,
+
+            SilentCancel = 49,
+
+            Submit = 50,
+
+            Success = 51,
+
+            Update = 52,
+
+            UploadCVSuccessConfirmation = 53,
+
+            ViewAppliedJob = 54,
+
+            Yes = 55,
+
+            YesDelete = 56,
+
+            OK_Cancel = 57,
+
+            Ownbutton = 58
         }
 
         public static class SaveEventType
@@ -2020,7 +2291,203 @@ namespace CalreTix.BusinessLogic
 
             DenyAdvancePaymentRequest,
 
-            DisbleScreenLock
+            DisbleScreenLock,
+
+            AccountUpdateSuccess,
+
+            Action,
+
+            ActionTakenSuccess,
+
+            AddPostalAddress,
+
+            AddressChangeSuccess,
+
+            Alert,
+
+            ApplicationFailText,
+
+            ApprovedJobSuccess,
+
+            CancelAndConfirm,
+
+            CancelAndOk,
+
+            CancelConfirmation,
+
+            CancelPopUp,
+
+            Cancel_Submit,
+
+            ConfirmCancel,
+
+            ConfirmationPopUp,
+
+            ContactPermission,
+
+            CreateSearchJobAlert,
+
+            Delete,
+
+            DeleteAccountConfirm,
+
+            DeleteAllNotificationConfirm,
+
+            DeleteCancel,
+
+            DeleteConfirm,
+
+            DeleteNotificationConfirm,
+
+            DeviceOffAlert,
+
+            DisableBiometric,
+
+            Disclaimer,
+
+            DisplayConfirmationButton,
+
+            DocumentDelete,
+
+            Double,
+
+            EditJobAlert,
+
+            Error,
+
+            ErrorPopUpQuestion,
+
+            ErrorPopUpWarning,
+
+            EvenOk,
+
+            ExitAppConfirm,
+
+            ExitPopUp,
+
+            ExpenseSaved,
+
+            FeedbackSubmitted,
+
+            FullFilledButton,
+
+            GuestUserSubmissionError,
+
+            Information,
+
+            InformationConfirmation,
+
+            InformationShow,
+
+            JobAlertDelete,
+
+            LocalNotification,
+
+            Login_signup,
+
+            LongLoader,
+
+            LongMessage,
+
+            NotificationPermission,
+
+            OKAndLater,
+
+            OK_Cancel,
+
+            Ok,
+
+            OkCancel,
+
+            OkCancelWarning,
+
+            OkFooter,
+
+            OkGoBack,
+
+            OkSuccess,
+
+            OkWarning,
+
+            OkayMessage,
+
+            OnBoardTapCancelPopup,
+
+            OnboardingExpirySuccess,
+
+            One,
+
+            OneButton,
+
+            OnlyCloseButton,
+
+            OtpScreen4,
+
+            OwnText,
+
+            PopupButton,
+
+            PopupTwoButton,
+
+            Primary,
+
+            Recentsearch,
+
+            SaveExpense,
+
+            SettingsOnly,
+
+            SingleButton,
+
+            StayOrLeaveConfirm,
+
+            Submit,
+
+            Success,
+
+            SuccessFail,
+
+            Sucess,
+
+            TaskReminder,
+
+            ToastOk,
+
+            ToastRetry,
+
+            TwoButton,
+
+            TwoButtonAndBack,
+
+            TwoButtonCloseRight,
+
+            TwoOptions,
+
+            UploadMore,
+
+            Warning,
+
+            WarningMessage,
+
+            YesNo,
+
+            YesOrNo,
+
+            Zero,
+
+            ShowSubmitConfirm,
+
+            ShowCompressConfirm,
+
+            ShowExitConfirmOption,
+
+            ShowESignatureConfirmOption,
+
+            ShowCloseConfirmOption,
+
+            ShowDiscardConfirm,
+
+            ShowRetryConfirm
         }
 
         public static class TypeOfOnboarding

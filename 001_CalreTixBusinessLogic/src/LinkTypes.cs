@@ -7,6 +7,10 @@ namespace CalreTix.BusinessLogic
         /// value.
         /// </summary>
         SSO = 0,
-        NONSSO = 1
+        NONSSO = 1,
+        External = 2,
+        InApp = 3,
+        Internal = 4,
+        Normal = 5
     }
 }

@@ -7,5 +7,9 @@ namespace CalreTix.BusinessLogic
         /// </summary>
         Insert = 0,
         Delete = 1,
+        Add = 2,
+        Added = 3,
+        Remove = 4,
+        Removed = 5
     }
 }

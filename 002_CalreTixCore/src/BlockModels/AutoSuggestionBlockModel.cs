@@ -280,7 +280,7 @@ namespace CalreTix.Core.BlockModels
                             SortedList.Add(item);
                         }
 
-                        await _navigationService.ShowPopupAsync<AutoCompletePopupViewModel>(onPresenting: viewMOdel => viewMOdel.Prepare(this), popupParameters: new PopupClear { ReturnData = false });
+                        await _navigationService.ShowPopupAsync<AutoCompletePopupViewModel>(onPresenting: viewMOdel => viewMOdel.Prepare(this), popupClear: new PopupClear { ReturnData = false });
 
                     }
                 });
@@ -294,7 +294,7 @@ namespace CalreTix.Core.BlockModels
         {
                     if (IsEnabled)
                     {
-                        await _navigationService.ShowPopupAsync<AutoCompletePopupViewModel>(onPresenting: viewMOdel => viewMOdel.Prepare(this), popupParameters: new PopupClear { ReturnData = null });
+                        await _navigationService.ShowPopupAsync<AutoCompletePopupViewModel>(onPresenting: viewMOdel => viewMOdel.Prepare(this), popupClear: new PopupClear { ReturnData = null });
 
                     }
                 });

@@ -689,7 +689,7 @@ namespace CalreTix.Core.BlockModels
                     else
                     {
                         string needPermissionText = LocalizationService.GetLocalizedString("NeedLocationpermission");
-                        var viewParameters = new DialogViewParameterModel(null, TypeButton.Recentsearch, needPermissionText);
+                        var viewParameters = new DialogViewParameterModel(null, TypeButton.Recentsearch, needPermissionText, string.Empty);
 
                         var popupClear = new PopupClear { ReturnData = ReturnButton.Yes };
                         await _navigationService.ShowPopupAsync<DialogViewModel>(viewModel =>

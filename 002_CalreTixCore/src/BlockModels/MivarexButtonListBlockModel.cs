@@ -83,7 +83,7 @@ namespace CalreTix.Core.BlockModels
                 var data1 = (MivarexButtonControlBlockModel)data;
                 if (data1 != null)
                 {
-                    var addChildParameter = new Models.Parameters.AddChildParameterModel(LocalizationService.GetLocalizedString(ResId), data1.ChildIndex);
+                    var addChildParameter = new Models.Parameters.AddChildParameterModel(LocalizationService.GetLocalizedString(ResId), data1.ChildIndex, null);
                     AddChildCommand.Execute(addChildParameter);
                 }
             }

@@ -3,6 +3,7 @@ using static CalreTix.BusinessLogic.Constants;
 using CalreTix.BusinessLogic.Models.Onboarding;
 using CalreTix.BusinessLogic.Services.Interfaces;
 using CalreTix.Core.Enums;
+using Window = CalreTix.Core.Enums.Window;
 using CalreTix.Core.Models.Bindable;
 using CalreTix.Core.Models.Parameters;
 using CalreTix.Core.Services.Interfaces;

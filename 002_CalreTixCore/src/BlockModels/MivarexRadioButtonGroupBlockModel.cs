@@ -199,8 +199,7 @@ namespace CalreTix.Core.BlockModels
             {
                 return new Command(async () =>
                 {
-                    // The tooltip arrow points up, placing the popup below the info icon.
-                    var parameter = new ToolTipViewParameterModel(InfoPopupMessage, arrowBottom: false, arrowTop: true);
+                    var parameter = new ToolTipViewParameterModel(InfoPopupMessage);
 
                     // The popup result is awaited but not used.
                     var returnResult = await _navigationService.ShowPopupAsync<ToolTipPageViewModel>(onPresenting: viewModel =>

@@ -413,7 +413,7 @@ namespace CalreTix.Core.BlockModels
                 if (status != PermissionStatus.Granted)
                 {
                     var message = LocalizationService.GetLocalizedString("CameraAccessNeeded");
-                    DialogViewParameterModel dialogViewParameterModel = new DialogViewParameterModel(null, TypeButton.OkWarning, message);
+                    DialogViewParameterModel dialogViewParameterModel = new DialogViewParameterModel(null, TypeButton.OkWarning, message, string.Empty);
                     // The dialog result is not used. The caller sees only the returned status and
                     // stops unless it is Granted.
                     var result = (ReturnButton)await _navigationService.ShowPopupAsync<DialogViewModel>(viewModel =>
@@ -689,7 +689,7 @@ namespace CalreTix.Core.BlockModels
                     {
 
                         var message = LocalizationService.GetLocalizedString("StoragePermissionNeed");
-                        DialogViewParameterModel dialogViewParameterModel = new DialogViewParameterModel(null, TypeButton.Warning, message);
+                        DialogViewParameterModel dialogViewParameterModel = new DialogViewParameterModel(null, TypeButton.Warning, message, string.Empty);
                         _ = (ReturnButton)await _navigationService.ShowPopupAsync<DialogViewModel>(viewModel =>
                         {
                             viewModel.Prepare(dialogViewParameterModel);

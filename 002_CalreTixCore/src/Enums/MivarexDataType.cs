@@ -6,6 +6,7 @@ namespace CalreTix.Core.Enums
     public enum MivarexDataType
     {
         mivarexInt,
-        mivarexDecimal
+        mivarexDecimal,
+        Number
     }
 }

@@ -7,7 +7,7 @@ namespace CalreTix.Core.Helpers
         /// <summary>
         /// Truncating the file name from the end to a given max characters limit for display, keeping the extension as same
         /// </summary>
-        public static string GetTailTruncatedDocumentName(string fileName, int maxFileLength)
+        public static string GetTailTruncatedDocumentName(this string fileName, int maxFileLength)
         {
             string fileNameWithExtn = string.Empty;
             string getFileNameWithoutExtn = Path.GetFileNameWithoutExtension(fileName);

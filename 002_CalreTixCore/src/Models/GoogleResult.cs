@@ -71,6 +71,38 @@ namespace CalreTix.Core.Models
         public Northeast Northeast { get; set; }
         public Southwest Southwest { get; set; }
     }
+    /// <summary>
+    /// The places a text search found.
+    /// </summary>
+    public class LocationDetail
+    {
+        public List<Candidate> candidates { get; set; }
+    }
+
+    public class Candidate
+    {
+        public string formatted_address { get; set; }
+        public CandidateGeometry geometry { get; set; }
+        public string place_id { get; set; }
+    }
+
+    public class CandidateGeometry
+    {
+        public CandidateViewport viewport { get; set; }
+    }
+
+    public class CandidateViewport
+    {
+        public CandidateLocation northeast { get; set; }
+        public CandidateLocation southwest { get; set; }
+    }
+
+    public class CandidateLocation
+    {
+        public double lat { get; set; }
+        public double lng { get; set; }
+    }
+
     public class LocationFromLatlong
     {
         public PlusCode plus_code { get; set; }

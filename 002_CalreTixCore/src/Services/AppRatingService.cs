@@ -92,7 +92,7 @@ namespace CalreTix.Core.Services
             }
             // Counts are cleared and the timestamp stored after every prompt, so the next prompt
             // needs a full cool-off plus a fresh run of hits.
-            await _sqLiteService.DeleteEventAsync();
+            await _sqLiteService.DeleteEventAsync(null);
             // Stored in the fixed format that ShowAppRating parses back with ParseExact; changing
             // one side alone makes the parse throw.
             await _secureStorageService.SetAsync("CoolOfPeriod", DateTime.Now.ToString("yyyy-MM-ddTHH:mm:ss"));

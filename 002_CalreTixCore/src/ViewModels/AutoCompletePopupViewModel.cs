@@ -202,7 +202,7 @@ public partial class AutoCompletePopupViewModel : BaseViewModel<AutoSuggestionBl
                 AutoSuggestionBlock.DropdownSelectedCommand.Execute(dependentFieldParameterModel);
             }
 
-            if (AutoSuggestionBlock.MappingField == nameof(OnboardingData.numberOfChildren))
+            if (AutoSuggestionBlock.MappingField == "numberOfChildren")
             {
                 AutoSuggestionBlock.EnableDependentFieldsOfChildren();
             }

@@ -24,6 +24,7 @@ using CalreTix.Core.ViewModels.Holidays;
 using CalreTix.Core.ViewModels.Notifications;
 using CalreTix.Core.ViewModels.PayRoll;
 using CalreTix.Core.ViewModels.Payslips;
+using CalreTix.Core.ViewModels.Profile;
 using CalreTix.Core.ViewModels.Salaryslips;
 using CalreTix.Core.ViewModels.SearchJobManagement;
 using CalreTix.Core.ViewModels.Timesheets;

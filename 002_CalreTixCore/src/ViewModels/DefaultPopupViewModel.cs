@@ -34,6 +34,11 @@ namespace CalreTix.Core.ViewModels;
 /// </summary>
 public partial class DefaultPopupViewModel : BaseViewModel<DefaultPopupParameterModel, DialogReturnParameterModel>
 {
+    /// <summary>
+    /// Tells whoever listens that a default popup is about to open.
+    /// </summary>
+    public static readonly System.Reactive.Subjects.Subject<bool> OpenDefaultPopup = new();
+
     private bool _filePickError;
     private bool _uiupdated;
     private readonly IEssentialsService _essentialsService;

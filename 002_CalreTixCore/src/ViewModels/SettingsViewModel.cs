@@ -8,7 +8,6 @@ using static CalreTix.BusinessLogic.Constants;
 using CalreTix.BusinessLogic.Models.Configuration;
 using CalreTix.BusinessLogic.Services.Interfaces;
 using CalreTix.Core.BlockModels;
-using CalreTix.Core.Constants;
 using CalreTix.Core.Models.Parameters;
 using CalreTix.Core.Services.Interfaces;
 using CalreTix.Core.ViewModels.Base;

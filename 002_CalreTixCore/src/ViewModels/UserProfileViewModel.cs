@@ -789,7 +789,7 @@ namespace CalreTix.Core.ViewModels
             ClearValidation();
             try
             {
-                await _userProfileService.GetUserProfileAsync();
+                await _userProfileService.GetUserProfileAsync("Retain");
                 DocTitle = LocalizationService.GetLocalizedString("MyInfo");
 
                 ImageSource = await _userProfileService.GetUserAvatarAsync();
@@ -844,7 +844,7 @@ namespace CalreTix.Core.ViewModels
                 if (string.IsNullOrEmpty(ProfileManageUrl))
                 {
                     ProfileManageUrl = "https://staffing-portal.example/";
-                    var allCountry = await _appConfigService.GetAppCountriesAsync(AppVersion);
+                    var allCountry = await _appConfigService.GetAppCountriesAsync(AppVersion, "Retain");
                     if (allCountry != null && allCountry.Count > 0 && allCountry.Exists(a => a.CountryCode == _countryIso))
                     {
                         var countryData = allCountry.Where(countryData => countryData.CountryCode == _countryIso).FirstOrDefault();

@@ -10,6 +10,10 @@ namespace CalreTix.BusinessLogic.Models.Expenses
         /// </summary>
         DateRangeTemplate = 0,
 
-        StatusTemplate
+        StatusTemplate,
+
+        CircularCategories,
+
+        RadioGroup
     }
 }

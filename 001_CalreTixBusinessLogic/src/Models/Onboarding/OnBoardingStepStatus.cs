@@ -8,5 +8,7 @@ namespace CalreTix.BusinessLogic.Models.Onboarding
         Completed = 0,
         InProgress = 1,
         YetToProgress = 2,
+        Pending = 3,
+        Selected = 4
     }
 }

@@ -47,6 +47,12 @@ namespace CalreTix.BusinessLogic.Models.Onboarding
 		[JsonIgnore]
 		public bool IsSelected { get; set; }
 
+		/// <summary>
+		/// The text a picker shows for the entry.
+		/// </summary>
+		[JsonIgnore]
+		public string Text => Description;
+
 		#region Skill
 		public List<SearchJob.Skill> LoadSkill { get; set; }
 

@@ -21,7 +21,7 @@ namespace CalreTix.Core.Services.Interfaces
         /// </summary>
         /// <param name="name">The name.</param>
         /// <param name="value">The value.</param>
-        void LogAnalytics(string name, Dictionary<string, object> value);
+        void LogAnalytics(string name, Dictionary<string, object> value = null);
 
         /// <summary>
         /// Logs the user properties.

@@ -101,7 +101,7 @@ namespace CalreTix.Core.ViewModels.AssociateInfo
                 ModuleName = "Associate Information";
                 // If the profile comes back null, the first-name slot is formatted as empty rather
                 // than failing.
-                var profileModel = await _userProfileService.GetUserProfileAsync(refreshType: "Retain");
+                var profileModel = await _userProfileService.GetUserProfileAsync("Retain");
                 WishText = string.Format(LocalizationService.GetLocalizedString("AssociateInfo_wish"), profileModel?.FirstName);
             }
             catch (Exception ex)

@@ -38,6 +38,12 @@ namespace CalreTix.Core.ViewModels.Base;
 
 public abstract partial class BaseViewModel : ObservableObject, IViewModel, IQueryAttributable
 {
+    /// <summary>
+    /// The keys NavigationService adds to the query of a screen that another screen returns to.
+    /// </summary>
+    protected const string ReturnValue = nameof(ReturnValue);
+    protected const string ReturnFrom = nameof(ReturnFrom);
+
     #region "Development ID:218808- Hybrid MAUI Backup Submission Task"
 
     public bool startProcess;
@@ -1265,7 +1271,7 @@ public abstract partial class BaseViewModel : ObservableObject, IViewModel, IQue
             _isConsentVersionUpdated = false;
             _isTCPPVersionUpdated = false;
             IsBusy = false;
-            var parameter = new DefaultPopupParameterModel(Steps[0], null, true, true, true, Steps[0].Header);
+            var parameter = new DefaultPopupParameterModel(Steps[0], null, true, true, true, Steps[0].Header, false, string.Empty, 0, 0, 0, string.Empty, false);
 
             DefaultPopupViewModel.OpenDefaultPopup.OnNext(true);
             return (DialogReturnParameterModel)await NavigationService.ShowPopupAsync<DefaultPopupViewModel>((viewModel) =>

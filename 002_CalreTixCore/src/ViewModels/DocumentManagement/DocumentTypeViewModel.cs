@@ -13,7 +13,6 @@ using Newtonsoft.Json;
 using CalreTix.Core.Models.Bindable;
 using static CalreTix.BusinessLogic.Constants;
 using CalreTix.BusinessLogic.Exceptions;
-using CalreTix.Core.Constants;
 using CalreTix.BusinessLogic.Models.Profile;
 using CalreTix.BusinessLogic.Models;
 using Microsoft.Maui.ApplicationModel;
@@ -968,7 +967,7 @@ namespace CalreTix.Core.ViewModels.DocumentManagement
                     var dialogParam = new DialogViewParameterModel(null, TypeButton.OkCancel, LocalizationService.GetLocalizedString(LocalizationConstants.Delete) + " " + documentName,
                         LocalizationService.GetLocalizedString(LocalizationConstants.DocDeleteMessge), documentList.DocumentName);
                     if (await NavigationService.ShowPopupAsync<DialogViewModel>(viewModel => viewModel.Prepare(dialogParam),
-                        new PopupClear { ReturnData = ReturnButton.Ok }) == ReturnButton.Yes)
+                        new PopupClear { ReturnData = ReturnButton.Ok }) is ReturnButton.Yes)
                     {
                         DocumentRequest request = new()
                         {
@@ -1002,7 +1001,7 @@ namespace CalreTix.Core.ViewModels.DocumentManagement
                             var dialogSuccessParam = new DialogViewParameterModel(null, TypeButton.OkSuccess, LocalizationService.GetLocalizedString(LocalizationConstants.Success),
                                 string.Format(LocalizationService.GetLocalizedString(LocalizationConstants.DeleteSuccessMessage), documentList.DocumentName), string.Empty);
                             if (await NavigationService.ShowPopupAsync<ToastPopupViewModel>(viewModel => viewModel.Prepare(dialogSuccessParam),
-                                                new PopupClear { ReturnData = ReturnButton.OkSuccess }) == ReturnButton.Ok)
+                                                new PopupClear { ReturnData = ReturnButton.OkSuccess }) is ReturnButton.Ok)
                             {
                                 // Prepare clears the search text, so the current search is saved
                                 // and put back; because Prepare is not awaited, the restored value

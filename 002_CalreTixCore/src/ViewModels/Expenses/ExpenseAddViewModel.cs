@@ -1556,7 +1556,7 @@ public partial class ExpenseAddViewModel : BaseViewModel<int, bool>
         MivarexSpinnerVmAmount.PropertyChanged += MivarexSpinnerVmAmount_PropertyChanged;
 
         MivarexUploadBlockVm = new MivarexUploadControlBlockModel(this._essentialsService, this._colors, this._alertService,
-                    this._secureStorageService, this.NavigationService, pickerSource: null, localizationService: this.LocalizationService, this.Logger)
+                    this._secureStorageService, this.NavigationService, defaultPopupViewModel: null, localizationService: this.LocalizationService, this.Logger)
         {
             UploadType = UploadType.SelectFileAndTakePhoto,
             UpLoadSizeInMb = ConstantHelper.FileSizeSevenMb,

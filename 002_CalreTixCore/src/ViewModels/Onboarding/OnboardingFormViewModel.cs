@@ -1,3 +1,4 @@
+using CalreTix.BusinessLogic;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

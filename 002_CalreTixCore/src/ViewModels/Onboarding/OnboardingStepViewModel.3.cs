@@ -75,7 +75,7 @@ namespace CalreTix.Core.ViewModels.Onboarding
                     // A dialog result is recognised only when both the dialog model and
                     // ReturnValue keys are present; any other non-empty query goes to the base
                     // class as normal navigation parameters.
-                    if (query.ContainsKey(nameof(DialogReturnParameterModel)) && query.ContainsKey(nameof(OnboardingFormReturnParameterModel.ReturnValue)))
+                    if (query.ContainsKey(nameof(DialogReturnParameterModel)) && query.ContainsKey(ReturnValue))
                     {
                         IsPopupDataUpdatedToModel = false;
                         IsUploadButtonClicked = false;
@@ -391,7 +391,7 @@ namespace CalreTix.Core.ViewModels.Onboarding
                         //// Set the Button's Click Command for elements implementing IBlockModels
                         fieldItem.ButtonClickCommand = new Command(() =>
                         {
-                            OnUploadButtonClicked(fieldItem);
+                            OnValidationSuccess(fieldItem);
                         });
 
                         // The delete prompt depends on the card's mapping field: descendants,
@@ -421,12 +421,12 @@ namespace CalreTix.Core.ViewModels.Onboarding
 
                         fieldItem.EnableDependentFieldsCommand = new Command<DependentFieldParameterModel>((tupleParameter) =>
                         {
-                            EnableFields(tupleParameter);
+                            DependentFieldChangingAction(tupleParameter, onboardingStepBindableModel);
                         });
 
                         fieldItem.AddChildCommand = new Command<AddChildParameterModel>((parameter) =>
                         {
-                            AddChildBlock(parameter, OnboardingConstants.IsDescendents);
+                            OnAddChildClicked(parameter, fieldItem);
                         });
 
                         fieldItem.PreviewDocumentCommand = PreviewDocumentCommand;
@@ -435,14 +435,13 @@ namespace CalreTix.Core.ViewModels.Onboarding
 
                         fieldItem.AddAncestorCommand = new Command<AddChildParameterModel>((parameter) =>
                         {
-                            this.AddChildBlock(parameter, OnboardingConstants.IsAncestors);
+                            OnAddAncestorClicked(parameter, fieldItem);
                         });
 
-                        // A dropdown selection reuses AddChildBlock with the dependent-load marker
-                        // to load fields that depend on the choice.
+                        // A dropdown selection loads the fields that depend on the choice.
                         fieldItem.DropdownSelectedCommand = new Command<DependentFieldParameterModel>((parameter) =>
                         {
-                            this.AddChildBlock(parameter, OnboardingConstants.HasDependentLoad);
+                            OnDependentFieldChanged(parameter, fieldItem, onboardingStepBindableModel);
                         });
 
                         if (fieldItem.ResInterfaceList != null && fieldItem.ResInterfaceList.Count > 0)

@@ -271,7 +271,7 @@ public partial class OnboardingStepViewModel
         }
         catch (Exception ex)
         {
-            _ = Logger.LogException(ex);
+            Logger.LogException(ex);
         }
         finally
         {

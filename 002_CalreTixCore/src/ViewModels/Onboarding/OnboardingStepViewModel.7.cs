@@ -17,7 +17,8 @@ namespace CalreTix.Core.ViewModels.Onboarding
 
         /// <summary>This method applies the visibility and editability of dependent fields.</summary>
         /// <param name="tupleParameter">DependentList, IsVisiable</param>
-        async void DependentFieldChangingAction(DependentFieldParameterModel tupleParameter)
+        /// <param name="onboardingStepBindableModel">The step whose fields depend on the change.</param>
+        async void DependentFieldChangingAction(DependentFieldParameterModel tupleParameter, OnboardingStepBindableModel onboardingStepBindableModel)
         {
             // With no dependent list nothing changes; an empty list matches no field and also
             // leaves the step untouched.

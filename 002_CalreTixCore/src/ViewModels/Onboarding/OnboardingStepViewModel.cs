@@ -5,7 +5,6 @@ using CalreTix.BusinessLogic.Models.Onboarding;
 using CalreTix.BusinessLogic.Models.Timesheets.TimesheetDay;
 using CalreTix.BusinessLogic.Services.Interfaces;
 using CalreTix.Core.BlockModels;
-using CalreTix.Core.Constants;
 using CalreTix.Core.Enums;
 using CalreTix.Core.Models.Bindable;
 using CalreTix.Core.Models.Parameters;

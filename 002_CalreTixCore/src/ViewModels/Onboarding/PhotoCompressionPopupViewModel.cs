@@ -1,6 +1,5 @@
 using CommunityToolkit.Mvvm.ComponentModel;
 using CalreTix.Core.BlockModels;
-using CalreTix.Core.Constants;
 using CalreTix.Core.Enums;
 using CalreTix.Core.Models.Onboarding;
 using CalreTix.Core.Models.Parameters;

@@ -13,7 +13,6 @@ using System.Linq;
 using System.Collections.ObjectModel;
 using CalreTix.BusinessLogic.Models.Payslips.AdvancePayments;
 using CalreTix.Core.Helpers;
-using static CalreTix.Core.Constants.AnalyticsConstants;
 using CommunityToolkit.Mvvm.ComponentModel;
 using System.Globalization;
 using CalreTix.BusinessLogic.Exceptions;

@@ -1,3 +1,4 @@
+using CalreTix.BusinessLogic;
 using AsyncAwaitBestPractices;
 using CommunityToolkit.Mvvm.Messaging;
 using CalreTix.BusinessLogic.Exceptions;
@@ -7,7 +8,6 @@ using CalreTix.BusinessLogic.Models.Configuration;
 using CalreTix.BusinessLogic.Models.SmartNudges;
 using CalreTix.BusinessLogic.Services;
 using CalreTix.BusinessLogic.Services.Interfaces;
-using CalreTix.Core.Localization;
 using CalreTix.Core.Models.Messages;
 using CalreTix.Core.Models.Parameters;
 using CalreTix.Core.Services;
@@ -356,7 +356,7 @@ namespace CalreTix.Core.ViewModels.PinManagement
                     if (await PinCodeService.ShouldUserEnterPinAsync())
                     {
                         PinCodeService.ClearSentToBackgroundOrLockedFlag();
-                        SecureStorageService.Remove(Constants.BiometricResetRequestConfirmation);
+                        SecureStorageService.Remove(Constants.PinCode.BiometricResetRequestConfirmation);
 
                         // Without a pending app link, the existing stack is reused where possible;
                         // with one, the dashboard is pushed directly.

@@ -1,5 +1,4 @@
 using CalreTix.BusinessLogic.Services.Interfaces;
-using CalreTix.Core.Localization;
 using CalreTix.Core.Services.Interfaces;
 using Manpower.Biometric;
 

@@ -254,7 +254,7 @@ public class PinLoginViewModel : AppLoginBaseViewmodel
                             return;
                         }
                         
-                        await NavigationService.ShowPopupAsync<AppUpdateViewModel>(setupAction: viewModel =>
+                        await NavigationService.ShowPopupAsync<AppUpdateViewModel>(onPresenting: viewModel =>
                         {
                             viewModel.Prepare(appUpdate);
                         },

@@ -61,7 +61,7 @@ public partial class QuickApplyViewModel : BaseViewModel<Tuple<JobDetailsModel, 
         await Task.Delay(400);
 
         // The popup result is discarded. The OK button only dismisses the message.
-        _ = (ReturnButton)await NavigationService.ShowPopupAsync<DialogViewModel>(vm => vm.DialogViewParameterModel = dialogViewParameterModel,
+        _ = (ReturnButton)await NavigationService.ShowPopupAsync<DialogViewModel>(vm => vm.Prepare(dialogViewParameterModel),
             new PopupClear { ReturnData = ReturnButton.Ok });
     }
 }

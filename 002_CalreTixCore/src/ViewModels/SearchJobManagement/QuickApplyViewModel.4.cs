@@ -6,10 +6,10 @@ using CalreTix.BusinessLogic.Models.Configuration;
 using CalreTix.BusinessLogic.Models.Document;
 using CalreTix.BusinessLogic.Models.Profile;
 using CalreTix.BusinessLogic.Models.SearchJob;
+using Consent = CalreTix.BusinessLogic.Models.Configuration.Consent;
 using CalreTix.BusinessLogic.Models.Timesheets;
 using CalreTix.BusinessLogic.Services.Interfaces;
 using CalreTix.Core.BlockModels;
-using CalreTix.Core.Constants;
 using CalreTix.Core.Helpers;
 using CalreTix.Core.Models.Parameters;
 using CalreTix.Core.Services;
@@ -55,7 +55,7 @@ namespace CalreTix.Core.ViewModels.SearchJobManagement
                     if (storageReadStatus != PermissionStatus.Granted || storageWriteStatus != PermissionStatus.Granted)
                     {
                         var message = LocalizationService.GetLocalizedString("StoragePermissionNeed");
-                        var dialogViewParameterModel = new DialogViewParameterModel(null, TypeButton.OkCancel, message);
+                        var dialogViewParameterModel = new DialogViewParameterModel(null, TypeButton.OkCancel, message, string.Empty);
                         await NavigationService.ShowPopupAsync<DialogViewModel>(viewModel =>
                         {
                             viewModel.Prepare(dialogViewParameterModel);

@@ -6,6 +6,7 @@ using CalreTix.BusinessLogic.Models.Configuration;
 using CalreTix.BusinessLogic.Models.Document;
 using CalreTix.BusinessLogic.Models.Profile;
 using CalreTix.BusinessLogic.Models.SearchJob;
+using Consent = CalreTix.BusinessLogic.Models.SearchJob.Consent;
 using CalreTix.BusinessLogic.Models.Timesheets;
 using CalreTix.Core.Enums;
 using CalreTix.Core.Models.Parameters;
@@ -495,7 +496,7 @@ namespace CalreTix.Core.ViewModels.SearchJobManagement
 
                     if (SelectIndustryLevelBlockVm.SelectedValues.Count > 0)
                     {
-                        string industryLevelVal = GetSelectedIndustryID;
+                        List<string> industryLevelVal = GetSelectedIndustryID;
                     }
 
                     if (SelectSkillLevelBlockVm.SelectedValues.Count > 0)

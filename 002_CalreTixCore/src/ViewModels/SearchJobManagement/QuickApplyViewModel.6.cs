@@ -1,3 +1,4 @@
+using CalreTix.BusinessLogic;
 using static CalreTix.BusinessLogic.Constants;
 using CalreTix.BusinessLogic.Exceptions;
 using CalreTix.BusinessLogic.Helpers;

@@ -62,7 +62,7 @@ public partial class QuickApplyViewModel : BaseViewModel<Tuple<JobDetailsModel, 
                 // The user gets an OK-only dialog. The method then exits without calling the
                 // document service.
                 var message = LocalizationService.GetLocalizedString("StoragePermissionNeed");
-                var viewParameter = new DialogViewParameterModel(null, TypeButton.Ok, message);
+                var viewParameter = new DialogViewParameterModel(null, TypeButton.Ok, message, string.Empty);
                 await NavigationService.ShowPopupAsync<DialogViewModel>((viewModel) =>
                 {
 

@@ -9,7 +9,6 @@ using CalreTix.BusinessLogic.Exceptions;
 using CalreTix.BusinessLogic.Models.Onboarding;
 using CalreTix.BusinessLogic.Models.SearchJob;
 using CalreTix.Core.BlockModels;
-using CalreTix.Core.Constants;
 using CalreTix.Core.ViewModels.Base;
 using MediaPicker = Microsoft.Maui.Media.MediaPicker;
 

@@ -1,7 +1,5 @@
 using static CalreTix.BusinessLogic.Constants;
 using CalreTix.BusinessLogic.Models.BackgroundProcess;
-using CalreTix.Core.Constants;
-using CalreTix.Core.Localization;
 using CalreTix.Core.Models;
 using CalreTix.Core.Models.Bindable;
 using CalreTix.Core.Models.Parameters;

@@ -319,7 +319,7 @@ public class PlOtherInfoLoadHandler : LoadHandler
                 catch (Exception e)
                 {
                     genericReturn.Success = false;
-                    genericReturn.Error = new HandleException(exceptionFrom: loadEventName, exception: e);
+                    genericReturn.Error = new HandleException(eventName: loadEventName, exception: e);
                 }
             
         }

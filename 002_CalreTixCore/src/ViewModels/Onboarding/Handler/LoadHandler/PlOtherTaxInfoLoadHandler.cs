@@ -333,7 +333,7 @@ public class PLOtherTaxInfoLoadHandler : LoadHandler
             catch (Exception e)
             {
                 genericReturn.Success = false;
-                genericReturn.Error = new HandleException(exceptionFrom: loadEventName, exception: e);
+                genericReturn.Error = new HandleException(eventName: loadEventName, exception: e);
             }
             
         }

@@ -35,7 +35,7 @@ public class SkillsLoadHandler : LoadHandler
                     var skill = onboardingStepBindableModel.Fields.Find(s => s.No == onboardingHandelModelParameter.FieldId);
                     // The country code is fixed, so the skills list does not depend on the
                     // worker's profile.
-                    var masterData = await _searchJobService.GetSkillsMasterdataAsync(countryId: "US");
+                    var masterData = await _searchJobService.GetSkillsMasterdataAsync("US", false, "Retain");
                     // An empty or null result leaves the dropdown's existing items and reload flag
                     // as they were.
                     if (masterData!=null && masterData.Count > 0)

@@ -69,7 +69,7 @@ public class SpainCityLoadHandler : LoadHandler
             catch (Exception e)
             {
                 genericReturn.Success = false;
-                genericReturn.Error = new HandleException(exceptionFrom: loadEventName, exception: e);
+                genericReturn.Error = new HandleException(eventName: loadEventName, exception: e);
 
             }
         }

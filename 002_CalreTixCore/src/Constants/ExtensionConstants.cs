@@ -1,0 +1,6 @@
+namespace CalreTix.Core;
+
+public static class ExtensionConstants
+{
+    public static readonly string FlagExt = BusinessLogic.Constants.FlagExt;
+}

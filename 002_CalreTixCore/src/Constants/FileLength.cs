@@ -1,0 +1,6 @@
+namespace CalreTix.Core;
+
+public static class FileLength
+{
+    public static readonly int FileLength15 = BusinessLogic.Constants.FileLength15;
+}

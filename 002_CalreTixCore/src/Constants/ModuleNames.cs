@@ -1,0 +1,6 @@
+namespace CalreTix.Core;
+
+public static class ModuleNames
+{
+    public const string Home = nameof(Home);
+}

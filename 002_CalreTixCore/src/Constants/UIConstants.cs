@@ -1,0 +1,6 @@
+namespace CalreTix.Core;
+
+public static class UIConstants
+{
+    public const string DocumentDownload = nameof(DocumentDownload);
+}

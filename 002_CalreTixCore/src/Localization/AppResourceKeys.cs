@@ -1,1 +1,0 @@
-namespace CalreTix.Core.Localization;
