@@ -1,0 +1,259 @@
+using System.Globalization;
+using CalreTix.BusinessLogic.Models.Onboarding;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+
+namespace CalreTix.Stubs.Api;
+
+/// <summary>
+/// onboarding/v3 and config/v5/OnboardingMetaData: the metadata of the country's forms, their
+/// static lists, and what the worker registered (sets of values), uploaded, and filed for the
+/// payroll tax.
+/// </summary>
+public static class Onboarding
+{
+    public static void Map(WebApplication app, Store store)
+    {
+        app.MapGet("config/v5/OnboardingMetaData", (HttpContext c) => store.Open(c, w =>
+        {
+            var setName = Api.Query(c, "SetName") ?? string.Empty;
+            var country = store.Country(Store.CountryOf(c, w));
+            return country != null && country.Metadata.TryGetValue(setName, out var metadata)
+                ? Results.Text(metadata.ToString(Formatting.None), "application/json")
+                : Api.NotFound("METADATA_NOT_FOUND", "No metadata named " + setName + ".");
+        }));
+
+        app.MapPost("onboarding/v3/staticdata", async (HttpContext c) =>
+        {
+            var request = await Api.Body<StaticDataRequest>(c);
+            return store.Open(c, w =>
+            {
+                var answer = new JObject();
+                foreach (var wanted in request?.ApiRequests ?? new List<FieldDataApiRequest>())
+                {
+                    if (wanted.FieldListApi != null && store.StaticData.TryGetValue(wanted.FieldListApi, out var list))
+                    {
+                        answer[wanted.Mappingfield ?? wanted.FieldListApi] = JArray.FromObject(list);
+                    }
+                }
+                return Results.Text(answer.ToString(Formatting.None), "application/json");
+            });
+        });
+
+        app.MapGet("onboarding/v3/registeredinfo", (HttpContext c) => store.Signed(c, w =>
+            Results.Text(JsonConvert.SerializeObject(w.RegisteredInfo), "application/json")));
+
+        app.MapPost("onboarding/v3/registeredinfo", async (HttpContext c) =>
+        {
+            var text = await Api.BodyText(c);
+            return store.Signed(c, w =>
+            {
+                JToken body;
+                try
+                {
+                    body = JToken.Parse(text);
+                }
+                catch (JsonException)
+                {
+                    return Api.Invalid("The body must be a set {Set, Values} or a list of sets.");
+                }
+                var sets = body is JArray array ? array.Children<JObject>().ToList() : body is JObject single ? new List<JObject> { single } : new List<JObject>();
+                if (sets.Count == 0 || sets.Any(s => string.IsNullOrEmpty((string)s["Set"]) || s["Values"] == null))
+                {
+                    return Api.Invalid("Each set needs Set and Values.");
+                }
+                var validateOnly = sets.Any(s => (bool?)s["ValidateOnly"] == true);
+                var saved = validateOnly ? sets.Select(s => new RegisteredSet { Set = (string)s["Set"], Values = s["Values"] }).ToList() : sets.Select(s => Register(store, w, (string)s["Set"], s["Values"])).ToList();
+                return Api.Json(new { statusCode = 200, isSuccessful = true, value = saved, error = (string)null });
+            });
+        });
+
+        app.MapGet("onboarding/v3/StartOnboarding", (HttpContext c) => store.Signed(c, w =>
+        {
+            var processId = int.Parse(store.NewId(), CultureInfo.InvariantCulture);
+            Register(store, w, "OnboardingProcessId", processId);
+            return Api.Json(new StartOnboardingResponse { OnboardingProcessId = processId });
+        }));
+
+        app.MapPost("onboarding/v3/endonboarding", async (HttpContext c) =>
+        {
+            var request = await Api.Body<EndOnboardingRequest>(c);
+            return store.Signed(c, w =>
+            {
+                var processId = w.RegisteredInfo.FirstOrDefault(s => s.Set == "OnboardingProcessId")?.Values;
+                if (request == null || processId == null || (int)processId != request.OnboardingProcessId)
+                {
+                    return Api.Invalid("No onboarding was started with this process id.");
+                }
+                Register(store, w, "OnboardingStatus", JObject.FromObject(new { statusId = 2, description = "Submitted", onboardingAllowed = false, rectificationAllowed = true }));
+                if (w.Profile?.OnboardingStatus != null)
+                {
+                    w.Profile.OnboardingStatus.StatusId = "2";
+                    w.Profile.OnboardingStatus.Description = "Submitted";
+                    w.Profile.OnboardingStatus.OnboardingEnabled = false;
+                    w.Profile.OnboardingStatus.RectificationEnabled = true;
+                }
+                return Api.Ok();
+            });
+        });
+
+        app.MapPost("onboarding/v3/uploadonboarding", async (HttpContext c) =>
+        {
+            var request = await Api.Body<UploadOnboardingRequest>(c);
+            return store.Signed(c, w =>
+            {
+                if (string.IsNullOrEmpty(request?.Content))
+                {
+                    return Api.Invalid("content is required.");
+                }
+                var id = store.NewId();
+                w.Files[id] = new StoredFile { Name = "onboarding-" + request.TypeDocId + request.FileExtension, Content = request.Content };
+                return Api.Text(id);
+            });
+        });
+
+        app.MapGet("onboarding/v3/downloadonboarding", (HttpContext c) => store.Signed(c, w =>
+        {
+            var id = Api.Query(c, "fileID") ?? string.Empty;
+            if (!w.Files.TryGetValue(id, out var file))
+            {
+                return Api.NotFound("FILE_NOT_FOUND", "No such file.");
+            }
+            var bytes = Convert.FromBase64String(file.Content);
+            return Api.Json(new DownloadOnboardingResponse { PathDoc = file.Name, FileExtension = Path.GetExtension(file.Name), FileSize = bytes.Length, Content = bytes });
+        }));
+
+        app.MapGet("onboarding/v3/Addresshistory", (HttpContext c) => store.Signed(c, w => Api.Json(w.AddressHistory)));
+
+        app.MapPost("onboarding/v3/SaveAddress", async (HttpContext c) =>
+        {
+            var request = await Api.Body<JObject>(c);
+            return store.Signed(c, w =>
+            {
+                if (request?["Values"] is not JObject values)
+                {
+                    return Api.Invalid("Values are required.");
+                }
+                var id = store.NewId();
+                w.AddressHistory[id] = values;
+                return Api.Text(JsonConvert.SerializeObject(new { Id = id }));
+            });
+        });
+
+        app.MapPost("onboarding/v3/registerdocument", async (HttpContext c) =>
+        {
+            var request = await Api.Body<JObject>(c);
+            return store.Signed(c, w =>
+            {
+                if (request?["Values"] is not JObject values)
+                {
+                    return Api.Invalid("Values are required.");
+                }
+                var form = new PayrollTaxForm { Id = store.NewId(), Values = values };
+                w.PayrollTax.Add(form);
+                return Api.Text(JsonConvert.SerializeObject(new { form.Id }));
+            });
+        });
+
+        app.MapGet("onboarding/v3/generatedocument", (HttpContext c) => store.Signed(c, w =>
+        {
+            var form = w.PayrollTax.FirstOrDefault(f => f.Id == Api.Query(c, "PayrollTaxId"));
+            if (form == null)
+            {
+                return Api.NotFound("PAYROLLTAX_NOT_FOUND", "No such payroll tax form.");
+            }
+            form.Generated = true;
+            w.Files[form.Id] = new StoredFile { Name = "payrolltax-" + form.Id + ".pdf", Content = Convert.ToBase64String(store.PayslipPdf) };
+            return Api.Text(JsonConvert.SerializeObject(new { form.Id, Status = "Generated" }));
+        }));
+
+        app.MapGet("onboarding/v3/approvedocument", (HttpContext c) => store.Signed(c, w =>
+        {
+            var form = w.PayrollTax.FirstOrDefault(f => f.Id == Api.Query(c, "PayrollTaxId"));
+            if (form == null)
+            {
+                return Api.NotFound("PAYROLLTAX_NOT_FOUND", "No such payroll tax form.");
+            }
+            if (!form.Generated)
+            {
+                return Api.Error(400, "DOCUMENT_NOT_GENERATED", "The form was not generated yet.");
+            }
+            form.Approved = true;
+            if (form.Values["-6"]?.Type == JTokenType.Boolean && (bool)form.Values["-6"])
+            {
+                AddSalaryRow(store, w, true);
+            }
+            if (w.Profile?.OnboardingStatus?.StatusId == "R20")
+            {
+                w.Profile.OnboardingStatus.StatusId = "R30";
+                w.Profile.OnboardingStatus.OnboardingEnabled = false;
+            }
+            return Api.Text(JsonConvert.SerializeObject(new { form.Id, Status = "Approved" }));
+        }));
+
+        app.MapPost("onboarding/v3/registersalarydata", async (HttpContext c) =>
+        {
+            var request = await Api.Body<JObject>(c);
+            return store.Signed(c, w =>
+            {
+                if (request?["Values"] is not JObject values)
+                {
+                    return Api.Invalid("Values are required.");
+                }
+                var id = store.NewId();
+                w.SalaryData[id] = values;
+                return Api.Text(JsonConvert.SerializeObject(new { Id = id }));
+            });
+        });
+
+        app.MapGet("onboarding/v3/salarydata", (HttpContext c) => store.Signed(c, w => Api.Json(w.SalaryData)));
+
+        app.MapDelete("onboarding/v3/DeleteEmergencyContact", (HttpContext c) => store.Signed(c, w =>
+        {
+            var id = Api.Query(c, "id");
+            var contact = w.RegisteredInfo.Select(s => s.Values).OfType<JObject>()
+                .SelectMany(v => v.Properties()).Select(p => p.Value).OfType<JArray>()
+                .SelectMany(a => a.Children<JObject>())
+                .FirstOrDefault(o => o["2"] != null && o["2"].ToString() == id);
+            if (contact == null)
+            {
+                return Api.NotFound("CONTACT_NOT_FOUND", "No such emergency contact.");
+            }
+            contact.Remove();
+            return Api.Text(JsonConvert.SerializeObject(new { Id = id, Status = "Deleted" }));
+        }));
+    }
+
+    /// <summary>
+    /// Stores the values of a set: an object is merged into the stored one (lists replaced), any
+    /// other value replaces it.
+    /// </summary>
+    private static RegisteredSet Register(Store store, Worker w, string set, JToken values)
+    {
+        var existing = w.RegisteredInfo.FirstOrDefault(s => s.Set == set);
+        if (existing == null)
+        {
+            existing = new RegisteredSet { Set = set, Id = store.NewId(), Values = values.DeepClone() };
+            w.RegisteredInfo.Add(existing);
+        }
+        else if (existing.Values is JObject stored && values is JObject changes)
+        {
+            stored.Merge(changes, new JsonMergeSettings { MergeArrayHandling = MergeArrayHandling.Replace, MergeNullValueHandling = MergeNullValueHandling.Merge });
+        }
+        else
+        {
+            existing.Values = values.DeepClone();
+        }
+        return existing;
+    }
+
+    private static void AddSalaryRow(Store store, Worker w, bool registered)
+    {
+        w.SalaryData[store.NewId()] = new JObject
+        {
+            ["60"] = "LHK",
+            ["100"] = registered,
+            ["40"] = DateTime.Now.ToString("yyyy-MM-ddTHH:mm:ss", CultureInfo.InvariantCulture),
+        };
+    }
+}
