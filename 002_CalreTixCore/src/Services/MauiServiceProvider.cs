@@ -11,7 +11,7 @@ namespace CalreTix.Core.Services
 #elif IOS || MACCATALYST
                 MauiUIApplicationDelegate.Current.Services;
 #else
-            null;
+            IPlatformApplication.Current?.Services;
 #endif
     }
 }
