@@ -90,7 +90,9 @@ public static class MauiProgram
 
         services.AddSingleton<IThemes, Themes>();
         services.AddSingleton<IColors, Services.Colors>();
-        services.AddSingleton<ISecureStorage, SecureStorageService>();
+        // The platform's secure storage itself: MAUI makes the ISecureStorage it finds here the
+        // platform's default, so SecureStorageService, which reads that default, can't stand here.
+        services.AddSingleton<ISecureStorage>(_ => SecureStorage.Default);
         services.AddSingleton<IDataBaseService, DataBaseService>();
         services.AddSingleton<ISqLiteService, SqLiteService>();
         services.AddSingleton<ICacheService, CacheService>();

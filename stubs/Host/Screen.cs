@@ -1,0 +1,150 @@
+// Stands in for the phone's screen (see Phone.cs): what is on top (the open popup, else the
+// current page), shown as its view model's values and commands, and the taps and typing that
+// reach that view model.
+using System.Collections;
+using System.Reflection;
+using System.Text;
+using System.Windows.Input;
+using CalreTix.Core.ViewModels.Base;
+using CommunityToolkit.Maui;
+
+namespace CalreTix.Stubs.Host;
+
+public class Screen(Phone phone)
+{
+    /// <summary>
+    /// The open popup's view model, else the current page's.
+    /// </summary>
+    public object ViewModel => PopupService.OpenPopups.LastOrDefault()?.BindingContext ?? Shell.Current?.CurrentPage?.BindingContext;
+
+    /// <summary>
+    /// Waits until the app has stopped moving: the same screen, not busy, for a moment.
+    /// </summary>
+    public async Task SettleAsync(int timeoutMilliseconds = 15000)
+    {
+        var quietSince = DateTime.Now;
+        var last = ViewModel;
+        for (var waited = 0; waited < timeoutMilliseconds; waited += 100)
+        {
+            await Task.Delay(100);
+            if (!ReferenceEquals(ViewModel, last) || ViewModel is BaseViewModel { IsBusy: true })
+            {
+                last = ViewModel;
+                quietSince = DateTime.Now;
+            }
+            else if (DateTime.Now - quietSince > TimeSpan.FromMilliseconds(700))
+            {
+                return;
+            }
+        }
+    }
+
+    public string Describe()
+    {
+        var viewModel = ViewModel;
+        if (viewModel is null)
+        {
+            return "[no screen]";
+        }
+        var text = new StringBuilder($"== {viewModel.GetType().Name}{(PopupService.OpenPopups.Count > 0 ? " (popup)" : string.Empty)}\n");
+        var commands = new List<string>();
+        foreach (var property in Properties(viewModel))
+        {
+            object value;
+            try
+            {
+                value = property.GetValue(viewModel);
+            }
+            catch
+            {
+                continue;
+            }
+            if (value is ICommand)
+            {
+                commands.Add(property.Name);
+            }
+            else if (value is string or bool or int or long or double or decimal or DateTime or Enum && !Equals(value, string.Empty))
+            {
+                text.Append($"  {property.Name} = {Shorten(value.ToString())}\n");
+            }
+            else if (value is IEnumerable items and not string)
+            {
+                var list = items.Cast<object>().ToList();
+                if (list.Count > 0)
+                {
+                    text.Append($"  {property.Name}: {list.Count} item(s)\n");
+                    for (var index = 0; index < list.Count && index < 10; index++)
+                    {
+                        text.Append($"    [{index}] {Summary(list[index])}\n");
+                    }
+                }
+            }
+        }
+        text.Append($"  commands: {string.Join(", ", commands)}");
+        return text.ToString();
+    }
+
+    public void Set(string name, string value)
+    {
+        var property = ViewModel.GetType().GetProperty(name) ?? throw new ArgumentException($"No property {name}.");
+        property.SetValue(ViewModel, Argument(value, property.PropertyType));
+    }
+
+    public void Run(string name, string argument)
+    {
+        var command = ViewModel.GetType().GetProperty(name)?.GetValue(ViewModel) as ICommand ?? throw new ArgumentException($"No command {name}.");
+        var parameterType = command.GetType().IsGenericType ? command.GetType().GetGenericArguments()[0] : typeof(object);
+        command.Execute(argument is not null ? Argument(argument, parameterType) : parameterType.IsValueType ? Activator.CreateInstance(parameterType) : null);
+    }
+
+    /// <summary>
+    /// The back button of the phone: the open popup's view model closes it, else the page's.
+    /// </summary>
+    public void Back()
+    {
+        if (ViewModel is BaseViewModel viewModel && PopupService.OpenPopups.Count > 0)
+        {
+            viewModel.IsClosePopup = true;
+        }
+        else
+        {
+            Shell.Current.SendBackButtonPressed();
+        }
+    }
+
+    private object Argument(string text, Type type)
+    {
+        if (text.StartsWith('@'))
+        {
+            var path = text[1..].Split('[', ']');
+            var value = ViewModel.GetType().GetProperty(path[0])?.GetValue(ViewModel) ?? throw new ArgumentException($"No property {path[0]}.");
+            return path.Length > 1 ? ((IEnumerable)value).Cast<object>().ElementAt(int.Parse(path[1])) : value;
+        }
+        var target = Nullable.GetUnderlyingType(type) ?? type;
+        return target == typeof(object) || target == typeof(string) ? text
+            : target.IsEnum ? Enum.Parse(target, text)
+            : Convert.ChangeType(text, target, System.Globalization.CultureInfo.InvariantCulture);
+    }
+
+    private static IEnumerable<PropertyInfo> Properties(object viewModel)
+        => viewModel.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance)
+            .Where(p => p.GetIndexParameters().Length == 0 && (p.DeclaringType != typeof(BaseViewModel) || p.Name is "CloseCommand" or "IsBusy"))
+            .OrderBy(p => p.Name);
+
+    private static string Shorten(string text) => text.Length > 40 ? text[..40] + "…" : text;
+
+    private static string Summary(object item)
+    {
+        if (item is null or string or ValueType)
+        {
+            return item?.ToString() ?? "null";
+        }
+        var values = item.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance)
+            .Where(p => p.GetIndexParameters().Length == 0 && (p.PropertyType == typeof(string) || p.PropertyType.IsValueType))
+            .Select(p => { try { return (p.Name, Value: p.GetValue(item)); } catch { return (p.Name, Value: null); } })
+            .Where(p => p.Value is not null and not false && !Equals(p.Value, string.Empty) && !Equals(p.Value, 0))
+            .Take(4)
+            .Select(p => $"{p.Name}={Shorten(p.Value.ToString())}");
+        return $"{item.GetType().Name} {string.Join(", ", values)}";
+    }
+}
