@@ -26,6 +26,8 @@ public static class Device
     public static void Install(string folder)
     {
         Directory.CreateDirectory(folder);
+        // The app's local application data (its database) is the phone's too.
+        Environment.SetEnvironmentVariable("XDG_DATA_HOME", folder);
         Hook(typeof(Preferences), new KeyValueStore(Path.Combine(folder, "preferences.json")));
         Hook(typeof(SecureStorage), new KeyValueStore(Path.Combine(folder, "securestorage.json")));
         Hook(typeof(FileSystem), new DeviceFileSystem(folder));

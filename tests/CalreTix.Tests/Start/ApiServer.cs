@@ -1,0 +1,56 @@
+using System.Diagnostics;
+using System.Net;
+using System.Net.Sockets;
+
+namespace CalreTix.Tests.Start;
+
+/// <summary>
+/// The API stand-in (stubs/Api), started beside the tests on a free loopback port; the app's REST
+/// client is pointed at it through CALRETIX_API_URL.
+/// </summary>
+public sealed class ApiServer : IDisposable
+{
+    private readonly Process _process;
+
+    public ApiServer()
+    {
+        var listener = new TcpListener(IPAddress.Loopback, 0);
+        listener.Start();
+        Url = $"http://127.0.0.1:{((IPEndPoint)listener.LocalEndpoint).Port}/";
+        listener.Stop();
+        Environment.SetEnvironmentVariable("CALRETIX_API_URL", Url);
+
+        var testOutput = AppContext.BaseDirectory;
+        var root = testOutput[..testOutput.IndexOf("/tests/", StringComparison.Ordinal)];
+        var configuration = new DirectoryInfo(testOutput.TrimEnd(Path.DirectorySeparatorChar)).Parent!.Name;
+        var api = Path.Combine(root, "stubs", "Api", "bin", configuration, "net10.0", "CalreTix.Stubs.Api.dll");
+        _process = Process.Start(new ProcessStartInfo("dotnet", api)
+        {
+            Environment = { ["CALRETIX_API_URL"] = Url },
+            RedirectStandardOutput = true,
+            RedirectStandardError = true,
+            WorkingDirectory = Path.GetDirectoryName(api)
+        })!;
+        using var client = new HttpClient();
+        for (var tries = 0; ; tries++)
+        {
+            try
+            {
+                client.GetAsync(Url + "config/v5/AppCountries?appVersion=6.0.0").Result.EnsureSuccessStatusCode();
+                return;
+            }
+            catch when (tries < 100)
+            {
+                Thread.Sleep(200);
+            }
+        }
+    }
+
+    public string Url { get; }
+
+    public void Dispose()
+    {
+        _process.Kill(true);
+        _process.Dispose();
+    }
+}
