@@ -19,7 +19,7 @@ public class StartTests(ApiServer api)
         var folder = Directory.CreateTempSubdirectory("phone").FullName;
         var screen = new Screen(Phone.Start(folder));
 
-        await screen.SettleAsync();
+        await Until(() => screen.ViewModel is CountrySelectionViewModel { CountryList.Count: > 0 });
 
         var countrySelection = Assert.IsType<CountrySelectionViewModel>(screen.ViewModel);
         Assert.True(File.Exists(Path.Combine(folder, "data_encrypted.db3")));
@@ -41,6 +41,17 @@ public class StartTests(ApiServer api)
 
         Assert.Equal("dismissed", await answer.WaitAsync(TimeSpan.FromSeconds(10)));
         Assert.Same(page, screen.ViewModel);
+    }
+
+    /// <summary>
+    /// Waits for the app to reach a state, as a user would look at the screen until it does.
+    /// </summary>
+    public static async Task Until(Func<bool> condition, int seconds = 30)
+    {
+        for (var waited = 0; !condition() && waited < seconds * 10; waited++)
+        {
+            await Task.Delay(100);
+        }
     }
 }
 
