@@ -33,6 +33,7 @@ public class Phone : IPlatformApplication
     {
         DispatcherProvider.SetCurrent(new PhoneDispatcherProvider());
         Device.Install(folder);
+        PermissionPrompts.Install();
         var phone = new Phone(MauiProgram.CreateMauiApp(services => AddPlatformServices(services, folder)).Services);
         IPlatformApplication.Current = phone;
         var context = new MauiContext(phone.Services);
