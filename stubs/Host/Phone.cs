@@ -55,7 +55,7 @@ public class Phone : IPlatformApplication
         services.AddSingleton<INotificationService, NotificationService>();
         services.AddSingleton<IFaceAndBiometric, FaceAndBiometric>();
         services.AddSingleton<IAzureB2CParentWindowService, ParentWindowService>();
-        services.AddSingleton<IAzureB2CPublicClientService, SignIn>();
+        services.AddSingleton<IAzureB2CPublicClientService>(new SignIn(folder));
     }
 
     /// <summary>
