@@ -272,11 +272,11 @@ namespace CalreTix.Core.BlockModels
                                         {
                                             if (DynamicCardViewBlockVm.SubText2.ToLower() == "true")
                                             {
-                                                DynamicCardViewBlockVm.SubText2 = LocalizationService.GetLocalizedString(AppResources.Yes);
+                                                DynamicCardViewBlockVm.SubText2 = LocalizationService.GetLocalizedString(nameof(AppResources.Yes));
                                             }
                                             else if (DynamicCardViewBlockVm.SubText2.ToLower() == "false")
                                             {
-                                                DynamicCardViewBlockVm.SubText2 = LocalizationService.GetLocalizedString(AppResources.No);
+                                                DynamicCardViewBlockVm.SubText2 = LocalizationService.GetLocalizedString(nameof(AppResources.No));
                                             }
                                         }
                                     }

@@ -1076,7 +1076,7 @@ public abstract partial class BaseViewModel : ObservableObject, IViewModel, IQue
             }
             else if (httpException.HttpCode == HttpStatusCode.InternalServerError)
             {
-                await ShowAlert(LocalizationService.GetLocalizedString("AlertError"), LocalizationService.GetLocalizedString(AppResources.TypeSomething));
+                await ShowAlert(LocalizationService.GetLocalizedString("AlertError"), LocalizationService.GetLocalizedString(nameof(AppResources.TypeSomething)));
                 Logger.LogException(httpException);
                 registrationReturn.IsSuccess = false;
                 registrationReturn.ShouldDelete = false;

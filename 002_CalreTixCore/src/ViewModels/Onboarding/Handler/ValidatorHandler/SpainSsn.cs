@@ -34,17 +34,17 @@ public class SpainSsn : ValidatorHandler
                 double.TryParse(currentControlData.Text, out checkDoubleValue);
                 if (currentControlData.Text.Length < 12)
                 {
-                    currentControlData.Error = _localizationService.GetLocalizedString(AppResources.lblSSNValidationError);
+                    currentControlData.Error = _localizationService.GetLocalizedString(nameof(AppResources.lblSSNValidationError));
                     return false;
                 }
                 else if (checkDoubleValue <= 0)
                 {
-                    currentControlData.Error = _localizationService.GetLocalizedString(AppResources.lblSSNValidationError);
+                    currentControlData.Error = _localizationService.GetLocalizedString(nameof(AppResources.lblSSNValidationError));
                     isValid = false;
                 }
                 if (!ValidateSSN(currentControlData.Text))
                 {
-                    currentControlData.Error = _localizationService.GetLocalizedString(AppResources.lblSSNValidationError);
+                    currentControlData.Error = _localizationService.GetLocalizedString(nameof(AppResources.lblSSNValidationError));
                     return false;
                 }
             }
