@@ -1111,10 +1111,6 @@ namespace CalreTix.BusinessLogic
             TwoDetails = 5
         }
 
-        /// <summary>
-        /// The number is the control's identity when cast from int, so new types go at the end and
-        /// existing numbers must not move.
-        /// </summary>
         public static class Common
         {
             public const string Unknown = UserTypeStatus.UnknownUserType;
@@ -1127,6 +1123,15 @@ namespace CalreTix.BusinessLogic
             public const int HolidayMenuType = 23;
         }
 
+        /// <summary>
+        /// The number is the control's identity when cast from int, so new types go at the end and
+        /// existing numbers must not move.
+        /// Each screen spells the field types of the metadata in its own dialect (the popups
+        /// TEXT_BOX, the onboarding form InputText, the profile DECIMAL, the step windows Textbox):
+        /// a name is an alias of its control kind's number, so the block model one switch creates
+        /// for a field is the one another switch casts it to, and no switch names one kind twice.
+        /// ToString of a kind gives one of its names, not necessarily the one written.
+        /// </summary>
         public enum ControlTypes
         {
             Hidden = 0,
@@ -1175,165 +1180,165 @@ namespace CalreTix.BusinessLogic
 
             ZipCode = 22,
 
-            AUTOSUGGESTIONS = 23,
+            AUTOSUGGESTIONS = Option,
 
-            AddCardButton = 24,
+            AddCardButton = Cardview,
 
-            ArrayField = 25,
+            ArrayField = HiddenArray,
 
             ArrayFieldWindow = 26,
 
-            Autocomplete = 27,
+            Autocomplete = Option,
 
-            BUTTON = 28,
+            BUTTON = Button,
 
-            ButtonListBox = 29,
+            ButtonListBox = RadioGroup,
 
-            CHECKBOX = 30,
+            CHECKBOX = Checkbox,
 
-            CHECK_BOX = 31,
+            CHECK_BOX = Checkbox,
 
-            CONTACTPICKER = 32,
+            CONTACTPICKER = ContactList,
 
-            CONTACT_PICKER = 33,
+            CONTACT_PICKER = ContactList,
 
-            Calendar = 34,
+            Calendar = Date,
 
-            Calender = 35,
+            Calender = Date,
 
-            CardView = 36,
+            CardView = Cardview,
 
-            CardViewChips = 37,
+            CardViewChips = RadioGroup,
 
-            CarretDownIcon = 38,
+            CarretDownIcon = DIVIDER,
 
-            CheckBox = 39,
+            CheckBox = Checkbox,
 
-            CheckboxButton = 40,
+            CheckboxButton = Checkbox,
 
-            ContactListBox = 41,
+            ContactListBox = ContactList,
 
-            ContactPicker = 42,
+            ContactPicker = ContactList,
 
             CustomCardView = 43,
 
-            DATEPICKER = 44,
+            DATEPICKER = Date,
 
-            DATE_PICKER = 45,
+            DATE_PICKER = Date,
 
-            DECIMAL = 46,
+            DECIMAL = Numeric,
 
             DIVIDER = 47,
 
-            DROPDOWN = 48,
+            DROPDOWN = Option,
 
-            DYNAMIC_CARDVIEW = 49,
+            DYNAMIC_CARDVIEW = SkillSelect,
 
-            DYNAMIC_CARD_VIEW_LIST = 50,
+            DYNAMIC_CARD_VIEW_LIST = Cardview,
 
-            DYNAMIC_LABEL = 51,
+            DYNAMIC_LABEL = Divider,
 
             DashedBorderButton = 52,
 
-            DatePicker = 53,
+            DatePicker = Date,
 
-            DateTime = 54,
+            DateTime = Date,
 
-            Datepicker = 55,
+            Datepicker = Date,
 
-            DividerView = 56,
+            DividerView = DIVIDER,
 
-            Dropdown = 57,
+            Dropdown = Option,
 
-            DynamicCardView = 58,
+            DynamicCardView = Cardview,
 
-            DynamicLabel = 59,
+            DynamicLabel = MIVAREX_LABEL,
 
-            EditText = 60,
+            EditText = Text,
 
-            Entry = 61,
+            Entry = Text,
 
-            FILE_UPLOAD = 62,
+            FILE_UPLOAD = Upload,
 
-            FilePicker = 63,
+            FilePicker = Upload,
 
-            FileUploadButton = 64,
+            FileUploadButton = Button,
 
-            HORIZONTALLABEL = 65,
+            HORIZONTALLABEL = Divider,
 
             Header = 66,
 
-            Image = 67,
+            Image = LABEL,
 
-            Information = 68,
+            Information = Numeric,
 
-            Input = 69,
+            Input = Text,
 
-            InputButton = 70,
+            InputButton = Button,
 
-            InputFocus = 71,
+            InputFocus = Numeric,
 
-            InputText = 72,
+            InputText = Text,
 
             LABEL = 73,
 
-            LabelDetail = 74,
+            LabelDetail = Divider,
 
-            LabelText = 75,
+            LabelText = LABEL,
 
-            MIVAREXButtonControl = 76,
+            MIVAREXButtonControl = Button,
 
             MIVAREX_LABEL = 77,
 
             MessageBox = 78,
 
-            NONE = 79,
+            NONE = Hidden,
 
-            NUMERIC_FIELD = 80,
+            NUMERIC_FIELD = Numeric,
 
-            NumberRange = 81,
+            NumberRange = Numeric,
 
-            PhoneNumber = 82,
+            PhoneNumber = ContactList,
 
-            ProgressLine = 83,
+            ProgressLine = DIVIDER,
 
-            PtDropdownList = 84,
+            PtDropdownList = RadioGroup,
 
-            RADIO = 85,
+            RADIO = RadioGroup,
 
-            RADIOBUTTON = 86,
+            RADIOBUTTON = RadioGroup,
 
             RADIO_COLLECTION = 87,
 
-            REPEATER = 88,
+            REPEATER = Cardview,
 
-            RadioButton = 89,
+            RadioButton = RadioGroup,
 
-            SEARCH_CONSENT = 90,
+            SEARCH_CONSENT = CheckboxWithLink,
 
-            SearchConsent = 91,
+            SearchConsent = CheckboxWithLink,
 
-            SecuredTextBox = 92,
+            SecuredTextBox = MaskedText,
 
-            SelectButton = 93,
+            SelectButton = RadioGroup,
 
-            SelectionView = 94,
+            SelectionView = SkillSelect,
 
-            StaticTextbox = 95,
+            StaticTextbox = Divider,
 
-            TEXT_BOX = 96,
+            TEXT_BOX = Text,
 
             TITLE = 97,
 
-            TextView = 98,
+            TextView = LABEL,
 
-            Textbox = 99,
+            Textbox = Text,
 
-            UploadButton = 100,
+            UploadButton = Upload,
 
             Validator = 101,
 
-            ZIPCODE = 102
+            ZIPCODE = ZipCode
         }
 
         public static class Country
