@@ -40,8 +40,6 @@ public class CreateTimesheetPopup : BasePopup
     }
 }
 
-public class DefaultPopup : BasePopup;
-
 public class GenericErrorPopup : BasePopup;
 
 public class JobAlertPopup : BasePopup;
