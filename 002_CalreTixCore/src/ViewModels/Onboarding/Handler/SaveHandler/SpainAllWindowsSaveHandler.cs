@@ -333,6 +333,7 @@ namespace CalreTix.Core.ViewModels.Onboarding.Handler.SaveHandler
                     {
                         case ControlTypes.Label:
                             break;
+                        case ControlTypes.Datepicker:
                         case ControlTypes.Entry:
                             value = field.Text;
                             break;
