@@ -1,0 +1,165 @@
+using CalreTix.BusinessLogic.Services.Interfaces;
+using CalreTix.Core.BlockModels;
+using CalreTix.Core.Models.Bindable;
+using CalreTix.Core.ViewModels;
+using CalreTix.Core.ViewModels.Notifications;
+using CalreTix.Core.ViewModels.Onboarding;
+using CalreTix.Core.ViewModels.Payslips;
+using CalreTix.Core.ViewModels.PinManagement;
+using CalreTix.Core.ViewModels.Profile;
+using CalreTix.Stubs.Host;
+using CalreTix.Tests.Start;
+using Microsoft.Extensions.DependencyInjection;
+using static CalreTix.Tests.Start.StartTests;
+
+namespace CalreTix.Tests.Forms;
+
+/// <summary>
+/// The forms the app builds from the API's metadata, filled in as the user types and taps on the
+/// phone (a field's value is what its view binds).
+/// </summary>
+[Collection(nameof(PhoneCollection))]
+public class FormsTests(ApiServer api)
+{
+    private const int Netherlands = 1, Poland = 2, Spain = 3;
+
+    [Theory]
+    [InlineData(Netherlands)]
+    [InlineData(Spain)]
+    public async Task Signing_in_asks_the_additional_information_and_goes_on_to_the_pin(int country)
+    {
+        var (_, screen) = await SignIn(country);
+
+        var popup = Assert.IsType<DefaultPopupViewModel>(screen.ViewModel);
+        Assert.Contains(popup.PopupStepData.Fields, field => field is MivarexTextboxBlockModel);
+        await AnswerAdditionalInformation(screen);
+        Assert.IsType<PinSetViewModel>(screen.ViewModel);
+    }
+
+    [Fact]
+    public async Task The_spanish_onboarding_is_filled_window_by_window_and_submitted()
+    {
+        var (phone, screen) = await Dashboard(Spain);
+        screen.Run("NavigateToOnboardingCommand", null);
+        await Until(() => screen.ViewModel is OnboardingFormViewModel { Steps.Count: > 0, IsBusy: false });
+        ((OnboardingFormViewModel)screen.ViewModel).Steps[0].ItemTappedCommand.Execute(null);
+        await Until(() => screen.ViewModel is OnboardingStepViewModel { IsBusy: false });
+        var steps = (OnboardingStepViewModel)screen.ViewModel;
+
+        Field(steps, 91).Text = "281234567840";
+        Field(steps, 92).Text = "ES9121000418450200051332";
+        ((MivarexDatePickerBlockModel)Field(steps, 93)).SelectedDate = new DateTime(1990, 12, 25);
+        await Next(screen, steps, 2);
+        Field(steps, 101).Text = "Calle Mayor 1";
+        Field(steps, 103).Text = "28013";
+        await Next(screen, steps, 3);
+        var familySituation = (MivarexRadioButtonGroupBlockModel)Field(steps, 121);
+        familySituation.RadioButtonClickCommand.Execute(familySituation.StaticData[0]);
+        screen.Run(nameof(steps.NextButtonClickedCommand), null);
+        await Until(() => screen.ViewModel is DefaultPopupViewModel);
+        screen.Run(nameof(DefaultPopupViewModel.SubmitCommand), null);
+        foreach (var message in new[] { "OnboardingSubmitConfirmation", "OnboardingSubmissionMessage" })
+        {
+            await Until(() => screen.ViewModel is DialogViewModel dialog && dialog.MessageDetails == message);
+            screen.Run(nameof(DialogViewModel.SubmitMoreCommand), null);
+        }
+
+        await Until(() => screen.ViewModel is DashboardViewModel);
+        var onboarding = phone.Services.GetRequiredService<IOnboardingService>();
+        await onboarding.GetRegisteredInfo();
+        Assert.Equal(new DateTime(1990, 12, 25), DateTime.Parse(await onboarding.GetValue("onboardingData/GeneralData", "BirthDate")));
+        Assert.Equal("1", await onboarding.GetValue("onboardingData/FamilySituation", "FamilySituationId"));
+    }
+
+    [Theory]
+    [InlineData(Netherlands, "Daan")]
+    [InlineData(Poland, "+48 600 100 200")]
+    public async Task My_information_shows_the_fields_of_a_window(int country, string firstValue)
+    {
+        var (_, screen) = await Dashboard(country);
+        screen.Run("GotoSelmeTecCommand", null);
+        await Until(() => screen.ViewModel is SelmeTecViewModel);
+        screen.Run("NavigateToUserProfileCommand", null);
+        await Until(() => screen.ViewModel is ProfileViewModel { Steps.Count: > 0, IsBusy: false });
+
+        ((ProfileViewModel)screen.ViewModel).Steps[0].ItemTappedCommand.Execute(null);
+        await Until(() => screen.ViewModel is OnboardingStepViewModel { IsBusy: false });
+        var fields = ((OnboardingStepViewModel)screen.ViewModel).BaseWindowItemSource[0].Fields;
+        Assert.Equal(firstValue, fields[0].Text);
+        Assert.All(fields, field => Assert.NotEqual(typeof(BaseBlockModel), field.GetType()));
+    }
+
+    [Fact]
+    public async Task An_advance_payment_is_requested_on_its_form()
+    {
+        var (_, screen) = await Dashboard(Spain);
+        screen.Run("NavigateToPayslipsCommand", null);
+        await Until(() => screen.ViewModel is PayslipsViewModel { IsBusy: false });
+        screen.Run("AdvancePaymentsCommand", null);
+        await Until(() => screen.ViewModel is AdvancePaymentsViewModel { MaximumAdvanceRequestAmount: > 0, IsBusy: false });
+        var payments = (AdvancePaymentsViewModel)screen.ViewModel;
+        screen.Run(nameof(payments.NavigateToAddRequestCommand), null);
+        await Until(() => screen.ViewModel is DefaultPopupViewModel { PopupStepData: not null, IsBusy: false });
+
+        var form = (DefaultPopupViewModel)screen.ViewModel;
+        Assert.IsType<DynamicLabelBlockModel>(form.PopupStepData.Fields[0]);
+        form.PopupStepData.Fields.Single(field => field.MappingField == "AdvancePaymentAmount").Text = "100";
+        screen.Run(nameof(form.SubmitCommand), null);
+        await Until(() => payments.IsAnyPending);
+        Assert.True(payments.IsAnyPending);
+    }
+
+    private static async Task<(Phone, Screen)> SignIn(int country)
+    {
+        var phone = Phone.Start(Directory.CreateTempSubdirectory("phone").FullName);
+        var screen = new Screen(phone);
+        await Until(() => screen.ViewModel is CountrySelectionViewModel { CountryList.Count: > 0 });
+        screen.Run("CountrySelectionCommand", $"@CountryList[{country}]");
+        screen.Run("ContinueCommand", null);
+        await Until(() => screen.ViewModel is LoginViewModel);
+        screen.Run("SignInCommand", null);
+        await Until(() => screen.ViewModel is DefaultPopupViewModel { IsBusy: false, PopupStepData: not null } or PinSetViewModel);
+        await screen.SettleAsync();
+        return (phone, screen);
+    }
+
+    /// <summary>
+    /// Types into the sign-in popup's text fields, ticks its consents and submits it.
+    /// </summary>
+    private static async Task AnswerAdditionalInformation(Screen screen)
+    {
+        foreach (var field in ((DefaultPopupViewModel)screen.ViewModel).PopupStepData.Fields)
+        {
+            if (field is MivarexTextboxBlockModel text) text.Text = "1015EA";
+            if (field is SearchConsentBlockModel consent) consent.CheckedChangedCommand.Execute(true);
+        }
+        screen.Run(nameof(DefaultPopupViewModel.SubmitCommand), null);
+        await Until(() => screen.ViewModel is PinSetViewModel);
+    }
+
+    private static async Task<(Phone, Screen)> Dashboard(int country)
+    {
+        var (phone, screen) = await SignIn(country);
+        if (screen.ViewModel is DefaultPopupViewModel)
+        {
+            await AnswerAdditionalInformation(screen);
+        }
+        screen.Set(nameof(PinSetViewModel.PinCode), "12345");
+        screen.Run(nameof(PinSetViewModel.ConfirmCommand), "12345");
+        screen.Run(nameof(PinSetViewModel.ConfirmButtonCommand), null);
+        await Until(() => screen.ViewModel is SetupDoneViewModel);
+        screen.Run(nameof(SetupDoneViewModel.GetStartedCommand), null);
+        await Until(() => screen.ViewModel is DashboardViewModel { IsBusy: false });
+        await screen.SettleAsync();
+        return (phone, screen);
+    }
+
+    private static BaseBlockModel Field(OnboardingStepViewModel steps, int number)
+        => steps.BaseWindowItemSource.SelectMany(step => step.Fields).Single(field => field.No == number);
+
+    private static async Task Next(Screen screen, OnboardingStepViewModel steps, int window)
+    {
+        screen.Run(nameof(steps.NextButtonClickedCommand), null);
+        await Until(() => steps.CurrentIndex == window && !steps.IsNextButtonClicked);
+    }
+}
