@@ -45,7 +45,7 @@ public static class Expenses
         app.MapGet("expenses/getdeclaration", (HttpContext c) => store.Signed(c, w =>
         {
             var declaration = Find(w, Api.Query(c, "entryNo"));
-            return declaration == null ? Api.NotFound("DECLARATION_NOT_FOUND", "No such declaration.") : Api.Json(declaration);
+            return declaration == null ? Api.NotFound("DECLARATION_NOT_FOUND", "No such declaration.") : Api.Json(WithContents(w, declaration));
         }));
 
         app.MapDelete("expenses/deletedeclaration", (HttpContext c) => store.Signed(c, w =>
@@ -173,6 +173,19 @@ public static class Expenses
             w.Declarations.Add(declaration);
         }
         return (200, new SaveDeclarationModel { EntryNo = declaration.EntryNo.ToString(CultureInfo.InvariantCulture) });
+    }
+
+    /// <summary>
+    /// One declaration as getdeclaration answers it: its documents carry their content (base64).
+    /// </summary>
+    private static DeclarationModel WithContents(Worker w, DeclarationModel declaration)
+    {
+        var copy = Api.Copy(declaration);
+        foreach (var document in copy.Documents ?? [])
+        {
+            document.Content = w.Files.GetValueOrDefault(document.EntryNo.ToString(CultureInfo.InvariantCulture))?.Content ?? string.Empty;
+        }
+        return copy;
     }
 
     private static (int, object) Invalid(string message)
