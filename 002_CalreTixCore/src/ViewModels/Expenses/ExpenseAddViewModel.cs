@@ -687,8 +687,7 @@ public partial class ExpenseAddViewModel : BaseViewModel<int, bool>
             if (selectedParam?.SelectedIndex >= 0 && this.SelectedDeclarationEntityItem != null
                     && this.SelectedDeclarationEntityItem.Wbss != null && this.SelectedDeclarationEntityItem.Wbss.Count > 0)
             {
-                // Uses the picker index into Wbss, so WbsList must stay in the same order as Wbss.
-                SelectedWbs = this.SelectedDeclarationEntityItem.Wbss[selectedParam.SelectedIndex];
+                SelectedWbs = (WbsModel)selectedParam.SelectedItem;
             }
 
             if (selectedParam?.SelectedItem == null)
@@ -741,9 +740,12 @@ public partial class ExpenseAddViewModel : BaseViewModel<int, bool>
             await FetchExpenseData();
         }
 
-        // Setting the date here also triggers the project fetch. For edits, FetchExpenseData has
-        // set the saved date, and this resets it to today.
-        this.Date = DateTime.Now;
+        // Setting the date here also triggers the project fetch. An edit keeps the saved date that
+        // FetchExpenseData has set.
+        if (this._entryNo == 0)
+        {
+            this.Date = DateTime.Now;
+        }
         IsBusy = false;
         this.Logger.Log("Exit", "Initialize");
     }
@@ -1193,9 +1195,7 @@ public partial class ExpenseAddViewModel : BaseViewModel<int, bool>
             // Submitted declarations are shown read-only.
             EnableEditOption = !(_declarationModel.IsSubmit || _declarationModel.ApprovalStatus == "Submitted");
 
-            // TotalAmount is converted via its string form, so it is parsed with the current
-            // culture.
-            Amount = decimal.Parse(_declarationModel.TotalAmount.ToString());
+            Amount = _declarationModel.TotalAmount;
             if (MivarexSpinnerVmAmount != null)
             {
                 MivarexSpinnerVmAmount.SpinnerText = Amount.ToString();
