@@ -32,6 +32,7 @@ public class DialogPopup : BasePopup
         TypeButton.TwoButtonCloseRight => (ReturnButton.Confirm, ReturnButton.Ok),
         TypeButton.TwoButtonAndBack => (ReturnButton.Exit, ReturnButton.SecondaryButtonClicked),
         TypeButton.OkGoBack => (null, ReturnButton.GoBack),
+        TypeButton.OkFooter => (null, ReturnButton.Close),
         TypeButton.CancelAndConfirm or TypeButton.ConfirmCancel or TypeButton.DisplayConfirmationButton => (ReturnButton.Confirm, null),
         TypeButton.CancelAndOk or TypeButton.Double or TypeButton.Delete or TypeButton.OkCancelWarning => (ReturnButton.Ok, null),
         TypeButton.YesNo or TypeButton.YesOrNo or TypeButton.OkCancel or TypeButton.PopupTwoButton => (ReturnButton.Yes, null),
