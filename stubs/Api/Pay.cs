@@ -45,7 +45,7 @@ public static class Pay
             w.Reservations != null ? Api.Json(w.Reservations) : Api.NotFound("RESERVATIONS_NOT_FOUND", "No reservations.")));
 
         app.MapGet("payslips/v3/GetAdvancePayments", (HttpContext c) => store.Signed(c, w =>
-            w.AdvancePayments != null ? Api.Json(w.AdvancePayments) : Api.NotFound("ADVANCE_PAYMENTS_NOT_FOUND", "No advance payments.")));
+            w.AdvancePayments != null ? Api.Json(ByYear(w.AdvancePayments)) : Api.NotFound("ADVANCE_PAYMENTS_NOT_FOUND", "No advance payments.")));
 
         app.MapPost("payslips/v3/CreateAdvancePayment", async (HttpContext c) =>
         {
@@ -75,13 +75,13 @@ public static class Pay
                 if (year == null)
                 {
                     year = new YearList { Year = now.Year, Month = new List<MonthList>() };
-                    w.AdvancePayments.Year.Add(year);
+                    w.AdvancePayments.Year.Insert(0, year);
                 }
                 var month = year.Month.FirstOrDefault(m => m.MonthNo == now.Month);
                 if (month == null)
                 {
                     month = new MonthList { MonthNo = now.Month, Requests = new List<Request>() };
-                    year.Month.Add(month);
+                    year.Month.Insert(0, month);
                 }
                 var created = new Request
                 {
@@ -107,7 +107,8 @@ public static class Pay
             var request = await Api.Body<DeleteAdvancePaymentRequestModel>(c);
             return store.Signed(c, w =>
             {
-                var month = w.AdvancePayments?.Year.SelectMany(y => y.Month).FirstOrDefault(m => m.Requests.Any(r => r.RequestId == request?.RequestId));
+                var year = w.AdvancePayments?.Year.FirstOrDefault(y => y.Month.Any(m => m.Requests.Any(r => r.RequestId == request?.RequestId)));
+                var month = year?.Month.First(m => m.Requests.Any(r => r.RequestId == request.RequestId));
                 var found = month?.Requests.First(r => r.RequestId == request.RequestId);
                 if (found == null)
                 {
@@ -118,10 +119,29 @@ public static class Pay
                     return Api.Error(400, "REQUEST_NOT_PENDING", "Only a pending request can be cancelled.");
                 }
                 month.Requests.Remove(found);
+                // A month or year without requests is not listed.
+                if (month.Requests.Count == 0)
+                {
+                    year.Month.Remove(month);
+                }
+                if (year.Month.Count == 0)
+                {
+                    w.AdvancePayments.Year.Remove(year);
+                }
                 return Api.Json(new DeletePaymentResponseModel { StatusCode = 200, Type = "SUCCESS", Message = "The request was cancelled." });
             });
         });
     }
+
+    /// <summary>
+    /// The requests listed with one entry per year, newest first as stored (the seed's months are
+    /// relative to today, so two of its entries can fall in the same year).
+    /// </summary>
+    private static AdvancePaymentListModel ByYear(AdvancePaymentListModel list) => new()
+    {
+        MaximumRequestAmount = list.MaximumRequestAmount,
+        Year = list.Year.GroupBy(y => y.Year).Select(g => new YearList { Year = g.Key, Month = g.SelectMany(y => y.Month).ToList() }).ToList(),
+    };
 
     private static bool HasPayslip(Worker w, string id)
         => w.Payslips?.TimePeriod?.SelectMany(m => m.Payslips ?? new List<PayslipOverviewModel>()).Any(p => p.PayslipId == id) == true;
