@@ -32,6 +32,7 @@ public class Phone : IPlatformApplication
     public static Phone Start(string folder)
     {
         DispatcherProvider.SetCurrent(new PhoneDispatcherProvider());
+        CommunityToolkit.Maui.PopupService.OpenPopups.Clear();
         Device.Install(folder);
         PermissionPrompts.Install();
         var phone = new Phone(MauiProgram.CreateMauiApp(services => AddPlatformServices(services, folder)).Services);

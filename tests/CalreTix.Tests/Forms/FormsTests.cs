@@ -89,26 +89,6 @@ public class FormsTests(ApiServer api)
         Assert.All(fields, field => Assert.NotEqual(typeof(BaseBlockModel), field.GetType()));
     }
 
-    [Fact]
-    public async Task An_advance_payment_is_requested_on_its_form()
-    {
-        var (_, screen) = await Dashboard(Spain);
-        screen.Run("NavigateToPayslipsCommand", null);
-        await Until(() => screen.ViewModel is PayslipsViewModel { IsBusy: false });
-        screen.Run("AdvancePaymentsCommand", null);
-        await Until(() => screen.ViewModel is AdvancePaymentsViewModel { MaximumAdvanceRequestAmount: > 0, IsBusy: false });
-        var payments = (AdvancePaymentsViewModel)screen.ViewModel;
-        screen.Run(nameof(payments.NavigateToAddRequestCommand), null);
-        await Until(() => screen.ViewModel is DefaultPopupViewModel { PopupStepData: not null, IsBusy: false });
-
-        var form = (DefaultPopupViewModel)screen.ViewModel;
-        Assert.IsType<DynamicLabelBlockModel>(form.PopupStepData.Fields[0]);
-        form.PopupStepData.Fields.Single(field => field.MappingField == "AdvancePaymentAmount").Text = "100";
-        screen.Run(nameof(form.SubmitCommand), null);
-        await Until(() => payments.IsAnyPending);
-        Assert.True(payments.IsAnyPending);
-    }
-
     private static async Task<(Phone, Screen)> SignIn(int country)
     {
         var phone = Phone.Start(Directory.CreateTempSubdirectory("phone").FullName);

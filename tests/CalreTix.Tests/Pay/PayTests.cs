@@ -47,7 +47,7 @@ public class PayTests(ApiServer api)
     }
 
     [Fact]
-    public async Task A_pending_advance_payment_blocks_a_new_request_until_it_is_cancelled_and_then_the_request_form_takes_an_amount()
+    public async Task A_pending_advance_payment_blocks_a_new_request_until_it_is_cancelled_and_then_the_request_form_sends_a_new_one()
     {
         var (_, _, screen) = await Dashboard("ES");
         await OpenPayslips(screen);
@@ -71,8 +71,10 @@ public class PayTests(ApiServer api)
         await Until(() => screen.ViewModel is DefaultPopupViewModel form && Amount(form) is { IsDecimal: true });
         var form = Assert.IsType<DefaultPopupViewModel>(screen.ViewModel);
         Assert.True(Amount(form) is { IsDecimal: true, IsReadOnlyy: false });
-        screen.Run(nameof(DefaultPopupViewModel.CloseButtonCommand), null);
-        await Until(() => screen.ViewModel == advancePayments);
+        Amount(form).Text = "100";
+        screen.Run(nameof(DefaultPopupViewModel.SubmitCommand), null);
+        await Until(() => screen.ViewModel == advancePayments && advancePayments.IsAnyPending);
+        Assert.True(advancePayments.IsAnyPending);
     }
 
     [Fact]
