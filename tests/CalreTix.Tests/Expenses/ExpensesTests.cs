@@ -141,6 +141,7 @@ public class ExpensesTests(ApiServer api)
         screen.Run(nameof(CountrySelectionViewModel.CountrySelectionCommand), $"@CountryList[{us}]");
         screen.Run(nameof(CountrySelectionViewModel.ContinueCommand), null);
         await Until(() => screen.ViewModel is LoginViewModel);
+        await screen.SettleAsync();
         Environment.SetEnvironmentVariable("CALRETIX_WORKER", "worker-nl");
         try
         {

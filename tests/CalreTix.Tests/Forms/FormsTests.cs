@@ -97,6 +97,7 @@ public class FormsTests(ApiServer api)
         screen.Run("CountrySelectionCommand", $"@CountryList[{country}]");
         screen.Run("ContinueCommand", null);
         await Until(() => screen.ViewModel is LoginViewModel);
+        await screen.SettleAsync();
         screen.Run("SignInCommand", null);
         await Until(() => screen.ViewModel is DefaultPopupViewModel { IsBusy: false, PopupStepData: not null } or PinSetViewModel);
         await screen.SettleAsync();

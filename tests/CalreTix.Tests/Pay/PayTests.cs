@@ -183,6 +183,8 @@ public class PayTests(ApiServer api)
         screen.Run(nameof(CountrySelectionViewModel.CountrySelectionCommand), $"@CountryList[{index}]");
         screen.Run(nameof(CountrySelectionViewModel.ContinueCommand), null);
         await Until(() => screen.ViewModel is LoginViewModel);
+        // The app saves the force-logout setting alongside; the database is touched only after.
+        await screen.SettleAsync();
         worker ??= "worker-" + country.ToLowerInvariant();
         var consents = phone.Services.GetRequiredService<IAppConfigService>().AppConfigModel.ConsentsVersion;
         await phone.Services.GetRequiredService<ISqLiteService>().SaveConsentsVersionAsync(worker, consents);
