@@ -1,5 +1,6 @@
 using CalreTix.Core.Models.Parameters;
 using CalreTix.Core.ViewModels;
+using CalreTix.Core.ViewModels.DocumentManagement;
 using CalreTix.Core.ViewModels.Onboarding;
 using CalreTix.Core.ViewModels.Timesheets;
 using static CalreTix.BusinessLogic.Constants;
@@ -62,7 +63,30 @@ public class PhotoCompressionPopup : BasePopup
     }
 }
 
-public class PhotoPopup : BasePopup;
+/// <summary>
+/// The camera: once open it takes a photo with the device's camera and hands it to the view model,
+/// or closes as the camera's close button does when none was taken; it answers the captured photo.
+/// </summary>
+public class PhotoPopup : BasePopup
+{
+    public PhotoPopup()
+    {
+        Opened += async (_, _) =>
+        {
+            var camera = (PhotoPopupViewModel)ViewModel;
+            var photo = await MediaPicker.Default.CapturePhotoAsync();
+            if (photo is null)
+            {
+                camera.CloseCamera.Execute(null);
+                return;
+            }
+            using var image = await photo.OpenReadAsync();
+            camera.CaptureAndSubmitImage(image);
+        };
+    }
+
+    protected override object GetResult() => ((PhotoPopupViewModel)ViewModel).AttachmentModel ?? base.GetResult();
+}
 
 public class TimesheetAddHoursPopup : BasePopup;
 
@@ -70,7 +94,14 @@ public class TimesheetSubmissionPopup : BasePopup;
 
 public class TimesheetsDocumentListPopup : BasePopup;
 
-public class ToastPopup : BasePopup;
+/// <summary>
+/// The toast has no buttons to choose from: closed by its timer or by a tap, it answers Ok, which
+/// the callers that wait for it check before they reload.
+/// </summary>
+public class ToastPopup : BasePopup
+{
+    protected override object GetResult() => ReturnButton.Ok;
+}
 
 public class ToolTipPagePopup : BasePopup;
 
