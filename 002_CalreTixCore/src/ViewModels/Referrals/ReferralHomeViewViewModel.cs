@@ -73,9 +73,9 @@ namespace CalreTix.Core.ViewModels.Referrals
         }
 
         // Methods
-        public async override void Prepare()
+        public override async Task Initialize()
         {
-            base.Prepare();
+            await base.Initialize();
             ModuleName = "Referrals";
             IsBusy = true;
             await LoadReferralsDdata();
