@@ -159,7 +159,7 @@ public static class People
                 }
                 if (w.Referrals.Any(r => string.Equals(r.Email, request.Email, StringComparison.OrdinalIgnoreCase)))
                 {
-                    return Api.Error(409, "ALREADY_REFERRED", "This person was referred already.");
+                    return Api.Error(409, "USER_FOUND", "This person was referred already.");
                 }
                 w.Referrals.Add(new ReferralModel
                 {
@@ -182,10 +182,10 @@ public static class People
             var request = await Api.Body<FeedbackRequest>(c);
             return store.Open(c, w =>
             {
-                var topics = store.Country(request?.Country ?? Store.CountryOf(c, w))?.FeedbackTopics?.Options ?? new List<Option>();
-                if (string.IsNullOrWhiteSpace(request?.FeedbackDescription) || !topics.Any(t => t.Value == request.FeedbackTopics))
+                // The app sends the topic as the user read it (its label in the app's language).
+                if (string.IsNullOrWhiteSpace(request?.FeedbackDescription) || string.IsNullOrWhiteSpace(request.FeedbackTopics))
                 {
-                    return Api.Invalid("A known topic and a description are required.");
+                    return Api.Invalid("A topic and a description are required.");
                 }
                 w?.Feedback.Add(request);
                 return Api.Json(new FeedbackResponse { InlineMessage = "Thank you for your feedback." });
