@@ -9,6 +9,7 @@ using Microsoft.Maui.ApplicationModel.Communication;
 using Microsoft.Maui.ApplicationModel.DataTransfer;
 using Microsoft.Maui.Devices;
 using Microsoft.Maui.Devices.Sensors;
+using Microsoft.Maui.Dispatching;
 using Microsoft.Maui.Media;
 using Microsoft.Maui.Networking;
 using Microsoft.Maui.Storage;
@@ -46,7 +47,7 @@ public static class Device
         Hook(typeof(Geolocation), new Position());
         Hook(typeof(Geocoding), new Position());
         typeof(MainThread).GetMethod("SetCustomImplementation", BindingFlags.NonPublic | BindingFlags.Static)!
-            .Invoke(null, [(Func<bool>)(() => true), (Action<Action>)(action => action())]);
+            .Invoke(null, [(Func<bool>)(() => !DispatcherProvider.Current.GetForCurrentThread().IsDispatchRequired), (Action<Action>)(action => DispatcherProvider.Current.GetForCurrentThread().Dispatch(action))]);
     }
 
     private static void Hook(Type essential, object implementation)

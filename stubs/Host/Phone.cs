@@ -29,26 +29,38 @@ public class Phone : IPlatformApplication
     /// <summary>
     /// Starts the app on a phone whose storage is the given folder, and opens its window.
     /// </summary>
-    static readonly System.Globalization.CultureInfo DeviceCulture = System.Globalization.CultureInfo.CurrentCulture;
-
     public static Phone Start(string folder)
     {
         // A new phone starts in the device's language, not in the one the last app chose.
         System.Globalization.CultureInfo.DefaultThreadCurrentCulture = System.Globalization.CultureInfo.DefaultThreadCurrentUICulture = null;
-        System.Globalization.CultureInfo.CurrentCulture = System.Globalization.CultureInfo.CurrentUICulture = DeviceCulture;
-        DispatcherProvider.SetCurrent(new PhoneDispatcherProvider());
+        var ui = new UiThread();
+        DispatcherProvider.SetCurrent(new PhoneDispatcherProvider(ui));
         CommunityToolkit.Maui.PopupService.OpenPopups.Clear();
+        // The app that ran before in this process is gone, and so are its subscriptions.
+        CommunityToolkit.Mvvm.Messaging.WeakReferenceMessenger.Default.Reset();
         Device.Install(folder);
         PermissionPrompts.Install();
-        var phone = new Phone(MauiProgram.CreateMauiApp(services => AddPlatformServices(services, folder)).Services);
-        IPlatformApplication.Current = phone;
-        var context = new MauiContext(phone.Services);
-        phone.Window = (Window)phone.Application.CreateWindow(new ActivationState(context));
-        ((IElement)phone.Window).Handler = new WindowHandler(context);
-        ((IWindow)phone.Window).Created();
-        ((IWindow)phone.Window).Activated();
+        Phone phone = null;
+        ui.Send(_ =>
+        {
+            phone = new Phone(MauiProgram.CreateMauiApp(services => AddPlatformServices(services, folder)).Services) { _ui = ui };
+            IPlatformApplication.Current = phone;
+            var context = new MauiContext(phone.Services);
+            phone.Window = (Window)phone.Application.CreateWindow(new ActivationState(context));
+            ((IElement)phone.Window).Handler = new WindowHandler(context);
+            ((IWindow)phone.Window).Created();
+            ((IWindow)phone.Window).Activated();
+        }, null);
         return phone;
     }
+
+    private UiThread _ui;
+
+    /// <summary>
+    /// Runs what the user does on the phone's UI thread, as a tap does, and waits until the
+    /// app hands the thread back.
+    /// </summary>
+    public void OnUiThread(Action action) => _ui.Send(_ => action(), null);
 
     public static void AddPlatformServices(IServiceCollection services, string folder)
     {
@@ -67,17 +79,17 @@ public class Phone : IPlatformApplication
     /// <summary>
     /// The user leaves the app, and comes back to it.
     /// </summary>
-    public void Sleep()
+    public void Sleep() => OnUiThread(() =>
     {
         ((IWindow)Window).Deactivated();
         ((IWindow)Window).Stopped();
-    }
+    });
 
-    public void Resume()
+    public void Resume() => OnUiThread(() =>
     {
         ((IWindow)Window).Resumed();
         ((IWindow)Window).Activated();
-    }
+    });
 
     /// <summary>
     /// The platform's side of the window: what the app's pages find their services through.
@@ -102,35 +114,87 @@ public class Phone : IPlatformApplication
     }
 
     /// <summary>
-    /// The phone's one UI thread is whichever runs the app's code: work sent to it runs at once.
+    /// The phone's one UI thread: the app's work sent to it, and what resumes after an await
+    /// begun on it, run there one after another.
     /// </summary>
-    private class PhoneDispatcherProvider : IDispatcherProvider
+    private class UiThread : SynchronizationContext
     {
-        private readonly PhoneDispatcher _dispatcher = new();
+        private readonly System.Collections.Concurrent.BlockingCollection<(SendOrPostCallback Callback, object State)> _work = new();
+        private readonly Thread _thread;
+
+        public UiThread()
+        {
+            _thread = new Thread(() =>
+            {
+                SetSynchronizationContext(this);
+                foreach (var (callback, state) in _work.GetConsumingEnumerable())
+                {
+                    callback(state);
+                }
+            }) { IsBackground = true, Name = "UI" };
+            // The UI thread is the phone's own: it takes nothing, such as a culture, from the
+            // thread that started the phone.
+            using (ExecutionContext.SuppressFlow())
+            {
+                _thread.Start();
+            }
+        }
+
+        public bool IsCurrent => Thread.CurrentThread == _thread;
+
+        public override void Post(SendOrPostCallback d, object state) => _work.Add((d, state));
+
+        public override void Send(SendOrPostCallback d, object state)
+        {
+            if (IsCurrent)
+            {
+                d(state);
+                return;
+            }
+            var done = new TaskCompletionSource();
+            Post(_ =>
+            {
+                try
+                {
+                    d(state);
+                    done.SetResult();
+                }
+                catch (Exception ex)
+                {
+                    done.SetException(ex);
+                }
+            }, null);
+            done.Task.GetAwaiter().GetResult();
+        }
+    }
+
+    private class PhoneDispatcherProvider(UiThread ui) : IDispatcherProvider
+    {
+        private readonly PhoneDispatcher _dispatcher = new(ui);
 
         public IDispatcher GetForCurrentThread() => _dispatcher;
     }
 
-    private class PhoneDispatcher : IDispatcher
+    private class PhoneDispatcher(UiThread ui) : IDispatcher
     {
-        public bool IsDispatchRequired => false;
+        public bool IsDispatchRequired => !ui.IsCurrent;
 
         public bool Dispatch(Action action)
         {
-            action();
+            ui.Post(_ => action(), null);
             return true;
         }
 
         public bool DispatchDelayed(TimeSpan delay, Action action)
         {
-            Task.Delay(delay).ContinueWith(_ => action());
+            Task.Delay(delay).ContinueWith(_ => Dispatch(action));
             return true;
         }
 
-        public IDispatcherTimer CreateTimer() => new PhoneTimer();
+        public IDispatcherTimer CreateTimer() => new PhoneTimer(this);
     }
 
-    private class PhoneTimer : IDispatcherTimer
+    private class PhoneTimer(PhoneDispatcher dispatcher) : IDispatcherTimer
     {
         private Timer _timer;
 
@@ -150,7 +214,7 @@ public class Phone : IPlatformApplication
                 {
                     Stop();
                 }
-                Tick?.Invoke(this, EventArgs.Empty);
+                dispatcher.Dispatch(() => Tick?.Invoke(this, EventArgs.Empty));
             }, null, Interval, IsRepeating ? Interval : Timeout.InfiniteTimeSpan);
         }
 

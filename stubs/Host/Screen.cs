@@ -45,6 +45,13 @@ public class Screen(Phone phone)
     /// </summary>
     public string Describe(string path = null)
     {
+        string text = null;
+        phone.OnUiThread(() => text = DescribeOnUiThread(path));
+        return text;
+    }
+
+    private string DescribeOnUiThread(string path)
+    {
         var target = path is null ? ViewModel : Resolve(path).Value;
         if (target is null)
         {
@@ -88,18 +95,18 @@ public class Screen(Phone phone)
         return text.ToString();
     }
 
-    public void Set(string path, string value)
+    public void Set(string path, string value) => phone.OnUiThread(() =>
     {
         var (owner, property, _) = Resolve(path);
         property.SetValue(owner, Argument(value, property.PropertyType));
-    }
+    });
 
-    public void Run(string path, string argument)
+    public void Run(string path, string argument) => phone.OnUiThread(() =>
     {
         var command = Resolve(path).Value as ICommand ?? throw new ArgumentException($"No command {path}.");
         var parameterType = command.GetType().IsGenericType ? command.GetType().GetGenericArguments()[0] : typeof(object);
         command.Execute(argument is not null ? Argument(argument, parameterType) : parameterType.IsValueType ? Activator.CreateInstance(parameterType) : null);
-    }
+    });
 
     /// <summary>
     /// Follows a path of properties and list items from the view model: "Name", "Name[2]",
@@ -126,7 +133,7 @@ public class Screen(Phone phone)
     /// <summary>
     /// The back button of the phone: the open popup's view model closes it, else the page's.
     /// </summary>
-    public void Back()
+    public void Back() => phone.OnUiThread(() =>
     {
         if (ViewModel is BaseViewModel viewModel && PopupService.OpenPopups.Count > 0)
         {
@@ -136,7 +143,7 @@ public class Screen(Phone phone)
         {
             Shell.Current.SendBackButtonPressed();
         }
-    }
+    });
 
     private object Argument(string text, Type type)
     {

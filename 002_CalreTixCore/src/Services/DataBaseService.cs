@@ -55,7 +55,7 @@ namespace CalreTix.Core.Services
                 return _sqliteConnectionString;
             }
 
-            return _sqliteConnectionString = new SQLiteConnectionString(GetDbUrl(), SQLiteOpenFlags.ReadWrite | SQLiteOpenFlags.Create | SQLiteOpenFlags.FullMutex | SQLiteOpenFlags.SharedCache, true, _configurationService.Configuration.DBKey, postKeyAction: conn => conn.Execute("PRAGMA cipher_compatibility = 3"));
+            return _sqliteConnectionString = new SQLiteConnectionString(GetDbUrl(), SQLiteOpenFlags.ReadWrite | SQLiteOpenFlags.Create | SQLiteOpenFlags.FullMutex, true, _configurationService.Configuration.DBKey, postKeyAction: conn => conn.Execute("PRAGMA cipher_compatibility = 3"));
         }
 
         /// <summary>

@@ -177,9 +177,7 @@ public class DocumentsTests(ApiServer api)
         screen.Run(nameof(PinSetViewModel.ConfirmCommand), "12345");
         screen.Run(nameof(PinSetViewModel.ConfirmButtonCommand), null);
         await Until(() => screen.ViewModel is SetupDoneViewModel);
-        screen.Run(nameof(SetupDoneViewModel.GetStartedCommand), null);
-        await Until(() => screen.ViewModel is DashboardViewModel { IsBusy: false });
-        await screen.SettleAsync();
+        await GetStarted(screen);
         return (folder, screen);
     }
 }

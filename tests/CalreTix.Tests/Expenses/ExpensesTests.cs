@@ -141,7 +141,6 @@ public class ExpensesTests(ApiServer api)
         screen.Run(nameof(CountrySelectionViewModel.CountrySelectionCommand), $"@CountryList[{us}]");
         screen.Run(nameof(CountrySelectionViewModel.ContinueCommand), null);
         await Until(() => screen.ViewModel is LoginViewModel);
-        await screen.SettleAsync();
         Environment.SetEnvironmentVariable("CALRETIX_WORKER", "worker-nl");
         try
         {
@@ -156,9 +155,7 @@ public class ExpensesTests(ApiServer api)
         screen.Run(nameof(PinSetViewModel.ConfirmCommand), "12345");
         screen.Run(nameof(PinSetViewModel.ConfirmButtonCommand), null);
         await Until(() => screen.ViewModel is SetupDoneViewModel);
-        screen.Run(nameof(SetupDoneViewModel.GetStartedCommand), null);
-        await Until(() => screen.ViewModel is DashboardViewModel { IsBusy: false });
-        await screen.SettleAsync();
+        await GetStarted(screen);
         screen.Run(nameof(DashboardViewModel.NavigateToExpensesCommand), null);
         await Until(() => screen.ViewModel is ExpensesHomeViewModel { IsBusy: false, HasDeclarations: true });
         await screen.SettleAsync();

@@ -97,7 +97,6 @@ public class FormsTests(ApiServer api)
         screen.Run("CountrySelectionCommand", $"@CountryList[{country}]");
         screen.Run("ContinueCommand", null);
         await Until(() => screen.ViewModel is LoginViewModel);
-        await screen.SettleAsync();
         screen.Run("SignInCommand", null);
         await Until(() => screen.ViewModel is DefaultPopupViewModel { IsBusy: false, PopupStepData: not null } or PinSetViewModel);
         await screen.SettleAsync();
@@ -129,9 +128,7 @@ public class FormsTests(ApiServer api)
         screen.Run(nameof(PinSetViewModel.ConfirmCommand), "12345");
         screen.Run(nameof(PinSetViewModel.ConfirmButtonCommand), null);
         await Until(() => screen.ViewModel is SetupDoneViewModel);
-        screen.Run(nameof(SetupDoneViewModel.GetStartedCommand), null);
-        await Until(() => screen.ViewModel is DashboardViewModel { IsBusy: false });
-        await screen.SettleAsync();
+        await GetStarted(screen);
         return (phone, screen);
     }
 

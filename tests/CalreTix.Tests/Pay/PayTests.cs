@@ -183,8 +183,6 @@ public class PayTests(ApiServer api)
         screen.Run(nameof(CountrySelectionViewModel.CountrySelectionCommand), $"@CountryList[{index}]");
         screen.Run(nameof(CountrySelectionViewModel.ContinueCommand), null);
         await Until(() => screen.ViewModel is LoginViewModel);
-        // The app saves the force-logout setting alongside; the database is touched only after.
-        await screen.SettleAsync();
         worker ??= "worker-" + country.ToLowerInvariant();
         var consents = phone.Services.GetRequiredService<IAppConfigService>().AppConfigModel.ConsentsVersion;
         await phone.Services.GetRequiredService<ISqLiteService>().SaveConsentsVersionAsync(worker, consents);
@@ -202,9 +200,7 @@ public class PayTests(ApiServer api)
         screen.Run(nameof(PinSetViewModel.ConfirmCommand), "12345");
         screen.Run(nameof(PinSetViewModel.ConfirmButtonCommand), null);
         await Until(() => screen.ViewModel is SetupDoneViewModel);
-        screen.Run(nameof(SetupDoneViewModel.GetStartedCommand), null);
-        await Until(() => screen.ViewModel is DashboardViewModel { IsBusy: false });
-        await screen.SettleAsync();
+        await GetStarted(screen);
         return (phone, folder, screen);
     }
 

@@ -1,7 +1,9 @@
 using CalreTix.Core.ViewModels;
 using CalreTix.Core.Services.Interfaces;
 using Microsoft.Extensions.DependencyInjection;
+using CalreTix.Core.ViewModels.Notifications;
 using CalreTix.Core.ViewModels.PinManagement;
+using CalreTix.Core.ViewModels.SmartNudges;
 using CalreTix.Stubs.Host;
 
 namespace CalreTix.Tests.Start;
@@ -52,6 +54,23 @@ public class StartTests(ApiServer api)
         {
             await Task.Delay(100);
         }
+    }
+
+    /// <summary>
+    /// The end of the set-up: the tour of the app opens over the dashboard where the country
+    /// shows it, and the user closes it.
+    /// </summary>
+    public static async Task GetStarted(Screen screen)
+    {
+        screen.Run(nameof(SetupDoneViewModel.GetStartedCommand), null);
+        await Until(() => screen.ViewModel is SmartNudgesViewModel or DashboardViewModel { IsBusy: false });
+        await screen.SettleAsync();
+        if (screen.ViewModel is SmartNudgesViewModel)
+        {
+            screen.Run(nameof(SmartNudgesViewModel.CloseCommand), null);
+        }
+        await Until(() => screen.ViewModel is DashboardViewModel { IsBusy: false });
+        await screen.SettleAsync();
     }
 }
 
