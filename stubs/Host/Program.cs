@@ -1,9 +1,11 @@
 // Stands in for the phone that runs the app (see Phone.cs): starts the app, then reads typed
 // commands in place of taps and prints what the screen would show.
-//   show                     the open popup's or page's view model: its values and commands
+//   show [part]              the open popup's or page's view model: its values and commands
 //   set <property> <value>   sets a property of that view model (what typing or picking does)
 //   run <command> [argument] runs one of its commands; an argument "@Items[2]" is an item of a
 //                            list property, "@Item" a property of the view model, anything else text
+//                            A property, command or argument may name a part of the view model:
+//                            "Block.Text", "@Groups[1].Items[0]"; so may show.
 //   back                     the back button
 //   file <path>              the file the next file or photo picker picks
 //   sleep | resume           leaves the app | comes back to it
@@ -32,8 +34,14 @@ while (Console.ReadLine() is { } line)
         {
             case "quit":
                 return;
+            case "show" when parts.Length >= 2:
+                Console.WriteLine(screen.Describe(parts[1]));
+                continue;
             case "show":
                 break;
+            case "stack":
+                Console.WriteLine(string.Join(" > ", Shell.Current.Navigation.NavigationStack.Select(p => p?.BindingContext?.GetType().Name ?? "null")));
+                continue;
             case "set" when parts.Length == 3:
                 screen.Set(parts[1], parts[2]);
                 break;

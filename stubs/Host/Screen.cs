@@ -39,9 +39,12 @@ public class Screen(Phone phone)
         }
     }
 
-    public string Describe()
+    /// <summary>
+    /// The screen, or the part of it a path names ("Groups[1]").
+    /// </summary>
+    public string Describe(string path = null)
     {
-        var viewModel = ViewModel;
+        var viewModel = path is null || ViewModel is null ? ViewModel : Value(ViewModel, path);
         if (viewModel is null)
         {
             return "[no screen]";
@@ -84,15 +87,20 @@ public class Screen(Phone phone)
         return text.ToString();
     }
 
+    /// <summary>
+    /// Sets a property of the view model, or of a part of it ("Block.Text").
+    /// </summary>
     public void Set(string name, string value)
     {
-        var property = ViewModel.GetType().GetProperty(name) ?? throw new ArgumentException($"No property {name}.");
-        property.SetValue(ViewModel, Argument(value, property.PropertyType));
+        var owner = Owner(ref name);
+        var property = owner.GetType().GetProperty(name) ?? throw new ArgumentException($"No property {name}.");
+        property.SetValue(owner, Argument(value, property.PropertyType));
     }
 
     public void Run(string name, string argument)
     {
-        var command = ViewModel.GetType().GetProperty(name)?.GetValue(ViewModel) as ICommand ?? throw new ArgumentException($"No command {name}.");
+        var owner = Owner(ref name);
+        var command = owner.GetType().GetProperty(name)?.GetValue(owner) as ICommand ?? throw new ArgumentException($"No command {name}.");
         var parameterType = command.GetType().IsGenericType ? command.GetType().GetGenericArguments()[0] : typeof(object);
         command.Execute(argument is not null ? Argument(argument, parameterType) : parameterType.IsValueType ? Activator.CreateInstance(parameterType) : null);
     }
@@ -116,14 +124,40 @@ public class Screen(Phone phone)
     {
         if (text.StartsWith('@'))
         {
-            var path = text[1..].Split('[', ']');
-            var value = ViewModel.GetType().GetProperty(path[0])?.GetValue(ViewModel) ?? throw new ArgumentException($"No property {path[0]}.");
-            return path.Length > 1 ? ((IEnumerable)value).Cast<object>().ElementAt(int.Parse(path[1])) : value;
+            return Value(ViewModel, text[1..]);
         }
         var target = Nullable.GetUnderlyingType(type) ?? type;
         return target == typeof(object) || target == typeof(string) ? text
             : target.IsEnum ? Enum.Parse(target, text)
             : Convert.ChangeType(text, target, System.Globalization.CultureInfo.InvariantCulture);
+    }
+
+    /// <summary>
+    /// The part of the view model that a dotted name's last member belongs to; name becomes that member.
+    /// </summary>
+    private object Owner(ref string name)
+    {
+        var dot = name.LastIndexOf('.');
+        var owner = dot < 0 ? ViewModel : Value(ViewModel, name[..dot]);
+        name = name[(dot + 1)..];
+        return owner;
+    }
+
+    /// <summary>
+    /// A value reached from the view model by a path such as "Items[2]" or "Groups[1].Categories[0]".
+    /// </summary>
+    private static object Value(object value, string path)
+    {
+        foreach (var step in path.Split('.'))
+        {
+            var parts = step.Split('[', ']');
+            value = value.GetType().GetProperty(parts[0])?.GetValue(value) ?? throw new ArgumentException($"No property {parts[0]}.");
+            if (parts.Length > 1)
+            {
+                value = ((IEnumerable)value).Cast<object>().ElementAt(int.Parse(parts[1]));
+            }
+        }
+        return value;
     }
 
     private static IEnumerable<PropertyInfo> Properties(object viewModel)
