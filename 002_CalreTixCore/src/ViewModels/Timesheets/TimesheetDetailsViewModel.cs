@@ -191,7 +191,7 @@ public partial class TimesheetDetailsViewModel : BaseViewModel<TimesheetItemBind
             {
                 CreateCalendarDays();
                 ContractEmployerAndRole = _timesheetsItem.ContractItem?.Employer + " - " + _timesheetsItem.ContractItem?.Role;
-                ContractTitleDetails = _timesheetsItem?.ContractItem.Employer ?? "";
+                ContractTitleDetails = _timesheetsItem?.ContractItem?.Employer ?? "";
                 TimesheetScheduledHoursThisMonth = $"{_timesheetDetailsDataModel?.ScheduledHours.Hours} hrs";
                 TimesheetScheduledMinutesThisMonth = $"{_timesheetDetailsDataModel?.ScheduledHours.Minutes} mins";
                 TimesheetWorkedHoursThisMonth = $"{_timesheetDetailsDataModel?.TotalFilledHours.Hours} hrs";
@@ -669,9 +669,9 @@ public partial class TimesheetDetailsViewModel : BaseViewModel<TimesheetItemBind
     public Command CopyTimesheetHoursCommand => _copyTimesheetHoursCommand ??= new Command(async () =>
     {
         var result = await NavigationService.ShowPopupAsync<CopyTimesheetViewModel>(viewModel => viewModel.Prepare(_timesheetDetailsDataModel), new PopupClear { ReturnData = BusinessLogic.Constants.ReturnButton.Cancel });
-        // Ok means a background copy has started. The screen shows progress and blocks submission
-        // until it finishes.
-        if ((BusinessLogic.Constants.ReturnButton)result == BusinessLogic.Constants.ReturnButton.Ok)
+        // Success means a background copy has started. The screen shows progress and blocks
+        // submission until it finishes.
+        if ((BusinessLogic.Constants.ReturnButton)result == BusinessLogic.Constants.ReturnButton.Success)
         {
             ShowProgressBar = true;
             MivarexButtonControlBlockModelVm.ButtonType = ButtonType.DisabledButton;
