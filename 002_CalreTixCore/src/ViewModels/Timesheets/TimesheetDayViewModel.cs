@@ -1551,6 +1551,7 @@ public partial class TimesheetDayViewModel : BaseViewModel<TimesheetDayParameter
                     // SelectedTask reads NewHourEntryModel.Task, so this assignment keeps the task
                     // that was just checked.
                     NewHourEntryModel.Task = SelectedTask; 
+                    NewHourEntryModel.Notes = Notes;
                     _timesheetDayModel.HoursEntries.Add(NewHourEntryModel);
                     NewHourEntryModel = null;
                 }
