@@ -164,6 +164,7 @@ public static class MauiProgram
         AddPage<TimesheetDayViewModel, TimesheetDayPage>(services);
         AddPage<TimesheetDetailsViewModel, TimesheetDetailsPage>(services);
         AddPage<TimesheetsViewModel, TimesheetsPage>(services);
+        AddPage<TimesheetUploadAttachmentViewModel, TimesheetUploadAttachmentPage>(services);
         AddPage<UploadDocumentViewModel, UploadDocumentPage>(services);
         AddPage<UserProfileViewModel, UserProfilePage>(services);
 

@@ -2023,6 +2023,12 @@ public partial class TimesheetDayViewModel : BaseViewModel<TimesheetDayParameter
                         _fileUpload = true;
                         await _secureStorageService.SetAsync("file_uploaded", _fileUpload.ToString());
                     }
+
+                    // The upload screen takes the picked file with its description and IT flag,
+                    // and answers whether it was uploaded.
+                    var uploadResult = await NavigationService.Navigate<TimesheetUploadAttachmentViewModel, UploadNavigationParameterModel, UploadResultParameters>(_uploadedFileDetails);
+                    IsUploaded = uploadResult?.Uploaded == true;
+                    await RaisePropertyChanged(nameof(IsUploaded));
                 }
                 catch (Exception)
                 {

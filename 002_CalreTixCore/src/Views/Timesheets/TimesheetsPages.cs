@@ -12,3 +12,4 @@ public class TimesheetDetailsPage(TimesheetDetailsViewModel viewModel) : BasePag
 
 public class TimesheetsPage(TimesheetsViewModel viewModel) : BasePage(viewModel);
 
+public class TimesheetUploadAttachmentPage(TimesheetUploadAttachmentViewModel viewModel) : BasePage(viewModel);
