@@ -1,0 +1,239 @@
+using CalreTix.BusinessLogic.Models.Timesheets.ContractTimesheets;
+using CalreTix.BusinessLogic.Services.Interfaces;
+using CalreTix.Core.Services.Interfaces;
+using CalreTix.Core.ViewModels;
+using CalreTix.Core.ViewModels.BackgroundProcess;
+using CalreTix.Core.ViewModels.Base;
+using CalreTix.Core.ViewModels.Notifications;
+using CalreTix.Core.ViewModels.PinManagement;
+using CalreTix.Core.ViewModels.Timesheets;
+using CalreTix.Stubs.Host;
+using CalreTix.Tests.Start;
+using Microsoft.Extensions.DependencyInjection;
+using Device = CalreTix.Stubs.Host.Device;
+
+namespace CalreTix.Tests.Timesheets;
+
+/// <summary>
+/// Contracts and timesheets as the Dutch worker of the API stand-in uses them (weekly contract
+/// nl-c-1, monthly contract nl-c-2), through the program on the phone's stand-in.
+/// </summary>
+[Collection(nameof(PhoneCollection))]
+public class TimesheetTests(ApiServer api)
+{
+    [Fact]
+    public async Task The_contracts_list_current_and_previous_contracts_and_one_opens_to_its_timesheets()
+    {
+        var (_, screen, _) = await DashboardAsync();
+        ((DashboardViewModel)screen.ViewModel).NavigateToContractsCommand.Execute(null);
+        var contracts = await On<ContractsViewModel>(screen, c => c.CurrentContractsList.Count > 0);
+
+        // Newest end date first.
+        Assert.Equal(["nl-c-2", "nl-c-1"], contracts.CurrentContractsList.Select(c => c.ContractId));
+        Assert.Equal(["nl-c-0"], contracts.PreviousContractsList.Select(c => c.ContractId));
+
+        contracts.SelectedContractCommand.Execute(contracts.CurrentContractsList.Single(c => c.ContractId == "nl-c-1"));
+        var timesheets = await On<TimesheetsViewModel>(screen, t => t.HasTimesheets);
+        var sheets = timesheets.YearsList.SelectMany(y => y.Timesheets).Select(t => t.TimesheetItem).ToList();
+        Assert.All(sheets, sheet => Assert.Equal("nl-c-1", sheet.ContractId));
+        Assert.Superset(new HashSet<string> { "nl-ts-1", "nl-ts-2", "nl-ts-3" }, sheets.Select(s => s.TimesheetId).ToHashSet());
+        Assert.True(timesheets.IsCreateTimesheetVisible);
+    }
+
+    [Fact]
+    public async Task A_created_week_opens_and_once_submitted_shows_submitted_in_the_list()
+    {
+        var (_, screen, _) = await TimesheetsAsync("nl-c-1");
+        ((TimesheetsViewModel)screen.ViewModel).HeaderButtonCommand.Execute(null);
+        var create = await On<CreateTimesheetViewModel>(screen, c => c.WeeksList.Count > 0);
+
+        // Copying a previous week needs the hub, which can't be reached here.
+        Assert.False(create.IsCopyCheckBoxEnabled);
+        var week = create.CurrentWeekPeriod;
+        var startDay = create.SelectedDate.ToString("yyyyMMdd");
+        create.CreateTimesheetCommand.Execute(null);
+
+        var details = await On<TimesheetDetailsViewModel>(screen, d => d.Days.Count == 7);
+        Assert.Equal(startDay, details.Days[0].Id);
+        Assert.StartsWith(week + " - ", details.HeaderTitle);
+        details.HeaderButtonCommand.Execute(null);
+        (await On<TimesheetSubmissionViewModel>(screen)).SubmitTimesheetCommand.Execute(null);
+
+        var timesheets = await On<TimesheetsViewModel>(screen, t => Sheet(t, startDay)?.Status == "submitted");
+        Assert.Equal("submitted", Sheet(timesheets, startDay).Status);
+    }
+
+    [Fact]
+    public async Task A_submitted_week_opens_with_its_hours_and_reopens_to_pending()
+    {
+        var (phone, screen, _) = await TimesheetsAsync("nl-c-1");
+        var details = await OpenAsync(screen, "nl-ts-2");
+
+        Assert.Equal(new int?[] { 8, 8, 8, 8, 8, 0, 0 }, details.Days.Select(d => d.Hours));
+        Assert.True(details.IsEditVisible);
+        Assert.False(details.IsEditable);
+
+        details.EditButtonCommand.Execute(null);
+        await StartTests.Until(() => details.IsEditable && !details.IsBusy);
+        Assert.True(details.IsEditable);
+        Assert.False(details.IsEditVisible);
+        Assert.Equal(phone.Services.GetRequiredService<ILocalizationService>().GetLocalizedString("TimesheetPending"), details.TimesheetStateLabel);
+    }
+
+    [Fact]
+    public async Task Hours_entered_for_a_day_with_their_notes_read_back_on_that_day()
+    {
+        var (_, screen, _) = await TimesheetsAsync("nl-c-2");
+        var details = await OpenAsync(screen, "nl-ts-5");
+        var day = details.Days.Single(d => d.Id != null && d.DayNumber == 3);
+
+        details.SelectDayCommand.Execute(day);
+        var dayView = await On<TimesheetDayViewModel>(screen, d => d.TypeofHoursList?.Count > 0);
+        dayView.AddHoursCommand.Execute(null);
+        await On<TimesheetAddHoursViewModel>(screen);
+        screen.Run("TypeofHoursAutoSuggestionbox.Expand_moreIconClickCommand", null);
+        var choice = await On<AutoCompletePopupViewModel>(screen);
+        choice.SuggetionTappedCommand.Execute(choice.DisplayList.Single(i => i.DisplayText == "Overtime"));
+        var addHours = await On<TimesheetAddHoursViewModel>(screen);
+        addHours.InputHours = "2";
+        addHours.InputMinutes = "15";
+        addHours.Notes = "Stock count";
+        addHours.SaveHoursCommand.Execute(null);
+        await On<TimesheetDayViewModel>(screen);
+        dayView.ConfirmHoursCommand.Execute(null);
+
+        details = await On<TimesheetDetailsViewModel>(screen, d => d.Days.Any(d => d.Id == day.Id && d.Hours == 2));
+        Assert.Equal(15, details.Days.Single(d => d.Id == day.Id).Minutes);
+        details.SelectDayCommand.Execute(details.Days.Single(d => d.Id == day.Id));
+        dayView = await On<TimesheetDayViewModel>(screen, d => d.HoursEntries?.Count > 0);
+        var entry = Assert.Single(dayView.HoursEntries);
+        Assert.Equal(("h-over", 2, 15, "Stock count"), (entry.HourTypeId, entry.Hours, entry.Minutes, entry.Notes));
+    }
+
+    [Fact]
+    public async Task A_document_attached_on_a_day_is_among_the_timesheets_attachments_and_downloads()
+    {
+        var (_, screen, folder) = await TimesheetsAsync("nl-c-2");
+        var details = await OpenAsync(screen, "nl-ts-5");
+        var file = Path.Combine(Directory.CreateTempSubdirectory("files").FullName, "overtime-approval.txt");
+        await File.WriteAllTextAsync(file, "Approved by the line manager");
+
+        details.SelectDayCommand.Execute(details.Days.First(d => d.Id != null));
+        var dayView = await On<TimesheetDayViewModel>(screen);
+        Device.PickedFiles.Enqueue(file);
+        dayView.AttachDocumentCommand.Execute(null);
+        var upload = await On<TimesheetUploadAttachmentViewModel>(screen);
+        Assert.Equal("overtime-approval.txt", upload.FileName);
+        upload.Description = "Overtime approval";
+        upload.UploadAttachmentCommand.Execute(null);
+        await StartTests.Until(() => screen.ViewModel == dayView && dayView.IsUploaded);
+        Assert.True(dayView.IsUploaded);
+
+        // Open the timesheet again, as its attachments are loaded with it.
+        dayView.CloseDayCommand.Execute(null);
+        (await On<TimesheetDetailsViewModel>(screen)).CloseButtonCommand.Execute(null);
+        await On<TimesheetsViewModel>(screen, t => t.HasTimesheets);
+        details = await OpenAsync(screen, "nl-ts-5");
+        details.HideShowAttachmentListCommand.Execute(null);
+        var attachments = await On<TimesheetsDocumentListViewModel>(screen);
+        attachments.SelectedTimesheetCommand.Execute(attachments.DocumentAttachments.Single(d => d.Name == "overtime-approval.txt"));
+
+        var downloaded = Path.Combine(folder, "Downloads", "overtime-approval.txt");
+        await StartTests.Until(() => File.Exists(downloaded));
+        Assert.Equal("Approved by the line manager", await File.ReadAllTextAsync(downloaded));
+        attachments.CloseBtnCommand.Execute(null);
+        await On<TimesheetDetailsViewModel>(screen);
+    }
+
+    [Fact]
+    public async Task Copying_a_day_is_not_offered_without_the_hub_and_a_started_copy_waits_among_the_pending_actions()
+    {
+        var (_, screen, _) = await TimesheetsAsync("nl-c-1");
+        var details = await OpenAsync(screen, "nl-ts-3");
+        // Offered at first for a pending week with hours, withdrawn once the hub can't be reached.
+        await On<TimesheetDetailsViewModel>(screen, d => !d.IsCopyVisible);
+        Assert.False(details.IsCopyVisible);
+
+        // The copy popup as its command opens it: the started copy shows progress on the timesheet.
+        details.CopyTimesheetHoursCommand.Execute(null);
+        var copy = await On<CopyTimesheetViewModel>(screen, c => c.WeekDays?.Count == 6);
+        copy.WeekDays[^1].IsSelected = true;
+        copy.SubmitCommand.Execute(null);
+        await StartTests.Until(() => details.ShowProgressBar);
+        Assert.True(details.ShowProgressBar);
+
+        details.CloseButtonCommand.Execute(null);
+        await On<TimesheetsViewModel>(screen, t => t.HasTimesheets);
+        screen.Back();
+        await On<ContractsViewModel>(screen);
+        screen.Back();
+        (await On<DashboardViewModel>(screen)).NavigateToPendingActionsCommand.Execute(null);
+        var pending = await On<PendindActionsViewModel>(screen, p => p.BackgroundProcessData.Count > 0);
+        var action = Assert.Single(pending.BackgroundProcessData).BackgroundProcessDetail;
+        Assert.Equal(("processcopydaytimesheet", "Pending", "nl-ts-3"), (action.MethodName, action.Status, action.ProcessModuleId));
+        pending.BackgroundProcessData[0].NavigateToPage.Execute(null);
+        await On<TimesheetsViewModel>(screen, t => t.HasTimesheets);
+        Assert.True((await OpenAsync(screen, "nl-ts-3")).ShowProgressBar);
+    }
+
+    /// <summary>
+    /// Signs the Dutch worker in and sets a PIN, as on a first start: the dashboard. The phone has
+    /// taken the current consents already, so sign-in asks for no additional information.
+    /// </summary>
+    private static async Task<(Phone Phone, Screen Screen, string Folder)> DashboardAsync()
+    {
+        var folder = Directory.CreateTempSubdirectory("phone").FullName;
+        var phone = Phone.Start(folder);
+        var screen = new Screen(phone);
+        var countries = await On<CountrySelectionViewModel>(screen, c => c.CountryList?.Count > 0);
+        countries.CountrySelectionCommand.Execute(countries.CountryList.Single(c => c.CountryCode == "NL"));
+        await On<CountrySelectionViewModel>(screen, c => c.IsContinueButtonEnabled);
+        countries.ContinueCommand.Execute(null);
+        await On<LoginViewModel>(screen);
+        await phone.Services.GetRequiredService<ISqLiteService>().SaveConsentsVersionAsync("worker-nl", phone.Services.GetRequiredService<IAppConfigService>().AppConfigModel.ConsentsVersion);
+        screen.Run(nameof(LoginViewModel.SignInCommand), null);
+
+        await On<PinSetViewModel>(screen);
+        screen.Set("PinCode", "12345");
+        screen.Run("ConfirmCommand", "12345");
+        screen.Run("ConfirmButtonCommand", null);
+        (await On<SetupDoneViewModel>(screen)).GetStartedCommand.Execute(null);
+        await On<DashboardViewModel>(screen);
+        return (phone, screen, folder);
+    }
+
+    private static async Task<(Phone Phone, Screen Screen, string Folder)> TimesheetsAsync(string contractId)
+    {
+        var (phone, screen, folder) = await DashboardAsync();
+        ((DashboardViewModel)screen.ViewModel).NavigateToContractsCommand.Execute(null);
+        var contracts = await On<ContractsViewModel>(screen, c => c.CurrentContractsList.Count > 0);
+        contracts.SelectedContractCommand.Execute(contracts.CurrentContractsList.Single(c => c.ContractId == contractId));
+        await On<TimesheetsViewModel>(screen, t => t.HasTimesheets);
+        return (phone, screen, folder);
+    }
+
+    private static async Task<TimesheetDetailsViewModel> OpenAsync(Screen screen, string timesheetId)
+    {
+        var timesheets = (TimesheetsViewModel)screen.ViewModel;
+        timesheets.SelectedTimesheetCommand.Execute(timesheets.YearsList.SelectMany(y => y.Timesheets).Single(t => t.TimesheetItem.TimesheetId == timesheetId));
+        return await On<TimesheetDetailsViewModel>(screen, d => d.Days.Count > 0);
+    }
+
+    /// <summary>
+    /// The listed timesheet that starts on a day (its id, yyyyMMdd).
+    /// </summary>
+    private static TimesheetsYearTimesheetModel Sheet(TimesheetsViewModel timesheets, string startDay)
+        => timesheets.YearsList.SelectMany(y => y.Timesheets).Select(t => t.TimesheetItem).SingleOrDefault(t => DateTime.ParseExact(t.StartDate, "dd-MM-yyyy", null).ToString("yyyyMMdd") == startDay);
+
+    /// <summary>
+    /// The screen once it shows T, done loading, and no popup (such as a toast) has come over it.
+    /// </summary>
+    private static async Task<T> On<T>(Screen screen, Func<T, bool> ready = null) where T : class
+    {
+        bool Shown() => screen.ViewModel is T top && top is not BaseViewModel { IsBusy: true } && (ready == null || ready(top));
+        await StartTests.Until(Shown);
+        await screen.SettleAsync();
+        await StartTests.Until(Shown);
+        return Assert.IsType<T>(screen.ViewModel);
+    }
+}
