@@ -131,6 +131,11 @@ public class Screen(Phone phone)
     }
 
     /// <summary>
+    /// A tap on a command of the screen that the caller holds.
+    /// </summary>
+    public void Tap(ICommand command, object argument = null) => phone.OnUiThread(() => command.Execute(argument));
+
+    /// <summary>
     /// The back button of the phone: the open popup's view model closes it, else the page's.
     /// </summary>
     public void Back() => phone.OnUiThread(() =>

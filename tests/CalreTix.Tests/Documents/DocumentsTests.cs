@@ -25,7 +25,7 @@ public class DocumentsTests(ApiServer api)
         screen.Run("NavigateToDocumentCommand", null);
         await Until(() => screen.ViewModel is DocumentCategoryViewModel { DocumentCategoryList.Count: 2, IsBusy: false });
         var categories = (DocumentCategoryViewModel)screen.ViewModel;
-        categories.SelectedDocumentCommand.Execute(categories.DocumentCategoryList.Single(category => category.Item.DocumentCategory == "hdnDMSOffice"));
+        screen.Tap(categories.SelectedDocumentCommand, categories.DocumentCategoryList.Single(category => category.Item.DocumentCategory == "hdnDMSOffice"));
         await Until(() => screen.ViewModel is DocumentTypeViewModel { HasRow: true, IsBusy: false });
         var documents = (DocumentTypeViewModel)screen.ViewModel;
 
@@ -35,7 +35,7 @@ public class DocumentsTests(ApiServer api)
         screen.Set(nameof(documents.SearchDocName), "CONTRATO");
         await Until(() => documents.HasRow);
         var contract = Assert.Single(documents.DocumentTypeList.SelectMany(type => type.Item.DocumentLists));
-        documents.DownloadDocument.Execute(contract);
+        screen.Tap(documents.DownloadDocument, contract);
         var download = Path.Combine(folder, "Downloads", contract.DocumentName);
         await Until(() => File.Exists(download));
         Assert.NotEmpty(await File.ReadAllBytesAsync(download));
@@ -58,7 +58,7 @@ public class DocumentsTests(ApiServer api)
         var uploaded = new List<string>();
         foreach (var (type, picked, tap) in new[] { (1, file, "SelectFile_TappedCommand"), (0, photo, "TakePhotoButton_TappedCommand") })
         {
-            upload.SelectedDocTypeCommand.Execute(upload.DocumentTypeList[type]);
+            screen.Tap(upload.SelectedDocTypeCommand, upload.DocumentTypeList[type]);
             CalreTix.Stubs.Host.Device.PickedFiles.Enqueue(picked);
             screen.Run($"{nameof(upload.MivarexUploadBlockVm)}.{tap}", null);
             await Until(() => upload.IsValidationSuccess);
@@ -76,7 +76,7 @@ public class DocumentsTests(ApiServer api)
         Assert.Subset(Names(documents).ToHashSet(), uploaded.ToHashSet());
         await screen.SettleAsync();
 
-        documents.DeleteDocumentCommand.Execute(documents.DocumentTypeList.SelectMany(type => type.Item.DocumentLists).Single(document => document.DocumentName == "Certificate forklift.pdf"));
+        screen.Tap(documents.DeleteDocumentCommand, documents.DocumentTypeList.SelectMany(type => type.Item.DocumentLists).Single(document => document.DocumentName == "Certificate forklift.pdf"));
         await Until(() => screen.ViewModel is DialogViewModel);
         screen.Run(nameof(DialogViewModel.SubmitMoreCommand), null);
         await Until(() => screen.ViewModel is ToastPopupViewModel);
@@ -92,7 +92,7 @@ public class DocumentsTests(ApiServer api)
         screen.Run("GotoSelmeTecCommand", null);
         await Until(() => screen.ViewModel is SelmeTecViewModel { FeaturesList.Count: > 0 });
         var menu = (SelmeTecViewModel)screen.ViewModel;
-        menu.SelectedFeatureCommand.Execute(menu.FeaturesList.Single(feature => feature.MenuType == CalreTix.Core.MenuType.FAQ));
+        screen.Tap(menu.SelectedFeatureCommand, menu.FeaturesList.Single(feature => feature.MenuType == CalreTix.Core.MenuType.FAQ));
         await Until(() => screen.ViewModel is FaqViewModel { FaqCategoryItems.Count: > 0, IsBusy: false });
 
         screen.Run(nameof(FaqViewModel.SelectedCategoryCommand), "@FaqCategoryItems[0]");
@@ -168,7 +168,7 @@ public class DocumentsTests(ApiServer api)
             foreach (var field in popup.PopupStepData.Fields)
             {
                 if (field is MivarexTextboxBlockModel text) text.Text = "1015EA";
-                if (field is SearchConsentBlockModel consent) consent.CheckedChangedCommand.Execute(true);
+                if (field is SearchConsentBlockModel consent) screen.Tap(consent.CheckedChangedCommand, true);
             }
             screen.Run(nameof(popup.SubmitCommand), null);
             await Until(() => screen.ViewModel is PinSetViewModel);

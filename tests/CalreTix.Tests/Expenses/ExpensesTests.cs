@@ -37,11 +37,11 @@ public class ExpensesTests(ApiServer api)
         await Until(() => screen.ViewModel is ExpenseFilterViewModel);
         var filter = (ExpenseFilterViewModel)screen.ViewModel;
 
-        filter.CheckboxButtonClicCommand.Execute(filter.FilterItems[0].FilterItems.Single(status => status.FilterItemName == "Submitted"));
-        filter.RadioButtonCommand.Execute(filter.FilterItems[1].FilterItems.Single(range => range.IsFilterItemSelected));
-        filter.RadioButtonCommand.Execute(filter.FilterItems[1].FilterItems.Last());
-        filter.MivarexStartDatePickerVm.DatePickerControl_DateSelectedCommand.Execute(DateTime.Today.AddDays(-13));
-        filter.MivarexEndDatePickerVm.DatePickerControl_DateSelectedCommand.Execute(DateTime.Today.AddDays(-4));
+        screen.Tap(filter.CheckboxButtonClicCommand, filter.FilterItems[0].FilterItems.Single(status => status.FilterItemName == "Submitted"));
+        screen.Tap(filter.RadioButtonCommand, filter.FilterItems[1].FilterItems.Single(range => range.IsFilterItemSelected));
+        screen.Tap(filter.RadioButtonCommand, filter.FilterItems[1].FilterItems.Last());
+        screen.Tap(filter.MivarexStartDatePickerVm.DatePickerControl_DateSelectedCommand, DateTime.Today.AddDays(-13));
+        screen.Tap(filter.MivarexEndDatePickerVm.DatePickerControl_DateSelectedCommand, DateTime.Today.AddDays(-4));
         screen.Run(nameof(ExpenseFilterViewModel.DoneButtonCommand), null);
         await Until(() => screen.ViewModel is ExpensesHomeViewModel { IsBusy: false });
         await screen.SettleAsync();
@@ -66,7 +66,7 @@ public class ExpensesTests(ApiServer api)
         var receipt = Path.Combine(Directory.CreateTempSubdirectory("receipt").FullName, "receipt.pdf");
         File.WriteAllText(receipt, "%PDF-1.4 parking");
         Device.PickedFiles.Enqueue(receipt);
-        add.MivarexUploadBlockVm.SelectFile_TappedCommand.Execute(null);
+        screen.Tap(add.MivarexUploadBlockVm.SelectFile_TappedCommand);
         await Until(() => add.FileName == "receipt.pdf");
 
         foreach (var command in new[] { nameof(ExpenseAddViewModel.SaveCommand), nameof(ExpenseAddViewModel.SubmitCommand) })
@@ -89,7 +89,7 @@ public class ExpensesTests(ApiServer api)
     {
         var (folder, screen) = await Expenses();
         var home = (ExpensesHomeViewModel)screen.ViewModel;
-        home.Declarations.Single(d => d.EntryNo == 1302).NavigateToExpenseDetailsViewCommand.Execute(null);
+        screen.Tap(home.Declarations.Single(d => d.EntryNo == 1302).NavigateToExpenseDetailsViewCommand);
         await Until(() => screen.ViewModel is ExpenseDetailsViewModel { IsBusy: false, IsAttachmentDisplay: true });
         screen.Run(nameof(ExpenseDetailsViewModel.DownloadDocumentCommand), null);
         var download = Path.Combine(folder, "Downloads", "parking-receipt.txt");
@@ -103,7 +103,7 @@ public class ExpensesTests(ApiServer api)
         try
         {
             var date = home.Declarations.Single(d => d.EntryNo == 1301).Date;
-            home.Declarations.Single(d => d.EntryNo == 1301).NavigateToExpenseDetailsViewCommand.Execute(null);
+            screen.Tap(home.Declarations.Single(d => d.EntryNo == 1301).NavigateToExpenseDetailsViewCommand);
             await Until(() => screen.ViewModel is ExpenseDetailsViewModel { IsBusy: false, Declaration: not null });
             screen.Run(nameof(ExpenseDetailsViewModel.EditExpenseCommand), null);
             await Until(() => screen.ViewModel is ExpenseAddViewModel { IsBusy: false, Quantity: 42 });
@@ -167,7 +167,7 @@ public class ExpensesTests(ApiServer api)
     /// </summary>
     private static async Task Pick(Screen screen, AutoSuggestionBlockModel picker, int entry)
     {
-        picker.FocusChangedCommand.Execute(null);
+        screen.Tap(picker.FocusChangedCommand);
         await Until(() => screen.ViewModel is AutoCompletePopupViewModel);
         screen.Run(nameof(AutoCompletePopupViewModel.SuggetionTappedCommand), $"@SortedList[{entry}]");
         await Until(() => screen.ViewModel is not AutoCompletePopupViewModel);

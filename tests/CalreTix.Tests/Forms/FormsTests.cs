@@ -42,7 +42,7 @@ public class FormsTests(ApiServer api)
         var (phone, screen) = await Dashboard(Spain);
         screen.Run("NavigateToOnboardingCommand", null);
         await Until(() => screen.ViewModel is OnboardingFormViewModel { Steps.Count: > 0, IsBusy: false });
-        ((OnboardingFormViewModel)screen.ViewModel).Steps[0].ItemTappedCommand.Execute(null);
+        screen.Tap(((OnboardingFormViewModel)screen.ViewModel).Steps[0].ItemTappedCommand);
         await Until(() => screen.ViewModel is OnboardingStepViewModel { IsBusy: false });
         var steps = (OnboardingStepViewModel)screen.ViewModel;
 
@@ -54,7 +54,7 @@ public class FormsTests(ApiServer api)
         Field(steps, 103).Text = "28013";
         await Next(screen, steps, 3);
         var familySituation = (MivarexRadioButtonGroupBlockModel)Field(steps, 121);
-        familySituation.RadioButtonClickCommand.Execute(familySituation.StaticData[0]);
+        screen.Tap(familySituation.RadioButtonClickCommand, familySituation.StaticData[0]);
         screen.Run(nameof(steps.NextButtonClickedCommand), null);
         await Until(() => screen.ViewModel is DefaultPopupViewModel);
         screen.Run(nameof(DefaultPopupViewModel.SubmitCommand), null);
@@ -82,7 +82,7 @@ public class FormsTests(ApiServer api)
         screen.Run("NavigateToUserProfileCommand", null);
         await Until(() => screen.ViewModel is ProfileViewModel { Steps.Count: > 0, IsBusy: false });
 
-        ((ProfileViewModel)screen.ViewModel).Steps[0].ItemTappedCommand.Execute(null);
+        screen.Tap(((ProfileViewModel)screen.ViewModel).Steps[0].ItemTappedCommand);
         await Until(() => screen.ViewModel is OnboardingStepViewModel { IsBusy: false });
         var fields = ((OnboardingStepViewModel)screen.ViewModel).BaseWindowItemSource[0].Fields;
         Assert.Equal(firstValue, fields[0].Text);
@@ -111,7 +111,7 @@ public class FormsTests(ApiServer api)
         foreach (var field in ((DefaultPopupViewModel)screen.ViewModel).PopupStepData.Fields)
         {
             if (field is MivarexTextboxBlockModel text) text.Text = "1015EA";
-            if (field is SearchConsentBlockModel consent) consent.CheckedChangedCommand.Execute(true);
+            if (field is SearchConsentBlockModel consent) screen.Tap(consent.CheckedChangedCommand, true);
         }
         screen.Run(nameof(DefaultPopupViewModel.SubmitCommand), null);
         await Until(() => screen.ViewModel is PinSetViewModel);

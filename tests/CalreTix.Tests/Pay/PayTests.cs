@@ -60,7 +60,7 @@ public class PayTests(ApiServer api)
         await Until(() => screen.ViewModel is DialogViewModel);
         screen.Back();
         await Until(() => screen.ViewModel == advancePayments);
-        advancePayments.DeleteRequestCommand.Execute(Requests(advancePayments).Single(request => request.PaymentRequestItem.RequestStatus == 2));
+        screen.Tap(advancePayments.DeleteRequestCommand, Requests(advancePayments).Single(request => request.PaymentRequestItem.RequestStatus == 2));
         await Until(() => screen.ViewModel is DialogViewModel);
         screen.Run(nameof(DialogViewModel.SubmitMoreCommand), null);
         await Until(() => screen.ViewModel == advancePayments && !advancePayments.IsAnyPending);

@@ -1551,6 +1551,7 @@ public partial class TimesheetDayViewModel : BaseViewModel<TimesheetDayParameter
                     // SelectedTask reads NewHourEntryModel.Task, so this assignment keeps the task
                     // that was just checked.
                     NewHourEntryModel.Task = SelectedTask; 
+                    NewHourEntryModel.Notes = Notes;
                     _timesheetDayModel.HoursEntries.Add(NewHourEntryModel);
                     NewHourEntryModel = null;
                 }
@@ -2022,6 +2023,12 @@ public partial class TimesheetDayViewModel : BaseViewModel<TimesheetDayParameter
                         _fileUpload = true;
                         await _secureStorageService.SetAsync("file_uploaded", _fileUpload.ToString());
                     }
+
+                    // The upload screen takes the picked file with its description and IT flag,
+                    // and answers whether it was uploaded.
+                    var uploadResult = await NavigationService.Navigate<TimesheetUploadAttachmentViewModel, UploadNavigationParameterModel, UploadResultParameters>(_uploadedFileDetails);
+                    IsUploaded = uploadResult?.Uploaded == true;
+                    await RaisePropertyChanged(nameof(IsUploaded));
                 }
                 catch (Exception)
                 {
