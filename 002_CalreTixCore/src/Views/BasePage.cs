@@ -49,9 +49,13 @@ namespace CalreTix.Core.Views
             ViewModel.ViewDisappeared();
         }
 
+        /// <summary>
+        /// The view model's own CloseCommand, as the page's bindings find it: some view models
+        /// declare one that hides the base's.
+        /// </summary>
         protected override bool OnBackButtonPressed()
         {
-            ViewModel.CloseCommand?.Execute(null);
+            ((System.Windows.Input.ICommand)((dynamic)ViewModel).CloseCommand)?.Execute(null);
             return true;
         }
     }
