@@ -27,14 +27,20 @@ public class Phone : IPlatformApplication
     public Window Window { get; private set; }
 
     /// <summary>
-    /// Starts the app on a phone whose storage is the given folder, and opens its window.
+    /// Starts the app on a phone whose storage is the given folder, and opens its window. Other
+    /// hardware (a test's stand-in for a device service) comes in through services, registered
+    /// after the platform's.
     /// </summary>
-    public static Phone Start(string folder)
+    public static Phone Start(string folder, Action<IServiceCollection> services = null)
     {
         DispatcherProvider.SetCurrent(new PhoneDispatcherProvider());
         Device.Install(folder);
         PermissionPrompts.Install();
-        var phone = new Phone(MauiProgram.CreateMauiApp(services => AddPlatformServices(services, folder)).Services);
+        var phone = new Phone(MauiProgram.CreateMauiApp(platform =>
+        {
+            AddPlatformServices(platform, folder);
+            services?.Invoke(platform);
+        }).Services);
         IPlatformApplication.Current = phone;
         var context = new MauiContext(phone.Services);
         phone.Window = (Window)phone.Application.CreateWindow(new ActivationState(context));

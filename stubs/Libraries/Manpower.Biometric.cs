@@ -1,14 +1,16 @@
 // Stands in for the biometric SDK of the app's maker (a device: not available here). The types
-// carry the members the app uses, with the names it spells them by; FaceAndBiometric is the
-// device, which has no biometrics enrolled.
+// carry the members the app uses, with the names it spells them by: the screens spell one value
+// in several ways (the face as FACE or FaceRecognition, a usable authenticator as Available,
+// Success or SUCCESS), so those names are aliases of one value. FaceAndBiometric is the device,
+// which has no biometrics enrolled.
 namespace Manpower.Biometric;
 
 public enum FaceBiometricType
 {
     None,
     Fingerprint,
-    FACE,
     FaceRecognition,
+    FACE = FaceRecognition,
     Irisscanner
 }
 
@@ -17,8 +19,8 @@ public enum FaceBiometricStatus
     NotAvailable,
     NotEnrolled,
     Available,
-    Success,
-    SUCCESS
+    Success = Available,
+    SUCCESS = Available
 }
 
 public enum FaceAuthenticatorStrength
@@ -32,7 +34,7 @@ public enum FaceBiometricResponseStatus
     Failed,
     Canceled,
     Success,
-    SUCCESS
+    SUCCESS = Success
 }
 
 public class FaceAuthenticationRequest
