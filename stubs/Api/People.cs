@@ -80,7 +80,7 @@ public static class People
                 Id = w.Identity.BullhornId,
                 EmailId = w.Identity.Emails?.FirstOrDefault(),
                 ObjectId = w.Identity.Oid,
-                Status = "Deleted",
+                Status = "success",
             });
         }));
 
