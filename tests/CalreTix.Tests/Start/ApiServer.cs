@@ -6,13 +6,25 @@ namespace CalreTix.Tests.Start;
 
 /// <summary>
 /// The API stand-in (stubs/Api), started beside the tests on a free loopback port; the app's REST
-/// client is pointed at it through CALRETIX_API_URL.
+/// client is pointed at it through CALRETIX_API_URL, and back at the one it pointed at before when
+/// this one stops.
 /// </summary>
 public sealed class ApiServer : IDisposable
 {
     private readonly Process _process;
+    private readonly string _previousUrl = Environment.GetEnvironmentVariable("CALRETIX_API_URL");
 
-    public ApiServer()
+    public ApiServer() : this(null)
+    {
+    }
+
+    /// <summary>
+    /// A stand-in that starts from a copy of its data, which changeData changes first (it gets the
+    /// copy's data folder).
+    /// </summary>
+    public static ApiServer WithData(Action<string> changeData) => new(changeData);
+
+    private ApiServer(Action<string> changeData)
     {
         var listener = new TcpListener(IPAddress.Loopback, 0);
         listener.Start();
@@ -24,6 +36,18 @@ public sealed class ApiServer : IDisposable
         var root = testOutput[..testOutput.IndexOf("/tests/", StringComparison.Ordinal)];
         var configuration = new DirectoryInfo(testOutput.TrimEnd(Path.DirectorySeparatorChar)).Parent!.Name;
         var api = Path.Combine(root, "stubs", "Api", "bin", configuration, "net10.0", "CalreTix.Stubs.Api.dll");
+        if (changeData is not null)
+        {
+            var copy = Directory.CreateTempSubdirectory("api").FullName;
+            foreach (var file in Directory.GetFiles(Path.GetDirectoryName(api)!, "*", SearchOption.AllDirectories))
+            {
+                var target = Path.Combine(copy, Path.GetRelativePath(Path.GetDirectoryName(api)!, file));
+                Directory.CreateDirectory(Path.GetDirectoryName(target)!);
+                File.Copy(file, target);
+            }
+            changeData(Path.Combine(copy, "data"));
+            api = Path.Combine(copy, Path.GetFileName(api));
+        }
         _process = Process.Start(new ProcessStartInfo("dotnet", api)
         {
             Environment = { ["CALRETIX_API_URL"] = Url },
@@ -52,5 +76,6 @@ public sealed class ApiServer : IDisposable
     {
         _process.Kill(true);
         _process.Dispose();
+        Environment.SetEnvironmentVariable("CALRETIX_API_URL", _previousUrl);
     }
 }

@@ -1,0 +1,352 @@
+using System.Text.Json.Nodes;
+using CalreTix.BusinessLogic.Services.Interfaces;
+using CalreTix.Core.ViewModels;
+using CalreTix.Core.ViewModels.AssociateInfo;
+using CalreTix.Core.ViewModels.Base;
+using CalreTix.Core.ViewModels.DocumentManagement;
+using CalreTix.Core.ViewModels.Faq;
+using CalreTix.Core.ViewModels.Notifications;
+using CalreTix.Core.ViewModels.PinManagement;
+using CalreTix.Core.ViewModels.SearchJobManagement;
+using CalreTix.Core.ViewModels.SmartNudges;
+using CalreTix.Stubs.Host;
+using CalreTix.Tests.Start;
+using Manpower.Biometric;
+using Microsoft.Extensions.DependencyInjection;
+using Microsoft.Maui;
+using Microsoft.Maui.Controls;
+using static CalreTix.Tests.Start.StartTests;
+
+namespace CalreTix.Tests.Account;
+
+/// <summary>
+/// The worker's account on the phone: set-up, unlocking, the dashboard and its account menu, the
+/// inbox and the settings, as the US worker (no additional-information popup) uses them.
+/// </summary>
+[Collection(nameof(PhoneCollection))]
+public class AccountTests(ApiServer api)
+{
+    [Fact]
+    public async Task Signing_in_and_setting_a_pin_finishes_the_set_up_with_the_tour()
+    {
+        var (_, screen) = await SignUp();
+
+        Assert.IsType<SetupDoneViewModel>(screen.ViewModel);
+        screen.Run(nameof(SetupDoneViewModel.GetStartedCommand), null);
+        await Until(() => Stack().Any(page => page is SmartNudgesViewModel));
+        Assert.Contains(Stack(), page => page is SmartNudgesViewModel);
+    }
+
+    [Fact]
+    public async Task A_guest_searches_jobs_from_the_country_selection_and_after_the_tour_from_the_sign_in()
+    {
+        var screen = new Screen(Phone.Start(Directory.CreateTempSubdirectory("phone").FullName));
+        await Until(() => screen.ViewModel is CountrySelectionViewModel { CountryList.Count: > 0 });
+        screen.Run(nameof(CountrySelectionViewModel.CountrySelectionCommand), Country(screen, "US"));
+        screen.Run(nameof(CountrySelectionViewModel.NewSearchCommand), null);
+        await Until(() => screen.ViewModel is SearchJobSetViewModel { IsBusy: false });
+        Assert.IsType<SearchJobSetViewModel>(screen.ViewModel);
+
+        await screen.SettleAsync();
+        screen.Back();
+        await Until(() => screen.ViewModel is CountrySelectionViewModel);
+        screen.Run(nameof(CountrySelectionViewModel.ContinueCommand), null);
+        await Until(() => screen.ViewModel is LoginViewModel);
+        screen.Run(nameof(LoginViewModel.SearchJobCommand), null);
+        await Until(() => screen.ViewModel is SmartNudgesViewModel { IsNudgeListEmpty: false });
+        screen.Run(nameof(SmartNudgesViewModel.DoneCommand), null);
+        await Until(() => screen.ViewModel is SearchJobSetViewModel);
+        Assert.IsType<SearchJobSetViewModel>(screen.ViewModel);
+    }
+
+    [Fact]
+    public async Task Three_wrong_pins_lock_the_app_and_a_forgotten_pin_signs_out()
+    {
+        var (folder, _) = await SignUp();
+        var screen = new Screen(Phone.Start(folder));
+        await Until(() => screen.ViewModel is PinLoginViewModel);
+
+        foreach (var pin in new[] { "11111", "22222", "33333" })
+        {
+            screen.Set(nameof(PinLoginViewModel.PinCode), pin);
+            await Until(() => screen.ViewModel is PinLoginViewModel { ShowPinErrorMessage: true } or PinLockViewModel);
+        }
+        await Until(() => screen.ViewModel is PinLockViewModel);
+        screen.Run(nameof(PinLockViewModel.ForgotPinCommand), null);
+        await Until(() => screen.ViewModel is PinForgottenViewModel);
+        screen.Run(nameof(PinForgottenViewModel.ForgotPinCommand), null);
+        await Until(() => screen.ViewModel is LoginViewModel);
+        Assert.IsType<LoginViewModel>(screen.ViewModel);
+    }
+
+    [Fact]
+    public async Task Biometric_unlock_turned_on_at_the_set_up_unlocks_the_next_start()
+    {
+        var (folder, screen) = await SignUp(EnrolledFace);
+
+        Assert.IsType<BiometricSetViewModel>(screen.ViewModel);
+        screen.Run(nameof(BiometricSetViewModel.ConfirmButtonCommand), null);
+        await Until(() => screen.ViewModel is SetupDoneViewModel);
+        screen = new Screen(Phone.Start(folder, EnrolledFace));
+        await Until(() => screen.ViewModel is DashboardViewModel);
+        Assert.Contains(Stack(), page => page is BiometricLoginViewModel);
+    }
+
+    [Fact]
+    public async Task Biometric_unlock_turned_on_in_the_settings_unlocks_the_next_start()
+    {
+        var (folder, screen) = await SignUp(EnrolledFace);
+        screen.Run(nameof(BiometricSetViewModel.MaybeLaterCommand), null);
+        await Until(() => screen.ViewModel is SetupDoneViewModel);
+        screen = await Unlock(folder, EnrolledFace);
+
+        await OpenSettings(screen);
+        screen.Set(nameof(SettingsViewModel.BiometricEnabled), "true");
+        screen.Run(nameof(SettingsViewModel.TurnOnScreenLockCommand), null);
+        await Until(() => screen.ViewModel is SettingsViewModel { isTurnOnScreenLockButtonTapped: false, IsBusy: false });
+        screen = new Screen(Phone.Start(folder, EnrolledFace));
+        await Until(() => screen.ViewModel is DashboardViewModel);
+        Assert.Contains(Stack(), page => page is BiometricLoginViewModel);
+    }
+
+    [Fact]
+    public async Task Signing_out_from_the_dashboard_returns_to_the_sign_in()
+    {
+        var screen = await Unlock((await SignUp()).Folder);
+
+        screen.Run(nameof(DashboardViewModel.DashboardLogoutCommand), null);
+        await Until(() => screen.ViewModel is DialogViewModel);
+        screen.Run(nameof(DialogViewModel.SubmitMoreCommand), null);
+        await Until(() => screen.ViewModel is LoginViewModel);
+        Assert.IsType<LoginViewModel>(screen.ViewModel);
+    }
+
+    [Fact]
+    public async Task The_inbox_reads_a_notification_for_the_badge_and_deletes_one_and_all()
+    {
+        var screen = await Unlock((await SignUp()).Folder);
+        await Until(() => screen.ViewModel is DashboardViewModel { NotificationCount: 2 });
+
+        screen.Run(nameof(DashboardViewModel.NavigateToNotificationCommand), null);
+        await Until(() => screen.ViewModel is NotificationPageViewModel { IsDataLoaded: true, IsBusy: false });
+        var inbox = (NotificationPageViewModel)screen.ViewModel;
+        inbox.LinkNavigateCommand.Execute(inbox.NotificationDataList.SelectMany(group => group).Single(notification => notification.ActionType == "SavedJobRmindr"));
+        await Until(() => screen.ViewModel is SavedJobViewModel);
+        screen.Back();
+        await Until(() => screen.ViewModel is NotificationPageViewModel);
+        screen.Back();
+        await Until(() => screen.ViewModel is DashboardViewModel { NotificationCount: 1 });
+        Assert.Equal(1, ((DashboardViewModel)screen.ViewModel).NotificationCount);
+
+        screen.Run(nameof(DashboardViewModel.NavigateToNotificationCommand), null);
+        await Until(() => screen.ViewModel is NotificationPageViewModel { IsDataLoaded: true, IsBusy: false });
+        inbox = (NotificationPageViewModel)screen.ViewModel;
+        inbox.DeleteNotificationClickCommand.Execute(inbox.NotificationDataList[0][0]);
+        await Until(() => screen.ViewModel is DialogViewModel);
+        screen.Run(nameof(DialogViewModel.SubmitMoreCommand), null);
+        await Until(() => inbox.NotificationDataList.Sum(group => group.Count) == 1);
+        inbox.DeleteAllClickCommand.Execute(null);
+        await Until(() => screen.ViewModel is DialogViewModel);
+        screen.Run(nameof(DialogViewModel.SubmitMoreCommand), null);
+        await Until(() => inbox.IsEptyViewVisible);
+        Assert.True(inbox.IsEptyViewVisible);
+    }
+
+    [Fact]
+    public async Task The_account_menu_entries_open_their_screens()
+    {
+        var screen = await Unlock((await SignUp()).Folder);
+        await OpenAccountMenu(screen);
+        var expected = new Dictionary<int, Type>
+        {
+            [5] = typeof(UserProfileViewModel),
+            [15] = typeof(SavedJobViewModel),
+            [12] = typeof(JobAlertsViewModel),
+            [11] = typeof(DocumentCategoryViewModel),
+            [6] = typeof(SettingsViewModel),
+            [7] = typeof(FaqViewModel),
+            [8] = typeof(FeedbackViewModel),
+            [14] = typeof(SmartNudgesViewModel),
+        };
+
+        foreach (var (menuType, screenType) in expected)
+        {
+            var menu = (SelmeTecViewModel)screen.ViewModel;
+            menu.SelectedFeatureCommand.Execute(menu.FeaturesList.Single(item => item.MenuType == menuType));
+            await Until(() => Stack().Any(page => page.GetType() == screenType));
+            Assert.Contains(Stack(), page => page.GetType() == screenType);
+            await screen.SettleAsync();
+            screen.Back();
+            await Until(() => screen.ViewModel is SelmeTecViewModel);
+        }
+    }
+
+    [Fact]
+    public async Task Changing_the_language_restarts_the_configuration_in_that_language()
+    {
+        var screen = await Unlock((await SignUp(country: "PL")).Folder);
+        await OpenSettings(screen);
+        var shown = new List<string>();
+        CalreTix.Stubs.Host.Device.Show = shown.Add;
+        try
+        {
+            screen.Run(nameof(SettingsViewModel.TermsAndConditionCommand), null);
+            screen.Run(nameof(SettingsViewModel.PrivacyPolicyCommand), null);
+            await Until(() => shown.Count == 2);
+        }
+        finally
+        {
+            CalreTix.Stubs.Host.Device.Show = Console.WriteLine;
+        }
+        Assert.Equal(["[opens https://help.example/privacy]", "[opens https://help.example/terms]"], shown.Order());
+
+        var settings = (SettingsViewModel)screen.ViewModel;
+        var other = settings.Languages.First(language => (string)language.Data != settings.LanguageCode);
+        settings.ApplyLanguageChanged.Execute(other);
+        await Until(() => Stack().Any(page => page is AppConfigurationViewModel) && screen.ViewModel is DashboardViewModel { IsBusy: false });
+        Assert.Equal(other.Data, ((DashboardViewModel)screen.ViewModel).LanguageCode);
+    }
+
+    [Fact]
+    public async Task The_address_is_saved_to_the_profile()
+    {
+        var screen = await Unlock((await SignUp()).Folder);
+        await OpenAccountMenu(screen);
+        ((SelmeTecViewModel)screen.ViewModel).NavigateToUserProfileCommand.Execute(null);
+        await Until(() => screen.ViewModel is UserProfileViewModel { IsBusy: false, SelectedCity: not null });
+        var shown = new List<string>();
+        CalreTix.Stubs.Host.Device.Show = shown.Add;
+        try
+        {
+            screen.Run(nameof(UserProfileViewModel.EditCommand), null);
+            screen.Set(nameof(UserProfileViewModel.AddressLine1), "1 Main St");
+            screen.Set(nameof(UserProfileViewModel.AddressLine2), "Apt 2");
+            screen.Set(nameof(UserProfileViewModel.ZipCode), "60601");
+            screen.Run(nameof(UserProfileViewModel.SaveCommand), null);
+            await Until(() => screen.ViewModel is UserProfileViewModel { EditMode: false, IsBusy: false });
+        }
+        finally
+        {
+            CalreTix.Stubs.Host.Device.Show = Console.WriteLine;
+        }
+
+        Assert.Contains(shown, text => text.Contains("ProfileUpdated"));
+        var profile = await IPlatformApplication.Current!.Services.GetRequiredService<IUserProfileService>().GetUserProfileAsync("Reload");
+        Assert.Equal(("1 Main St", "Apt 2", "60601"), (profile.Address.Address1, profile.Address.Address2, profile.Address.ZipCode));
+    }
+
+    [Fact]
+    public async Task An_outdated_app_is_asked_to_update_from_the_store()
+    {
+        using var outdated = ApiServer.WithData(data =>
+        {
+            var rule = JsonNode.Parse(File.ReadAllText(Path.Combine(data, "appversion.json")))!;
+            rule["LatestVersion"] = "99.0";
+            File.WriteAllText(Path.Combine(data, "appversion.json"), rule.ToJsonString());
+        });
+        var screen = new Screen(Phone.Start(Directory.CreateTempSubdirectory("phone").FullName));
+        await Until(() => screen.ViewModel is AppUpdateViewModel);
+
+        var prompt = Assert.IsType<AppUpdateViewModel>(screen.ViewModel);
+        Assert.True(prompt.ShowCancelButton);
+        var shown = new List<string>();
+        CalreTix.Stubs.Host.Device.Show = shown.Add;
+        try
+        {
+            screen.Run(nameof(AppUpdateViewModel.OpenStoreCommand), null);
+            await Until(() => shown.Count > 0);
+        }
+        finally
+        {
+            CalreTix.Stubs.Host.Device.Show = Console.WriteLine;
+        }
+        Assert.StartsWith("[opens https://play.google.com/", shown[0]);
+        screen.Run(nameof(AppUpdateViewModel.CloseAppUpdateViewCommand), null);
+        await Until(() => screen.ViewModel is CountrySelectionViewModel);
+    }
+
+    [Fact]
+    public async Task The_associate_information_opens_its_web_page()
+    {
+        var screen = await Unlock((await SignUp()).Folder);
+        var dashboard = (DashboardViewModel)screen.ViewModel;
+
+        dashboard.SelectedFeatureCommand.Execute(dashboard.AppModuleList.Single(item => item.MenuType == 19));
+        await Until(() => screen.ViewModel is AssociateInfoDetailPageViewModel { IsBusy: false, WebNavigationUrl: not null });
+        Assert.Equal("https://portal.example/associate", ((AssociateInfoDetailPageViewModel)screen.ViewModel).WebNavigationUrl);
+    }
+
+    /// <summary>
+    /// A first start to the end of the PIN set-up: the country (the US unless told), the sign-in and
+    /// the PIN 12345.
+    /// </summary>
+    private static async Task<(string Folder, Screen Screen)> SignUp(Action<IServiceCollection> services = null, string country = "US")
+    {
+        var folder = Directory.CreateTempSubdirectory("phone").FullName;
+        var screen = new Screen(Phone.Start(folder, services));
+        await Until(() => screen.ViewModel is CountrySelectionViewModel { CountryList.Count: > 0 });
+        screen.Run(nameof(CountrySelectionViewModel.CountrySelectionCommand), Country(screen, country));
+        screen.Run(nameof(CountrySelectionViewModel.ContinueCommand), null);
+        await Until(() => screen.ViewModel is LoginViewModel);
+        screen.Run(nameof(LoginViewModel.SignInCommand), null);
+        await Until(() => screen.ViewModel is PinSetViewModel);
+        screen.Set(nameof(PinSetViewModel.PinCode), "12345");
+        screen.Run(nameof(PinSetViewModel.ConfirmCommand), "12345");
+        screen.Run(nameof(PinSetViewModel.ConfirmButtonCommand), null);
+        await Until(() => screen.ViewModel is SetupDoneViewModel or BiometricSetViewModel);
+        await screen.SettleAsync();
+        return (folder, screen);
+    }
+
+    /// <summary>
+    /// The next start of the phone, unlocked with the PIN: the dashboard.
+    /// </summary>
+    private static async Task<Screen> Unlock(string folder, Action<IServiceCollection> services = null)
+    {
+        var screen = new Screen(Phone.Start(folder, services));
+        await Until(() => screen.ViewModel is PinLoginViewModel);
+        screen.Set(nameof(PinLoginViewModel.PinCode), "12345");
+        await Until(() => screen.ViewModel is DashboardViewModel { IsBusy: false, FirstName.Length: > 0 });
+        await screen.SettleAsync();
+        return screen;
+    }
+
+    private static async Task OpenAccountMenu(Screen screen)
+    {
+        ((BaseViewModel)screen.ViewModel).MivarexFooterBlockVm.SelmeTecCommand.Execute(null);
+        await Until(() => screen.ViewModel is SelmeTecViewModel { IsBusy: false, FeaturesList.Count: > 0 });
+    }
+
+    private static async Task OpenSettings(Screen screen)
+    {
+        await OpenAccountMenu(screen);
+        ((SelmeTecViewModel)screen.ViewModel).NavigateToSettingsCommand.Execute(null);
+        await Until(() => screen.ViewModel is SettingsViewModel { IsBusy: false, LanguageCode.Length: > 0 });
+        await screen.SettleAsync();
+    }
+
+    private static string Country(Screen screen, string code)
+        => $"@CountryList[{((CountrySelectionViewModel)screen.ViewModel).CountryList.ToList().FindIndex(country => country.CountryCode == code)}]";
+
+    /// <summary>
+    /// The view models of the pages the app has opened, the first at the bottom.
+    /// </summary>
+    private static object[] Stack() => Shell.Current.Navigation.NavigationStack.Select(page => page?.BindingContext).OfType<object>().ToArray();
+
+    /// <summary>
+    /// A device with a face enrolled, whose authentications succeed.
+    /// </summary>
+    private static void EnrolledFace(IServiceCollection services) => services.AddSingleton<IFaceAndBiometric, EnrolledFaceDevice>();
+
+    private class EnrolledFaceDevice : IFaceAndBiometric
+    {
+        public bool RequiredBiometricVersion() => true;
+
+        public Task<FaceBiometricType> GetEnrolledBiometricTypesAsync() => Task.FromResult(FaceBiometricType.FaceRecognition);
+
+        public Task<FaceBiometricStatus> GetAuthenticationStatusAsync(FaceAuthenticatorStrength strength = FaceAuthenticatorStrength.Strong) => Task.FromResult(FaceBiometricStatus.Available);
+
+        public Task<FaceAuthenticationResponse> AuthenticateAsync(FaceAuthenticationRequest request, CancellationToken cancellationToken = default)
+            => Task.FromResult(new FaceAuthenticationResponse { Status = FaceBiometricResponseStatus.Success });
+    }
+}
