@@ -234,12 +234,12 @@ namespace CalreTix.Core.Services
                 bool ret = await _dataBaseService.CreateTableForNotification();
                 if (ret)
                 {
-                    SaveNotificationData(notificationSqlData);
+                    await SaveNotificationData(notificationSqlData);
                 }
             }
             else
             {
-                SaveNotificationData(notificationSqlData);
+                await SaveNotificationData(notificationSqlData);
             }
         }
 
@@ -318,7 +318,7 @@ namespace CalreTix.Core.Services
         /// To save the Notification Data to SQLITE  DB
         /// </summary>
         /// <param name="notificationSqlData"></param>
-        private async void SaveNotificationData(NotificationSqlData notificationSqlData)
+        private async Task SaveNotificationData(NotificationSqlData notificationSqlData)
         {
             if (notificationSqlData != null)
             {
