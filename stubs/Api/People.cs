@@ -198,7 +198,10 @@ public static class People
             return store.Open(c, w =>
             {
                 w ??= store.Workers.Values.FirstOrDefault(k => k.Identity.Emails?.Contains(request?.EmailAddress, StringComparer.OrdinalIgnoreCase) == true);
-                return Api.Json(new NotificationMessageList { NotificationMessages = w?.Notifications ?? new List<GetNotificationMessage>() });
+                // A message comes to an installation once: the app keeps it, read or deleted, on
+                // the phone.
+                var messages = w?.Notifications.Where(n => w.Delivered.Add((request?.InstallationId ?? string.Empty, n.NotificationId))).ToList();
+                return Api.Json(new NotificationMessageList { NotificationMessages = messages ?? new List<GetNotificationMessage>() });
             });
         });
     }

@@ -242,6 +242,12 @@ public class Worker
     public List<CandidateConsent> Consents { get; set; } = new();
     public List<ReferralModel> Referrals { get; set; } = new();
     public List<GetNotificationMessage> Notifications { get; set; } = new();
+
+    /// <summary>
+    /// The notifications handed to each installation (the phone's push registration), by id.
+    /// </summary>
+    [JsonIgnore] public HashSet<(string Installation, string NotificationId)> Delivered { get; } = new();
+
     public List<FeedbackRequest> Feedback { get; set; } = new();
 
     public List<ContractData> Contracts { get; set; } = new();

@@ -113,6 +113,8 @@ public class KeyboardService : IKeyboardService
 
 /// <summary>
 /// Push notifications: the phone allows them, and registrations are kept but nothing is pushed.
+/// The phone's registration has an id (the preference RegistrationId, which the app sends when it
+/// fetches its messages).
 /// </summary>
 public class NotificationService : INotificationService
 {
@@ -122,6 +124,10 @@ public class NotificationService : INotificationService
     public Task SetupNotificationHub(string country)
     {
         _hubCountry = country;
+        if (!Preferences.Default.ContainsKey("RegistrationId"))
+        {
+            Preferences.Default.Set("RegistrationId", Guid.NewGuid().ToString());
+        }
         return Task.CompletedTask;
     }
 
