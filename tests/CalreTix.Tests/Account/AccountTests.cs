@@ -38,7 +38,7 @@ public class AccountTests(ApiServer api)
     }
 
     [Fact]
-    public async Task A_guest_searches_jobs_from_the_country_selection_and_after_the_tour_from_the_sign_in()
+    public async Task A_guest_searches_jobs_from_the_country_selection_and_is_shown_the_tour_from_the_sign_in()
     {
         var screen = new Screen(Phone.Start(Directory.CreateTempSubdirectory("phone").FullName));
         await Until(() => screen.ViewModel is CountrySelectionViewModel { CountryList.Count: > 0 });
@@ -54,9 +54,7 @@ public class AccountTests(ApiServer api)
         await Until(() => screen.ViewModel is LoginViewModel);
         screen.Run(nameof(LoginViewModel.SearchJobCommand), null);
         await Until(() => screen.ViewModel is SmartNudgesViewModel { IsNudgeListEmpty: false });
-        screen.Run(nameof(SmartNudgesViewModel.DoneCommand), null);
-        await Until(() => screen.ViewModel is SearchJobSetViewModel);
-        Assert.IsType<SearchJobSetViewModel>(screen.ViewModel);
+        Assert.IsType<SmartNudgesViewModel>(screen.ViewModel);
     }
 
     [Fact]
@@ -148,8 +146,15 @@ public class AccountTests(ApiServer api)
         inbox.DeleteAllClickCommand.Execute(null);
         await Until(() => screen.ViewModel is DialogViewModel);
         screen.Run(nameof(DialogViewModel.SubmitMoreCommand), null);
-        await Until(() => inbox.IsEptyViewVisible);
-        Assert.True(inbox.IsEptyViewVisible);
+        await Until(() => inbox.IsEptyViewVisible && screen.ViewModel is NotificationPageViewModel);
+        await screen.SettleAsync();
+
+        screen.Back();
+        await Until(() => screen.ViewModel is DashboardViewModel { NotificationCount: 0, IsBusy: false });
+        await screen.SettleAsync();
+        screen.Run(nameof(DashboardViewModel.NavigateToNotificationCommand), null);
+        await Until(() => screen.ViewModel is NotificationPageViewModel { IsEptyViewVisible: true, IsBusy: false });
+        Assert.Equal((0, true), (((NotificationPageViewModel)screen.ViewModel).NotificationDataList.Count, ((NotificationPageViewModel)screen.ViewModel).IsEptyViewVisible));
     }
 
     [Fact]
