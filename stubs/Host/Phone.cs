@@ -27,9 +27,11 @@ public class Phone : IPlatformApplication
     public Window Window { get; private set; }
 
     /// <summary>
-    /// Starts the app on a phone whose storage is the given folder, and opens its window.
+    /// Starts the app on a phone whose storage is the given folder, and opens its window. Other
+    /// hardware (a test's stand-in for a device service) comes in through services, registered
+    /// after the platform's.
     /// </summary>
-    public static Phone Start(string folder)
+    public static Phone Start(string folder, Action<IServiceCollection> services = null)
     {
         // A new phone starts in the device's language, not in the one the last app chose.
         System.Globalization.CultureInfo.DefaultThreadCurrentCulture = System.Globalization.CultureInfo.DefaultThreadCurrentUICulture = null;
@@ -43,7 +45,11 @@ public class Phone : IPlatformApplication
         Phone phone = null;
         ui.Send(_ =>
         {
-            phone = new Phone(MauiProgram.CreateMauiApp(services => AddPlatformServices(services, folder)).Services) { _ui = ui };
+            phone = new Phone(MauiProgram.CreateMauiApp(platform =>
+            {
+                AddPlatformServices(platform, folder);
+                services?.Invoke(platform);
+            }).Services) { _ui = ui };
             IPlatformApplication.Current = phone;
             var context = new MauiContext(phone.Services);
             phone.Window = (Window)phone.Application.CreateWindow(new ActivationState(context));

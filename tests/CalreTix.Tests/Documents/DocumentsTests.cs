@@ -163,6 +163,7 @@ public class DocumentsTests(ApiServer api)
         await Until(() => screen.ViewModel is LoginViewModel);
         screen.Run("SignInCommand", null);
         await Until(() => screen.ViewModel is DefaultPopupViewModel { IsBusy: false, PopupStepData: not null } or PinSetViewModel);
+        await screen.SettleAsync();
         if (screen.ViewModel is DefaultPopupViewModel popup)
         {
             foreach (var field in popup.PopupStepData.Fields)
