@@ -3,6 +3,7 @@
 // keeps what a phone would keep in a folder of its own.
 using System.Reflection;
 using System.Text.Json;
+using HarmonyLib;
 using Microsoft.Maui.ApplicationModel;
 using Microsoft.Maui.ApplicationModel.Communication;
 using Microsoft.Maui.ApplicationModel.DataTransfer;
@@ -203,11 +204,30 @@ public static class Device
     }
 
     /// <summary>
-    /// Files and photos: the file the user named with the "file" command, or none (cancelled).
+    /// Files and photos: the file the user named with the "file" command, or none (cancelled). As on
+    /// a phone, it opens from disk and has its extension's content type; off a platform MAUI's file
+    /// result can't open a file, so that is patched (Lib.Harmony).
     /// </summary>
     private class Picker : IFilePicker, IMediaPicker
     {
-        private static FileResult Next() => PickedFiles.TryDequeue(out var file) ? new FileResult(Path.GetFullPath(file)) : null;
+        static Picker() => new Harmony("CalreTix.Stubs.Host.Files").Patch(AccessTools.Method(typeof(FileBase), "PlatformOpenReadAsync"), prefix: new HarmonyMethod(typeof(Picker), nameof(OpenRead)));
+
+        private static bool OpenRead(FileBase __instance, ref Task<Stream> __result)
+        {
+            __result = Task.FromResult<Stream>(File.OpenRead(__instance.FullPath));
+            return false;
+        }
+
+        private static FileResult Next() => PickedFiles.TryDequeue(out var file) ? new FileResult(Path.GetFullPath(file), ContentType(file)) : null;
+
+        private static string ContentType(string file) => Path.GetExtension(file).ToLowerInvariant() switch
+        {
+            ".pdf" => "application/pdf",
+            ".jpg" or ".jpeg" => "image/jpeg",
+            ".png" => "image/png",
+            ".txt" => "text/plain",
+            _ => "application/octet-stream"
+        };
 
         public Task<FileResult> PickAsync(PickOptions options = null) => Task.FromResult(Next());
         public Task<IEnumerable<FileResult>> PickMultipleAsync(PickOptions options = null) => Task.FromResult<IEnumerable<FileResult>>(Next() is { } file ? [file] : []);
@@ -225,7 +245,7 @@ public static class Device
     /// </summary>
     private class Position : IGeolocation, IGeocoding
     {
-        private static readonly string[] Setting = (Environment.GetEnvironmentVariable("CALRETIX_LOCATION") ?? string.Empty).Split(';');
+        private static string[] Setting => (Environment.GetEnvironmentVariable("CALRETIX_LOCATION") ?? string.Empty).Split(';');
 
         private static Location Here => Setting[0].Split(',') is [var latitude, var longitude]
             ? new Location(double.Parse(latitude, System.Globalization.CultureInfo.InvariantCulture), double.Parse(longitude, System.Globalization.CultureInfo.InvariantCulture))

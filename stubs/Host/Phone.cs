@@ -29,9 +29,15 @@ public class Phone : IPlatformApplication
     /// <summary>
     /// Starts the app on a phone whose storage is the given folder, and opens its window.
     /// </summary>
+    static readonly System.Globalization.CultureInfo DeviceCulture = System.Globalization.CultureInfo.CurrentCulture;
+
     public static Phone Start(string folder)
     {
+        // A new phone starts in the device's language, not in the one the last app chose.
+        System.Globalization.CultureInfo.DefaultThreadCurrentCulture = System.Globalization.CultureInfo.DefaultThreadCurrentUICulture = null;
+        System.Globalization.CultureInfo.CurrentCulture = System.Globalization.CultureInfo.CurrentUICulture = DeviceCulture;
         DispatcherProvider.SetCurrent(new PhoneDispatcherProvider());
+        CommunityToolkit.Maui.PopupService.OpenPopups.Clear();
         Device.Install(folder);
         PermissionPrompts.Install();
         var phone = new Phone(MauiProgram.CreateMauiApp(services => AddPlatformServices(services, folder)).Services);

@@ -1,9 +1,10 @@
 // Stands in for the phone that runs the app (see Phone.cs): starts the app, then reads typed
 // commands in place of taps and prints what the screen would show.
-//   show                     the open popup's or page's view model: its values and commands
-//   set <property> <value>   sets a property of that view model (what typing or picking does)
-//   run <command> [argument] runs one of its commands; an argument "@Items[2]" is an item of a
-//                            list property, "@Item" a property of the view model, anything else text
+//   show [path]              the open popup's or page's view model: its values, lists and
+//                            commands; or one thing on it, e.g. "Steps[1]" or "Steps[1].Fields[0]"
+//   set <path> <value>       sets a property (what typing or picking in a field does)
+//   run <path> [argument]    runs a command (a tap); an argument "@Items[2]" is a thing on the
+//                            screen (same paths), anything else text
 //   back                     the back button
 //   file <path>              the file the next file or photo picker picks
 //   sleep | resume           leaves the app | comes back to it
@@ -32,6 +33,9 @@ while (Console.ReadLine() is { } line)
         {
             case "quit":
                 return;
+            case "show" when parts.Length > 1:
+                Console.WriteLine(screen.Describe(line.Trim()[5..]));
+                continue;
             case "show":
                 break;
             case "set" when parts.Length == 3:
@@ -53,7 +57,7 @@ while (Console.ReadLine() is { } line)
                 phone.Resume();
                 break;
             default:
-                Console.WriteLine("Commands: show | set <property> <value> | run <command> [argument] | back | file <path> | sleep | resume | quit");
+                Console.WriteLine("Commands: show [path] | set <path> <value> | run <path> [argument] | back | file <path> | sleep | resume | quit");
                 continue;
         }
     }

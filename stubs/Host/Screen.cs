@@ -39,21 +39,25 @@ public class Screen(Phone phone)
         }
     }
 
-    public string Describe()
+    /// <summary>
+    /// The screen, or one thing on it: a path from the view model, such as "Steps[1]" or
+    /// "PopupWindowItemSource[0].Fields[2]".
+    /// </summary>
+    public string Describe(string path = null)
     {
-        var viewModel = ViewModel;
-        if (viewModel is null)
+        var target = path is null ? ViewModel : Resolve(path).Value;
+        if (target is null)
         {
-            return "[no screen]";
+            return path is null ? "[no screen]" : $"[{path} is empty]";
         }
-        var text = new StringBuilder($"== {viewModel.GetType().Name}{(PopupService.OpenPopups.Count > 0 ? " (popup)" : string.Empty)}\n");
+        var text = new StringBuilder(path is null ? $"== {target.GetType().Name}{(PopupService.OpenPopups.Count > 0 ? " (popup)" : string.Empty)}\n" : $"== {path}: {target.GetType().Name}\n");
         var commands = new List<string>();
-        foreach (var property in Properties(viewModel))
+        foreach (var property in Properties(target))
         {
             object value;
             try
             {
-                value = property.GetValue(viewModel);
+                value = property.GetValue(target);
             }
             catch
             {
@@ -84,17 +88,54 @@ public class Screen(Phone phone)
         return text.ToString();
     }
 
-    public void Set(string name, string value)
+    public void Set(string path, string value)
     {
-        var property = ViewModel.GetType().GetProperty(name) ?? throw new ArgumentException($"No property {name}.");
-        property.SetValue(ViewModel, Argument(value, property.PropertyType));
+        var (owner, property, _) = Resolve(path);
+        property.SetValue(owner, Argument(value, property.PropertyType));
     }
 
-    public void Run(string name, string argument)
+    public void Run(string path, string argument)
     {
-        var command = ViewModel.GetType().GetProperty(name)?.GetValue(ViewModel) as ICommand ?? throw new ArgumentException($"No command {name}.");
+        var command = Resolve(path).Value as ICommand ?? throw new ArgumentException($"No command {path}.");
         var parameterType = command.GetType().IsGenericType ? command.GetType().GetGenericArguments()[0] : typeof(object);
         command.Execute(argument is not null ? Argument(argument, parameterType) : parameterType.IsValueType ? Activator.CreateInstance(parameterType) : null);
+    }
+
+    /// <summary>
+    /// Follows a path of properties and list items from the view model: "Name", "Name[2]",
+    /// "Name[2].Other".
+    /// </summary>
+    private (object Owner, PropertyInfo Property, object Value) Resolve(string path)
+    {
+        object owner = null, value = ViewModel;
+        PropertyInfo property = null;
+        foreach (var step in path.Split('.'))
+        {
+            var parts = step.Split('[', ']');
+            owner = value;
+            property = Property(owner?.GetType(), parts[0]) ?? throw new ArgumentException($"No property {parts[0]} on {owner?.GetType().Name}.");
+            value = property.GetValue(owner);
+            if (parts.Length > 1)
+            {
+                value = ((IEnumerable)value).Cast<object>().ElementAt(int.Parse(parts[1]));
+            }
+        }
+        return (owner, property, value);
+    }
+
+    /// <summary>
+    /// A property by name; where a view model hides its base's property (its own CloseCommand), its own.
+    /// </summary>
+    private static PropertyInfo Property(Type type, string name)
+    {
+        for (; type is not null; type = type.BaseType)
+        {
+            if (type.GetProperty(name, BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly) is { } property)
+            {
+                return property;
+            }
+        }
+        return null;
     }
 
     /// <summary>
@@ -116,9 +157,7 @@ public class Screen(Phone phone)
     {
         if (text.StartsWith('@'))
         {
-            var path = text[1..].Split('[', ']');
-            var value = ViewModel.GetType().GetProperty(path[0])?.GetValue(ViewModel) ?? throw new ArgumentException($"No property {path[0]}.");
-            return path.Length > 1 ? ((IEnumerable)value).Cast<object>().ElementAt(int.Parse(path[1])) : value;
+            return Resolve(text[1..]).Value;
         }
         var target = Nullable.GetUnderlyingType(type) ?? type;
         return target == typeof(object) || target == typeof(string) ? text
@@ -126,10 +165,15 @@ public class Screen(Phone phone)
             : Convert.ChangeType(text, target, System.Globalization.CultureInfo.InvariantCulture);
     }
 
-    private static IEnumerable<PropertyInfo> Properties(object viewModel)
-        => viewModel.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance)
+    private static IEnumerable<PropertyInfo> Properties(object target)
+        => target.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance)
             .Where(p => p.GetIndexParameters().Length == 0 && (p.DeclaringType != typeof(BaseViewModel) || p.Name is "CloseCommand" or "IsBusy"))
             .OrderBy(p => p.Name);
+
+    /// <summary>
+    /// What a list shows of an item first.
+    /// </summary>
+    private static readonly string[] Telling = ["Type", "Hint", "Text", "Title", "Header", "Name", "DisplayText", "Description", "Status"];
 
     private static string Shorten(string text) => text.Length > 40 ? text[..40] + "…" : text;
 
@@ -141,6 +185,7 @@ public class Screen(Phone phone)
         }
         var values = item.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance)
             .Where(p => p.GetIndexParameters().Length == 0 && (p.PropertyType == typeof(string) || p.PropertyType.IsValueType))
+            .OrderBy(p => Array.IndexOf(Telling, p.Name) is var rank and >= 0 ? rank : Telling.Length)
             .Select(p => { try { return (p.Name, Value: p.GetValue(item)); } catch { return (p.Name, Value: null); } })
             .Where(p => p.Value is not null and not false && !Equals(p.Value, string.Empty) && !Equals(p.Value, 0))
             .Take(4)
