@@ -155,6 +155,7 @@ public static class MauiProgram
         AddPage<SalarySlipViewModel, SalarySlipPage>(services);
         AddPage<SavedJobViewModel, SavedJobPage>(services);
         AddPage<ScreenQuestionsViewModel, ScreenQuestionsPage>(services);
+        AddPage<SearchJobDetailFilterViewModel, SearchJobDetailFilterPage>(services);
         AddPage<SearchJobDetailViewModel, SearchJobDetailPage>(services);
         AddPage<SearchJobSetViewModel, SearchJobSetPage>(services);
         AddPage<SelmeTecViewModel, SelmeTecPage>(services);

@@ -437,17 +437,17 @@ namespace CalreTix.Core.BlockModels
 
                         if (ViewModel != null)
                         {
-                            ViewModel.HasLocation = true;
-                            ViewModel.SelectedLocationLatitude = location.Latitude;
-                            ViewModel.SelectedLocationLongitude = location.Longitude;
                             // The postal code fallback also covers the case where the Maps reply
                             // matched nothing.
                             if (string.IsNullOrEmpty(locationText))
                             {
                                 locationText = placemark.PostalCode; ;
                             }
+                            // New text resets the location, so the position is written after it.
                             TextBlockModel.Text = locationText;
                             ViewModel.HasLocation = true;
+                            ViewModel.SelectedLocationLatitude = location.Latitude;
+                            ViewModel.SelectedLocationLongitude = location.Longitude;
                             await RaisePropertyChanged(nameof(TextBlockModel.Text));
                             await RaisePropertyChanged(nameof(ViewModel));
                             // The search starts only when a ViewModel is attached. Without one,

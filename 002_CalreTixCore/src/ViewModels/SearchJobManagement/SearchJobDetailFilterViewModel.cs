@@ -1133,7 +1133,7 @@ namespace CalreTix.Core.ViewModels.SearchJobManagement
             if (SelectedFilters.SelectedDistance != null && SelectedFilters.SelectedDistance.Count > 0)
             {
                 FilterGroupBindableModel item = new();
-                item.FilterName = "SelectedDistance";
+                item.FilterName = "LocationDistance";
                 item.Categories = SelectedFilters.SelectedDistance;
                 _returnFilterDetails.Add(item);
                 this.IsResetVisible = true;

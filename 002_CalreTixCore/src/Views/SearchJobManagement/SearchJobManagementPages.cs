@@ -12,6 +12,8 @@ public class SavedJobPage(SavedJobViewModel viewModel) : BasePage(viewModel);
 
 public class ScreenQuestionsPage(ScreenQuestionsViewModel viewModel) : BasePage(viewModel);
 
+public class SearchJobDetailFilterPage(SearchJobDetailFilterViewModel viewModel) : BasePage(viewModel);
+
 public class SearchJobDetailPage(SearchJobDetailViewModel viewModel) : BasePage(viewModel);
 
 public class SearchJobSetPage(SearchJobSetViewModel viewModel) : BasePage(viewModel);
