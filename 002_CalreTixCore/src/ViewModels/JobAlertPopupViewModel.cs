@@ -26,9 +26,6 @@ namespace CalreTix.Core.ViewModels
     {
 
         [ObservableProperty]
-        private bool isClosePopup;
-
-        [ObservableProperty]
         private bool isCloseCommandTapped;
 
         [ObservableProperty]

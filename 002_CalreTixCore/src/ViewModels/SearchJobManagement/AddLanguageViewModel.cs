@@ -56,6 +56,11 @@ namespace CalreTix.Core.ViewModels.SearchJobManagement
         }
 
         public SelectedLanugage _currentSelectedLanguageLevel;
+
+        /// <summary>
+        /// Set when Save closes the popup, whose view then answers the chosen language and level.
+        /// </summary>
+        public bool IsSaveClicked { get; private set; }
         public ICommand LevelButtonTappedCommand { get; }
         public ICommand CancelCommand { get; }
         public ICommand SaveCommand { get; }
@@ -111,6 +116,7 @@ namespace CalreTix.Core.ViewModels.SearchJobManagement
                 var language = this.SelectLanugagelevels.Where(s => s.IsSelected).ToList()[0];
                 _currentSelectedLanguageLevel.SelectedLanguageLevelid = ((GetLanguageProficiencyLevelMasterDatum)language.Data).Id;
                 _currentSelectedLanguageLevel.SelectedLanguageLevelName = ((GetLanguageProficiencyLevelMasterDatum)language.Data).Name;
+                IsSaveClicked = true;
                 IsClosePopup = true;
             }
             catch (Exception ex)

@@ -370,8 +370,9 @@ namespace CalreTix.Core.ViewModels.SearchJobManagement
                     jobFilter.SelectedDistance = filter?.SelectedDistance?.Count > 0 ? filter?.SelectedDistance : null;
 
                     // A stored radius of 0 means none was saved, so the place is looked up to
-                    // derive one. Any other value is used as it is.
-                    if (filter.Radius == 0)
+                    // derive one; an alert without a place has none to look up. Any other value
+                    // is used as it is.
+                    if (filter.Radius == 0 && !string.IsNullOrEmpty(filter.Place))
                     {
                         string URL = $"https://maps.googleapis.com/maps/api/place/findplacefromtext/json?fields=formatted_address,geometry,place_id&inputtype=textquery&input={jobFilter.Place}&lat={filter.Latitude}&lang={filter.Longitude}&key={_configurationService.Configuration.Ios.GooglePlacesApiKey}";
                         HttpClient client = new HttpClient();

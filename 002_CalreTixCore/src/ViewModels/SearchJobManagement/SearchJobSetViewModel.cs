@@ -149,27 +149,14 @@ public partial class SearchJobSetViewModel : BaseViewModel<string>
                 return;
             }
 
-            JobAlertPopupViewModel popup = null;
             var parameter = new JobAlertPopupParameterModel(TypeButton.CreateSearchJobAlert, LocalizationService.GetLocalizedString("CreateJobAlert"), Filters?.SearchKeyword, null, Filters, string.Empty, string.Empty);
-            await NavigationService.ShowPopupAsync<JobAlertPopupViewModel>(viewModel =>
-            {
-                popup = viewModel;
-                viewModel.Prepare(parameter);
-            }, new PopupClear { ReturnData = new Tuple<CreateJobAlert, ReturnButton>(null, ReturnButton.Cancel) });
-
-            // The popup checks the name and builds the alert from its fields but hands nothing
-            // back, so the alert is read from its fields once it closed through Save.
-            if (popup == null || !popup.IsSaveButtonTapped || popup.IsCloseCommandTapped)
+            var result = (Tuple<CreateJobAlert, ReturnButton>)await NavigationService.ShowPopupAsync<JobAlertPopupViewModel>(viewModel => viewModel.Prepare(parameter), new PopupClear { ReturnData = new Tuple<CreateJobAlert, ReturnButton>(null, ReturnButton.Cancel) });
+            // Save answers the alert it checked and built; any other close answers Cancel.
+            if (result?.Item1 == null)
                 return;
 
             IsBusy = true;
-            var response = await _searchJobService.CreateJobAlertsAsync(new CreateJobAlert
-            {
-                Frequency = popup.SelectedMailAlert.Id.ToString(),
-                AlertName = popup.EditorText,
-                QueryString = popup.Querystring,
-                Filter = popup.Filters
-            });
+            var response = await _searchJobService.CreateJobAlertsAsync(result.Item1);
             IsBusy = false;
             var dialogViewSuccessParameterModel = new DialogViewParameterModel(null, TypeButton.Success, LocalizationService.GetLocalizedString("Success"), response?.Message);
             await NavigationService.ShowPopupAsync<ToastPopupViewModel>(viewModel => viewModel.Prepare(dialogViewSuccessParameterModel), new PopupClear { ReturnData = ReturnButton.Cancel });

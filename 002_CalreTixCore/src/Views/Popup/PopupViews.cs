@@ -1,6 +1,8 @@
+using CalreTix.BusinessLogic.Models.SearchJob;
 using CalreTix.Core.Models.Parameters;
 using CalreTix.Core.ViewModels;
 using CalreTix.Core.ViewModels.Onboarding;
+using CalreTix.Core.ViewModels.SearchJobManagement;
 using CalreTix.Core.ViewModels.Timesheets;
 using static CalreTix.BusinessLogic.Constants;
 
@@ -8,7 +10,17 @@ namespace CalreTix.Core.Views.Popup;
 
 // The popup view of each popup view model; BasePopup does the work, PopupService sets the view model.
 
-public class AddLanguagePopup : BasePopup;
+/// <summary>
+/// Save answers the chosen language and level.
+/// </summary>
+public class AddLanguagePopup : BasePopup
+{
+    protected override object GetResult()
+    {
+        var language = (AddLanguageViewModel)ViewModel;
+        return language.IsSaveClicked ? language._currentSelectedLanguageLevel : base.GetResult();
+    }
+}
 
 /// <summary>
 /// The OK button answers true.
@@ -44,7 +56,22 @@ public class DefaultPopup : BasePopup;
 
 public class GenericErrorPopup : BasePopup;
 
-public class JobAlertPopup : BasePopup;
+/// <summary>
+/// Save answers the alert as its fields hold it, with the frequency as its callers read it: OkJob
+/// for daily, SameDayAlert for weekly.
+/// </summary>
+public class JobAlertPopup : BasePopup
+{
+    protected override object GetResult()
+    {
+        var alert = (JobAlertPopupViewModel)ViewModel;
+        return alert.IsSaveButtonTapped && !alert.IsValidationVisible && !alert.IsCloseCommandTapped
+            ? new Tuple<CreateJobAlert, ReturnButton>(
+                new CreateJobAlert { Frequency = alert.SelectedMailAlert?.Id.ToString(), AlertName = alert.EditorText, QueryString = alert.Querystring, Filter = alert.Filters },
+                alert.SelectedMailAlert?.Id == 7 ? ReturnButton.SameDayAlert : ReturnButton.OkJob)
+            : base.GetResult();
+    }
+}
 
 public class ListPickerPopup : BasePopup;
 
