@@ -188,14 +188,15 @@ public partial class SavedJobViewModel : BaseViewModel<SavedJobsParameterModel>
     }
 
     /// <summary>
-    /// History is the applied tab and ReEngageJobs the recommended one; every other command,
-    /// including the dashboard's, the menu's and the saved-job reminder's, opens the saved tab.
+    /// History and the job detail's "view application" (SelmeTec) are the applied tab and
+    /// ReEngageJobs the recommended one; every other command, including the dashboard's, the
+    /// menu's and the saved-job reminder's, opens the saved tab.
     /// </summary>
     private static JobCommandType GetTab(JobCommandType commandType)
     {
         return commandType switch
         {
-            JobCommandType.Applied or JobCommandType.History => JobCommandType.Applied,
+            JobCommandType.Applied or JobCommandType.History or JobCommandType.SelmeTec => JobCommandType.Applied,
             JobCommandType.Recommended or JobCommandType.ReEngageJobs => JobCommandType.Recommended,
             _ => JobCommandType.Saved
         };

@@ -750,6 +750,8 @@ namespace CalreTix.Core.ViewModels.SearchJobManagement
                                     ((SearchJobItemBindableModel)SearchJobItemBindableModel).IsSaved = true;
                                     dialogViewSuccessParameterModel = new DialogViewParameterModel(null, TypeButton.LongLoader, null, LocalizationService.GetLocalizedString(("SavedJobMessage")), "");
                                     IsSaved = true;
+                                    // My jobs, when open below, fetches its saved list again.
+                                    WeakReferenceMessenger.Default.Send(new SavedJobActionModel { ActionType = ListOperations.Add });
                                     //Update the Db with response data
                                     if (Country == "US")
                                     {
