@@ -195,15 +195,17 @@ namespace CalreTix.Core.Services
                 return await Task.FromResult(false);
             }
         }
+        /// <summary>
+        /// The awaiting caller gets the result once the page is gone, so that it can navigate on
+        /// from the page it returned to.
+        /// </summary>
         public async Task<bool> Close<TResult>(IViewModelResult<TResult> viewModel, TResult result, CancellationToken cancellationToken = default)
         {
+            var completionSource = CloseCompletionSource;
             try
             {
                 var navigationParameters = new Dictionary<string, object> { { typeof(TResult).Name, result }, { "ReturnValue", true }, { "ReturnFrom", viewModel.GetType().Name } };
 
-#pragma warning disable CS4014
-                Task.Factory.StartNew(() => { CloseCompletionSource.SetResult(result); });
-#pragma warning restore CS4014
                 await Navigation.GoToAsync("../", navigationParameters);
 
                 return await Task.FromResult(true);
@@ -211,6 +213,12 @@ namespace CalreTix.Core.Services
             catch
             {
                 return await Task.FromResult(false);
+            }
+            finally
+            {
+#pragma warning disable CS4014
+                Task.Factory.StartNew(() => { completionSource.SetResult(result); });
+#pragma warning restore CS4014
             }
         }
         /// <summary>

@@ -38,7 +38,7 @@ public class DialogPopup : BasePopup
         TypeButton.DeleteCancel or TypeButton.DocumentDelete => (ReturnButton.Delete, null),
         TypeButton.Action => (ReturnButton.Action, null),
         TypeButton.SuccessFail => (ReturnButton.Cancel, null),
-        TypeButton.OKAndLater => (ReturnButton.OKAction, null),
+        TypeButton.OKAndLater => (ReturnButton.OKAction, ReturnButton.OKAction),
         TypeButton.JobAlertDelete => (ReturnButton.YesDelete, null),
         TypeButton.OK_Cancel => (ReturnButton.OK_Cancel, null),
         TypeButton.TwoOptions => (ReturnButton.No, null),
