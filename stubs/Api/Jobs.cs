@@ -140,7 +140,7 @@ public static class Jobs
         });
 
         app.MapGet("jobs/v4/GetAlerts", (HttpContext c) => store.Signed(c, w =>
-            Api.Json(new Alert { ContactId = w.Identity.BullhornId, JobAlerts = w.JobAlerts })));
+            Api.Json(new Alert { ContactId = w.Identity.BullhornId, JobAlerts = w.JobAlerts.Count > 0 ? w.JobAlerts : null })));
 
         app.MapGet("jobs/v4/GetUserJobdata", (HttpContext c) => store.Signed(c, w =>
             Api.Json(new GetJobAlertCount { GetAlertCount = w.JobAlerts.Count })));
@@ -247,35 +247,60 @@ public static class Jobs
 
     /// <summary>
     /// The jobs that match the filter: keyword, place or distance, and the chosen categories;
-    /// one page of them, newest first, with the categories of all matches and their counts.
+    /// one page of them, newest first (or, sorted by relevance, those with the keyword in the
+    /// title first), with the categories of the matches and their counts. A category's counts
+    /// leave out its own choice, so that more of its items can be chosen; a search with a
+    /// location also offers distances, with the jobs within each.
     /// </summary>
     private static SearchJobsModel Search(IEnumerable<JobSeed> jobs, JobFilter filter, Worker w)
     {
         filter ??= new JobFilter();
         var keyword = filter.SearchKeyword?.Trim();
-        var matches = jobs.Select(j => j.Item).Where(j =>
-                (string.IsNullOrEmpty(keyword) || new[] { j.JobTitle, j.JobAdvertisementTeaser, j.CompanyName, j.Sector }.Any(t => t?.Contains(keyword, StringComparison.OrdinalIgnoreCase) == true))
-                && Near(j, filter)
-                && Chosen(filter.Industries, j.Sector) && Chosen(filter.Sectors, j.Sector)
-                && Chosen(filter.JobTypes, j.JobType) && Chosen(filter.EmploymentType, j.EmploymentType)
-                && Chosen(filter.Cities, j.JobLocation) && Chosen(filter.RemoteJobs, j.RemoteJobs)
-                && Chosen(filter.Company, j.CompanyName))
+        var found = jobs.Select(j => j.Item).Where(j =>
+                (string.IsNullOrEmpty(keyword) || new[] { j.JobTitle, j.JobAdvertisementTeaser, j.CompanyName, j.Sector }.Any(t => t?.Contains(keyword, StringComparison.OrdinalIgnoreCase) == true)))
             .ToList();
+        var categories = new (string Name, List<Category> Chosen, Func<SearchJobModel, string> Value)[]
+        {
+            ("Industries", filter.Industries, j => j.Sector), ("Sectors", filter.Sectors, j => j.Sector), ("JobTypes", filter.JobTypes, j => j.JobType),
+            ("EmploymentType", filter.EmploymentType, j => j.EmploymentType), ("Cities", filter.Cities, j => j.JobLocation),
+            ("RemoteJobs", filter.RemoteJobs, j => j.RemoteJobs), ("Company", filter.Company, j => j.CompanyName),
+        };
+        List<SearchJobModel> MatchesBut(string left) => found
+            .Where(j => Near(j, filter) && categories.Where(k => k.Name != left).All(k => Chosen(k.Chosen, k.Value(j)))).ToList();
+        var matches = MatchesBut(null);
         var limit = filter.Limit > 0 ? filter.Limit : PageSize;
         var offset = filter.Offset > 0 ? filter.Offset
             : int.TryParse(filter.Page, out var page) && page > 1 ? (page - 1) * limit : 0;
-        var found = jobs.Where(j => matches.Contains(j.Item)).OrderByDescending(j => j.Item.PublishfromDate).ToList();
+        var sorted = jobs.Where(j => matches.Contains(j.Item)).OrderByDescending(j => j.Item.PublishfromDate).ToList();
+        if (filter.SelectedSortOrder == "relevance" && !string.IsNullOrEmpty(keyword))
+        {
+            sorted = sorted.OrderByDescending(j => j.Item.JobTitle?.Contains(keyword, StringComparison.OrdinalIgnoreCase) == true).ToList();
+        }
         return new SearchJobsModel
         {
-            JobsItems = found.Skip(offset).Take(limit).Select(j => Item(j, w)).ToList(),
-            TotalNumberOfPosition = found.Count,
+            JobsItems = sorted.Skip(offset).Take(limit).Select(j => Item(j, w)).ToList(),
+            TotalNumberOfPosition = sorted.Count,
             Filters = new Filters
             {
-                Industries = Facet(matches, j => j.Sector, filter.Industries),
-                JobTypes = Facet(matches, j => j.JobType, filter.JobTypes),
-                EmploymentType = Facet(matches, j => j.EmploymentType, filter.EmploymentType),
-                Cities = Facet(matches, j => j.JobLocation, filter.Cities),
-                RemoteJobs = Facet(matches, j => j.RemoteJobs, filter.RemoteJobs),
+                Industries = Facet(MatchesBut("Industries"), j => j.Sector, filter.Industries),
+                JobTypes = Facet(MatchesBut("JobTypes"), j => j.JobType, filter.JobTypes),
+                EmploymentType = Facet(MatchesBut("EmploymentType"), j => j.EmploymentType, filter.EmploymentType),
+                Cities = Facet(MatchesBut("Cities"), j => j.JobLocation, filter.Cities),
+                RemoteJobs = Facet(MatchesBut("RemoteJobs"), j => j.RemoteJobs, filter.RemoteJobs),
+                LocationDistance = filter.HasLocation && filter.Latitude != null && filter.Longitude != null
+                    ? new[] { 10, 25, 50, 150 }.Select(km => new Category
+                    {
+                        Key = $"{km} km",
+                        Value = km.ToString(CultureInfo.InvariantCulture),
+                        Count = found.Count(j => Near(j, new JobFilter { Latitude = filter.Latitude, Longitude = filter.Longitude, Radius = km })),
+                        IsEnabled = true,
+                    }).ToList()
+                    : null,
+                SortOrder = new List<SortOption>
+                {
+                    new() { Key = "date", Name = "Date", Value = "date" },
+                    new() { Key = "relevance", Name = "Relevance", Value = "relevance" },
+                },
                 SearchKeyword = filter.SearchKeyword,
                 Place = filter.Place,
                 Latitude = filter.Latitude,
@@ -284,7 +309,7 @@ public static class Jobs
                 HasLocation = filter.HasLocation,
                 Offset = offset,
                 Limit = limit,
-                TotalCount = found.Count,
+                TotalCount = sorted.Count,
                 TotalSavedJobs = w?.SavedJobs.Count ?? 0,
             },
         };
