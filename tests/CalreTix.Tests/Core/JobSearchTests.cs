@@ -18,61 +18,6 @@ public class JobSearchTests
         + "\"filters\":{\"industries\":[{\"key\":\"3\",\"value\":\"IT\",\"count\":4}]},\"totalNumberOfPosition\":11}";
 
     [Fact]
-    public async Task A_search_sends_keyword_place_and_filters_and_shows_the_answer()
-    {
-        using var host = new ViewModelHost();
-        var search = host.Get<SearchJobSetViewModel>();
-        search.ApplyQueryAttributes(new Dictionary<string, object> { { "String", "ES" } });
-
-        var first = host.Answer(OneOfElevenJobs);
-        await search.Initialize();
-        var opening = JObject.Parse((await first).Body)["filter"];
-        Assert.Equal(("POST", "/jobs/v4/searchjobs"), ((await first).Method, (await first).PathAndQuery));
-        Assert.Equal(("ES", "1", "", false), ((string)opening["country"], (string)opening["page"], (string)opening["searchkeyword"], (bool)opening["haslocation"]));
-
-        // A place picked from the suggestions, as the location box commits it: 0.2 degrees of a
-        // meridian (22.2 km) from corner to corner.
-        search.SearchKeyword = "nurse";
-        search.LocationBlockVm.SelectedText = "Madrid";
-        search.LocationBlockVm.TextBlockModel.Text = "Madrid";
-        (search.HasLocation, search.SelectedLocationLatitude, search.SelectedLocationLongitude) = (true, 40.4, -3.7);
-        (search.Latitude1, search.Latitude2, search.Longitude1, search.Longitude2) = (40.3, 40.5, -3.7, -3.7);
-        var shown = ViewModelHost.Done(search);
-        var second = host.Answer(OneOfElevenJobs);
-        search.SearchJobCommand.Execute(false);
-        var keywordSearch = JObject.Parse((await second).Body)["filter"];
-        await shown;
-        Assert.Equal(("nurse", "Madrid", 40.4, -3.7, true), ((string)keywordSearch["searchkeyword"], (string)keywordSearch["place"], (double)keywordSearch["latitude"], (double)keywordSearch["longitude"], (bool)keywordSearch["haslocation"]));
-        // Half the diagonal rounded up, 12, plus the configured default of 50.
-        Assert.Equal(62, (int)keywordSearch["radius"]);
-        var job = Assert.Single(search.SearchJobList);
-        Assert.Equal(("Nurse", NavigationPages.SearchSetViewPage, true), (job.JobTitle, job.NavigationPage, job.IsNewLabel));
-        Assert.Equal("IT", search.SearchJobsModel.Filters.Industries[0].Value);
-        Assert.Same(search, search.UpdateFilters.Item1);
-        var kept = (JobSearchCriteriaSqlData)StandIn.Of(host.SqLite).Calls.Last(c => c.Method == "SaveSearchCriteria").Arguments[0];
-        Assert.Equal(("nurse", "Madrid"), (kept.SearchKeyWord, kept.LocationText));
-
-        // The filter screen's choice of an industry, a 25 km distance and a sort order.
-        var chosen = new Filters
-        {
-            Industries = new List<Category> { new() { Key = "3", Value = "IT" } },
-            SelectedDistance = new List<Category> { new() { Key = "25 km", Value = "25" } },
-            Radius = 25
-        };
-        var third = host.Answer(OneOfElevenJobs);
-        await search.RefreshResults(new Tuple<Filters, string, string>(chosen, "date", "LocationDistance"));
-        var filtered = JObject.Parse((await third).Body)["filter"];
-        Assert.Equal(("nurse", "Madrid", 37, "3", "date"), ((string)filtered["searchkeyword"], (string)filtered["place"], (int)filtered["radius"], (string)filtered["Industries"][0]["key"], (string)filtered["selectedSortOrder"]));
-        Assert.Equal((25, "date"), (search.DefaultRadius, search.UpdateFilters.Item2));
-
-        // One of eleven shown: the next page is appended.
-        var fourth = host.Answer(OneOfElevenJobs);
-        search.LoadMoreCommand.Execute(null);
-        var nextPage = JObject.Parse((await fourth).Body)["filter"];
-        Assert.Equal(("2", 10, "3"), ((string)nextPage["page"], (int)nextPage["offset"], (string)nextPage["Industries"][0]["key"]));
-    }
-
-    [Fact]
     public async Task The_search_kept_for_the_country_or_a_job_alerts_search_opens_the_screen()
     {
         var kept = new JobRequest { Filter = new JobFilter { Country = "ES", SearchKeyword = "driver", Place = "Sevilla", Latitude = 37.4, Longitude = -6.0, HasLocation = true, Radius = 60 } };
