@@ -18,6 +18,38 @@ public class JobSearchTests
         + "\"filters\":{\"industries\":[{\"key\":\"3\",\"value\":\"IT\",\"count\":4}]},\"totalNumberOfPosition\":11}";
 
     [Fact]
+    public async Task A_picked_place_is_searched_half_its_diagonal_beyond_the_default_radius_and_the_next_page_keeps_the_search()
+    {
+        using var host = new ViewModelHost();
+        var search = host.Get<SearchJobSetViewModel>();
+        search.ApplyQueryAttributes(new Dictionary<string, object> { { "String", "ES" } });
+        var first = host.Answer(OneOfElevenJobs);
+        await search.Initialize();
+        await first;
+
+        // A place picked from the suggestions, as the location box commits it: 0.2 degrees of a
+        // meridian (22.2 km) from corner to corner.
+        search.SearchKeyword = "nurse";
+        search.LocationBlockVm.SelectedText = "Madrid";
+        search.LocationBlockVm.TextBlockModel.Text = "Madrid";
+        (search.HasLocation, search.SelectedLocationLatitude, search.SelectedLocationLongitude) = (true, 40.4, -3.7);
+        (search.Latitude1, search.Latitude2, search.Longitude1, search.Longitude2) = (40.3, 40.5, -3.7, -3.7);
+        var shown = ViewModelHost.Done(search);
+        var second = host.Answer(OneOfElevenJobs);
+        search.SearchJobCommand.Execute(false);
+        var placeSearch = JObject.Parse((await second).Body)["filter"];
+        await shown;
+        // Half the diagonal rounded up, 12, plus the configured default of 50.
+        Assert.Equal(("Madrid", 40.4, 62), ((string)placeSearch["place"], (double)placeSearch["latitude"], (int)placeSearch["radius"]));
+
+        // One of eleven shown: the next page is asked for.
+        var third = host.Answer(OneOfElevenJobs);
+        search.LoadMoreCommand.Execute(null);
+        var nextPage = JObject.Parse((await third).Body)["filter"];
+        Assert.Equal(("2", 10, "nurse", 62), ((string)nextPage["page"], (int)nextPage["offset"], (string)nextPage["searchkeyword"], (int)nextPage["radius"]));
+    }
+
+    [Fact]
     public async Task The_search_kept_for_the_country_or_a_job_alerts_search_opens_the_screen()
     {
         var kept = new JobRequest { Filter = new JobFilter { Country = "ES", SearchKeyword = "driver", Place = "Sevilla", Latitude = 37.4, Longitude = -6.0, HasLocation = true, Radius = 60 } };
