@@ -213,7 +213,7 @@ public class JobsTests(ApiServer api)
         await Until(() => screen.ViewModel is SearchJobSetViewModel { IsBusy: false, SearchJobList.Count: > 0 });
         screen.Set(nameof(SearchJobSetViewModel.SearchKeyword), "assembler");
         screen.Run(nameof(SearchJobSetViewModel.SearchJobCommand), null);
-        await Until(() => screen.ViewModel is SearchJobSetViewModel { IsBusy: false, SearchJobList.Count: 1 });
+        await Until(() => screen.ViewModel is SearchJobSetViewModel { IsBusy: false, SearchJobList: [{ JobTitle: "Assembler" }] });
         screen.Run(nameof(SearchJobSetViewModel.CreateJobAlertCommand), null);
         await Until(() => screen.ViewModel is JobAlertPopupViewModel);
         screen.Set(nameof(JobAlertPopupViewModel.EditorText), "Assembly jobs");
@@ -223,7 +223,7 @@ public class JobsTests(ApiServer api)
         await Until(() => screen.ViewModel is SearchJobSetViewModel);
         screen.Set(nameof(SearchJobSetViewModel.SearchKeyword), "forklift");
         screen.Run(nameof(SearchJobSetViewModel.SearchJobCommand), null);
-        await Until(() => screen.ViewModel is SearchJobSetViewModel { IsBusy: false, SearchKeyword: "forklift", SearchJobList.Count: 1 });
+        await Until(() => screen.ViewModel is SearchJobSetViewModel { IsBusy: false, SearchJobList: [{ JobTitle: "Forklift Operator" }] });
 
         screen.Run("MivarexFooterBlockVm.SelmeTecCommand", null);
         await Until(() => screen.ViewModel is SelmeTecViewModel);
