@@ -246,7 +246,7 @@ public static class Device
     /// </summary>
     private class Position : IGeolocation, IGeocoding
     {
-        private static readonly string[] Setting = (Environment.GetEnvironmentVariable("CALRETIX_LOCATION") ?? string.Empty).Split(';');
+        private static string[] Setting => (Environment.GetEnvironmentVariable("CALRETIX_LOCATION") ?? string.Empty).Split(';');
 
         private static Location Here => Setting[0].Split(',') is [var latitude, var longitude]
             ? new Location(double.Parse(latitude, System.Globalization.CultureInfo.InvariantCulture), double.Parse(longitude, System.Globalization.CultureInfo.InvariantCulture))

@@ -120,7 +120,7 @@ public class Screen(Phone phone)
         {
             var parts = step.Split('[', ']');
             owner = value;
-            property = owner?.GetType().GetProperty(parts[0]) ?? throw new ArgumentException($"No property {parts[0]} on {owner?.GetType().Name}.");
+            property = Property(owner?.GetType(), parts[0]) ?? throw new ArgumentException($"No property {parts[0]} on {owner?.GetType().Name}.");
             value = property.GetValue(owner);
             if (parts.Length > 1)
             {
@@ -128,6 +128,21 @@ public class Screen(Phone phone)
             }
         }
         return (owner, property, value);
+    }
+
+    /// <summary>
+    /// A property by name; where a view model hides its base's property (its own CloseCommand), its own.
+    /// </summary>
+    private static PropertyInfo Property(Type type, string name)
+    {
+        for (; type is not null; type = type.BaseType)
+        {
+            if (type.GetProperty(name, BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly) is { } property)
+            {
+                return property;
+            }
+        }
+        return null;
     }
 
     /// <summary>
