@@ -1,11 +1,8 @@
-using CalreTix.Core.BlockModels;
 using CalreTix.Core.ViewModels;
 using CalreTix.Core.ViewModels.DocumentManagement;
 using CalreTix.Core.ViewModels.Faq;
 using CalreTix.Core.ViewModels.Notifications;
-using CalreTix.Core.ViewModels.PinManagement;
 using CalreTix.Core.ViewModels.Referrals;
-using CalreTix.Stubs.Host;
 using CalreTix.Tests.Start;
 using static CalreTix.Tests.Start.StartTests;
 
@@ -21,7 +18,7 @@ public class DocumentsTests(ApiServer api)
     [Fact]
     public async Task The_documents_of_a_category_are_searched_by_name_and_downloaded_to_the_phone()
     {
-        var (folder, screen) = await Dashboard("ES");
+        var (_, folder, screen) = await Dashboard("ES");
         screen.Run("NavigateToDocumentCommand", null);
         await Until(() => screen.ViewModel is DocumentCategoryViewModel { DocumentCategoryList.Count: 2, IsBusy: false });
         var categories = (DocumentCategoryViewModel)screen.ViewModel;
@@ -44,7 +41,7 @@ public class DocumentsTests(ApiServer api)
     [Fact]
     public async Task A_picked_file_and_a_photo_are_uploaded_and_a_deleted_one_leaves_the_list_after_its_toast()
     {
-        var (folder, screen) = await Dashboard("US");
+        var (_, folder, screen) = await Dashboard("US");
         var file = Path.Combine(folder, "Certificate forklift.pdf");
         await File.WriteAllTextAsync(file, "%PDF-1.4\n%%EOF\n");
         var photo = Path.Combine(folder, "camera.png");
@@ -88,7 +85,7 @@ public class DocumentsTests(ApiServer api)
     [Fact]
     public async Task The_faq_opens_from_the_account_menu_down_to_an_answer()
     {
-        var (_, screen) = await Dashboard("US");
+        var (_, _, screen) = await Dashboard("US");
         screen.Run("GotoSelmeTecCommand", null);
         await Until(() => screen.ViewModel is SelmeTecViewModel { FeaturesList.Count: > 0 });
         var menu = (SelmeTecViewModel)screen.ViewModel;
@@ -106,7 +103,7 @@ public class DocumentsTests(ApiServer api)
     [Fact]
     public async Task Feedback_is_sent_on_a_topic_and_the_screen_closes_after_the_thanks()
     {
-        var (_, screen) = await Dashboard("US");
+        var (_, _, screen) = await Dashboard("US");
         screen.Run("GotoSelmeTecCommand", null);
         await Until(() => screen.ViewModel is SelmeTecViewModel);
         screen.Run(nameof(SelmeTecViewModel.NavigateToFeedbackCommand), null);
@@ -127,7 +124,7 @@ public class DocumentsTests(ApiServer api)
     [Fact]
     public async Task A_referred_friend_shows_in_the_referrals_on_return_from_the_form()
     {
-        var (_, screen) = await Dashboard("US");
+        var (_, _, screen) = await Dashboard("US");
         screen.Run("NavigateToReferralsCommand", null);
         await Until(() => screen.ViewModel is ReferralHomeViewViewModel { Referrals.Count: > 0, IsBusy: false });
         screen.Run(nameof(ReferralHomeViewViewModel.NavigateToReferralsFormCommand), null);
@@ -146,39 +143,4 @@ public class DocumentsTests(ApiServer api)
 
     private static List<string> Names(DocumentTypeViewModel documents)
         => documents.DocumentTypeList.SelectMany(type => type.Item.DocumentLists).Select(document => document.DocumentName).ToList();
-
-    /// <summary>
-    /// A first start on a new phone, signed in as the worker of the country (the additional
-    /// information answered where it is asked) with a PIN, on the dashboard; answers the phone's
-    /// folder and screen.
-    /// </summary>
-    private static async Task<(string Folder, Screen Screen)> Dashboard(string country)
-    {
-        var folder = Directory.CreateTempSubdirectory("phone").FullName;
-        var screen = new Screen(Phone.Start(folder));
-        await Until(() => screen.ViewModel is CountrySelectionViewModel { CountryList.Count: > 0 });
-        var countries = ((CountrySelectionViewModel)screen.ViewModel).CountryList.ToList();
-        screen.Run("CountrySelectionCommand", $"@CountryList[{countries.FindIndex(c => c.CountryCode == country)}]");
-        screen.Run("ContinueCommand", null);
-        await Until(() => screen.ViewModel is LoginViewModel);
-        screen.Run("SignInCommand", null);
-        await Until(() => screen.ViewModel is DefaultPopupViewModel { IsBusy: false, PopupStepData: not null } or PinSetViewModel);
-        await screen.SettleAsync();
-        if (screen.ViewModel is DefaultPopupViewModel popup)
-        {
-            foreach (var field in popup.PopupStepData.Fields)
-            {
-                if (field is MivarexTextboxBlockModel text) text.Text = "1015EA";
-                if (field is SearchConsentBlockModel consent) screen.Tap(consent.CheckedChangedCommand, true);
-            }
-            screen.Run(nameof(popup.SubmitCommand), null);
-            await Until(() => screen.ViewModel is PinSetViewModel);
-        }
-        screen.Set(nameof(PinSetViewModel.PinCode), "12345");
-        screen.Run(nameof(PinSetViewModel.ConfirmCommand), "12345");
-        screen.Run(nameof(PinSetViewModel.ConfirmButtonCommand), null);
-        await Until(() => screen.ViewModel is SetupDoneViewModel);
-        await GetStarted(screen);
-        return (folder, screen);
-    }
 }

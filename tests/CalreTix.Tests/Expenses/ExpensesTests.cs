@@ -2,7 +2,6 @@ using CalreTix.Core.BlockModels;
 using CalreTix.Core.ViewModels;
 using CalreTix.Core.ViewModels.Expenses;
 using CalreTix.Core.ViewModels.Notifications;
-using CalreTix.Core.ViewModels.PinManagement;
 using CalreTix.Stubs.Host;
 using CalreTix.Tests.Start;
 using static CalreTix.Tests.Start.StartTests;
@@ -134,28 +133,7 @@ public class ExpensesTests(ApiServer api)
     /// </summary>
     private static async Task<(string Folder, Screen Screen)> Expenses()
     {
-        var folder = Directory.CreateTempSubdirectory("phone").FullName;
-        var screen = new Screen(Phone.Start(folder));
-        await Until(() => screen.ViewModel is CountrySelectionViewModel { CountryList.Count: > 0 });
-        var us = ((CountrySelectionViewModel)screen.ViewModel).CountryList.ToList().FindIndex(country => country.CountryCode == "US");
-        screen.Run(nameof(CountrySelectionViewModel.CountrySelectionCommand), $"@CountryList[{us}]");
-        screen.Run(nameof(CountrySelectionViewModel.ContinueCommand), null);
-        await Until(() => screen.ViewModel is LoginViewModel);
-        Environment.SetEnvironmentVariable("CALRETIX_WORKER", "worker-nl");
-        try
-        {
-            screen.Run(nameof(LoginViewModel.SignInCommand), null);
-            await Until(() => screen.ViewModel is PinSetViewModel);
-        }
-        finally
-        {
-            Environment.SetEnvironmentVariable("CALRETIX_WORKER", null);
-        }
-        screen.Set(nameof(PinSetViewModel.PinCode), "12345");
-        screen.Run(nameof(PinSetViewModel.ConfirmCommand), "12345");
-        screen.Run(nameof(PinSetViewModel.ConfirmButtonCommand), null);
-        await Until(() => screen.ViewModel is SetupDoneViewModel);
-        await GetStarted(screen);
+        var (_, folder, screen) = await Dashboard("US", "worker-nl");
         screen.Run(nameof(DashboardViewModel.NavigateToExpensesCommand), null);
         await Until(() => screen.ViewModel is ExpensesHomeViewModel { IsBusy: false, HasDeclarations: true });
         await screen.SettleAsync();

@@ -100,7 +100,6 @@ public class FormsTests(ApiServer api)
         screen.Run("SignInCommand", null);
         await Until(() => screen.ViewModel is DefaultPopupViewModel { IsBusy: false, PopupStepData: not null } or PinSetViewModel);
         await screen.SettleAsync();
-        await screen.SettleAsync();
         return (phone, screen);
     }
 

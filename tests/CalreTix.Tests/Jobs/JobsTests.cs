@@ -1,8 +1,6 @@
-using CalreTix.BusinessLogic.Services.Interfaces;
 using CalreTix.Core.BlockModels;
 using CalreTix.Core.Enums;
 using CalreTix.Core.Models.Parameters;
-using CalreTix.Core.Services.Interfaces;
 using CalreTix.Core.ViewModels;
 using CalreTix.Core.ViewModels.Notifications;
 using CalreTix.Core.ViewModels.PinManagement;
@@ -10,7 +8,6 @@ using CalreTix.Core.ViewModels.SearchJobManagement;
 using CalreTix.Core.ViewModels.SmartNudges;
 using CalreTix.Stubs.Host;
 using CalreTix.Tests.Start;
-using Microsoft.Extensions.DependencyInjection;
 using static CalreTix.BusinessLogic.Constants;
 using static CalreTix.Tests.Start.StartTests;
 using Device = CalreTix.Stubs.Host.Device;
@@ -56,7 +53,7 @@ public class JobsTests(ApiServer api)
     [Fact]
     public async Task A_job_page_shares_calls_shows_the_map_saves_opens_the_application_and_applies_outside()
     {
-        var screen = await Dashboard("US");
+        var (_, _, screen) = await Dashboard("US");
         screen.Run(nameof(DashboardViewModel.NavigateToSearchCommand), null);
         var opened = new List<string>();
         var show = Device.Show;
@@ -102,7 +99,7 @@ public class JobsTests(ApiServer api)
     [Fact]
     public async Task My_jobs_lists_the_saved_applied_and_recommended_jobs_and_keeps_the_saved_list_in_step_with_the_job_pages()
     {
-        var screen = await Dashboard("US");
+        var (_, _, screen) = await Dashboard("US");
         screen.Run(nameof(DashboardViewModel.NavigateToSavedJobsCommand), null);
         await Until(() => screen.ViewModel is SavedJobViewModel { IsBusy: false, JobList.Count: > 0 });
         var myJobs = (SavedJobViewModel)screen.ViewModel;
@@ -134,7 +131,7 @@ public class JobsTests(ApiServer api)
     [Fact]
     public async Task The_US_worker_answers_the_screening_questions_and_applies_with_the_CV_on_file()
     {
-        var screen = await Dashboard("US");
+        var (_, _, screen) = await Dashboard("US");
         screen.Run(nameof(DashboardViewModel.NavigateToSearchCommand), null);
         await Open(screen, "Forklift Operator");
         screen.Run(nameof(SearchJobDetailViewModel.ApplyCommand), null);
@@ -208,7 +205,7 @@ public class JobsTests(ApiServer api)
     [Fact]
     public async Task Job_alerts_are_created_from_a_search_edited_shown_as_a_search_and_deleted()
     {
-        var screen = await Dashboard("US");
+        var (_, _, screen) = await Dashboard("US");
         screen.Run(nameof(DashboardViewModel.NavigateToSearchCommand), null);
         await Until(() => screen.ViewModel is SearchJobSetViewModel { IsBusy: false, SearchJobList.Count: > 0 });
         screen.Set(nameof(SearchJobSetViewModel.SearchKeyword), "assembler");
@@ -256,7 +253,7 @@ public class JobsTests(ApiServer api)
     [Fact]
     public async Task The_smart_nudges_of_the_account_menu_go_step_by_step_and_lead_back_to_it()
     {
-        var screen = await Dashboard("US");
+        var (_, _, screen) = await Dashboard("US");
         screen.Run("MivarexFooterBlockVm.SelmeTecCommand", null);
         await Until(() => screen.ViewModel is SelmeTecViewModel { IsBusy: false, FirstName: not null });
         await screen.SettleAsync();
@@ -286,28 +283,6 @@ public class JobsTests(ApiServer api)
             screen.Run(nameof(SmartNudgesViewModel.DoneCommand), null);
         }
         await Until(() => screen.ViewModel is SearchJobSetViewModel { IsBusy: false, SearchJobList.Count: > 0 });
-        return screen;
-    }
-
-    /// <summary>
-    /// The worker of the country signed in on a new phone, at the dashboard. The worker accepted
-    /// the current consents on this phone before, so the sign-in asks for no additional
-    /// information.
-    /// </summary>
-    private static async Task<Screen> Dashboard(string country)
-    {
-        var phone = Phone.Start(Directory.CreateTempSubdirectory("phone").FullName);
-        var screen = await Login(phone, country);
-        var worker = "worker-" + country.ToLowerInvariant();
-        var consents = phone.Services.GetRequiredService<IAppConfigService>().AppConfigModel.ConsentsVersion;
-        await phone.Services.GetRequiredService<ISqLiteService>().SaveConsentsVersionAsync(worker, consents);
-        screen.Run(nameof(LoginViewModel.SignInCommand), null);
-        await Until(() => screen.ViewModel is PinSetViewModel);
-        screen.Set(nameof(PinSetViewModel.PinCode), "12345");
-        screen.Run(nameof(PinSetViewModel.ConfirmCommand), "12345");
-        screen.Run(nameof(PinSetViewModel.ConfirmButtonCommand), null);
-        await Until(() => screen.ViewModel is SetupDoneViewModel);
-        await GetStarted(screen);
         return screen;
     }
 

@@ -1,3 +1,4 @@
+using CalreTix.BusinessLogic.Services.Interfaces;
 using CalreTix.Core.ViewModels;
 using CalreTix.Core.Services.Interfaces;
 using Microsoft.Extensions.DependencyInjection;
@@ -71,6 +72,42 @@ public class StartTests(ApiServer api)
         }
         await Until(() => screen.ViewModel is DashboardViewModel { IsBusy: false });
         await screen.SettleAsync();
+    }
+
+    /// <summary>
+    /// A worker signed in on a new phone, at the dashboard: the worker of the country, or the one
+    /// named. The worker accepted the current consents on this phone before, so the sign-in asks
+    /// for no additional information (a form of its own job).
+    /// </summary>
+    public static async Task<(Phone Phone, string Folder, Screen Screen)> Dashboard(string country, string worker = null)
+    {
+        var folder = Directory.CreateTempSubdirectory("phone").FullName;
+        var phone = Phone.Start(folder);
+        var screen = new Screen(phone);
+        await Until(() => screen.ViewModel is CountrySelectionViewModel { CountryList.Count: > 0 });
+        var index = ((CountrySelectionViewModel)screen.ViewModel).CountryList.ToList().FindIndex(c => c.CountryCode == country);
+        screen.Run(nameof(CountrySelectionViewModel.CountrySelectionCommand), $"@CountryList[{index}]");
+        screen.Run(nameof(CountrySelectionViewModel.ContinueCommand), null);
+        await Until(() => screen.ViewModel is LoginViewModel);
+        worker ??= "worker-" + country.ToLowerInvariant();
+        var consents = phone.Services.GetRequiredService<IAppConfigService>().AppConfigModel.ConsentsVersion;
+        await phone.Services.GetRequiredService<ISqLiteService>().SaveConsentsVersionAsync(worker, consents);
+        Environment.SetEnvironmentVariable("CALRETIX_WORKER", worker);
+        try
+        {
+            screen.Run(nameof(LoginViewModel.SignInCommand), null);
+            await Until(() => screen.ViewModel is PinSetViewModel);
+        }
+        finally
+        {
+            Environment.SetEnvironmentVariable("CALRETIX_WORKER", null);
+        }
+        screen.Set(nameof(PinSetViewModel.PinCode), "12345");
+        screen.Run(nameof(PinSetViewModel.ConfirmCommand), "12345");
+        screen.Run(nameof(PinSetViewModel.ConfirmButtonCommand), null);
+        await Until(() => screen.ViewModel is SetupDoneViewModel);
+        await GetStarted(screen);
+        return (phone, folder, screen);
     }
 }
 

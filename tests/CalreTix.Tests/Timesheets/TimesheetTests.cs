@@ -1,15 +1,13 @@
 using CalreTix.BusinessLogic.Models.Timesheets.ContractTimesheets;
-using CalreTix.BusinessLogic.Services.Interfaces;
 using CalreTix.Core.Services.Interfaces;
 using CalreTix.Core.ViewModels;
 using CalreTix.Core.ViewModels.BackgroundProcess;
 using CalreTix.Core.ViewModels.Base;
 using CalreTix.Core.ViewModels.Notifications;
-using CalreTix.Core.ViewModels.PinManagement;
 using CalreTix.Core.ViewModels.Timesheets;
 using CalreTix.Stubs.Host;
 using CalreTix.Tests.Start;
-using Microsoft.Extensions.DependencyInjection;
+using static CalreTix.Tests.Start.StartTests;
 using Device = CalreTix.Stubs.Host.Device;
 
 namespace CalreTix.Tests.Timesheets;
@@ -24,7 +22,7 @@ public class TimesheetTests(ApiServer api)
     [Fact]
     public async Task The_contracts_list_current_and_previous_contracts_and_one_opens_to_its_timesheets()
     {
-        var (_, screen, _) = await DashboardAsync();
+        var (_, _, screen) = await Dashboard("NL");
         screen.Tap(((DashboardViewModel)screen.ViewModel).NavigateToContractsCommand);
         var contracts = await On<ContractsViewModel>(screen, c => c.CurrentContractsList.Count > 0);
 
@@ -176,36 +174,9 @@ public class TimesheetTests(ApiServer api)
         Assert.True((await OpenAsync(screen, "nl-ts-3")).ShowProgressBar);
     }
 
-    /// <summary>
-    /// Signs the Dutch worker in and sets a PIN, as on a first start: the dashboard. The phone has
-    /// taken the current consents already, so sign-in asks for no additional information.
-    /// </summary>
-    private static async Task<(Phone Phone, Screen Screen, string Folder)> DashboardAsync()
-    {
-        var folder = Directory.CreateTempSubdirectory("phone").FullName;
-        var phone = Phone.Start(folder);
-        var screen = new Screen(phone);
-        var countries = await On<CountrySelectionViewModel>(screen, c => c.CountryList?.Count > 0);
-        screen.Tap(countries.CountrySelectionCommand, countries.CountryList.Single(c => c.CountryCode == "NL"));
-        await On<CountrySelectionViewModel>(screen, c => c.IsContinueButtonEnabled);
-        screen.Tap(countries.ContinueCommand);
-        await On<LoginViewModel>(screen);
-        await phone.Services.GetRequiredService<ISqLiteService>().SaveConsentsVersionAsync("worker-nl", phone.Services.GetRequiredService<IAppConfigService>().AppConfigModel.ConsentsVersion);
-        screen.Run(nameof(LoginViewModel.SignInCommand), null);
-
-        await On<PinSetViewModel>(screen);
-        screen.Set("PinCode", "12345");
-        screen.Run("ConfirmCommand", "12345");
-        screen.Run("ConfirmButtonCommand", null);
-        await On<SetupDoneViewModel>(screen);
-        await StartTests.GetStarted(screen);
-        await On<DashboardViewModel>(screen);
-        return (phone, screen, folder);
-    }
-
     private static async Task<(Phone Phone, Screen Screen, string Folder)> TimesheetsAsync(string contractId)
     {
-        var (phone, screen, folder) = await DashboardAsync();
+        var (phone, folder, screen) = await Dashboard("NL");
         screen.Tap(((DashboardViewModel)screen.ViewModel).NavigateToContractsCommand);
         var contracts = await On<ContractsViewModel>(screen, c => c.CurrentContractsList.Count > 0);
         screen.Tap(contracts.SelectedContractCommand, contracts.CurrentContractsList.Single(c => c.ContractId == contractId));
