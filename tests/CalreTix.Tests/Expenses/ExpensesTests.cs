@@ -74,6 +74,8 @@ public class ExpensesTests(ApiServer api)
             await Until(() => screen.ViewModel is DialogViewModel);
             screen.Run(nameof(DialogViewModel.CloseBtnCommand), null);
             await Until(() => screen.ViewModel is not DialogViewModel);
+            // After a save the screen reloads the saved declaration behind its busy overlay.
+            await screen.SettleAsync();
         }
         await Until(() => screen.ViewModel is ExpensesHomeViewModel { IsBusy: false });
         await screen.SettleAsync();

@@ -836,7 +836,7 @@ public partial class ExpenseAddViewModel : BaseViewModel<int, bool>
                     // deletion) followed by the new one at index 1.
                     if (IsAstrikVisible || _entryNo == 0 || (_entryNo != 0 && _documentList != null && _documentList.Count > 0 && _documentList[0].ToDelete))
                     {
-                        if (Attachment != null)
+                        if (Attachment != null && (_entryNo == 0 || _documentList.Count == 0 || _documentList[0].ToDelete))
                         {
                             // The new document always gets EntryNo 0 and carries its content as
                             // Base64 text of the raw bytes.
