@@ -105,6 +105,7 @@ public partial class MivarexDatePickerBlockModel : BaseBlockModel
                 DateTime outDate = Convert.ToDateTime(value.ToString());
                 SelectedDateText = outDate.ToString("dd/MM/yyyy", System.Globalization.CultureInfo.InvariantCulture);
                 Text = SelectedDateText;
+                Date = outDate;
 
                 if (!string.IsNullOrEmpty(Text))
                 {

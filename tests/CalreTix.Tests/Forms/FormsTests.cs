@@ -89,6 +89,21 @@ public class FormsTests(ApiServer api)
         Assert.All(fields, field => Assert.NotEqual(typeof(BaseBlockModel), field.GetType()));
     }
 
+    [Fact]
+    public async Task A_birth_date_picked_in_my_information_is_saved_and_shown_on_reopening()
+    {
+        var (_, _, screen) = await StartTests.Dashboard("NL");
+        screen.Run("GotoSelmeTecCommand", null);
+        var personal = await MyInformation(screen, 0);
+        screen.Tap(((MivarexDatePickerBlockModel)Field(personal, 14)).DatePickerControl_DateSelectedCommand, new DateTime(1991, 11, 23));
+        screen.Run(nameof(personal.NextButtonClickedCommand), null);
+        await Submitted(screen);
+
+        await Until(() => screen.ViewModel is ProfileViewModel);
+        screen.Run("CloseCommand", null);
+        Assert.Equal("23/11/1991", Field(await MyInformation(screen, 0), 14).Text);
+    }
+
     private static async Task<(Phone, Screen)> SignIn(int country)
     {
         var phone = Phone.Start(Directory.CreateTempSubdirectory("phone").FullName);
@@ -130,6 +145,31 @@ public class FormsTests(ApiServer api)
         await Until(() => screen.ViewModel is SetupDoneViewModel);
         await GetStarted(screen);
         return (phone, screen);
+    }
+
+    /// <summary>
+    /// Opens My information from the account menu and taps a step.
+    /// </summary>
+    private static async Task<OnboardingStepViewModel> MyInformation(Screen screen, int step)
+    {
+        await Until(() => screen.ViewModel is SelmeTecViewModel);
+        screen.Run("NavigateToUserProfileCommand", null);
+        await Until(() => screen.ViewModel is ProfileViewModel { Steps.Count: > 0, IsBusy: false });
+        screen.Tap(((ProfileViewModel)screen.ViewModel).Steps[step].ItemTappedCommand);
+        await Until(() => screen.ViewModel is OnboardingStepViewModel { IsBusy: false });
+        return (OnboardingStepViewModel)screen.ViewModel;
+    }
+
+    /// <summary>
+    /// Confirms the submit of a form and closes the message that it was submitted.
+    /// </summary>
+    private static async Task Submitted(Screen screen)
+    {
+        foreach (var message in new[] { "OnboardingSubmitConfirmation", "OnboardingSubmissionMessage" })
+        {
+            await Until(() => screen.ViewModel is DialogViewModel dialog && dialog.MessageDetails == message);
+            screen.Run(nameof(DialogViewModel.SubmitMoreCommand), null);
+        }
     }
 
     private static BaseBlockModel Field(OnboardingStepViewModel steps, int number)

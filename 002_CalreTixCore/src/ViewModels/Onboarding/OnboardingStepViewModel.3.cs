@@ -467,7 +467,7 @@ namespace CalreTix.Core.ViewModels.Onboarding
                         // Restores a saved dropdown choice only when the text matches one of the
                         // static items; the 1 s delay waits for the picker to hold its items
                         // before selection.
-                        if (fieldItem.Type == ControlTypes.Dropdown.ToString() && fieldItem.StaticData != null && !string.IsNullOrEmpty(fieldItem.Text) && fieldItem.StaticData.Exists(a => a.Text == fieldItem.Text))
+                        if (fieldItem.Type == nameof(ControlTypes.Dropdown) && fieldItem.StaticData != null && !string.IsNullOrEmpty(fieldItem.Text) && fieldItem.StaticData.Exists(a => a.Text == fieldItem.Text))
                         {
                             await Task.Delay(1000);
                             fieldItem.DropdownSelectedItem = fieldItem.StaticData.Find(a => a.Text == fieldItem.Text);

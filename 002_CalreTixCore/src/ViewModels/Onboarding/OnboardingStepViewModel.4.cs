@@ -72,7 +72,7 @@ public partial class OnboardingStepViewModel
                                     // rules below.
                                     if (field.ResInterfaceList != null && field.ResInterfaceList.Count > 0)
                                     {
-                                        if (field.ResInterfaceList.Find(x => x.Type == ControlTypes.UploadButton.ToString()) != null)
+                                        if (field.ResInterfaceList.Find(x => x.Type == nameof(ControlTypes.UploadButton)) != null)
                                         {
                                             isEmpty = field.SelectedFileData == null || string.IsNullOrEmpty(field.SelectedFileData.FileName) || field.SelectedFileData.FileName == "null";
                                             break;
@@ -81,7 +81,7 @@ public partial class OnboardingStepViewModel
 
                                     if (field.ResInterfaceList != null && field.IsVisible && field.ResInterfaceList.Count > 0)
                                     {
-                                        if (field.ResInterfaceList.Exists(x => x.Type == ControlTypes.DashedBorderButton.ToString()))
+                                        if (field.ResInterfaceList.Exists(x => x.Type == nameof(ControlTypes.DashedBorderButton)))
                                         {
                                             if (field.ResInterfaceList.Exists(y => y.Type == "BaseWindowId"))
                                             {
@@ -142,7 +142,7 @@ public partial class OnboardingStepViewModel
                                 isError = true;
                                 if (field.ResInterfaceList != null && field.ResInterfaceList.Count > 0)
                                 {
-                                    if (field.ResInterfaceList.Find(x => x.Type == ControlTypes.UploadButton.ToString()) != null)
+                                    if (field.ResInterfaceList.Find(x => x.Type == nameof(ControlTypes.UploadButton)) != null)
                                     {
                                         if (field.ResInterfaceList.Find(x => x.Type == "DocumentType") != null)
                                         {
@@ -179,7 +179,7 @@ public partial class OnboardingStepViewModel
                                 isError = true;
                                 if (field.ResInterfaceList != null && field.ResInterfaceList.Count > 0)
                                 {
-                                    if (field.ResInterfaceList.Find(x => x.Type == ControlTypes.UploadButton.ToString()) != null)
+                                    if (field.ResInterfaceList.Find(x => x.Type == nameof(ControlTypes.UploadButton)) != null)
                                     {
                                         // Upload fields report their ResId instead of their Hint.
                                         field.Error = string.Format(LocalizationService.GetLocalizedString("RegexValidation"), field.ResId);
@@ -208,7 +208,7 @@ public partial class OnboardingStepViewModel
                                 isError = true;
                                 if (field.ResInterfaceList != null && field.ResInterfaceList.Count > 0)
                                 {
-                                    if (field.ResInterfaceList.Find(x => x.Type == ControlTypes.UploadButton.ToString()) != null)
+                                    if (field.ResInterfaceList.Find(x => x.Type == nameof(ControlTypes.UploadButton)) != null)
                                     {
                                         field.Error = string.Format(LocalizationService.GetLocalizedString("MaxLengthFailed"), field.ResId);
                                     }
@@ -231,9 +231,9 @@ public partial class OnboardingStepViewModel
                         // Custom validators run last, and only when every earlier check passed.
                         if (string.IsNullOrEmpty(field.Error) && field.ResInterfaceList != null && field.ResInterfaceList.Count > 0)
                         {
-                            if (field.ResInterfaceList.Exists(x => x.Type == ControlTypes.Validator.ToString()))
+                            if (field.ResInterfaceList.Exists(x => x.Type == nameof(ControlTypes.Validator)))
                             {
-                                var customValidatorClass = field.ResInterfaceList.Find(y => y.Type == ControlTypes.Validator.ToString());
+                                var customValidatorClass = field.ResInterfaceList.Find(y => y.Type == nameof(ControlTypes.Validator));
 
                                 if (customValidatorClass != null)
                                 {
@@ -427,7 +427,7 @@ public partial class OnboardingStepViewModel
     {
         if (popupBindableModel != null && popupBindableModel.Fields != null && popupBindableModel.Fields.Count > 0 && popupBindableModel.WindowType == Popup)
         {
-            var isArrayAvailable = popupBindableModel.Fields.FirstOrDefault(f => f.Type == ControlTypes.CustomCardView.ToString())?.ArrayData;
+            var isArrayAvailable = popupBindableModel.Fields.FirstOrDefault(f => f.Type == nameof(ControlTypes.CustomCardView))?.ArrayData;
 
             if (isArrayAvailable is not null && isArrayAvailable.Any())
             {
@@ -616,7 +616,7 @@ public partial class OnboardingStepViewModel
             uploadBLockVm.SelectedFileBlockVm.FileName = tupleParameter.MivarexBtnBlockVm.SelectedFileData.FileName;
             // Find returns null when there is no Header entry, and .Action then throws. The button
             // must always carry a Header entry.
-            var validatorControl = LocalizationService.GetLocalizedString(tupleParameter.MivarexBtnBlockVm.ResInterfaceList.Find(x => x.Type == ControlTypes.Header.ToString()).Action);
+            var validatorControl = LocalizationService.GetLocalizedString(tupleParameter.MivarexBtnBlockVm.ResInterfaceList.Find(x => x.Type == nameof(ControlTypes.Header)).Action);
 
             // Required uploads get " *" appended to their placeholder text.
             if (tupleParameter.MivarexBtnBlockVm.IsRequired)
@@ -640,7 +640,7 @@ public partial class OnboardingStepViewModel
                 // Only fields whose first interface entry is an UploadButton and whose
                 // DependentFieldId matches receive the file. More than one field can match, and
                 // each then points at the same AttachmentModel.
-                if (item.ResInterfaceList != null && item.ResInterfaceList.Count > 0 && item.ResInterfaceList[0].Type == ControlTypes.UploadButton.ToString()
+                if (item.ResInterfaceList != null && item.ResInterfaceList.Count > 0 && item.ResInterfaceList[0].Type == nameof(ControlTypes.UploadButton)
                     && item.DependentFieldId == dependentfieldId)
                 {
                     item.SelectedFileData = documentData;

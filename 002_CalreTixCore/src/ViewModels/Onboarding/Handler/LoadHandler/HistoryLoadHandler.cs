@@ -26,14 +26,14 @@ public class HistoryLoadHandler : LoadHandler
         {
             try
             {
-                var cardViewfield = onboardingHandelModelParameter.BaseWindowSteps.Fields.FirstOrDefault(a => a.Type == ControlTypes.CardView.ToString());
+                var cardViewfield = onboardingHandelModelParameter.BaseWindowSteps.Fields.FirstOrDefault(a => a.Type == nameof(ControlTypes.CardView));
                 // The hidden array field is the one whose No matches the card view's
                 // DependentFieldId; it holds every loaded row while the card view shows only a
                 // subset.
                 var hiddenArrayField = onboardingHandelModelParameter.BaseWindowSteps.Fields.FirstOrDefault(x => x.No.ToString() == cardViewfield.DependentFieldId);
                 if (onboardingHandelModelParameter.PopupWindowSteps != null)
                 {
-                    var popupCardView = onboardingHandelModelParameter.PopupWindowSteps?.Fields.FirstOrDefault(a => a.Type == ControlTypes.CardView.ToString());
+                    var popupCardView = onboardingHandelModelParameter.PopupWindowSteps?.Fields.FirstOrDefault(a => a.Type == nameof(ControlTypes.CardView));
                     // The popup lists the rows not yet shown on the base card view. Except
                     // compares dictionaries by reference, so it only removes the same row
                     // instances the card view already holds.
@@ -80,7 +80,7 @@ public class HistoryLoadHandler : LoadHandler
                                                 dependantBaseBlockModel.Text = cellValue;
                                                 if (!string.IsNullOrEmpty(cellValue))
                                                 {
-                                                    if (dependantBaseBlockModel.Type == ControlTypes.Date.ToString() && DateTime.TryParse(cellValue, out var dateValue))
+                                                    if (dependantBaseBlockModel.Type == nameof(ControlTypes.Date) && DateTime.TryParse(cellValue, out var dateValue))
                                                     {
                                                         dependantBaseBlockModel.Date = dateValue;
                                                         // Dates are stored as dd/MM/yyyy, so "2021-03-05" is

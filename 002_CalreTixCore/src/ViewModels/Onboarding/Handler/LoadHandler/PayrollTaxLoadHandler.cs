@@ -26,12 +26,12 @@ public class PayrollTaxLoadHandler : LoadHandler
         {
             try
             {
-                if (onboardingHandelModelParameter.BaseWindowSteps.Fields.Exists(a => a.Type == ControlTypes.CardView.ToString()))
+                if (onboardingHandelModelParameter.BaseWindowSteps.Fields.Exists(a => a.Type == nameof(ControlTypes.CardView)))
                 {
                     var data = await _onboardingService.GetSalaryData();
                     if (data != null && data.HasValues)
                     {
-                        var cardViewfield = onboardingHandelModelParameter.BaseWindowSteps.Fields.FirstOrDefault(a => a.Type == ControlTypes.CardView.ToString());
+                        var cardViewfield = onboardingHandelModelParameter.BaseWindowSteps.Fields.FirstOrDefault(a => a.Type == nameof(ControlTypes.CardView));
                         var onboardingVacancyCardViewList = new ObservableCollection<Dictionary<string, string>>();
                         foreach (var rows in data.Values())
                         {

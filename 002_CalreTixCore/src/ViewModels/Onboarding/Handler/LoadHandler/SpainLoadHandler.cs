@@ -235,7 +235,7 @@ namespace CalreTix.Core.ViewModels.Onboarding.Handler.LoadHandler
                                     string value = await _onboardingService.GetValue(step.Item.SetName, fields.MappingField);
                                     // Saved dates are shown as dd/MM/yyyy. A date string that does
                                     // not parse leaves the field unchanged.
-                                    if (!string.IsNullOrEmpty(value) && fields.Type == ControlTypes.Datepicker.ToString())
+                                    if (!string.IsNullOrEmpty(value) && fields.Type == nameof(ControlTypes.Datepicker))
                                     {
                                         if (DateTime.TryParse(value, out DateTime parsedDate))
                                         {
@@ -243,13 +243,13 @@ namespace CalreTix.Core.ViewModels.Onboarding.Handler.LoadHandler
                                             fields.Text = parsedDate.ToString("dd/MM/yyyy");
                                         }
                                     }
-                                    else if (!string.IsNullOrEmpty(value) && fields.Type == ControlTypes.Dropdown.ToString() && fields.StaticData != null && fields.StaticData.Exists(sd => sd.Id == value))
+                                    else if (!string.IsNullOrEmpty(value) && fields.Type == nameof(ControlTypes.Dropdown) && fields.StaticData != null && fields.StaticData.Exists(sd => sd.Id == value))
                                     {
                                         fields.IsReload = true;
                                         fields.StaticData.Find(sd => sd.Id == value).IsSelected = true;
                                         fields.IsReload = true;
                                     }
-                                    else if (!string.IsNullOrEmpty(value) && fields.Type == ControlTypes.Checkbox.ToString())
+                                    else if (!string.IsNullOrEmpty(value) && fields.Type == nameof(ControlTypes.Checkbox))
                                     {
                                         // Only the exact string "True" checks the box, so any
                                         // other non-empty value unchecks it.

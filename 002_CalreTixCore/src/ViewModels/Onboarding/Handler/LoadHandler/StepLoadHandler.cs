@@ -209,7 +209,7 @@ public class StepLoadHandler : LoadHandler
                             fields.IsChecked = false;
                             fields.Date = default;
                         }
-                        if (fields.Type == BusinessLogic.Constants.ControlTypes.DatePicker.ToString())
+                        if (fields.Type == nameof(BusinessLogic.Constants.ControlTypes.DatePicker))
                         {
                             SetMinMaxDate(fields);
                         }

@@ -51,11 +51,11 @@ public class AddressSaveHandler : SaveHandler
 
                         if (fieldValue.ContainsKey(item.MappingField))
                         {
-                            if (item.Type == ControlTypes.CheckBox.ToString())
+                            if (item.Type == nameof(ControlTypes.CheckBox))
                             {
                                 fieldValue[item.MappingField] = item.IsChecked;
                             }
-                            else if (item.Type == ControlTypes.DateTime.ToString())
+                            else if (item.Type == nameof(ControlTypes.DateTime))
                             {
                                 // Format to "yyyy-MM-dd" to get the correct format for the API like "1983-06-20"
                                 DateTime date = DateTime.ParseExact(item.Text, "dd/MM/yyyy", null);
@@ -68,11 +68,11 @@ public class AddressSaveHandler : SaveHandler
                         }
                         else
                         {
-                            if (item.Type == ControlTypes.CheckBox.ToString())
+                            if (item.Type == nameof(ControlTypes.CheckBox))
                             {
                                 fieldValue.Add(item.MappingField, item.IsChecked);
                             }
-                            else if (item.Type == ControlTypes.DateTime.ToString())
+                            else if (item.Type == nameof(ControlTypes.DateTime))
                             {
                                 DateTime date = DateTime.ParseExact(item.Text, "dd/MM/yyyy", null);
                                 // The indexer is used here, not Add, so this branch behaves like

@@ -52,7 +52,7 @@ public class EmergencyContactSaveHandler : SaveHandler
                     {
                         if (field != null && !string.IsNullOrEmpty(field.MappingField))
                         {
-                            if (field.Type == ControlTypes.ArrayField.ToString())
+                            if (field.Type == nameof(ControlTypes.ArrayField))
                             {
                                 if (field.ArrayData != null && field.ArrayData.Any())
                                 {
@@ -140,16 +140,16 @@ public class EmergencyContactSaveHandler : SaveHandler
             //value will bind and store only child fields
             foreach (var item in popupStepData.Fields)
             {
-                if (item.Type != ControlTypes.ArrayField.ToString())
+                if (item.Type != nameof(ControlTypes.ArrayField))
                 {
                     // A repeated MappingField keeps only the last field's value.
                     if (fieldValue.ContainsKey(item.MappingField))
                     {
-                        if (item.Type == ControlTypes.CheckBox.ToString())
+                        if (item.Type == nameof(ControlTypes.CheckBox))
                         {
                             fieldValue[item.MappingField] = item.IsChecked.ToString();
                         }
-                        else if (item.Type == ControlTypes.Dropdown.ToString())
+                        else if (item.Type == nameof(ControlTypes.Dropdown))
                         {
                             // A dropdown with no selected item throws a NullReferenceException
                             // here.
@@ -162,11 +162,11 @@ public class EmergencyContactSaveHandler : SaveHandler
                     }
                     else
                     {
-                        if (item.Type == ControlTypes.CheckBox.ToString())
+                        if (item.Type == nameof(ControlTypes.CheckBox))
                         {
                             fieldValue.Add(item.MappingField, item.IsChecked.ToString());
                         }
-                        else if (item.Type == ControlTypes.Dropdown.ToString())
+                        else if (item.Type == nameof(ControlTypes.Dropdown))
                         {
                             fieldValue.Add(item.MappingField, item.DropdownSelectedItem.Id);
                         }
@@ -177,7 +177,7 @@ public class EmergencyContactSaveHandler : SaveHandler
                     }
                 }
             }
-            var emergencyContactArrayField = popupStepData.Fields.FirstOrDefault(f => f.Type == ControlTypes.ArrayField.ToString());
+            var emergencyContactArrayField = popupStepData.Fields.FirstOrDefault(f => f.Type == nameof(ControlTypes.ArrayField));
             //binding value to parent arrayfield data
             if (emergencyContactArrayField != null)
             {

@@ -50,7 +50,7 @@ public class NlAllWindowsSaveHandler : SaveHandler
 
                             if (field != null && !string.IsNullOrEmpty(field.MappingField))
                             {
-                                if (field.Type == ControlTypes.ArrayFieldWindow.ToString())
+                                if (field.Type == nameof(ControlTypes.ArrayFieldWindow))
                                 {
                                     if (field.ArrayData != null && field.ArrayData.Any())
                                     {
@@ -76,7 +76,7 @@ public class NlAllWindowsSaveHandler : SaveHandler
 
                                                     if (Field != null && Field != null)
                                                     {
-                                                        if (Field.Type == ControlTypes.Dropdown.ToString())
+                                                        if (Field.Type == nameof(ControlTypes.Dropdown))
                                                         {
                                                             //update the data for api
                                                             arrObjValues[Field.MappingField] = Field.StaticData.FirstOrDefault(temp => temp.Description == item[key]).Id;
@@ -108,7 +108,7 @@ public class NlAllWindowsSaveHandler : SaveHandler
                                 else
                                 {
                                     //add other controls values except array field
-                                    if (field.Type == ControlTypes.Dropdown.ToString())
+                                    if (field.Type == nameof(ControlTypes.Dropdown))
                                     {
                                         if (!string.IsNullOrEmpty(field.Text))
                                         {
@@ -117,7 +117,7 @@ public class NlAllWindowsSaveHandler : SaveHandler
                                             fieldValue[field.MappingField] = field.StaticData.FirstOrDefault(temp => temp.Description == field.Text).Id;
                                         }
                                     }
-                                    else if (field.Type == ControlTypes.DateTime.ToString())
+                                    else if (field.Type == nameof(ControlTypes.DateTime))
                                     {
                                         if (!string.IsNullOrEmpty(field.Text) && field.Date != null && field.Date != DateTime.MinValue)
                                         {
@@ -144,7 +144,7 @@ public class NlAllWindowsSaveHandler : SaveHandler
                         {
                             if (field != null && !string.IsNullOrEmpty(field.MappingField))
                             {
-                                if (field.Type == ControlTypes.ArrayField.ToString())
+                                if (field.Type == nameof(ControlTypes.ArrayField))
                                 {
                                     if (field.ArrayData != null && field.ArrayData.Any())
                                     {
@@ -169,14 +169,14 @@ public class NlAllWindowsSaveHandler : SaveHandler
                                 else
                                 {
                                     //add other controls values except array field
-                                    if (field.Type == ControlTypes.Dropdown.ToString())
+                                    if (field.Type == nameof(ControlTypes.Dropdown))
                                     {
                                         if (!string.IsNullOrEmpty(field.Text))
                                         {
                                             fieldValueBankApp[field.MappingField] = field.Text;
                                         }
                                     }
-                                    else if (field.Type == ControlTypes.DateTime.ToString())
+                                    else if (field.Type == nameof(ControlTypes.DateTime))
                                     {
                                         if (!string.IsNullOrEmpty(field.Text) && field.Date != null && field.Date != DateTime.MinValue)
                                         {

@@ -60,7 +60,7 @@ public class OnboardingSaveHandler : SaveHandler
                     {
                         if (field != null && !string.IsNullOrEmpty(field.MappingField))
                         {
-                            if (field.Type == ControlTypes.ArrayField.ToString())
+                            if (field.Type == nameof(ControlTypes.ArrayField))
                             {
                                 if (field.ArrayData != null && field.ArrayData.Any())
                                 {
