@@ -63,7 +63,8 @@ public static class Onboarding
                     return Api.Invalid("Each set needs Set and Values.");
                 }
                 var validateOnly = sets.Any(s => (bool?)s["ValidateOnly"] == true);
-                var saved = validateOnly ? sets.Select(s => new RegisteredSet { Set = (string)s["Set"], Values = s["Values"] }).ToList() : sets.Select(s => Register(store, w, (string)s["Set"], s["Values"])).ToList();
+                var metadata = store.Country(Store.CountryOf(c, w))?.Metadata.Values ?? Enumerable.Empty<JToken>();
+                var saved = validateOnly ? sets.Select(s => new RegisteredSet { Set = (string)s["Set"], Values = s["Values"] }).ToList() : sets.Select(s => Register(store, w, (string)s["Set"], FormNames(s["Values"], (string)s["Set"], metadata))).ToList();
                 return Api.Json(new { statusCode = 200, isSuccessful = true, value = saved, error = (string)null });
             });
         });
@@ -245,6 +246,25 @@ public static class Onboarding
             existing.Values = values.DeepClone();
         }
         return existing;
+    }
+
+    /// <summary>
+    /// The values under the names the set's forms give their fields (the mapping fields of the
+    /// metadata's windows of the set or of its parts, "Set/Part"): a posted name that differs from
+    /// one only in case (the app's model NumSs for the form's NumSS) is kept as the forms read it.
+    /// </summary>
+    private static JToken FormNames(JToken values, string set, IEnumerable<JToken> metadata)
+    {
+        var names = metadata.SelectMany(m => m.SelectTokens("$.*[*]")).Where(window => (string)window["setName"] == set || ((string)window["setName"])?.StartsWith(set + "/") == true)
+            .SelectMany(window => window["fieldDef"].Select(field => (string)field["mappingfield"])).Where(name => name != null)
+            .GroupBy(name => name, StringComparer.OrdinalIgnoreCase).ToDictionary(name => name.Key, name => name.Key, StringComparer.OrdinalIgnoreCase);
+        JToken Named(JToken token) => token switch
+        {
+            JObject values => new JObject(values.Properties().Select(p => new JProperty(names.GetValueOrDefault(p.Name, p.Name), Named(p.Value)))),
+            JArray items => new JArray(items.Select(Named)),
+            _ => token
+        };
+        return Named(values);
     }
 
     private static void AddSalaryRow(Store store, Worker w, bool registered)

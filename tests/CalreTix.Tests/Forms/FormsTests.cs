@@ -37,14 +37,10 @@ public class FormsTests(ApiServer api)
     }
 
     [Fact]
-    public async Task The_spanish_onboarding_is_filled_window_by_window_and_submitted()
+    public async Task The_spanish_onboarding_is_filled_window_by_window_submitted_and_comes_back_on_reopening()
     {
-        var (phone, screen) = await Dashboard(Spain);
-        screen.Run("NavigateToOnboardingCommand", null);
-        await Until(() => screen.ViewModel is OnboardingFormViewModel { Steps.Count: > 0, IsBusy: false });
-        screen.Tap(((OnboardingFormViewModel)screen.ViewModel).Steps[0].ItemTappedCommand);
-        await Until(() => screen.ViewModel is OnboardingStepViewModel { IsBusy: false });
-        var steps = (OnboardingStepViewModel)screen.ViewModel;
+        var (_, screen) = await Dashboard(Spain);
+        var steps = await Onboarding(screen);
 
         Field(steps, 91).Text = "281234567840";
         Field(steps, 92).Text = "ES9121000418450200051332";
@@ -55,20 +51,17 @@ public class FormsTests(ApiServer api)
         await Next(screen, steps, 3);
         var familySituation = (MivarexRadioButtonGroupBlockModel)Field(steps, 121);
         screen.Tap(familySituation.RadioButtonClickCommand, familySituation.StaticData[0]);
+        screen.Tap(((MivarexCheckboxBlockModel)Field(steps, 122)).CheckBoxSelectedCommand);
         screen.Run(nameof(steps.NextButtonClickedCommand), null);
         await Until(() => screen.ViewModel is DefaultPopupViewModel);
         screen.Run(nameof(DefaultPopupViewModel.SubmitCommand), null);
-        foreach (var message in new[] { "OnboardingSubmitConfirmation", "OnboardingSubmissionMessage" })
-        {
-            await Until(() => screen.ViewModel is DialogViewModel dialog && dialog.MessageDetails == message);
-            screen.Run(nameof(DialogViewModel.SubmitMoreCommand), null);
-        }
+        await Submitted(screen);
 
         await Until(() => screen.ViewModel is DashboardViewModel);
-        var onboarding = phone.Services.GetRequiredService<IOnboardingService>();
-        await onboarding.GetRegisteredInfo();
-        Assert.Equal(new DateTime(1990, 12, 25), DateTime.Parse(await onboarding.GetValue("onboardingData/GeneralData", "BirthDate")));
-        Assert.Equal("1", await onboarding.GetValue("onboardingData/FamilySituation", "FamilySituationId"));
+        await screen.SettleAsync();
+        var reopened = await Onboarding(screen);
+        Assert.Equal(["281234567840", "ES9121000418450200051332", "25/12/1990", "Single"], new[] { 91, 92, 93, 121 }.Select(number => Field(reopened, number).Text));
+        Assert.True(Field(reopened, 122).IsChecked);
     }
 
     [Theory]
@@ -145,6 +138,18 @@ public class FormsTests(ApiServer api)
         await Until(() => screen.ViewModel is SetupDoneViewModel);
         await GetStarted(screen);
         return (phone, screen);
+    }
+
+    /// <summary>
+    /// Opens the onboarding form from the dashboard and taps its first step.
+    /// </summary>
+    private static async Task<OnboardingStepViewModel> Onboarding(Screen screen)
+    {
+        screen.Run("NavigateToOnboardingCommand", null);
+        await Until(() => screen.ViewModel is OnboardingFormViewModel { Steps.Count: > 0, IsBusy: false });
+        screen.Tap(((OnboardingFormViewModel)screen.ViewModel).Steps[0].ItemTappedCommand);
+        await Until(() => screen.ViewModel is OnboardingStepViewModel { IsBusy: false });
+        return (OnboardingStepViewModel)screen.ViewModel;
     }
 
     /// <summary>
