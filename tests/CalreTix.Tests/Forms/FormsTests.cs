@@ -11,6 +11,7 @@ using CalreTix.Stubs.Host;
 using CalreTix.Tests.Start;
 using Microsoft.Extensions.DependencyInjection;
 using static CalreTix.Tests.Start.StartTests;
+using Device = CalreTix.Stubs.Host.Device;
 
 namespace CalreTix.Tests.Forms;
 
@@ -42,13 +43,22 @@ public class FormsTests(ApiServer api)
         var (_, screen) = await Dashboard(Spain);
         var steps = await Onboarding(screen);
 
+        var upload = (MivarexButtonControlBlockModel)Field(steps, 111);
+        screen.Tap(upload.UploadButton_TappedCommand);
+        await Until(() => screen.ViewModel is DefaultPopupViewModel { IsUploadPopup: true });
+        Device.PickedFiles.Enqueue(NewFile("dni-front.pdf"));
+        screen.Run(nameof(DefaultPopupViewModel.AttachDocumentCommand), null);
+        await Until(() => ((DefaultPopupViewModel)screen.ViewModel).DocumentData?.FileName != null);
+        screen.Run(nameof(DefaultPopupViewModel.SubmitCommand), null);
+        await Until(() => upload.SelectedFileData?.FileName != null);
+        await Next(screen, steps, 2);
         Field(steps, 91).Text = "281234567840";
         Field(steps, 92).Text = "ES9121000418450200051332";
         ((MivarexDatePickerBlockModel)Field(steps, 93)).SelectedDate = new DateTime(1990, 12, 25);
-        await Next(screen, steps, 2);
+        await Next(screen, steps, 3);
         Field(steps, 101).Text = "Calle Mayor 1";
         Field(steps, 103).Text = "28013";
-        await Next(screen, steps, 3);
+        await Next(screen, steps, 4);
         var familySituation = (MivarexRadioButtonGroupBlockModel)Field(steps, 121);
         screen.Tap(familySituation.RadioButtonClickCommand, familySituation.StaticData[0]);
         screen.Tap(((MivarexCheckboxBlockModel)Field(steps, 122)).CheckBoxSelectedCommand);
@@ -62,6 +72,34 @@ public class FormsTests(ApiServer api)
         var reopened = await Onboarding(screen);
         Assert.Equal(["281234567840", "ES9121000418450200051332", "25/12/1990", "Single"], new[] { 91, 92, 93, 121 }.Select(number => Field(reopened, number).Text));
         Assert.True(Field(reopened, 122).IsChecked);
+    }
+
+    [Fact]
+    public async Task A_document_and_a_photo_are_attached_in_the_upload_popup_and_the_step_goes_on_with_the_file()
+    {
+        var (_, folder, screen) = await StartTests.Dashboard("ES");
+        var steps = await Onboarding(screen);
+        var upload = (MivarexButtonControlBlockModel)Field(steps, 111);
+        screen.Run(nameof(steps.NextButtonClickedCommand), null);
+        await Until(() => !string.IsNullOrEmpty(upload.Error));
+        Assert.Equal(1, steps.CurrentIndex);
+
+        screen.Tap(upload.UploadButton_TappedCommand);
+        await Until(() => screen.ViewModel is DefaultPopupViewModel { IsUploadPopup: true });
+        var popup = (DefaultPopupViewModel)screen.ViewModel;
+        Device.PickedFiles.Enqueue(NewFile("dni-front.pdf"));
+        screen.Run(nameof(popup.AttachDocumentCommand), null);
+        await Until(() => popup.DocumentData?.FileName == "dni-front.pdf");
+        screen.Run(nameof(popup.PreviewDocumentCommand), null);
+        await Until(() => File.Exists(Path.Combine(folder, "Downloads", "dni-front.pdf")));
+        screen.Run(nameof(popup.ClearAttachmentCommand), null);
+        Device.PickedFiles.Enqueue(NewFile("dni-photo.png"));
+        screen.Run(nameof(popup.TakePhotoCommand), null);
+        await Until(() => popup.DocumentData?.FileName == "dni-photo.png");
+        screen.Run(nameof(popup.SubmitCommand), null);
+
+        await Until(() => upload.SelectedFileData?.FileName == "dni-photo.png");
+        await Next(screen, steps, 2);
     }
 
     [Theory]
@@ -175,6 +213,13 @@ public class FormsTests(ApiServer api)
             await Until(() => screen.ViewModel is DialogViewModel dialog && dialog.MessageDetails == message);
             screen.Run(nameof(DialogViewModel.SubmitMoreCommand), null);
         }
+    }
+
+    private static string NewFile(string name)
+    {
+        var file = Path.Combine(Directory.CreateTempSubdirectory("files").FullName, name);
+        File.WriteAllText(file, name);
+        return file;
     }
 
     private static BaseBlockModel Field(OnboardingStepViewModel steps, int number)
