@@ -730,6 +730,7 @@ namespace CalreTix.Core.ViewModels
                     break;
 
                 case TypeButton.ExitPopUp:
+                case TypeButton.TwoButton:
                     {
                         ImageSource = _themes.GetAppTheme() == AppTheme.Dark ? "question" : "question";
                         ShowSubmitButton = true;

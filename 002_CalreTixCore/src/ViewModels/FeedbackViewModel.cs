@@ -325,7 +325,7 @@ namespace CalreTix.Core.ViewModels
                     Analytics.LogAnalytics("profile_feedback_submit", addInGAData1);
                     DialogViewParameterModel dialogParameter = new DialogViewParameterModel(
                         null,
-                        TypeButton.TwoButton,
+                        TypeButton.FeedbackSubmitted,
                         LocalizationService.GetLocalizedString("Success"),
                         LocalizationService.GetLocalizedString("FeedbackSuccess"),
                         "");
@@ -336,8 +336,8 @@ namespace CalreTix.Core.ViewModels
                     {
                         ReturnData = ReturnButton.Submit
                     });
-                    // The secondary button resets the form so the user can send another entry. The
-                    // cancel result closes the screen after a one-second pause.
+                    // "Submit more feedback" resets the form so the user can send another entry. Go
+                    // back (the cancel result) closes the screen after a one-second pause.
                     if (dialog == ReturnButton.SecondaryButtonClicked)
                     {
                         IsFeedbackContactConsentChecked = false;

@@ -101,7 +101,7 @@ public class DocumentsTests(ApiServer api)
     }
 
     [Fact]
-    public async Task Feedback_is_sent_on_a_topic_and_the_screen_closes_after_the_thanks()
+    public async Task Feedback_is_sent_on_a_topic_submit_more_clears_the_form_and_the_screen_closes_after_the_thanks()
     {
         var (_, _, screen) = await Dashboard("US");
         screen.Run("GotoSelmeTecCommand", null);
@@ -116,6 +116,14 @@ public class DocumentsTests(ApiServer api)
         screen.Run(nameof(feedback.SubmitCommand), null);
         await Until(() => screen.ViewModel is DialogViewModel);
         Assert.Equal("Success", ((DialogViewModel)screen.ViewModel).HeaderDetails);
+        screen.Run(nameof(DialogViewModel.SubmitMoreCommand), null);
+        await Until(() => screen.ViewModel == feedback && feedback.SelectedFeedbackTopic is null);
+        Assert.Equal((null, string.Empty), (feedback.SelectedFeedbackTopic, feedback.FeedbackDescription));
+
+        screen.Run(nameof(feedback.SelectedTopicCommand), "@FeedbackTopics[1]");
+        screen.Set(nameof(feedback.FeedbackDescription), "The map loads well.");
+        screen.Run(nameof(feedback.SubmitCommand), null);
+        await Until(() => screen.ViewModel is DialogViewModel);
         screen.Run(nameof(DialogViewModel.CloseBtnCommand), null);
         await Until(() => screen.ViewModel is SelmeTecViewModel);
         Assert.IsType<SelmeTecViewModel>(screen.ViewModel);

@@ -128,6 +128,27 @@ public class ExpensesTests(ApiServer api)
         }
     }
 
+    [Fact]
+    public async Task A_declaration_deleted_from_its_details_leaves_the_list_with_a_toast()
+    {
+        // A server of its own, so the declaration is deleted for this test alone.
+        using var server = ApiServer.WithData(_ => { });
+        var (_, screen) = await Expenses();
+        var home = (ExpensesHomeViewModel)screen.ViewModel;
+        screen.Tap(home.Declarations.Single(d => d.EntryNo == 1301).NavigateToExpenseDetailsViewCommand);
+        await Until(() => screen.ViewModel is ExpenseDetailsViewModel { IsBusy: false, Declaration: not null });
+        screen.Run(nameof(ExpenseDetailsViewModel.DeleteExpenseCommand), null);
+        await Until(() => screen.ViewModel is DialogViewModel);
+        Assert.True(((DialogViewModel)screen.ViewModel).ShowSubmitButton);
+        screen.Run(nameof(DialogViewModel.SubmitMoreCommand), null);
+
+        await Until(() => screen.ViewModel is ToastPopupViewModel);
+        Assert.IsType<ToastPopupViewModel>(screen.ViewModel);
+        await Until(() => screen.ViewModel is ExpensesHomeViewModel { IsBusy: false });
+        await screen.SettleAsync();
+        Assert.DoesNotContain(1301, EntryNumbers((ExpensesHomeViewModel)screen.ViewModel));
+    }
+
     /// <summary>
     /// A signed-in NL worker on the expenses screen. The NL sign-in asks for additional
     /// information first, a form of its own job; so the worker signs in through the US sign-in,

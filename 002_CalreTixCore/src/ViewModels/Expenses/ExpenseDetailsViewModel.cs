@@ -171,14 +171,14 @@ namespace CalreTix.Core.ViewModels.Expenses
         });
 
         /// <summary>
-        /// Deletes the declaration only after the user picks Delete in the two-button dialog.
+        /// Deletes the declaration only after the user picks Delete in its confirmation dialog.
         /// Dismissing the popup returns Cancel, which is its preset return value.
         /// </summary>
         public ICommand DeleteExpenseCommand => new Command(async () =>
         {
             try
             {
-                DialogViewParameterModel dialogViewParameterModel = new DialogViewParameterModel(null, TypeButton.TwoButton, null, LocalizationService.GetLocalizedString("ExpenseDelete"), "");
+                DialogViewParameterModel dialogViewParameterModel = new DialogViewParameterModel(null, TypeButton.DeleteConfirm, null, LocalizationService.GetLocalizedString("ExpenseDelete"), "");
                 PopupClear popupClear = new PopupClear();
                 popupClear.ReturnData = ReturnButton.Cancel;
                 var reslutfile = await NavigationService.ShowPopupAsync<DialogViewModel>(viewModel => viewModel.Prepare(dialogViewParameterModel), popupClear);
