@@ -68,6 +68,11 @@ public class PayTests(ApiServer api)
         await Until(() => screen.ViewModel is DefaultPopupViewModel form && Amount(form) is { IsDecimal: true });
         var form = Assert.IsType<DefaultPopupViewModel>(screen.ViewModel);
         Assert.True(Amount(form) is { IsDecimal: true, IsReadOnlyy: false });
+        // An amount never typed gets the field's message, and the form stays open with nothing sent.
+        screen.Run(nameof(DefaultPopupViewModel.SubmitCommand), null);
+        await Until(() => !string.IsNullOrEmpty(Amount(form).ValidationLabelText));
+        Assert.Equal((form, Amount(form).Error), (screen.ViewModel, Amount(form).ValidationLabelText));
+        Assert.False(advancePayments.IsAnyPending);
         Amount(form).Text = "100";
         screen.Run(nameof(DefaultPopupViewModel.SubmitCommand), null);
         await Until(() => screen.ViewModel == advancePayments && advancePayments.IsAnyPending);

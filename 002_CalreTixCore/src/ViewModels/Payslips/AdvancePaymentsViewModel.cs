@@ -141,6 +141,9 @@ public partial class AdvancePaymentsViewModel : BaseViewModel
               });
           }
       }
+      // The amount box starts empty, as after each close of the form, so that an amount never
+      // typed gets the field's message.
+      ClearRequestAmountTextField(Steps.FirstOrDefault()?.Fields, new KeyValuePair<string, string>());
     }
 
     public async void GetAdvancePaymentList()
