@@ -89,6 +89,33 @@ public class FormsTests(ApiServer api)
         Assert.All(fields, field => Assert.NotEqual(typeof(BaseBlockModel), field.GetType()));
     }
 
+    [Fact]
+    public async Task The_polish_worker_s_tax_and_other_details_show_the_office_data_read_only()
+    {
+        var (_, screen) = await Dashboard(Poland);
+        screen.Run("GotoSelmeTecCommand", null);
+        await Until(() => screen.ViewModel is SelmeTecViewModel);
+        screen.Run("NavigateToUserProfileCommand", null);
+        await Until(() => screen.ViewModel is ProfileViewModel { Steps.Count: > 0, IsBusy: false });
+
+        screen.Tap(((ProfileViewModel)screen.ViewModel).Steps[2].ItemTappedCommand);
+        await Until(() => screen.ViewModel is OnboardingStepViewModel { IsProfileDataUpdatedToModel: true, IsBusy: false });
+        var tax = (OnboardingStepViewModel)screen.ViewModel;
+        var fields = tax.BaseWindowItemSource[0].Fields;
+        Assert.Equal(["1/ 12 kwoty zmniejszającej podatek", "Normalny", "01.01.2024   to   31.12.2026"], new[] { 0, 1, 3 }.Select(i => fields[i].Text));
+        Assert.False(fields[2].IsVisible);
+        Assert.False(tax.IsBottomPresent);
+
+        screen.Back();
+        await Until(() => screen.ViewModel is ProfileViewModel);
+        screen.Tap(((ProfileViewModel)screen.ViewModel).Steps[1].ItemTappedCommand);
+        await Until(() => screen.ViewModel is OnboardingStepViewModel { IsProfileDataUpdatedToModel: true, IsBusy: false });
+        var account = ((OnboardingStepViewModel)screen.ViewModel).BaseWindowItemSource[0].Fields[0];
+        screen.Tap(((DynamicLabelBlockModel)account).EyeButtonCommand);
+        Assert.Equal("61 1090 1014 0000 0712 1981 2874", account.Text);
+        Assert.False(((OnboardingStepViewModel)screen.ViewModel).IsBottomPresent);
+    }
+
     private static async Task<(Phone, Screen)> SignIn(int country)
     {
         var phone = Phone.Start(Directory.CreateTempSubdirectory("phone").FullName);

@@ -127,7 +127,7 @@ public class PayTests(ApiServer api)
         Assert.Equal(month, ((SalarySlipViewModel)screen.ViewModel).SalaryslipsList[0].Month);
 
         screen.Run(nameof(SalarySlipViewModel.SelectedSalaryslipCommand), "@SalaryslipsList[0].Contract[0]");
-        await Until(() => screen.ViewModel is OnboardingStepViewModel { BaseWindowItemSource.Count: > 0 });
+        await Until(() => screen.ViewModel is OnboardingStepViewModel { BaseWindowItemSource.Count: > 0, IsProfileDataUpdatedToModel: true });
 
         var step = ((OnboardingStepViewModel)screen.ViewModel).BaseWindowItemSource[0];
         var fields = step.Fields.Cast<DynamicLabelBlockModel>().ToDictionary(field => field.Item.MappingField);
@@ -135,6 +135,7 @@ public class PayTests(ApiServer api)
         Assert.Equal(("Anna Kowalska", "3 250,00 PLN"), (fields["EMPLOYEE"].EndLabelText, fields["PAY_NET_VALUE"].EndLabelText));
         Assert.True(fields["COMPANY"].IsVisible);
         Assert.False(fields["TAX_PREPAYMENT"].IsVisible);
+        Assert.False(((OnboardingStepViewModel)screen.ViewModel).IsBottomPresent);
     }
 
     [Fact]
