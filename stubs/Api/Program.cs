@@ -34,5 +34,6 @@ Documents.Map(app, store);
 Jobs.Map(app, store);
 Onboarding.Map(app, store);
 Background.Map(app, store);
+Maps.Map(app, Path.Combine(AppContext.BaseDirectory, "data"));
 app.Run();
 return 0;

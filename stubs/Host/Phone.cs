@@ -42,6 +42,7 @@ public class Phone : IPlatformApplication
         CommunityToolkit.Mvvm.Messaging.WeakReferenceMessenger.Default.Reset();
         Device.Install(folder);
         PermissionPrompts.Install();
+        MapsHosts.Install();
         Phone phone = null;
         ui.Send(_ =>
         {

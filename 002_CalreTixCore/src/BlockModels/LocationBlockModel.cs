@@ -518,10 +518,11 @@ namespace CalreTix.Core.BlockModels
                         BusinessLogic.Models.SearchJob.Result locationResult = locDetails.results[0];
                         if (locationResult != null && ViewModel != null)
                         {
-                            ViewModel.HasLocation = true;
                             SelectedText = locationResult.formatted_address;
                             TextBlockModel.Text = SelectedText;
                             await RaisePropertyChanged(nameof(TextBlockModel.Text));
+                            // After the text, since new text drops the location.
+                            ViewModel.HasLocation = true;
                             ViewModel.SelectedLocationLatitude = locationResult.geometry.location.lat;
                             ViewModel.SelectedLocationLongitude = locationResult.geometry.location.lng;
                             // Bounds are preferred when present. Otherwise the viewport becomes

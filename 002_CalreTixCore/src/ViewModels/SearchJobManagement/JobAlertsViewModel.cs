@@ -374,7 +374,7 @@ namespace CalreTix.Core.ViewModels.SearchJobManagement
                     // is used as it is.
                     if (filter.Radius == 0 && !string.IsNullOrEmpty(filter.Place))
                     {
-                        string URL = $"https://maps.googleapis.com/maps/api/place/findplacefromtext/json?fields=formatted_address,geometry,place_id&inputtype=textquery&input={jobFilter.Place}&lat={filter.Latitude}&lang={filter.Longitude}&key={_configurationService.Configuration.Ios.GooglePlacesApiKey}";
+                        string URL = $"https://maps.googleapis.com/maps/api/place/findplacefromtext/json?fields=formatted_address,geometry,place_id&inputtype=textquery&input={jobFilter.Place}&lat={filter.Latitude}&lang={filter.Longitude}&key={(OperatingSystem.IsAndroid() ? _configurationService.Configuration?.Android?.GooglePlacesApiKey : _configurationService.Configuration?.Ios?.GooglePlacesApiKey)}";
                         HttpClient client = new HttpClient();
                         string response = await client.GetStringAsync(URL);
                         JsonSerializerOptions options = new JsonSerializerOptions
