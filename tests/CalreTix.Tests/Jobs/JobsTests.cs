@@ -51,6 +51,37 @@ public class JobsTests(ApiServer api)
     }
 
     [Fact]
+    public async Task A_guest_search_near_a_typed_city_lists_the_jobs_near_it_and_shows_a_place_the_maps_do_not_know_as_invalid()
+    {
+        var screen = await Search("US");
+        var search = (SearchJobSetViewModel)screen.ViewModel;
+        screen.Set("LocationBlockVm.TextBlockModel.Text", "Milwaukee");
+        screen.Run(nameof(SearchJobSetViewModel.SearchJobCommand), null);
+        await Until(() => search is { IsBusy: false, SearchJobList.Count: 1 });
+        Assert.Equal(("Milwaukee, WI, USA", "Administrative Assistant"), (search.LocationText, search.SearchJobList[0].JobTitle));
+
+        screen.Set("LocationBlockVm.TextBlockModel.Text", "Springfield");
+        screen.Run(nameof(SearchJobSetViewModel.SearchJobCommand), null);
+        await Until(() => search.LocationBlockVm.InvalidTextIsVisible);
+        await screen.SettleAsync();
+        Assert.Equal((true, false, 1), (search.LocationBlockVm.InvalidTextIsVisible, search.HasLocation, search.SearchJobList.Count));
+    }
+
+    [Fact]
+    public async Task A_job_alert_with_a_place_shows_only_the_jobs_near_it()
+    {
+        var (_, _, screen) = await Dashboard("US");
+        screen.Run("MivarexFooterBlockVm.SelmeTecCommand", null);
+        await Until(() => screen.ViewModel is SelmeTecViewModel);
+        screen.Run(nameof(SelmeTecViewModel.NavigateToJobAlertsCommand), null);
+        await Until(() => screen.ViewModel is JobAlertsViewModel { IsBusy: false, AlertJobList.Count: 1 });
+        screen.Run(nameof(JobAlertsViewModel.ViewJobsCommand), "@AlertJobList[0]");
+        await Until(() => screen.ViewModel is SearchJobSetViewModel { IsBusy: false, SearchJobList.Count: > 0 });
+        await screen.SettleAsync();
+        Assert.Equal(["Forklift Operator", "Assembler"], ((SearchJobSetViewModel)screen.ViewModel).SearchJobList.Select(job => job.JobTitle));
+    }
+
+    [Fact]
     public async Task A_job_page_shares_calls_shows_the_map_saves_opens_the_application_and_applies_outside()
     {
         var (_, _, screen) = await Dashboard("US");
@@ -139,12 +170,13 @@ public class JobsTests(ApiServer api)
         var questions = (ScreenQuestionsViewModel)screen.ViewModel;
         Assert.Equal(ButtonType.DisabledButton, questions.MivarexButtonControlBlockModelVm.ButtonType);
 
-        // What the view does when the radio button and the text field are answered.
-        questions.UpdateSelectedAnswersFromRadioButtonToBindableModel(questions.ScreenQuestions[0].ListOfAnswers[0]);
-        questions.UpdateSelectedAnswersFromTextFieldToBindableModel(questions.ScreenQuestions[1], "Next Monday", true);
+        // "Yes" chosen for the mandatory question enables Save & next; the optional one is typed.
+        screen.Set("ScreenQuestions[0].ListOfAnswers[0].IsSelected", "True");
         Assert.Equal(ButtonType.PrimaryOrangeButton, questions.MivarexButtonControlBlockModelVm.ButtonType);
+        screen.Set("ScreenQuestions[1].ListOfAnswers[0].Answer", "Next Monday");
         screen.Run(nameof(ScreenQuestionsViewModel.SaveAndNextCommand), null);
         await Until(() => screen.ViewModel is QuickApplyViewModel { IsBusy: false, ResumeDocumentName: "Resume Jordan Miller.txt" });
+        Assert.Equal([("Do you have a work permit?", "Yes"), ("When can you start?", "Next Monday")], ((QuickApplyViewModel)screen.ViewModel).QuestionAnswers.Select(a => (a.Question, a.Answer)));
 
         await Apply(screen, "Jordan");
         Assert.True((await Open(screen, "Forklift Operator")).IsJobApplied);
@@ -247,7 +279,7 @@ public class JobsTests(ApiServer api)
         await Until(() => screen.ViewModel is DialogViewModel);
         screen.Run(nameof(DialogViewModel.SubmitMoreCommand), null);
         await Until(() => screen.ViewModel == alerts && alerts is { IsBusy: false, DisplayToast: false } && alerts.AlertJobList.Count == 1);
-        Assert.Equal("Forklift Chicago", alerts.AlertJobList[0].JobAlertName);
+        Assert.Equal("Jobs near Chicago", alerts.AlertJobList[0].JobAlertName);
     }
 
     [Fact]
