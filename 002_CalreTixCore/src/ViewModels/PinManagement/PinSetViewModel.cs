@@ -269,9 +269,10 @@ public partial class PinSetViewModel : BaseViewModel
     public Command ConfirmCommand => _confirmCommand ??= new Command(async (object textValue) =>
     {
         var textValueText = (string)textValue;
-        if (!string.IsNullOrEmpty(textValueText) && textValueText.Length == 5)
+        if (!string.IsNullOrEmpty(textValueText) && textValueText.Length == 5 && textValueText == PinCode)
         {
             IsPinMatch = true;
+            IsPinNotMatch = false;
             ConfirmButtonTextColor = _colors.White;
             ConfirmButtonBackgroundColor = _colors.PrimaryOrange;
             MivarexButtonControlBlockModelVm.IsPrimaryButtonVisible = true;
@@ -282,6 +283,8 @@ public partial class PinSetViewModel : BaseViewModel
         else
         {
             IsPinMatch = false;
+            // A whole confirmation that differs from the PIN shows PinDoesntMatchErrorMessage.
+            IsPinNotMatch = textValueText?.Length == 5;
             ConfirmButtonTextColor = _colors.White;
             ConfirmButtonBackgroundColor = _colors.Grey;
             MivarexButtonControlBlockModelVm.IsPrimaryButtonVisible = true;
