@@ -1,6 +1,7 @@
 using CalreTix.BusinessLogic.Models.BackgroundProcess;
 using CalreTix.Core.Services.Interfaces;
 using CalreTix.Core.ViewModels.Base;
+using CalreTix.Core.ViewModels.PinManagement;
 using Microsoft.Extensions.DependencyInjection;
 using Newtonsoft.Json;
 
@@ -63,10 +64,19 @@ public class App : Application
         await _services.GetRequiredService<ISecureStorage>().SetAsync("OnSleepDateTime", DateTime.Now.ToString("yyyy-MM-ddTHH:mm:ss"));
     }
 
-    protected override void OnResume()
+    /// <summary>
+    /// Coming back, the PIN screen opens over the screen that was open when the PIN is due
+    /// (PinCodeService), unless that screen is one of the unlock's own; the unlock closes it back
+    /// to that screen, or goes on to the dashboard.
+    /// </summary>
+    protected override async void OnResume()
     {
         CurrentViewModel?.AppRestarted();
         CurrentViewModel?.BackGroundToForground();
+        if (CurrentViewModel is not (AppLoginBaseViewmodel or PinLockViewModel or PinForgottenViewModel) && await _services.GetRequiredService<IPinCodeService>().ShouldUserEnterPinAsync())
+        {
+            await _services.GetRequiredService<INavigationService>().Navigate<PinLoginViewModel>();
+        }
     }
 
     private static Style EyeButtonStyle(string icon) => new(typeof(ImageButton))
