@@ -65,10 +65,11 @@ namespace CalreTix.Core.Services
         /// never removed. Pages above the target are removed. The page below each visited one is
         /// marked to skip its reload.
         /// </summary>
-        public Task<bool> NavigateClear<TViewModel>() where TViewModel : class
+        public async Task<bool> NavigateClear<TViewModel>() where TViewModel : class
         {
             bool pageFound = false;
             Page[] pagesListInStack = Navigation.Navigation.NavigationStack.ToArray();
+            var pagesToRemove = new List<Page>();
             for (int i = pagesListInStack.Length - 1; i > 0; i--)
             {
                 if (i - 1 > 0)
@@ -84,16 +85,19 @@ namespace CalreTix.Core.Services
                 }
                 else
                 {
-                    Navigation.Navigation.RemovePage(pagesListInStack[i]);
+                    pagesToRemove.Insert(0, pagesListInStack[i]);
                 }
             }
-            // If no page in the stack is bound to TViewModel, the page is pushed instead. This
-            // push is not awaited, and the method always reports false.
+            // If no page in the stack is bound to TViewModel, the page is pushed first. The method
+            // always reports false.
             if (!pageFound)
             {
-                Navigation.GoToAsync(typeof(TViewModel).Name);
+                await Navigation.GoToAsync(typeof(TViewModel).Name);
             }
-            return Task.FromResult(false);
+            // The pages go from the lowest up, under the pushed page or with the top one last, so
+            // no page between (nor the root) is uncovered and appears on the way.
+            pagesToRemove.ForEach(Navigation.Navigation.RemovePage);
+            return false;
         }
 
         /// <summary>
