@@ -77,7 +77,12 @@ public class Phone : IPlatformApplication
         services.AddSingleton<IJailBreakService, JailBreakService>();
         services.AddSingleton<IKeyboardService, KeyboardService>();
         services.AddSingleton<INotificationService, NotificationService>();
-        services.AddSingleton<IFaceAndBiometric, FaceAndBiometric>();
+        services.AddSingleton<IFaceAndBiometric>(new FaceAndBiometric(Environment.GetEnvironmentVariable("CALRETIX_BIOMETRIC") switch
+        {
+            "face" => FaceBiometricType.FaceRecognition,
+            "fingerprint" => FaceBiometricType.Fingerprint,
+            _ => FaceBiometricType.None,
+        }));
         services.AddSingleton<IAzureB2CParentWindowService, ParentWindowService>();
         services.AddSingleton<IAzureB2CPublicClientService>(new SignIn(folder));
     }

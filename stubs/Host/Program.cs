@@ -10,7 +10,8 @@
 //   sleep | resume           leaves the app | comes back to it
 //   quit
 // Settings: CALRETIX_API_URL (the app's API), CALRETIX_PHONE (the phone's storage folder),
-// CALRETIX_WORKER (who signs in), CALRETIX_LOCATION (where the phone is).
+// CALRETIX_WORKER (who signs in), CALRETIX_LOCATION (where the phone is), CALRETIX_BIOMETRIC
+// (face or fingerprint: what the phone has enrolled).
 using CalreTix.Stubs.Host;
 using Device = CalreTix.Stubs.Host.Device;
 

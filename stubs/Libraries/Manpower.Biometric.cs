@@ -2,7 +2,7 @@
 // carry the members the app uses, with the names it spells them by: the screens spell one value
 // in several ways (the face as FACE or FaceRecognition, a usable authenticator as Available,
 // Success or SUCCESS), so those names are aliases of one value. FaceAndBiometric is the device,
-// which has no biometrics enrolled.
+// with the face or fingerprint the phone has enrolled (stubs/Host: CALRETIX_BIOMETRIC), else none.
 namespace Manpower.Biometric;
 
 public enum FaceBiometricType
@@ -63,16 +63,18 @@ public interface IFaceAndBiometric
 }
 
 /// <summary>
-/// A device without biometrics: nothing enrolled, and an authentication fails.
+/// A device with the given biometric enrolled, whose user it recognises: an authentication
+/// succeeds. With none enrolled (the default), an authentication fails.
 /// </summary>
-public class FaceAndBiometric : IFaceAndBiometric
+public class FaceAndBiometric(FaceBiometricType enrolled = FaceBiometricType.None) : IFaceAndBiometric
 {
     public bool RequiredBiometricVersion() => true;
 
-    public Task<FaceBiometricType> GetEnrolledBiometricTypesAsync() => Task.FromResult(FaceBiometricType.None);
+    public Task<FaceBiometricType> GetEnrolledBiometricTypesAsync() => Task.FromResult(enrolled);
 
-    public Task<FaceBiometricStatus> GetAuthenticationStatusAsync(FaceAuthenticatorStrength strength = FaceAuthenticatorStrength.Strong) => Task.FromResult(FaceBiometricStatus.NotEnrolled);
+    public Task<FaceBiometricStatus> GetAuthenticationStatusAsync(FaceAuthenticatorStrength strength = FaceAuthenticatorStrength.Strong)
+        => Task.FromResult(enrolled == FaceBiometricType.None ? FaceBiometricStatus.NotEnrolled : FaceBiometricStatus.Available);
 
     public Task<FaceAuthenticationResponse> AuthenticateAsync(FaceAuthenticationRequest request, CancellationToken cancellationToken = default)
-        => Task.FromResult(new FaceAuthenticationResponse { Status = FaceBiometricResponseStatus.Failed });
+        => Task.FromResult(new FaceAuthenticationResponse { Status = enrolled == FaceBiometricType.None ? FaceBiometricResponseStatus.Failed : FaceBiometricResponseStatus.Success });
 }
