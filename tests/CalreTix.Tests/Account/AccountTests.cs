@@ -27,14 +27,28 @@ namespace CalreTix.Tests.Account;
 public class AccountTests(ApiServer api)
 {
     [Fact]
-    public async Task Signing_in_and_setting_a_pin_finishes_the_set_up_with_the_tour()
+    public async Task Signing_in_and_setting_a_pin_confirmed_alike_finishes_the_set_up_with_the_tour()
     {
-        var (_, screen) = await SignUp();
+        var (_, screen) = await SignIn();
+        screen.Set(nameof(PinSetViewModel.PinCode), "13579");
+        screen.Run(nameof(PinSetViewModel.ConfirmCommand), "97531");
+        Assert.True(screen.ViewModel is PinSetViewModel { IsPinMatch: false, IsPinNotMatch: true });
+        screen.Run(nameof(PinSetViewModel.ConfirmCommand), "13579");
+        screen.Run(nameof(PinSetViewModel.ConfirmButtonCommand), null);
+        await Until(() => screen.ViewModel is SetupDoneViewModel);
 
         Assert.IsType<SetupDoneViewModel>(screen.ViewModel);
         screen.Run(nameof(SetupDoneViewModel.GetStartedCommand), null);
         await Until(() => Stack().Any(page => page is SmartNudgesViewModel));
         Assert.Contains(Stack(), page => page is SmartNudgesViewModel);
+    }
+
+    [Fact]
+    public async Task Signing_in_for_italy_goes_on_to_the_pin()
+    {
+        var (_, screen) = await SignIn(country: "IT");
+
+        Assert.IsType<PinSetViewModel>(screen.ViewModel);
     }
 
     [Fact]
@@ -74,7 +88,8 @@ public class AccountTests(ApiServer api)
         await Until(() => screen.ViewModel is PinForgottenViewModel);
         screen.Run(nameof(PinForgottenViewModel.ForgotPinCommand), null);
         await Until(() => screen.ViewModel is LoginViewModel);
-        Assert.IsType<LoginViewModel>(screen.ViewModel);
+        await screen.SettleAsync();
+        Assert.Equal([typeof(LoginViewModel)], Stack().Select(page => page.GetType()));
     }
 
     [Fact]
@@ -108,15 +123,23 @@ public class AccountTests(ApiServer api)
     }
 
     [Fact]
-    public async Task Signing_out_from_the_dashboard_returns_to_the_sign_in()
+    public async Task Coming_back_asks_for_the_pin_over_the_dashboard_and_signing_out_then_returns_to_the_sign_in()
     {
         var screen = await Unlock((await SignUp()).Folder);
+        ((Phone)IPlatformApplication.Current).Sleep();
+        ((Phone)IPlatformApplication.Current).Resume();
+        await Until(() => screen.ViewModel is PinLoginViewModel);
+        screen.Set(nameof(PinLoginViewModel.PinCode), "12345");
+        await Until(() => screen.ViewModel is DashboardViewModel { IsBusy: false });
+        Assert.Equal([typeof(PinLoginViewModel), typeof(DashboardViewModel)], Stack().Select(page => page.GetType()));
 
+        await screen.SettleAsync();
         screen.Run(nameof(DashboardViewModel.DashboardLogoutCommand), null);
         await Until(() => screen.ViewModel is DialogViewModel);
         screen.Run(nameof(DialogViewModel.SubmitMoreCommand), null);
         await Until(() => screen.ViewModel is LoginViewModel);
-        Assert.IsType<LoginViewModel>(screen.ViewModel);
+        await screen.SettleAsync();
+        Assert.Equal([typeof(LoginViewModel)], Stack().Select(page => page.GetType()));
     }
 
     [Fact]
@@ -302,6 +325,20 @@ public class AccountTests(ApiServer api)
     /// </summary>
     private static async Task<(string Folder, Screen Screen)> SignUp(Action<IServiceCollection> services = null, string country = "US")
     {
+        var (folder, screen) = await SignIn(services, country);
+        screen.Set(nameof(PinSetViewModel.PinCode), "12345");
+        screen.Run(nameof(PinSetViewModel.ConfirmCommand), "12345");
+        screen.Run(nameof(PinSetViewModel.ConfirmButtonCommand), null);
+        await Until(() => screen.ViewModel is SetupDoneViewModel or BiometricSetViewModel);
+        await screen.SettleAsync();
+        return (folder, screen);
+    }
+
+    /// <summary>
+    /// A first start to the PIN set-up: the country and the sign-in.
+    /// </summary>
+    private static async Task<(string Folder, Screen Screen)> SignIn(Action<IServiceCollection> services = null, string country = "US")
+    {
         var folder = Directory.CreateTempSubdirectory("phone").FullName;
         var screen = new Screen(Phone.Start(folder, services));
         await Until(() => screen.ViewModel is CountrySelectionViewModel { CountryList.Count: > 0 });
@@ -310,11 +347,6 @@ public class AccountTests(ApiServer api)
         await Until(() => screen.ViewModel is LoginViewModel);
         screen.Run(nameof(LoginViewModel.SignInCommand), null);
         await Until(() => screen.ViewModel is PinSetViewModel);
-        screen.Set(nameof(PinSetViewModel.PinCode), "12345");
-        screen.Run(nameof(PinSetViewModel.ConfirmCommand), "12345");
-        screen.Run(nameof(PinSetViewModel.ConfirmButtonCommand), null);
-        await Until(() => screen.ViewModel is SetupDoneViewModel or BiometricSetViewModel);
-        await screen.SettleAsync();
         return (folder, screen);
     }
 
@@ -354,19 +386,7 @@ public class AccountTests(ApiServer api)
     private static object[] Stack() => Shell.Current.Navigation.NavigationStack.Select(page => page?.BindingContext).OfType<object>().ToArray();
 
     /// <summary>
-    /// A device with a face enrolled, whose authentications succeed.
+    /// The phone's device with a face enrolled (CALRETIX_BIOMETRIC=face).
     /// </summary>
-    private static void EnrolledFace(IServiceCollection services) => services.AddSingleton<IFaceAndBiometric, EnrolledFaceDevice>();
-
-    private class EnrolledFaceDevice : IFaceAndBiometric
-    {
-        public bool RequiredBiometricVersion() => true;
-
-        public Task<FaceBiometricType> GetEnrolledBiometricTypesAsync() => Task.FromResult(FaceBiometricType.FaceRecognition);
-
-        public Task<FaceBiometricStatus> GetAuthenticationStatusAsync(FaceAuthenticatorStrength strength = FaceAuthenticatorStrength.Strong) => Task.FromResult(FaceBiometricStatus.Available);
-
-        public Task<FaceAuthenticationResponse> AuthenticateAsync(FaceAuthenticationRequest request, CancellationToken cancellationToken = default)
-            => Task.FromResult(new FaceAuthenticationResponse { Status = FaceBiometricResponseStatus.Success });
-    }
+    private static void EnrolledFace(IServiceCollection services) => services.AddSingleton<IFaceAndBiometric>(new FaceAndBiometric(FaceBiometricType.FaceRecognition));
 }
