@@ -101,7 +101,7 @@ public static class Jobs
             var ids = await Api.Body<List<string>>(c) ?? new List<string>();
             return store.Open(c, w =>
             {
-                var items = ids.Select(id => Find(store, id)).Where(j => j != null).Select(j => Item(j, w)).ToList();
+                var items = store.Countries.Values.SelectMany(k => k.Jobs).Where(j => ids.Contains(j.Item.JobId)).Select(j => Item(j, w)).ToList();
                 return Api.Json(new SearchJobsModel { JobsItems = items, TotalNumberOfPosition = items.Count, Filters = new Filters { TotalCount = items.Count } });
             });
         });

@@ -110,7 +110,7 @@ public class Screen(Phone phone)
 
     /// <summary>
     /// Follows a path of properties and list items from the view model: "Name", "Name[2]",
-    /// "Name[2].Other".
+    /// "Name[2][0]", "Name[2].Other".
     /// </summary>
     private (object Owner, PropertyInfo Property, object Value) Resolve(string path)
     {
@@ -122,9 +122,9 @@ public class Screen(Phone phone)
             owner = value;
             property = Property(owner?.GetType(), parts[0]) ?? throw new ArgumentException($"No property {parts[0]} on {owner?.GetType().Name}.");
             value = property.GetValue(owner);
-            if (parts.Length > 1)
+            foreach (var index in parts.Skip(1).Where(part => part.Length > 0))
             {
-                value = ((IEnumerable)value).Cast<object>().ElementAt(int.Parse(parts[1]));
+                value = ((IEnumerable)value).Cast<object>().ElementAt(int.Parse(index));
             }
         }
         return (owner, property, value);

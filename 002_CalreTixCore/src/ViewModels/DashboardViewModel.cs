@@ -1345,8 +1345,6 @@ public partial class DashboardViewModel : BaseViewModel
         {
             ProfileModel profileModel = _userProfileService.UserProfile;
 
-            await LoadBackgroundDetails();
-
             // Takes over the profile cached in the service only when the first name differs from
             // the one shown, which avoids raising every view flag on each return to this page.
             if (profileModel != null && profileModel.FirstName != FirstName)
@@ -1383,6 +1381,9 @@ public partial class DashboardViewModel : BaseViewModel
                 }
                 else if (query.ContainsKey("NotificationParamModel"))
                 {
+                    // Avoid reload to stop double loading and reduce app loading
+                    IsAvoidReload = true;
+
                     NotificationParamModel readNotificationData = (NotificationParamModel)query["NotificationParamModel"];
 
                     IsBusy = true;
@@ -1454,6 +1455,10 @@ public partial class DashboardViewModel : BaseViewModel
                     base.ApplyQueryAttributes(query);
                 }
             }
+
+            // Read after the branches above have set IsAvoidReload, which the returning page
+            // checks before this await ends.
+            await LoadBackgroundDetails();
         }
         catch (Exception ex)
         {

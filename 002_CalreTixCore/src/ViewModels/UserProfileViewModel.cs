@@ -499,6 +499,10 @@ namespace CalreTix.Core.ViewModels
                 var countries = await _userProfileService.GetCountriesAsync();
                 if (countries != null)
                 {
+                    // Initialize runs again after a save or a return, so the lists are refilled.
+                    Countries.Clear();
+                    Provinces.Clear();
+                    Cities.Clear();
                     foreach (var country in countries)
                     {
                         Countries.Add(country);
@@ -949,8 +953,8 @@ namespace CalreTix.Core.ViewModels
         }
 
         /// <summary>
-        /// Async void: Initialize runs without the caller waiting on it. The country code is
-        /// resolved before Initialize because the address header and the IT fields depend on it.
+        /// Async void: the caller does not wait on it. The page's appearing runs Initialize, which
+        /// keeps a country code set here. The address header depends on the country code.
         /// </summary>
         public override async void Prepare(OnboardingStepsParamenterModel parameter)
         {
@@ -981,8 +985,6 @@ namespace CalreTix.Core.ViewModels
             {
                 AddressHeader = LocalizationService.GetLocalizedString("txtResidenceAddress");
             }
-
-            await Initialize();
         }
 
         public System.Windows.Input.ICommand ManageProfileCommand
@@ -1096,6 +1098,8 @@ namespace CalreTix.Core.ViewModels
                                     _profile.Address.Address1 = AddressLine1;
                                     _profile.Address.Address2 = AddressLine2;
                                     _userProfileService.UserProfile = _profile;
+                                    await _userProfileService.GetUserProfileAsync("Reload");
+                                    await Initialize();
 
                                     await ShowAlert(string.Empty, LocalizationService.GetLocalizedString("ProfileUpdated"));
                                 }

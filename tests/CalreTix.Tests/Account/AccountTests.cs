@@ -143,7 +143,7 @@ public class AccountTests(ApiServer api)
         screen.Run(nameof(DashboardViewModel.NavigateToNotificationCommand), null);
         await Until(() => screen.ViewModel is NotificationPageViewModel { IsDataLoaded: true, IsBusy: false });
         var inbox = (NotificationPageViewModel)screen.ViewModel;
-        screen.Tap(inbox.LinkNavigateCommand, inbox.NotificationDataList.SelectMany(group => group).Single(notification => notification.ActionType == "SavedJobRmindr"));
+        screen.Run(nameof(NotificationPageViewModel.LinkNavigateCommand), "@NotificationDataList[0][0]");
         await Until(() => screen.ViewModel is SavedJobViewModel);
         screen.Back();
         await Until(() => screen.ViewModel is NotificationPageViewModel);
@@ -154,7 +154,7 @@ public class AccountTests(ApiServer api)
         screen.Run(nameof(DashboardViewModel.NavigateToNotificationCommand), null);
         await Until(() => screen.ViewModel is NotificationPageViewModel { IsDataLoaded: true, IsBusy: false });
         inbox = (NotificationPageViewModel)screen.ViewModel;
-        screen.Tap(inbox.DeleteNotificationClickCommand, inbox.NotificationDataList[0][0]);
+        screen.Run(nameof(NotificationPageViewModel.DeleteNotificationClickCommand), "@NotificationDataList[0][0]");
         await Until(() => screen.ViewModel is DialogViewModel);
         screen.Run(nameof(DialogViewModel.SubmitMoreCommand), null);
         await Until(() => inbox.NotificationDataList.Sum(group => group.Count) == 1);
@@ -170,6 +170,38 @@ public class AccountTests(ApiServer api)
         screen.Run(nameof(DashboardViewModel.NavigateToNotificationCommand), null);
         await Until(() => screen.ViewModel is NotificationPageViewModel { IsEptyViewVisible: true, IsBusy: false });
         Assert.Equal((0, true), (((NotificationPageViewModel)screen.ViewModel).NotificationDataList.Count, ((NotificationPageViewModel)screen.ViewModel).IsEptyViewVisible));
+    }
+
+    [Fact]
+    public async Task Returns_from_the_inbox_keep_the_dashboard_tiles_and_a_job_notification_opens_its_job()
+    {
+        var screen = await Unlock((await SignUp()).Folder);
+        var titles = ((DashboardViewModel)screen.ViewModel).AppModuleList.Select(tile => tile.CellHeader).ToList();
+        var shown = new List<string>();
+        CalreTix.Stubs.Host.Device.Show = shown.Add;
+        try
+        {
+            for (var visit = 0; visit < 3; visit++)
+            {
+                screen.Run(nameof(DashboardViewModel.NavigateToNotificationCommand), null);
+                await Until(() => screen.ViewModel is NotificationPageViewModel { IsDataLoaded: true, IsBusy: false });
+                screen.Back();
+                await Until(() => screen.ViewModel is DashboardViewModel);
+                await screen.SettleAsync();
+            }
+        }
+        finally
+        {
+            CalreTix.Stubs.Host.Device.Show = Console.WriteLine;
+        }
+        Assert.Equal(titles, ((DashboardViewModel)screen.ViewModel).AppModuleList.Select(tile => tile.CellHeader));
+        Assert.Empty(shown);
+
+        screen.Run(nameof(DashboardViewModel.NavigateToNotificationCommand), null);
+        await Until(() => screen.ViewModel is NotificationPageViewModel { IsDataLoaded: true, IsBusy: false });
+        screen.Run(nameof(NotificationPageViewModel.LinkNavigateCommand), "@NotificationDataList[0][1]");
+        await Until(() => screen.ViewModel is SearchJobDetailViewModel { JobReference: "US1001" });
+        Assert.Equal("US1001", (screen.ViewModel as SearchJobDetailViewModel)?.JobReference);
     }
 
     [Fact]
@@ -228,12 +260,15 @@ public class AccountTests(ApiServer api)
     }
 
     [Fact]
-    public async Task The_address_is_saved_to_the_profile()
+    public async Task The_address_is_saved_to_the_profile_and_shown_on_reopening_with_each_country_listed_once()
     {
         var screen = await Unlock((await SignUp()).Folder);
         await OpenAccountMenu(screen);
         screen.Tap(((SelmeTecViewModel)screen.ViewModel).NavigateToUserProfileCommand);
         await Until(() => screen.ViewModel is UserProfileViewModel { IsBusy: false, SelectedCity: not null });
+        await screen.SettleAsync();
+        var countries = ((UserProfileViewModel)screen.ViewModel).Countries;
+        Assert.Equal(countries.Count, countries.DistinctBy(country => country.Id).Count());
         var shown = new List<string>();
         CalreTix.Stubs.Host.Device.Show = shown.Add;
         try
@@ -251,8 +286,12 @@ public class AccountTests(ApiServer api)
         }
 
         Assert.Contains(shown, text => text.Contains("ProfileUpdated"));
-        var profile = await IPlatformApplication.Current!.Services.GetRequiredService<IUserProfileService>().GetUserProfileAsync("Reload");
-        Assert.Equal(("1 Main St", "Apt 2", "60601"), (profile.Address.Address1, profile.Address.Address2, profile.Address.ZipCode));
+        Assert.Equal(["1 Main St", "Apt 2", "Chicago, Illinois 60601"], ((UserProfileViewModel)screen.ViewModel).AddressList.Select(line => line.Name));
+        screen.Back();
+        await Until(() => screen.ViewModel is SelmeTecViewModel);
+        screen.Tap(((SelmeTecViewModel)screen.ViewModel).NavigateToUserProfileCommand);
+        await Until(() => screen.ViewModel is UserProfileViewModel { IsBusy: false, SelectedCity: not null });
+        Assert.Equal(["1 Main St", "Apt 2", "Chicago, Illinois 60601"], ((UserProfileViewModel)screen.ViewModel).AddressList.Select(line => line.Name));
     }
 
     [Fact]
