@@ -182,8 +182,9 @@ namespace CalreTix.BusinessLogic.Services
                 }
 
                 // Sorted by display order; any exception returns an empty menu rather than an
-                // error.
-                return menuJson.OrderBy(a => a.DispayOrder).ToList();
+                // error. The items are copies: callers translate their titles in place, and the
+                // configuration's own items must keep their keys for the next call.
+                return JsonConvert.DeserializeObject<List<AppModuleMenuItem>>(JsonConvert.SerializeObject(menuJson.OrderBy(a => a.DispayOrder)));
             }
             catch (Exception)
             {

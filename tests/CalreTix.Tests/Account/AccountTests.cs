@@ -231,6 +231,13 @@ public class AccountTests(ApiServer api)
             screen.Back();
             await Until(() => screen.ViewModel is SelmeTecViewModel);
         }
+
+        var titles = ((SelmeTecViewModel)screen.ViewModel).FeaturesList.Select(item => item.CellHeader).ToList();
+        screen.Back();
+        await Until(() => screen.ViewModel is DashboardViewModel);
+        await screen.SettleAsync();
+        await OpenAccountMenu(screen);
+        Assert.Equal(titles, ((SelmeTecViewModel)screen.ViewModel).FeaturesList.Select(item => item.CellHeader));
     }
 
     [Fact]
