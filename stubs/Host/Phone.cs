@@ -42,6 +42,7 @@ public class Phone : IPlatformApplication
         CommunityToolkit.Mvvm.Messaging.WeakReferenceMessenger.Default.Reset();
         Device.Install(folder);
         PermissionPrompts.Install();
+        MapsHosts.Install();
         Phone phone = null;
         ui.Send(_ =>
         {
@@ -77,7 +78,12 @@ public class Phone : IPlatformApplication
         services.AddSingleton<IJailBreakService, JailBreakService>();
         services.AddSingleton<IKeyboardService, KeyboardService>();
         services.AddSingleton<INotificationService, NotificationService>();
-        services.AddSingleton<IFaceAndBiometric, FaceAndBiometric>();
+        services.AddSingleton<IFaceAndBiometric>(new FaceAndBiometric(Environment.GetEnvironmentVariable("CALRETIX_BIOMETRIC") switch
+        {
+            "face" => FaceBiometricType.FaceRecognition,
+            "fingerprint" => FaceBiometricType.Fingerprint,
+            _ => FaceBiometricType.None,
+        }));
         services.AddSingleton<IAzureB2CParentWindowService, ParentWindowService>();
         services.AddSingleton<IAzureB2CPublicClientService>(new SignIn(folder));
     }

@@ -27,14 +27,28 @@ namespace CalreTix.Tests.Account;
 public class AccountTests(ApiServer api)
 {
     [Fact]
-    public async Task Signing_in_and_setting_a_pin_finishes_the_set_up_with_the_tour()
+    public async Task Signing_in_and_setting_a_pin_confirmed_alike_finishes_the_set_up_with_the_tour()
     {
-        var (_, screen) = await SignUp();
+        var (_, screen) = await SignIn();
+        screen.Set(nameof(PinSetViewModel.PinCode), "13579");
+        screen.Run(nameof(PinSetViewModel.ConfirmCommand), "97531");
+        Assert.True(screen.ViewModel is PinSetViewModel { IsPinMatch: false, IsPinNotMatch: true });
+        screen.Run(nameof(PinSetViewModel.ConfirmCommand), "13579");
+        screen.Run(nameof(PinSetViewModel.ConfirmButtonCommand), null);
+        await Until(() => screen.ViewModel is SetupDoneViewModel);
 
         Assert.IsType<SetupDoneViewModel>(screen.ViewModel);
         screen.Run(nameof(SetupDoneViewModel.GetStartedCommand), null);
         await Until(() => Stack().Any(page => page is SmartNudgesViewModel));
         Assert.Contains(Stack(), page => page is SmartNudgesViewModel);
+    }
+
+    [Fact]
+    public async Task Signing_in_for_italy_goes_on_to_the_pin()
+    {
+        var (_, screen) = await SignIn(country: "IT");
+
+        Assert.IsType<PinSetViewModel>(screen.ViewModel);
     }
 
     [Fact]
@@ -74,7 +88,8 @@ public class AccountTests(ApiServer api)
         await Until(() => screen.ViewModel is PinForgottenViewModel);
         screen.Run(nameof(PinForgottenViewModel.ForgotPinCommand), null);
         await Until(() => screen.ViewModel is LoginViewModel);
-        Assert.IsType<LoginViewModel>(screen.ViewModel);
+        await screen.SettleAsync();
+        Assert.Equal([typeof(LoginViewModel)], Stack().Select(page => page.GetType()));
     }
 
     [Fact]
@@ -108,15 +123,23 @@ public class AccountTests(ApiServer api)
     }
 
     [Fact]
-    public async Task Signing_out_from_the_dashboard_returns_to_the_sign_in()
+    public async Task Coming_back_asks_for_the_pin_over_the_dashboard_and_signing_out_then_returns_to_the_sign_in()
     {
         var screen = await Unlock((await SignUp()).Folder);
+        ((Phone)IPlatformApplication.Current).Sleep();
+        ((Phone)IPlatformApplication.Current).Resume();
+        await Until(() => screen.ViewModel is PinLoginViewModel);
+        screen.Set(nameof(PinLoginViewModel.PinCode), "12345");
+        await Until(() => screen.ViewModel is DashboardViewModel { IsBusy: false });
+        Assert.Equal([typeof(PinLoginViewModel), typeof(DashboardViewModel)], Stack().Select(page => page.GetType()));
 
+        await screen.SettleAsync();
         screen.Run(nameof(DashboardViewModel.DashboardLogoutCommand), null);
         await Until(() => screen.ViewModel is DialogViewModel);
         screen.Run(nameof(DialogViewModel.SubmitMoreCommand), null);
         await Until(() => screen.ViewModel is LoginViewModel);
-        Assert.IsType<LoginViewModel>(screen.ViewModel);
+        await screen.SettleAsync();
+        Assert.Equal([typeof(LoginViewModel)], Stack().Select(page => page.GetType()));
     }
 
     [Fact]
@@ -143,7 +166,7 @@ public class AccountTests(ApiServer api)
         screen.Run(nameof(DashboardViewModel.NavigateToNotificationCommand), null);
         await Until(() => screen.ViewModel is NotificationPageViewModel { IsDataLoaded: true, IsBusy: false });
         var inbox = (NotificationPageViewModel)screen.ViewModel;
-        screen.Tap(inbox.LinkNavigateCommand, inbox.NotificationDataList.SelectMany(group => group).Single(notification => notification.ActionType == "SavedJobRmindr"));
+        screen.Run(nameof(NotificationPageViewModel.LinkNavigateCommand), "@NotificationDataList[0][0]");
         await Until(() => screen.ViewModel is SavedJobViewModel);
         screen.Back();
         await Until(() => screen.ViewModel is NotificationPageViewModel);
@@ -154,7 +177,7 @@ public class AccountTests(ApiServer api)
         screen.Run(nameof(DashboardViewModel.NavigateToNotificationCommand), null);
         await Until(() => screen.ViewModel is NotificationPageViewModel { IsDataLoaded: true, IsBusy: false });
         inbox = (NotificationPageViewModel)screen.ViewModel;
-        screen.Tap(inbox.DeleteNotificationClickCommand, inbox.NotificationDataList[0][0]);
+        screen.Run(nameof(NotificationPageViewModel.DeleteNotificationClickCommand), "@NotificationDataList[0][0]");
         await Until(() => screen.ViewModel is DialogViewModel);
         screen.Run(nameof(DialogViewModel.SubmitMoreCommand), null);
         await Until(() => inbox.NotificationDataList.Sum(group => group.Count) == 1);
@@ -170,6 +193,38 @@ public class AccountTests(ApiServer api)
         screen.Run(nameof(DashboardViewModel.NavigateToNotificationCommand), null);
         await Until(() => screen.ViewModel is NotificationPageViewModel { IsEptyViewVisible: true, IsBusy: false });
         Assert.Equal((0, true), (((NotificationPageViewModel)screen.ViewModel).NotificationDataList.Count, ((NotificationPageViewModel)screen.ViewModel).IsEptyViewVisible));
+    }
+
+    [Fact]
+    public async Task Returns_from_the_inbox_keep_the_dashboard_tiles_and_a_job_notification_opens_its_job()
+    {
+        var screen = await Unlock((await SignUp()).Folder);
+        var titles = ((DashboardViewModel)screen.ViewModel).AppModuleList.Select(tile => tile.CellHeader).ToList();
+        var shown = new List<string>();
+        CalreTix.Stubs.Host.Device.Show = shown.Add;
+        try
+        {
+            for (var visit = 0; visit < 3; visit++)
+            {
+                screen.Run(nameof(DashboardViewModel.NavigateToNotificationCommand), null);
+                await Until(() => screen.ViewModel is NotificationPageViewModel { IsDataLoaded: true, IsBusy: false });
+                screen.Back();
+                await Until(() => screen.ViewModel is DashboardViewModel);
+                await screen.SettleAsync();
+            }
+        }
+        finally
+        {
+            CalreTix.Stubs.Host.Device.Show = Console.WriteLine;
+        }
+        Assert.Equal(titles, ((DashboardViewModel)screen.ViewModel).AppModuleList.Select(tile => tile.CellHeader));
+        Assert.Empty(shown);
+
+        screen.Run(nameof(DashboardViewModel.NavigateToNotificationCommand), null);
+        await Until(() => screen.ViewModel is NotificationPageViewModel { IsDataLoaded: true, IsBusy: false });
+        screen.Run(nameof(NotificationPageViewModel.LinkNavigateCommand), "@NotificationDataList[0][1]");
+        await Until(() => screen.ViewModel is SearchJobDetailViewModel { JobReference: "US1001" });
+        Assert.Equal("US1001", (screen.ViewModel as SearchJobDetailViewModel)?.JobReference);
     }
 
     [Fact]
@@ -199,6 +254,13 @@ public class AccountTests(ApiServer api)
             screen.Back();
             await Until(() => screen.ViewModel is SelmeTecViewModel);
         }
+
+        var titles = ((SelmeTecViewModel)screen.ViewModel).FeaturesList.Select(item => item.CellHeader).ToList();
+        screen.Back();
+        await Until(() => screen.ViewModel is DashboardViewModel);
+        await screen.SettleAsync();
+        await OpenAccountMenu(screen);
+        Assert.Equal(titles, ((SelmeTecViewModel)screen.ViewModel).FeaturesList.Select(item => item.CellHeader));
     }
 
     [Fact]
@@ -228,12 +290,15 @@ public class AccountTests(ApiServer api)
     }
 
     [Fact]
-    public async Task The_address_is_saved_to_the_profile()
+    public async Task The_address_is_saved_to_the_profile_and_shown_on_reopening_with_each_country_listed_once()
     {
         var screen = await Unlock((await SignUp()).Folder);
         await OpenAccountMenu(screen);
         screen.Tap(((SelmeTecViewModel)screen.ViewModel).NavigateToUserProfileCommand);
         await Until(() => screen.ViewModel is UserProfileViewModel { IsBusy: false, SelectedCity: not null });
+        await screen.SettleAsync();
+        var countries = ((UserProfileViewModel)screen.ViewModel).Countries;
+        Assert.Equal(countries.Count, countries.DistinctBy(country => country.Id).Count());
         var shown = new List<string>();
         CalreTix.Stubs.Host.Device.Show = shown.Add;
         try
@@ -251,8 +316,12 @@ public class AccountTests(ApiServer api)
         }
 
         Assert.Contains(shown, text => text.Contains("ProfileUpdated"));
-        var profile = await IPlatformApplication.Current!.Services.GetRequiredService<IUserProfileService>().GetUserProfileAsync("Reload");
-        Assert.Equal(("1 Main St", "Apt 2", "60601"), (profile.Address.Address1, profile.Address.Address2, profile.Address.ZipCode));
+        Assert.Equal(["1 Main St", "Apt 2", "Chicago, Illinois 60601"], ((UserProfileViewModel)screen.ViewModel).AddressList.Select(line => line.Name));
+        screen.Back();
+        await Until(() => screen.ViewModel is SelmeTecViewModel);
+        screen.Tap(((SelmeTecViewModel)screen.ViewModel).NavigateToUserProfileCommand);
+        await Until(() => screen.ViewModel is UserProfileViewModel { IsBusy: false, SelectedCity: not null });
+        Assert.Equal(["1 Main St", "Apt 2", "Chicago, Illinois 60601"], ((UserProfileViewModel)screen.ViewModel).AddressList.Select(line => line.Name));
     }
 
     [Fact]
@@ -302,6 +371,20 @@ public class AccountTests(ApiServer api)
     /// </summary>
     private static async Task<(string Folder, Screen Screen)> SignUp(Action<IServiceCollection> services = null, string country = "US")
     {
+        var (folder, screen) = await SignIn(services, country);
+        screen.Set(nameof(PinSetViewModel.PinCode), "12345");
+        screen.Run(nameof(PinSetViewModel.ConfirmCommand), "12345");
+        screen.Run(nameof(PinSetViewModel.ConfirmButtonCommand), null);
+        await Until(() => screen.ViewModel is SetupDoneViewModel or BiometricSetViewModel);
+        await screen.SettleAsync();
+        return (folder, screen);
+    }
+
+    /// <summary>
+    /// A first start to the PIN set-up: the country and the sign-in.
+    /// </summary>
+    private static async Task<(string Folder, Screen Screen)> SignIn(Action<IServiceCollection> services = null, string country = "US")
+    {
         var folder = Directory.CreateTempSubdirectory("phone").FullName;
         var screen = new Screen(Phone.Start(folder, services));
         await Until(() => screen.ViewModel is CountrySelectionViewModel { CountryList.Count: > 0 });
@@ -310,11 +393,6 @@ public class AccountTests(ApiServer api)
         await Until(() => screen.ViewModel is LoginViewModel);
         screen.Run(nameof(LoginViewModel.SignInCommand), null);
         await Until(() => screen.ViewModel is PinSetViewModel);
-        screen.Set(nameof(PinSetViewModel.PinCode), "12345");
-        screen.Run(nameof(PinSetViewModel.ConfirmCommand), "12345");
-        screen.Run(nameof(PinSetViewModel.ConfirmButtonCommand), null);
-        await Until(() => screen.ViewModel is SetupDoneViewModel or BiometricSetViewModel);
-        await screen.SettleAsync();
         return (folder, screen);
     }
 
@@ -354,19 +432,7 @@ public class AccountTests(ApiServer api)
     private static object[] Stack() => Shell.Current.Navigation.NavigationStack.Select(page => page?.BindingContext).OfType<object>().ToArray();
 
     /// <summary>
-    /// A device with a face enrolled, whose authentications succeed.
+    /// The phone's device with a face enrolled (CALRETIX_BIOMETRIC=face).
     /// </summary>
-    private static void EnrolledFace(IServiceCollection services) => services.AddSingleton<IFaceAndBiometric, EnrolledFaceDevice>();
-
-    private class EnrolledFaceDevice : IFaceAndBiometric
-    {
-        public bool RequiredBiometricVersion() => true;
-
-        public Task<FaceBiometricType> GetEnrolledBiometricTypesAsync() => Task.FromResult(FaceBiometricType.FaceRecognition);
-
-        public Task<FaceBiometricStatus> GetAuthenticationStatusAsync(FaceAuthenticatorStrength strength = FaceAuthenticatorStrength.Strong) => Task.FromResult(FaceBiometricStatus.Available);
-
-        public Task<FaceAuthenticationResponse> AuthenticateAsync(FaceAuthenticationRequest request, CancellationToken cancellationToken = default)
-            => Task.FromResult(new FaceAuthenticationResponse { Status = FaceBiometricResponseStatus.Success });
-    }
+    private static void EnrolledFace(IServiceCollection services) => services.AddSingleton<IFaceAndBiometric>(new FaceAndBiometric(FaceBiometricType.FaceRecognition));
 }

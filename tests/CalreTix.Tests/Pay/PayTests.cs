@@ -68,6 +68,11 @@ public class PayTests(ApiServer api)
         await Until(() => screen.ViewModel is DefaultPopupViewModel form && Amount(form) is { IsDecimal: true });
         var form = Assert.IsType<DefaultPopupViewModel>(screen.ViewModel);
         Assert.True(Amount(form) is { IsDecimal: true, IsReadOnlyy: false });
+        // An amount never typed gets the field's message, and the form stays open with nothing sent.
+        screen.Run(nameof(DefaultPopupViewModel.SubmitCommand), null);
+        await Until(() => !string.IsNullOrEmpty(Amount(form).ValidationLabelText));
+        Assert.Equal((form, Amount(form).Error), (screen.ViewModel, Amount(form).ValidationLabelText));
+        Assert.False(advancePayments.IsAnyPending);
         Amount(form).Text = "100";
         screen.Run(nameof(DefaultPopupViewModel.SubmitCommand), null);
         await Until(() => screen.ViewModel == advancePayments && advancePayments.IsAnyPending);
@@ -127,7 +132,7 @@ public class PayTests(ApiServer api)
         Assert.Equal(month, ((SalarySlipViewModel)screen.ViewModel).SalaryslipsList[0].Month);
 
         screen.Run(nameof(SalarySlipViewModel.SelectedSalaryslipCommand), "@SalaryslipsList[0].Contract[0]");
-        await Until(() => screen.ViewModel is OnboardingStepViewModel { BaseWindowItemSource.Count: > 0 });
+        await Until(() => screen.ViewModel is OnboardingStepViewModel { BaseWindowItemSource.Count: > 0, IsProfileDataUpdatedToModel: true });
 
         var step = ((OnboardingStepViewModel)screen.ViewModel).BaseWindowItemSource[0];
         var fields = step.Fields.Cast<DynamicLabelBlockModel>().ToDictionary(field => field.Item.MappingField);
@@ -135,6 +140,7 @@ public class PayTests(ApiServer api)
         Assert.Equal(("Anna Kowalska", "3 250,00 PLN"), (fields["EMPLOYEE"].EndLabelText, fields["PAY_NET_VALUE"].EndLabelText));
         Assert.True(fields["COMPANY"].IsVisible);
         Assert.False(fields["TAX_PREPAYMENT"].IsVisible);
+        Assert.False(((OnboardingStepViewModel)screen.ViewModel).IsBottomPresent);
     }
 
     [Fact]
