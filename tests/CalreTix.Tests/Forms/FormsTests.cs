@@ -162,6 +162,35 @@ public class FormsTests(ApiServer api)
         Assert.Equal("23/11/1991", Field(await MyInformation(screen, 0), 14).Text);
     }
 
+    [Fact]
+    public async Task An_address_change_requested_in_my_information_becomes_the_address_and_the_old_one_its_history()
+    {
+        var (_, _, screen) = await StartTests.Dashboard("NL");
+        screen.Run("GotoSelmeTecCommand", null);
+        var address = await MyInformation(screen, 2);
+        await Until(() => Cards(address.BaseWindowItemSource[0].Fields[0]).Any());
+        screen.Run(nameof(address.ButtonClickedCommand), null);
+        await Until(() => screen.ViewModel is DefaultPopupViewModel { IsAddAddressPopup: true, IsBusy: false });
+        var change = (DefaultPopupViewModel)screen.ViewModel;
+        (change.PopupStepData.Fields[0].Text, change.PopupStepData.Fields[1].Text, change.PopupStepData.Fields[2].Text) = ("Damrak 1", "1012 LG", "Amsterdam");
+        screen.Tap(((MivarexDatePickerBlockModel)change.PopupStepData.Fields[3]).DatePickerControl_DateSelectedCommand, DateTime.Today);
+        screen.Run(nameof(change.SubmitCommand), null);
+        await Until(() => screen.ViewModel is DialogViewModel);
+        screen.Run(nameof(DialogViewModel.CloseBtnCommand), null);
+        await Until(() => screen.ViewModel == address);
+        screen.Back();
+        await Until(() => screen.ViewModel is DialogViewModel);
+        screen.Run(nameof(DialogViewModel.SubmitMoreCommand), null);
+
+        var reopened = await MyInformation(screen, 2);
+        var history = reopened.BaseWindowItemSource[0].Fields[2];
+        await Until(() => history.IsVisible);
+        Assert.Equal(["Damrak 1"], Cards(reopened.BaseWindowItemSource[0].Fields[0]));
+        screen.Tap(((MivarexButtonControlBlockModel)history).PrimaryButton_TappedCommand);
+        await Until(() => screen.ViewModel is DefaultPopupViewModel { IsAddAddressHistory: true, IsBusy: false });
+        Assert.Equal(["Prinsengracht 100"], Cards(((DefaultPopupViewModel)screen.ViewModel).PopupStepData.Fields[0]));
+    }
+
     private static async Task<(Phone, Screen)> SignIn(int country)
     {
         var phone = Phone.Start(Directory.CreateTempSubdirectory("phone").FullName);
@@ -218,12 +247,15 @@ public class FormsTests(ApiServer api)
     }
 
     /// <summary>
-    /// Opens My information from the account menu and taps a step.
+    /// Opens My information from the account menu, or from itself, and taps a step.
     /// </summary>
     private static async Task<OnboardingStepViewModel> MyInformation(Screen screen, int step)
     {
-        await Until(() => screen.ViewModel is SelmeTecViewModel);
-        screen.Run("NavigateToUserProfileCommand", null);
+        await Until(() => screen.ViewModel is SelmeTecViewModel or ProfileViewModel);
+        if (screen.ViewModel is SelmeTecViewModel)
+        {
+            screen.Run("NavigateToUserProfileCommand", null);
+        }
         await Until(() => screen.ViewModel is ProfileViewModel { Steps.Count: > 0, IsBusy: false });
         screen.Tap(((ProfileViewModel)screen.ViewModel).Steps[step].ItemTappedCommand);
         await Until(() => screen.ViewModel is OnboardingStepViewModel { IsBusy: false });
@@ -241,6 +273,9 @@ public class FormsTests(ApiServer api)
             screen.Run(nameof(DialogViewModel.SubmitMoreCommand), null);
         }
     }
+
+    private static IEnumerable<string> Cards(BaseBlockModel cardView)
+        => ((DynamicCardViewListBlockModel)cardView).DynamicCardViewBlockModels?.Select(card => card.Title) ?? [];
 
     private static string NewFile(string name)
     {
