@@ -226,8 +226,9 @@ public static class Onboarding
     }
 
     /// <summary>
-    /// Stores the values of a set: an object is merged into the stored one (lists replaced), any
-    /// other value replaces it.
+    /// Stores the values of a set: an object is merged into the stored one (lists replaced, but a
+    /// list of records with ids, key "2" as the emergency contacts, takes a posted record as a new
+    /// one with a new id, or in place of the record of its id), any other value replaces it.
     /// </summary>
     private static RegisteredSet Register(Store store, Worker w, string set, JToken values)
     {
@@ -239,6 +240,18 @@ public static class Onboarding
         }
         else if (existing.Values is JObject stored && values is JObject changes)
         {
+            changes = (JObject)changes.DeepClone();
+            foreach (var records in changes.Properties().Where(p => stored[p.Name] is JArray && p.Value is JArray posted && posted.Any() && posted.All(r => r is JObject o && o.ContainsKey("2"))))
+            {
+                var list = (JArray)stored[records.Name].DeepClone();
+                foreach (var record in records.Value.Children<JObject>())
+                {
+                    record["2"] = string.IsNullOrEmpty((string)record["2"]) ? int.Parse(store.NewId(), CultureInfo.InvariantCulture) : record["2"];
+                    list.Children<JObject>().Where(o => o["2"]?.ToString() == record["2"].ToString()).ToList().ForEach(o => o.Remove());
+                    list.Add(record.DeepClone());
+                }
+                records.Value = list;
+            }
             stored.Merge(changes, new JsonMergeSettings { MergeArrayHandling = MergeArrayHandling.Replace, MergeNullValueHandling = MergeNullValueHandling.Merge });
         }
         else

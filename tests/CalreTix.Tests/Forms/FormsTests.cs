@@ -38,7 +38,7 @@ public class FormsTests(ApiServer api)
     }
 
     [Fact]
-    public async Task The_spanish_onboarding_is_filled_window_by_window_submitted_and_comes_back_on_reopening()
+    public async Task The_spanish_onboarding_is_filled_window_by_window_with_a_child_submitted_and_comes_back_on_reopening()
     {
         var (_, screen) = await Dashboard(Spain);
         var steps = await Onboarding(screen);
@@ -59,6 +59,15 @@ public class FormsTests(ApiServer api)
         Field(steps, 101).Text = "Calle Mayor 1";
         Field(steps, 103).Text = "28013";
         await Next(screen, steps, 4);
+        var children = (AutoSuggestionBlockModel)Field(steps, 132);
+        screen.Tap(children.SuggetionTappedCommand, children.DataSource[1]);
+        var descendants = (MivarexButtonListBlockModel)Field(steps, 129);
+        screen.Tap(((MivarexButtonControlBlockModel)descendants.MivarexButtonBlockModelList[0]).DashedBorderButton_TappedCommand);
+        await Until(() => screen.ViewModel is DefaultPopupViewModel { Number: 1, IsBusy: false });
+        ((DefaultPopupViewModel)screen.ViewModel).PopupStepData.Fields[0].Text = "2019";
+        screen.Run(nameof(DefaultPopupViewModel.SubmitCommand), null);
+        await Until(() => descendants.MivarexButtonBlockModelList[0] is DynamicCardViewBlockModel);
+        await Next(screen, steps, 5);
         var familySituation = (MivarexRadioButtonGroupBlockModel)Field(steps, 121);
         screen.Tap(familySituation.RadioButtonClickCommand, familySituation.StaticData[0]);
         screen.Tap(((MivarexCheckboxBlockModel)Field(steps, 122)).CheckBoxSelectedCommand);
@@ -72,6 +81,7 @@ public class FormsTests(ApiServer api)
         var reopened = await Onboarding(screen);
         Assert.Equal(["281234567840", "ES9121000418450200051332", "25/12/1990", "Single"], new[] { 91, 92, 93, 121 }.Select(number => Field(reopened, number).Text));
         Assert.True(Field(reopened, 122).IsChecked);
+        Assert.Equal("2019", ((DynamicCardViewBlockModel)((MivarexButtonListBlockModel)Field(reopened, 129)).MivarexButtonBlockModelList[0]).SubText1);
     }
 
     [Fact]
@@ -189,6 +199,27 @@ public class FormsTests(ApiServer api)
         screen.Tap(((MivarexButtonControlBlockModel)history).PrimaryButton_TappedCommand);
         await Until(() => screen.ViewModel is DefaultPopupViewModel { IsAddAddressHistory: true, IsBusy: false });
         Assert.Equal(["Prinsengracht 100"], Cards(((DefaultPopupViewModel)screen.ViewModel).PopupStepData.Fields[0]));
+    }
+
+    [Fact]
+    public async Task An_emergency_contact_added_in_my_information_comes_back_on_reopening()
+    {
+        var (_, _, screen) = await StartTests.Dashboard("NL");
+        screen.Run("GotoSelmeTecCommand", null);
+        var contacts = await MyInformation(screen, 3);
+        await Until(() => Cards(contacts.BaseWindowItemSource[0].Fields[0]).Any());
+        screen.Tap(((MivarexButtonControlBlockModel)contacts.BaseWindowItemSource[0].Fields[2]).PrimaryButton_TappedCommand);
+        await Until(() => screen.ViewModel is DefaultPopupViewModel { IsBusy: false, PopupStepData: not null });
+        var contact = (DefaultPopupViewModel)screen.ViewModel;
+        (contact.PopupStepData.Fields[1].Text, contact.PopupStepData.Fields[2].Text) = ("Jan de Vries", "+31 6 11122233");
+        screen.Run(nameof(contact.SubmitCommand), null);
+        await Until(() => screen.ViewModel is ToastPopupViewModel);
+        await Until(() => screen.ViewModel == contacts);
+
+        screen.Back();
+        await Until(() => screen.ViewModel is ProfileViewModel);
+        screen.Run("CloseCommand", null);
+        Assert.Equal(["Eva de Vries", "Jan de Vries"], Cards((await MyInformation(screen, 3)).BaseWindowItemSource[0].Fields[0]));
     }
 
     private static async Task<(Phone, Screen)> SignIn(int country)
