@@ -74,7 +74,8 @@ public static class Expenses
 
     /// <summary>
     /// Saves a new declaration (EntryNo 0) or changes one; answers the status and either a
-    /// SaveDeclarationModel or the error.
+    /// SaveDeclarationModel or the error. A document sent with content is stored, unless it is
+    /// one the declaration already has (its EntryNo), as an edit sends it back.
     /// </summary>
     public static (int Status, object Result) Save(Store store, Worker w, DeclarationUploadModel model)
     {
@@ -137,7 +138,7 @@ public static class Expenses
             {
                 documents.RemoveAll(d => d.EntryNo == document.EntryNo);
             }
-            else if (!string.IsNullOrEmpty(document.Content))
+            else if (!string.IsNullOrEmpty(document.Content) && !documents.Exists(d => d.EntryNo == document.EntryNo))
             {
                 var id = store.NewId();
                 var name = document.Name ?? document.FileName;

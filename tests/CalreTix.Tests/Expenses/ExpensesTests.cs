@@ -1,5 +1,6 @@
 using CalreTix.Core.BlockModels;
 using CalreTix.Core.ViewModels;
+using CalreTix.Core.Services.Interfaces;
 using CalreTix.Core.ViewModels.Expenses;
 using CalreTix.Core.ViewModels.Notifications;
 using CalreTix.Stubs.Host;
@@ -52,7 +53,7 @@ public class ExpensesTests(ApiServer api)
     [Fact]
     public async Task A_declaration_saved_with_its_receipt_and_then_submitted_lists_once_among_the_expenses()
     {
-        var (_, screen) = await Expenses();
+        var (_, screen) = await Expenses("NL");
         screen.Run(nameof(ExpensesHomeViewModel.NavigateToExpensesAddViewCommand), null);
         await Until(() => screen.ViewModel is ExpenseAddViewModel { IsBusy: false, ProjectList.Count: 2 });
         var add = (ExpenseAddViewModel)screen.ViewModel;
@@ -60,7 +61,7 @@ public class ExpensesTests(ApiServer api)
         await Pick(screen, add.ProjectListAutoSuggestionbox, 0);
         await Pick(screen, add.WbsListAutoSuggestionbox, 1);
         await Pick(screen, add.WorkTypesAutoSuggestionbox, 1);
-        add.MivarexSpinnerVmAmount.SpinnerText = "12.75";
+        add.MivarexSpinnerVmAmount.SpinnerText = "12,75";
         add.Description = "Parking at the station";
         var receipt = Path.Combine(Directory.CreateTempSubdirectory("receipt").FullName, "receipt.pdf");
         File.WriteAllText(receipt, "%PDF-1.4 parking");
@@ -68,21 +69,26 @@ public class ExpensesTests(ApiServer api)
         screen.Tap(add.MivarexUploadBlockVm.SelectFile_TappedCommand);
         await Until(() => add.FileName == "receipt.pdf");
 
-        foreach (var command in new[] { nameof(ExpenseAddViewModel.SaveCommand), nameof(ExpenseAddViewModel.SubmitCommand) })
-        {
-            screen.Run(command, null);
-            await Until(() => screen.ViewModel is DialogViewModel);
-            screen.Run(nameof(DialogViewModel.CloseBtnCommand), null);
-            await Until(() => screen.ViewModel is not DialogViewModel);
-            // After a save the screen reloads the saved declaration behind its busy overlay.
-            await screen.SettleAsync();
-        }
+        // A new declaration is saved in the background: the hub's result reloads the list, then a toast tells.
+        screen.Run(nameof(ExpenseAddViewModel.SaveCommand), null);
+        await Until(() => screen.ViewModel is ToastPopupViewModel);
+        await Until(() => screen.ViewModel is ExpensesHomeViewModel { IsBusy: false });
+        await screen.SettleAsync();
+        screen.Tap(((ExpensesHomeViewModel)screen.ViewModel).Declarations.Single(d => d.Description == "Parking at the station").NavigateToExpenseDetailsViewCommand);
+        await Until(() => screen.ViewModel is ExpenseDetailsViewModel { IsBusy: false, Declaration: not null });
+        screen.Run(nameof(ExpenseDetailsViewModel.EditExpenseCommand), null);
+        await Until(() => screen.ViewModel is ExpenseAddViewModel { IsBusy: false, FileName: "receipt.pdf" });
+        await screen.SettleAsync();
+        screen.Run(nameof(ExpenseAddViewModel.SubmitCommand), null);
+        await Until(() => screen.ViewModel is DialogViewModel);
+        screen.Run(nameof(DialogViewModel.CloseBtnCommand), null);
         await Until(() => screen.ViewModel is ExpensesHomeViewModel { IsBusy: false });
         await screen.SettleAsync();
 
         var declaration = Assert.Single(((ExpensesHomeViewModel)screen.ViewModel).Declarations, d => d.Description == "Parking at the station");
         Assert.Equal(("Submitted", "WBS-2", "PARK", 12.75m), (declaration.ApprovalStatus, declaration.Wbs, declaration.WorkType, declaration.TotalAmount));
         Assert.Equal("receipt.pdf", Assert.Single(declaration.Documents).Name);
+        Assert.Equal("Completed", Assert.Single(await IPlatformApplication.Current.Services.GetRequiredService<ISqLiteService>().GetBackgroundProcessDetailsList()).Status);
     }
 
     [Fact]
@@ -131,11 +137,12 @@ public class ExpensesTests(ApiServer api)
     /// <summary>
     /// A signed-in NL worker on the expenses screen. The NL sign-in asks for additional
     /// information first, a form of its own job; so the worker signs in through the US sign-in,
-    /// which doesn't ask it of this worker.
+    /// which doesn't ask it of this worker. Through the NL sign-in, the hub (which places a phone
+    /// by its country) brings this worker's background saves.
     /// </summary>
-    private static async Task<(string Folder, Screen Screen)> Expenses()
+    private static async Task<(string Folder, Screen Screen)> Expenses(string country = "US")
     {
-        var (_, folder, screen) = await Dashboard("US", "worker-nl");
+        var (_, folder, screen) = await Dashboard(country, "worker-nl");
         screen.Run(nameof(DashboardViewModel.NavigateToExpensesCommand), null);
         await Until(() => screen.ViewModel is ExpensesHomeViewModel { IsBusy: false, HasDeclarations: true });
         await screen.SettleAsync();

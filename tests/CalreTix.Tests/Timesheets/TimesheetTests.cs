@@ -44,9 +44,6 @@ public class TimesheetTests(ApiServer api)
         var (_, screen, _) = await TimesheetsAsync("nl-c-1");
         screen.Tap(((TimesheetsViewModel)screen.ViewModel).HeaderButtonCommand);
         var create = await On<CreateTimesheetViewModel>(screen, c => c.WeeksList.Count > 0);
-
-        // Copying a previous week needs the hub, which can't be reached here.
-        Assert.False(create.IsCopyCheckBoxEnabled);
         var week = create.CurrentWeekPeriod;
         var startDay = create.SelectedDate.ToString("yyyyMMdd");
         screen.Tap(create.CreateTimesheetCommand);
@@ -144,21 +141,41 @@ public class TimesheetTests(ApiServer api)
     }
 
     [Fact]
-    public async Task Copying_a_day_is_not_offered_without_the_hub_and_a_started_copy_waits_among_the_pending_actions()
+    public async Task A_week_created_as_a_copy_of_a_previous_week_gets_its_hours()
     {
         var (_, screen, _) = await TimesheetsAsync("nl-c-1");
-        var details = await OpenAsync(screen, "nl-ts-3");
-        // Offered at first for a pending week with hours, withdrawn once the hub can't be reached.
-        await On<TimesheetDetailsViewModel>(screen, d => !d.IsCopyVisible);
-        Assert.False(details.IsCopyVisible);
+        screen.Tap(((TimesheetsViewModel)screen.ViewModel).HeaderButtonCommand);
+        var create = await On<CreateTimesheetViewModel>(screen, c => c.WeeksList.Count > 0);
+        Assert.True(create.IsCopyCheckBoxEnabled);
+        Assert.Equal("nl-ts-2", create.PreviousSelectedWeekId);
+        var startDay = create.SelectedDate.ToString("yyyyMMdd");
+        screen.Tap(create.CheckboxClickCommand);
+        screen.Tap(create.CreateTimesheetCommand);
 
-        // The copy popup as its command opens it: the started copy shows progress on the timesheet.
+        // The server copies in the background; its result on the hub turns the new week submitted.
+        var timesheets = await On<TimesheetsViewModel>(screen, t => Sheet(t, startDay)?.Status == "submitted");
+        var details = await OpenAsync(screen, Sheet(timesheets, startDay).TimesheetId);
+        Assert.Equal(new int?[] { 8, 8, 8, 8, 8, 0, 0 }, details.Days.Select(d => d.Hours));
+    }
+
+    [Fact]
+    public async Task A_days_hours_copied_to_two_other_days_are_on_those_days_and_the_copy_is_done_among_the_pending_actions()
+    {
+        var (phone, screen, _) = await TimesheetsAsync("nl-c-1");
+        var details = await OpenAsync(screen, "nl-ts-3");
+        Assert.True(details.IsCopyVisible);
+
+        // Monday (the popup's first day) to Saturday and Sunday.
         screen.Tap(details.CopyTimesheetHoursCommand);
         var copy = await On<CopyTimesheetViewModel>(screen, c => c.WeekDays?.Count == 6);
-        copy.WeekDays[^1].IsSelected = true;
+        Assert.Equal(details.Days[0].Id, copy.FromDate?.ToString("yyyyMMdd"));
+        copy.WeekDays[^2].IsSelected = copy.WeekDays[^1].IsSelected = true;
         screen.Tap(copy.SubmitCommand);
-        await StartTests.Until(() => details.ShowProgressBar);
-        Assert.True(details.ShowProgressBar);
+        var copied = phone.Services.GetRequiredService<ILocalizationService>().GetLocalizedString("TimesheetCopied");
+        await StartTests.Until(() => screen.ViewModel is ToastPopupViewModel toast && toast.MessageDetails == copied);
+        Assert.Equal(copied, Assert.IsType<ToastPopupViewModel>(screen.ViewModel).MessageDetails);
+        details = await On<TimesheetDetailsViewModel>(screen, d => !d.ShowProgressBar);
+        Assert.Equal(new int?[] { 8, 8 }, details.Days.TakeLast(2).Select(d => d.Hours));
 
         screen.Tap(details.CloseButtonCommand);
         await On<TimesheetsViewModel>(screen, t => t.HasTimesheets);
@@ -168,10 +185,9 @@ public class TimesheetTests(ApiServer api)
         screen.Tap((await On<DashboardViewModel>(screen)).NavigateToPendingActionsCommand);
         var pending = await On<PendindActionsViewModel>(screen, p => p.BackgroundProcessData.Count > 0);
         var action = Assert.Single(pending.BackgroundProcessData).BackgroundProcessDetail;
-        Assert.Equal(("processcopydaytimesheet", "Pending", "nl-ts-3"), (action.MethodName, action.Status, action.ProcessModuleId));
+        Assert.Equal(("processcopydaytimesheet", "Completed", "nl-ts-3"), (action.MethodName, action.Status, action.ProcessModuleId));
         screen.Tap(pending.BackgroundProcessData[0].NavigateToPage);
         await On<TimesheetsViewModel>(screen, t => t.HasTimesheets);
-        Assert.True((await OpenAsync(screen, "nl-ts-3")).ShowProgressBar);
     }
 
     private static async Task<(Phone Phone, Screen Screen, string Folder)> TimesheetsAsync(string contractId)
