@@ -131,6 +131,7 @@ public class TimesheetTests(ApiServer api)
         details = await OpenAsync(screen, "nl-ts-5");
         screen.Tap(details.HideShowAttachmentListCommand);
         var attachments = await On<TimesheetsDocumentListViewModel>(screen);
+        Assert.Equal(attachments.DocumentAttachments.Count, attachments.NumberOfAttachment);
         screen.Tap(attachments.SelectedTimesheetCommand, attachments.DocumentAttachments.Single(d => d.Name == "overtime-approval.txt"));
 
         var downloaded = Path.Combine(folder, "Downloads", "overtime-approval.txt");
@@ -188,6 +189,38 @@ public class TimesheetTests(ApiServer api)
         Assert.Equal(("processcopydaytimesheet", "Completed", "nl-ts-3"), (action.MethodName, action.Status, action.ProcessModuleId));
         screen.Tap(pending.BackgroundProcessData[0].NavigateToPage);
         await On<TimesheetsViewModel>(screen, t => t.HasTimesheets);
+    }
+
+    [Fact]
+    public async Task The_day_screen_adds_the_hours_and_minutes_entered_to_the_weeks_total()
+    {
+        var (_, screen, _) = await TimesheetsAsync("nl-c-1");
+        var details = await OpenAsync(screen, "nl-ts-3");
+        var total = int.Parse(details.TotalFilledHours) * 60 + int.Parse(details.TotalFilledMinutes);
+
+        // 7:45 on Thursday, confirmed, then 8:30 on Friday.
+        foreach (var (day, hours, minutes) in new[] { (3, "7", "45"), (4, "8", "30") })
+        {
+            screen.Tap(details.SelectDayCommand, details.Days[day]);
+            var dayView = await On<TimesheetDayViewModel>(screen, d => d.Projects?.Count > 0);
+            screen.Tap(dayView.AddHoursCommand);
+            var addHours = await On<TimesheetAddHoursViewModel>(screen);
+            // The Warehouse project, then normal hours.
+            foreach (var (picker, choice) in new[] { ("ProjectListAutoSuggestionbox", 1), ("TypeofHoursAutoSuggestionbox", 0) })
+            {
+                screen.Run(picker + ".Expand_moreIconClickCommand", null);
+                var list = await On<AutoCompletePopupViewModel>(screen);
+                screen.Tap(list.SuggetionTappedCommand, list.DisplayList[choice]);
+                await On<TimesheetAddHoursViewModel>(screen);
+            }
+            (addHours.InputHours, addHours.InputMinutes) = (hours, minutes);
+            screen.Tap(addHours.SaveHoursCommand);
+            await On<TimesheetDayViewModel>(screen);
+            total += int.Parse(hours) * 60 + int.Parse(minutes);
+            Assert.Equal(($"{total / 60}", $"{total % 60}"), (dayView.TotalFilledHours, dayView.TotalFilledMinutes));
+            screen.Tap(dayView.ConfirmHoursCommand);
+            details = await On<TimesheetDetailsViewModel>(screen, d => d.Days[day].Hours == int.Parse(hours));
+        }
     }
 
     private static async Task<(Phone Phone, Screen Screen, string Folder)> TimesheetsAsync(string contractId)

@@ -1594,8 +1594,12 @@ public partial class TimesheetDayViewModel : BaseViewModel<TimesheetDayParameter
                 await RaisePropertyChanged(nameof(IsEditMode));
                 if (IsWeeklyTimesheet)
                 {
-                    int totalMinutes = SelectedDay.TotalFilledHours.Hours + _timesheetDayParameter.Timesheet.TotalFilledHours.Hours;
-                    TotalFilledHours = totalMinutes.ToString();
+                    // The sheet's total as loaded, with this day's stored hours replaced by the
+                    // day's entries now.
+                    var storedDay = _timesheetDayParameter.Timesheet.Weeks.Days.First(d => d.Id == SelectedDay.DayId).TotalFilledHours;
+                    int totalMinutes = (_timesheetDayParameter.Timesheet.TotalFilledHours.Hours - storedDay.Hours + GetTotalHours().Hours) * 60 + _timesheetDayParameter.Timesheet.TotalFilledHours.Minutes - storedDay.Minutes + GetTotalHours().Minutes;
+                    TotalFilledHours = (totalMinutes / 60).ToString();
+                    TotalFilledMinutes = (totalMinutes % 60).ToString();
                 }
             });
         }

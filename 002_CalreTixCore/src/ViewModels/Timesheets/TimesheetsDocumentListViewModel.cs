@@ -101,6 +101,7 @@ namespace CalreTix.Core.ViewModels.Timesheets
             if (parameter != null && parameter.TimesheetDocumentDetails != null && parameter.TimesheetDocumentDetails.Count > 0)
             {
                 DocumentAttachments = parameter.TimesheetDocumentDetails;
+                NumberOfAttachment = DocumentAttachments.Count;
                 Title = parameter.HeaderText;
                 SecondaryButtonName = parameter.SecondaryButtonName;
                 SecondaryButtonTextColor = _colors.PrimaryBlue;
