@@ -178,7 +178,6 @@ public class FormsTests(ApiServer api)
         var (_, _, screen) = await StartTests.Dashboard("NL");
         screen.Run("GotoSelmeTecCommand", null);
         var address = await MyInformation(screen, 2);
-        await Until(() => Cards(address.BaseWindowItemSource[0].Fields[0]).Any());
         screen.Run(nameof(address.ButtonClickedCommand), null);
         await Until(() => screen.ViewModel is DefaultPopupViewModel { IsAddAddressPopup: true, IsBusy: false });
         var change = (DefaultPopupViewModel)screen.ViewModel;
@@ -207,7 +206,6 @@ public class FormsTests(ApiServer api)
         var (_, _, screen) = await StartTests.Dashboard("NL");
         screen.Run("GotoSelmeTecCommand", null);
         var contacts = await MyInformation(screen, 3);
-        await Until(() => Cards(contacts.BaseWindowItemSource[0].Fields[0]).Any());
         screen.Tap(((MivarexButtonControlBlockModel)contacts.BaseWindowItemSource[0].Fields[2]).PrimaryButton_TappedCommand);
         await Until(() => screen.ViewModel is DefaultPopupViewModel { IsBusy: false, PopupStepData: not null });
         var contact = (DefaultPopupViewModel)screen.ViewModel;
@@ -273,7 +271,8 @@ public class FormsTests(ApiServer api)
         screen.Run("NavigateToOnboardingCommand", null);
         await Until(() => screen.ViewModel is OnboardingFormViewModel { Steps.Count: > 0, IsBusy: false });
         screen.Tap(((OnboardingFormViewModel)screen.ViewModel).Steps[0].ItemTappedCommand);
-        await Until(() => screen.ViewModel is OnboardingStepViewModel { IsBusy: false });
+        await Until(() => screen.ViewModel is OnboardingStepViewModel);
+        await screen.SettleAsync();
         return (OnboardingStepViewModel)screen.ViewModel;
     }
 
@@ -289,7 +288,8 @@ public class FormsTests(ApiServer api)
         }
         await Until(() => screen.ViewModel is ProfileViewModel { Steps.Count: > 0, IsBusy: false });
         screen.Tap(((ProfileViewModel)screen.ViewModel).Steps[step].ItemTappedCommand);
-        await Until(() => screen.ViewModel is OnboardingStepViewModel { IsBusy: false });
+        await Until(() => screen.ViewModel is OnboardingStepViewModel);
+        await screen.SettleAsync();
         return (OnboardingStepViewModel)screen.ViewModel;
     }
 
