@@ -63,7 +63,8 @@ public static class Onboarding
                     return Api.Invalid("Each set needs Set and Values.");
                 }
                 var validateOnly = sets.Any(s => (bool?)s["ValidateOnly"] == true);
-                var saved = validateOnly ? sets.Select(s => new RegisteredSet { Set = (string)s["Set"], Values = s["Values"] }).ToList() : sets.Select(s => Register(store, w, (string)s["Set"], s["Values"])).ToList();
+                var metadata = store.Country(Store.CountryOf(c, w))?.Metadata.Values ?? Enumerable.Empty<JToken>();
+                var saved = validateOnly ? sets.Select(s => new RegisteredSet { Set = (string)s["Set"], Values = s["Values"] }).ToList() : sets.Select(s => Register(store, w, (string)s["Set"], FormNames(s["Values"], (string)s["Set"], metadata))).ToList();
                 return Api.Json(new { statusCode = 200, isSuccessful = true, value = saved, error = (string)null });
             });
         });
@@ -225,8 +226,9 @@ public static class Onboarding
     }
 
     /// <summary>
-    /// Stores the values of a set: an object is merged into the stored one (lists replaced), any
-    /// other value replaces it.
+    /// Stores the values of a set: an object is merged into the stored one (lists replaced, but a
+    /// list of records with ids, key "2" as the emergency contacts, takes a posted record as a new
+    /// one with a new id, or in place of the record of its id), any other value replaces it.
     /// </summary>
     private static RegisteredSet Register(Store store, Worker w, string set, JToken values)
     {
@@ -238,6 +240,18 @@ public static class Onboarding
         }
         else if (existing.Values is JObject stored && values is JObject changes)
         {
+            changes = (JObject)changes.DeepClone();
+            foreach (var records in changes.Properties().Where(p => stored[p.Name] is JArray && p.Value is JArray posted && posted.Any() && posted.All(r => r is JObject o && o.ContainsKey("2"))))
+            {
+                var list = (JArray)stored[records.Name].DeepClone();
+                foreach (var record in records.Value.Children<JObject>())
+                {
+                    record["2"] = string.IsNullOrEmpty((string)record["2"]) ? int.Parse(store.NewId(), CultureInfo.InvariantCulture) : record["2"];
+                    list.Children<JObject>().Where(o => o["2"]?.ToString() == record["2"].ToString()).ToList().ForEach(o => o.Remove());
+                    list.Add(record.DeepClone());
+                }
+                records.Value = list;
+            }
             stored.Merge(changes, new JsonMergeSettings { MergeArrayHandling = MergeArrayHandling.Replace, MergeNullValueHandling = MergeNullValueHandling.Merge });
         }
         else
@@ -245,6 +259,25 @@ public static class Onboarding
             existing.Values = values.DeepClone();
         }
         return existing;
+    }
+
+    /// <summary>
+    /// The values under the names the set's forms give their fields (the mapping fields of the
+    /// metadata's windows of the set or of its parts, "Set/Part"): a posted name that differs from
+    /// one only in case (the app's model NumSs for the form's NumSS) is kept as the forms read it.
+    /// </summary>
+    private static JToken FormNames(JToken values, string set, IEnumerable<JToken> metadata)
+    {
+        var names = metadata.SelectMany(m => m.SelectTokens("$.*[*]")).Where(window => (string)window["setName"] == set || ((string)window["setName"])?.StartsWith(set + "/") == true)
+            .SelectMany(window => window["fieldDef"].Select(field => (string)field["mappingfield"])).Where(name => name != null)
+            .GroupBy(name => name, StringComparer.OrdinalIgnoreCase).ToDictionary(name => name.Key, name => name.Key, StringComparer.OrdinalIgnoreCase);
+        JToken Named(JToken token) => token switch
+        {
+            JObject values => new JObject(values.Properties().Select(p => new JProperty(names.GetValueOrDefault(p.Name, p.Name), Named(p.Value)))),
+            JArray items => new JArray(items.Select(Named)),
+            _ => token
+        };
+        return Named(values);
     }
 
     private static void AddSalaryRow(Store store, Worker w, bool registered)

@@ -11,6 +11,7 @@ using CalreTix.Stubs.Host;
 using CalreTix.Tests.Start;
 using Microsoft.Extensions.DependencyInjection;
 using static CalreTix.Tests.Start.StartTests;
+using Device = CalreTix.Stubs.Host.Device;
 
 namespace CalreTix.Tests.Forms;
 
@@ -37,38 +38,78 @@ public class FormsTests(ApiServer api)
     }
 
     [Fact]
-    public async Task The_spanish_onboarding_is_filled_window_by_window_and_submitted()
+    public async Task The_spanish_onboarding_is_filled_window_by_window_with_a_child_submitted_and_comes_back_on_reopening()
     {
-        var (phone, screen) = await Dashboard(Spain);
-        screen.Run("NavigateToOnboardingCommand", null);
-        await Until(() => screen.ViewModel is OnboardingFormViewModel { Steps.Count: > 0, IsBusy: false });
-        screen.Tap(((OnboardingFormViewModel)screen.ViewModel).Steps[0].ItemTappedCommand);
-        await Until(() => screen.ViewModel is OnboardingStepViewModel { IsBusy: false });
-        var steps = (OnboardingStepViewModel)screen.ViewModel;
+        var (_, screen) = await Dashboard(Spain);
+        var steps = await Onboarding(screen);
 
+        var upload = (MivarexButtonControlBlockModel)Field(steps, 111);
+        screen.Tap(upload.UploadButton_TappedCommand);
+        await Until(() => screen.ViewModel is DefaultPopupViewModel { IsUploadPopup: true });
+        Device.PickedFiles.Enqueue(NewFile("dni-front.pdf"));
+        screen.Run(nameof(DefaultPopupViewModel.AttachDocumentCommand), null);
+        await Until(() => ((DefaultPopupViewModel)screen.ViewModel).DocumentData?.FileName != null);
+        screen.Run(nameof(DefaultPopupViewModel.SubmitCommand), null);
+        await Until(() => upload.SelectedFileData?.FileName != null);
+        await Next(screen, steps, 2);
         Field(steps, 91).Text = "281234567840";
         Field(steps, 92).Text = "ES9121000418450200051332";
         ((MivarexDatePickerBlockModel)Field(steps, 93)).SelectedDate = new DateTime(1990, 12, 25);
-        await Next(screen, steps, 2);
+        await Next(screen, steps, 3);
         Field(steps, 101).Text = "Calle Mayor 1";
         Field(steps, 103).Text = "28013";
-        await Next(screen, steps, 3);
+        await Next(screen, steps, 4);
+        var children = (AutoSuggestionBlockModel)Field(steps, 132);
+        screen.Tap(children.SuggetionTappedCommand, children.DataSource[1]);
+        var descendants = (MivarexButtonListBlockModel)Field(steps, 129);
+        screen.Tap(((MivarexButtonControlBlockModel)descendants.MivarexButtonBlockModelList[0]).DashedBorderButton_TappedCommand);
+        await Until(() => screen.ViewModel is DefaultPopupViewModel { Number: 1, IsBusy: false });
+        ((DefaultPopupViewModel)screen.ViewModel).PopupStepData.Fields[0].Text = "2019";
+        screen.Run(nameof(DefaultPopupViewModel.SubmitCommand), null);
+        await Until(() => descendants.MivarexButtonBlockModelList[0] is DynamicCardViewBlockModel);
+        await Next(screen, steps, 5);
         var familySituation = (MivarexRadioButtonGroupBlockModel)Field(steps, 121);
         screen.Tap(familySituation.RadioButtonClickCommand, familySituation.StaticData[0]);
+        screen.Tap(((MivarexCheckboxBlockModel)Field(steps, 122)).CheckBoxSelectedCommand);
         screen.Run(nameof(steps.NextButtonClickedCommand), null);
         await Until(() => screen.ViewModel is DefaultPopupViewModel);
         screen.Run(nameof(DefaultPopupViewModel.SubmitCommand), null);
-        foreach (var message in new[] { "OnboardingSubmitConfirmation", "OnboardingSubmissionMessage" })
-        {
-            await Until(() => screen.ViewModel is DialogViewModel dialog && dialog.MessageDetails == message);
-            screen.Run(nameof(DialogViewModel.SubmitMoreCommand), null);
-        }
+        await Submitted(screen);
 
         await Until(() => screen.ViewModel is DashboardViewModel);
-        var onboarding = phone.Services.GetRequiredService<IOnboardingService>();
-        await onboarding.GetRegisteredInfo();
-        Assert.Equal(new DateTime(1990, 12, 25), DateTime.Parse(await onboarding.GetValue("onboardingData/GeneralData", "BirthDate")));
-        Assert.Equal("1", await onboarding.GetValue("onboardingData/FamilySituation", "FamilySituationId"));
+        await screen.SettleAsync();
+        var reopened = await Onboarding(screen);
+        Assert.Equal(["281234567840", "ES9121000418450200051332", "25/12/1990", "Single"], new[] { 91, 92, 93, 121 }.Select(number => Field(reopened, number).Text));
+        Assert.True(Field(reopened, 122).IsChecked);
+        Assert.Equal("2019", ((DynamicCardViewBlockModel)((MivarexButtonListBlockModel)Field(reopened, 129)).MivarexButtonBlockModelList[0]).SubText1);
+    }
+
+    [Fact]
+    public async Task A_document_and_a_photo_are_attached_in_the_upload_popup_and_the_step_goes_on_with_the_file()
+    {
+        var (_, folder, screen) = await StartTests.Dashboard("ES");
+        var steps = await Onboarding(screen);
+        var upload = (MivarexButtonControlBlockModel)Field(steps, 111);
+        screen.Run(nameof(steps.NextButtonClickedCommand), null);
+        await Until(() => !string.IsNullOrEmpty(upload.Error));
+        Assert.Equal(1, steps.CurrentIndex);
+
+        screen.Tap(upload.UploadButton_TappedCommand);
+        await Until(() => screen.ViewModel is DefaultPopupViewModel { IsUploadPopup: true });
+        var popup = (DefaultPopupViewModel)screen.ViewModel;
+        Device.PickedFiles.Enqueue(NewFile("dni-front.pdf"));
+        screen.Run(nameof(popup.AttachDocumentCommand), null);
+        await Until(() => popup.DocumentData?.FileName == "dni-front.pdf");
+        screen.Run(nameof(popup.PreviewDocumentCommand), null);
+        await Until(() => File.Exists(Path.Combine(folder, "Downloads", "dni-front.pdf")));
+        screen.Run(nameof(popup.ClearAttachmentCommand), null);
+        Device.PickedFiles.Enqueue(NewFile("dni-photo.png"));
+        screen.Run(nameof(popup.TakePhotoCommand), null);
+        await Until(() => popup.DocumentData?.FileName == "dni-photo.png");
+        screen.Run(nameof(popup.SubmitCommand), null);
+
+        await Until(() => upload.SelectedFileData?.FileName == "dni-photo.png");
+        await Next(screen, steps, 2);
     }
 
     [Theory]
@@ -116,6 +157,69 @@ public class FormsTests(ApiServer api)
         Assert.False(((OnboardingStepViewModel)screen.ViewModel).IsBottomPresent);
     }
 
+    [Fact]
+    public async Task A_birth_date_picked_in_my_information_is_saved_and_shown_on_reopening()
+    {
+        var (_, _, screen) = await StartTests.Dashboard("NL");
+        screen.Run("GotoSelmeTecCommand", null);
+        var personal = await MyInformation(screen, 0);
+        screen.Tap(((MivarexDatePickerBlockModel)Field(personal, 14)).DatePickerControl_DateSelectedCommand, new DateTime(1991, 11, 23));
+        screen.Run(nameof(personal.NextButtonClickedCommand), null);
+        await Submitted(screen);
+
+        await Until(() => screen.ViewModel is ProfileViewModel);
+        screen.Run("CloseCommand", null);
+        Assert.Equal("23/11/1991", Field(await MyInformation(screen, 0), 14).Text);
+    }
+
+    [Fact]
+    public async Task An_address_change_requested_in_my_information_becomes_the_address_and_the_old_one_its_history()
+    {
+        var (_, _, screen) = await StartTests.Dashboard("NL");
+        screen.Run("GotoSelmeTecCommand", null);
+        var address = await MyInformation(screen, 2);
+        screen.Run(nameof(address.ButtonClickedCommand), null);
+        await Until(() => screen.ViewModel is DefaultPopupViewModel { IsAddAddressPopup: true, IsBusy: false });
+        var change = (DefaultPopupViewModel)screen.ViewModel;
+        (change.PopupStepData.Fields[0].Text, change.PopupStepData.Fields[1].Text, change.PopupStepData.Fields[2].Text) = ("Damrak 1", "1012 LG", "Amsterdam");
+        screen.Tap(((MivarexDatePickerBlockModel)change.PopupStepData.Fields[3]).DatePickerControl_DateSelectedCommand, DateTime.Today);
+        screen.Run(nameof(change.SubmitCommand), null);
+        await Until(() => screen.ViewModel is DialogViewModel);
+        screen.Run(nameof(DialogViewModel.CloseBtnCommand), null);
+        await Until(() => screen.ViewModel == address);
+        screen.Back();
+        await Until(() => screen.ViewModel is DialogViewModel);
+        screen.Run(nameof(DialogViewModel.SubmitMoreCommand), null);
+
+        var reopened = await MyInformation(screen, 2);
+        var history = reopened.BaseWindowItemSource[0].Fields[2];
+        await Until(() => history.IsVisible);
+        Assert.Equal(["Damrak 1"], Cards(reopened.BaseWindowItemSource[0].Fields[0]));
+        screen.Tap(((MivarexButtonControlBlockModel)history).PrimaryButton_TappedCommand);
+        await Until(() => screen.ViewModel is DefaultPopupViewModel { IsAddAddressHistory: true, IsBusy: false });
+        Assert.Equal(["Prinsengracht 100"], Cards(((DefaultPopupViewModel)screen.ViewModel).PopupStepData.Fields[0]));
+    }
+
+    [Fact]
+    public async Task An_emergency_contact_added_in_my_information_comes_back_on_reopening()
+    {
+        var (_, _, screen) = await StartTests.Dashboard("NL");
+        screen.Run("GotoSelmeTecCommand", null);
+        var contacts = await MyInformation(screen, 3);
+        screen.Tap(((MivarexButtonControlBlockModel)contacts.BaseWindowItemSource[0].Fields[2]).PrimaryButton_TappedCommand);
+        await Until(() => screen.ViewModel is DefaultPopupViewModel { IsBusy: false, PopupStepData: not null });
+        var contact = (DefaultPopupViewModel)screen.ViewModel;
+        (contact.PopupStepData.Fields[1].Text, contact.PopupStepData.Fields[2].Text) = ("Jan de Vries", "+31 6 11122233");
+        screen.Run(nameof(contact.SubmitCommand), null);
+        await Until(() => screen.ViewModel is ToastPopupViewModel);
+        await Until(() => screen.ViewModel == contacts);
+
+        screen.Back();
+        await Until(() => screen.ViewModel is ProfileViewModel);
+        screen.Run("CloseCommand", null);
+        Assert.Equal(["Eva de Vries", "Jan de Vries"], Cards((await MyInformation(screen, 3)).BaseWindowItemSource[0].Fields[0]));
+    }
+
     private static async Task<(Phone, Screen)> SignIn(int country)
     {
         var phone = Phone.Start(Directory.CreateTempSubdirectory("phone").FullName);
@@ -157,6 +261,58 @@ public class FormsTests(ApiServer api)
         await Until(() => screen.ViewModel is SetupDoneViewModel);
         await GetStarted(screen);
         return (phone, screen);
+    }
+
+    /// <summary>
+    /// Opens the onboarding form from the dashboard and taps its first step.
+    /// </summary>
+    private static async Task<OnboardingStepViewModel> Onboarding(Screen screen)
+    {
+        screen.Run("NavigateToOnboardingCommand", null);
+        await Until(() => screen.ViewModel is OnboardingFormViewModel { Steps.Count: > 0, IsBusy: false });
+        screen.Tap(((OnboardingFormViewModel)screen.ViewModel).Steps[0].ItemTappedCommand);
+        await Until(() => screen.ViewModel is OnboardingStepViewModel);
+        await screen.SettleAsync();
+        return (OnboardingStepViewModel)screen.ViewModel;
+    }
+
+    /// <summary>
+    /// Opens My information from the account menu, or from itself, and taps a step.
+    /// </summary>
+    private static async Task<OnboardingStepViewModel> MyInformation(Screen screen, int step)
+    {
+        await Until(() => screen.ViewModel is SelmeTecViewModel or ProfileViewModel);
+        if (screen.ViewModel is SelmeTecViewModel)
+        {
+            screen.Run("NavigateToUserProfileCommand", null);
+        }
+        await Until(() => screen.ViewModel is ProfileViewModel { Steps.Count: > 0, IsBusy: false });
+        screen.Tap(((ProfileViewModel)screen.ViewModel).Steps[step].ItemTappedCommand);
+        await Until(() => screen.ViewModel is OnboardingStepViewModel);
+        await screen.SettleAsync();
+        return (OnboardingStepViewModel)screen.ViewModel;
+    }
+
+    /// <summary>
+    /// Confirms the submit of a form and closes the message that it was submitted.
+    /// </summary>
+    private static async Task Submitted(Screen screen)
+    {
+        foreach (var message in new[] { "OnboardingSubmitConfirmation", "OnboardingSubmissionMessage" })
+        {
+            await Until(() => screen.ViewModel is DialogViewModel dialog && dialog.MessageDetails == message);
+            screen.Run(nameof(DialogViewModel.SubmitMoreCommand), null);
+        }
+    }
+
+    private static IEnumerable<string> Cards(BaseBlockModel cardView)
+        => ((DynamicCardViewListBlockModel)cardView).DynamicCardViewBlockModels?.Select(card => card.Title) ?? [];
+
+    private static string NewFile(string name)
+    {
+        var file = Path.Combine(Directory.CreateTempSubdirectory("files").FullName, name);
+        File.WriteAllText(file, name);
+        return file;
     }
 
     private static BaseBlockModel Field(OnboardingStepViewModel steps, int number)
