@@ -81,6 +81,7 @@ public class FormsTests(ApiServer api)
         var reopened = await Onboarding(screen);
         Assert.Equal(["281234567840", "ES9121000418450200051332", "25/12/1990", "Single"], new[] { 91, 92, 93, 121 }.Select(number => Field(reopened, number).Text));
         Assert.True(Field(reopened, 122).IsChecked);
+        Assert.True(Field(reopened, 121).StaticData[0].IsSelected);
         Assert.Equal("2019", ((DynamicCardViewBlockModel)((MivarexButtonListBlockModel)Field(reopened, 129)).MivarexButtonBlockModelList[0]).SubText1);
     }
 

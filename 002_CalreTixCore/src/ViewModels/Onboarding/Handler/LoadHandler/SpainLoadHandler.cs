@@ -271,6 +271,10 @@ namespace CalreTix.Core.ViewModels.Onboarding.Handler.LoadHandler
                                                 fields.Text = staticData.Description;
                                             }
                                             fields.DropdownSelectedItem = staticData;
+                                            // A radio group (the family situation) is answered by
+                                            // its selected option, which the step status and the
+                                            // save read.
+                                            staticData.IsSelected = true;
                                             fields.IsReload = true;
                                         }
                                         else
