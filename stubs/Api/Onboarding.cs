@@ -64,7 +64,7 @@ public static class Onboarding
                 }
                 var validateOnly = sets.Any(s => (bool?)s["ValidateOnly"] == true);
                 var metadata = store.Country(Store.CountryOf(c, w))?.Metadata.Values ?? Enumerable.Empty<JToken>();
-                var saved = validateOnly ? sets.Select(s => new RegisteredSet { Set = (string)s["Set"], Values = s["Values"] }).ToList() : sets.Select(s => Register(store, w, (string)s["Set"], FormNames(s["Values"], (string)s["Set"], metadata))).ToList();
+                var saved = validateOnly ? sets.Select(s => new RegisteredSet { Set = (string)s["Set"], Values = s["Values"] }).ToList() : sets.Select(s => Register(store, w, (string)s["Set"], KeepUploads(FormNames(s["Values"], (string)s["Set"], metadata), (string)s["Set"], metadata))).ToList();
                 return Api.Json(new { statusCode = 200, isSuccessful = true, value = saved, error = (string)null });
             });
         });
@@ -107,9 +107,17 @@ public static class Onboarding
                 {
                     return Api.Invalid("content is required.");
                 }
-                var id = store.NewId();
-                w.Files[id] = new StoredFile { Name = "onboarding-" + request.TypeDocId + request.FileExtension, Content = request.Content };
-                return Api.Text(id);
+                // The document is kept under its name, which is its file id: the id goes in the
+                // worker's set under the name of the form's upload field of its type.
+                var name = "onboarding-" + request.TypeDocId + request.FileExtension;
+                w.Files[name] = new StoredFile { Name = name, Content = request.Content };
+                var upload = UploadFields(store.Country(Store.CountryOf(c, w))?.Metadata.Values ?? Enumerable.Empty<JToken>()).FirstOrDefault(u => u.Type == request.TypeDocId.ToString(CultureInfo.InvariantCulture));
+                if (upload.Set != null)
+                {
+                    var path = upload.Set.Split('/');
+                    Register(store, w, path[0], path.Skip(1).Reverse().Aggregate((JToken)new JObject { [upload.Name] = name }, (values, part) => new JObject { [part] = values }));
+                }
+                return Api.Text(name);
             });
         });
 
@@ -278,6 +286,46 @@ public static class Onboarding
             _ => token
         };
         return Named(values);
+    }
+
+    /// <summary>
+    /// The values without the empty file ids that a form's save sends for its uploaded documents:
+    /// the uploads store those ids, and the form's save leaves them.
+    /// </summary>
+    private static JToken KeepUploads(JToken values, string set, IEnumerable<JToken> metadata)
+    {
+        foreach (var upload in UploadFields(metadata))
+        {
+            var path = upload.Set.Split('/');
+            if (path[0] == set && values.SelectToken(string.Join(".", path.Skip(1).Append(upload.Name))) is JValue { Value: "" } empty)
+            {
+                empty.Parent.Remove();
+            }
+        }
+        return values;
+    }
+
+    /// <summary>
+    /// The forms' fields saved by SpainUpload: the set of their window, their name, and the id of
+    /// their document type (their DocumentType among the options of the field of the form that
+    /// their DocumentHiddenArray names).
+    /// </summary>
+    private static IEnumerable<(string Set, string Name, string Type)> UploadFields(IEnumerable<JToken> metadata)
+    {
+        foreach (var form in metadata)
+        {
+            var fields = form.SelectTokens("$.*[*]").SelectMany(window => window["fieldDef"].Select(field => (Set: (string)window["setName"], Field: field))).ToList();
+            foreach (var (set, field) in fields)
+            {
+                var interfaces = JArray.Parse((string)field["resinterface"] ?? "[]");
+                string Interface(string type) => (string)interfaces.FirstOrDefault(i => (string)i["type"] == type)?["action"];
+                if (Interface("SaveData") == "SpainUpload")
+                {
+                    var types = fields.FirstOrDefault(f => f.Field["no"]?.ToString() == Interface("DocumentHiddenArray")).Field?["staticData"];
+                    yield return (set, (string)field["mappingfield"], (string)types?.FirstOrDefault(t => (string)t["description"] == Interface("DocumentType"))?["id"]);
+                }
+            }
+        }
     }
 
     private static void AddSalaryRow(Store store, Worker w, bool registered)

@@ -50,7 +50,7 @@ public class FormsTests(ApiServer api)
         screen.Run(nameof(DefaultPopupViewModel.AttachDocumentCommand), null);
         await Until(() => ((DefaultPopupViewModel)screen.ViewModel).DocumentData?.FileName != null);
         screen.Run(nameof(DefaultPopupViewModel.SubmitCommand), null);
-        await Until(() => upload.SelectedFileData?.FileName != null);
+        await Until(() => upload.SelectedFileData?.FileName == "dni-front.pdf");
         await Next(screen, steps, 2);
         Field(steps, 91).Text = "281234567840";
         Field(steps, 92).Text = "ES9121000418450200051332";
@@ -79,6 +79,7 @@ public class FormsTests(ApiServer api)
         await Until(() => screen.ViewModel is DashboardViewModel);
         await screen.SettleAsync();
         var reopened = await Onboarding(screen);
+        Assert.Equal("onboarding-1.pdf", Field(reopened, 111).SelectedFileData.FileName);
         Assert.Equal(["281234567840", "ES9121000418450200051332", "25/12/1990", "Single"], new[] { 91, 92, 93, 121 }.Select(number => Field(reopened, number).Text));
         Assert.True(Field(reopened, 122).IsChecked);
         Assert.True(Field(reopened, 121).StaticData[0].IsSelected);
@@ -88,6 +89,8 @@ public class FormsTests(ApiServer api)
     [Fact]
     public async Task A_document_and_a_photo_are_attached_in_the_upload_popup_and_the_step_goes_on_with_the_file()
     {
+        // A server of its own, so that no document is on file before this test.
+        using var server = ApiServer.WithData(_ => { });
         var (_, folder, screen) = await StartTests.Dashboard("ES");
         var steps = await Onboarding(screen);
         var upload = (MivarexButtonControlBlockModel)Field(steps, 111);
