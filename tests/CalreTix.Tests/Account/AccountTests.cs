@@ -386,11 +386,7 @@ public class AccountTests(ApiServer api)
     private static async Task<(string Folder, Screen Screen)> SignIn(Action<IServiceCollection> services = null, string country = "US")
     {
         var folder = Directory.CreateTempSubdirectory("phone").FullName;
-        var screen = new Screen(Phone.Start(folder, services));
-        await Until(() => screen.ViewModel is CountrySelectionViewModel { CountryList.Count: > 0 });
-        screen.Run(nameof(CountrySelectionViewModel.CountrySelectionCommand), Country(screen, country));
-        screen.Run(nameof(CountrySelectionViewModel.ContinueCommand), null);
-        await Until(() => screen.ViewModel is LoginViewModel);
+        var screen = await Login(Phone.Start(folder, services), country);
         screen.Run(nameof(LoginViewModel.SignInCommand), null);
         await Until(() => screen.ViewModel is PinSetViewModel);
         return (folder, screen);

@@ -22,12 +22,12 @@ namespace CalreTix.Tests.Forms;
 [Collection(nameof(PhoneCollection))]
 public class FormsTests(ApiServer api)
 {
-    private const int Netherlands = 1, Poland = 2, Spain = 3;
+    private const string Netherlands = "NL", Poland = "PL", Spain = "ES";
 
     [Theory]
     [InlineData(Netherlands)]
     [InlineData(Spain)]
-    public async Task Signing_in_asks_the_additional_information_and_goes_on_to_the_pin(int country)
+    public async Task Signing_in_asks_the_additional_information_and_goes_on_to_the_pin(string country)
     {
         var (_, screen) = await SignIn(country);
 
@@ -119,7 +119,7 @@ public class FormsTests(ApiServer api)
     [Theory]
     [InlineData(Netherlands, "Daan")]
     [InlineData(Poland, "+48 600 100 200")]
-    public async Task My_information_shows_the_fields_of_a_window(int country, string firstValue)
+    public async Task My_information_shows_the_fields_of_a_window(string country, string firstValue)
     {
         var (_, screen) = await Dashboard(country);
         screen.Run("GotoSelmeTecCommand", null);
@@ -224,14 +224,10 @@ public class FormsTests(ApiServer api)
         Assert.Equal(["Eva de Vries", "Jan de Vries"], Cards((await MyInformation(screen, 3)).BaseWindowItemSource[0].Fields[0]));
     }
 
-    private static async Task<(Phone, Screen)> SignIn(int country)
+    private static async Task<(Phone, Screen)> SignIn(string country)
     {
         var phone = Phone.Start(Directory.CreateTempSubdirectory("phone").FullName);
-        var screen = new Screen(phone);
-        await Until(() => screen.ViewModel is CountrySelectionViewModel { CountryList.Count: > 0 });
-        screen.Run("CountrySelectionCommand", $"@CountryList[{country}]");
-        screen.Run("ContinueCommand", null);
-        await Until(() => screen.ViewModel is LoginViewModel);
+        var screen = await Login(phone, country);
         screen.Run("SignInCommand", null);
         await Until(() => screen.ViewModel is DefaultPopupViewModel { IsBusy: false, PopupStepData: not null } or PinSetViewModel);
         await screen.SettleAsync();
@@ -252,7 +248,7 @@ public class FormsTests(ApiServer api)
         await Until(() => screen.ViewModel is PinSetViewModel);
     }
 
-    private static async Task<(Phone, Screen)> Dashboard(int country)
+    private static async Task<(Phone, Screen)> Dashboard(string country)
     {
         var (phone, screen) = await SignIn(country);
         if (screen.ViewModel is DefaultPopupViewModel)

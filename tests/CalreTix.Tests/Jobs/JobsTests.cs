@@ -318,18 +318,6 @@ public class JobsTests(ApiServer api)
         return screen;
     }
 
-    private static async Task<Screen> Login(Phone phone, string country)
-    {
-        var screen = new Screen(phone);
-        await Until(() => screen.ViewModel is CountrySelectionViewModel { CountryList.Count: > 0 });
-        var index = ((CountrySelectionViewModel)screen.ViewModel).CountryList.ToList().FindIndex(c => c.CountryCode == country);
-        screen.Run(nameof(CountrySelectionViewModel.CountrySelectionCommand), $"@CountryList[{index}]");
-        screen.Run(nameof(CountrySelectionViewModel.ContinueCommand), null);
-        await Until(() => screen.ViewModel is LoginViewModel);
-        await screen.SettleAsync();
-        return screen;
-    }
-
     /// <summary>
     /// Opens a job of the search on screen and waits for its details.
     /// </summary>

@@ -75,6 +75,21 @@ public class StartTests(ApiServer api)
     }
 
     /// <summary>
+    /// A first start of the phone to the sign-in screen: the country chosen by its code, and Continue.
+    /// </summary>
+    public static async Task<Screen> Login(Phone phone, string country)
+    {
+        var screen = new Screen(phone);
+        await Until(() => screen.ViewModel is CountrySelectionViewModel { CountryList.Count: > 0 });
+        var index = ((CountrySelectionViewModel)screen.ViewModel).CountryList.ToList().FindIndex(c => c.CountryCode == country);
+        screen.Run(nameof(CountrySelectionViewModel.CountrySelectionCommand), $"@CountryList[{index}]");
+        screen.Run(nameof(CountrySelectionViewModel.ContinueCommand), null);
+        await Until(() => screen.ViewModel is LoginViewModel);
+        await screen.SettleAsync();
+        return screen;
+    }
+
+    /// <summary>
     /// A worker signed in on a new phone, at the dashboard: the worker of the country, or the one
     /// named. The worker accepted the current consents on this phone before, so the sign-in asks
     /// for no additional information (a form of its own job).
@@ -83,12 +98,7 @@ public class StartTests(ApiServer api)
     {
         var folder = Directory.CreateTempSubdirectory("phone").FullName;
         var phone = Phone.Start(folder);
-        var screen = new Screen(phone);
-        await Until(() => screen.ViewModel is CountrySelectionViewModel { CountryList.Count: > 0 });
-        var index = ((CountrySelectionViewModel)screen.ViewModel).CountryList.ToList().FindIndex(c => c.CountryCode == country);
-        screen.Run(nameof(CountrySelectionViewModel.CountrySelectionCommand), $"@CountryList[{index}]");
-        screen.Run(nameof(CountrySelectionViewModel.ContinueCommand), null);
-        await Until(() => screen.ViewModel is LoginViewModel);
+        var screen = await Login(phone, country);
         worker ??= "worker-" + country.ToLowerInvariant();
         var consents = phone.Services.GetRequiredService<IAppConfigService>().AppConfigModel.ConsentsVersion;
         await phone.Services.GetRequiredService<ISqLiteService>().SaveConsentsVersionAsync(worker, consents);
