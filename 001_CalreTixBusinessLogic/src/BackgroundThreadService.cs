@@ -24,15 +24,26 @@ namespace CalreTix.BusinessLogic
             try
             {
                 // The async lambda becomes a void delegate: the thread ends at the first await,
-                // and exceptions from GetUserProfileAsync are not caught by the catch blocks here,
-                // which only cover creating and starting the thread.
+                // so exceptions from GetUserProfileAsync are handled inside the lambda; the outer catch
+                // blocks only cover creating and starting the thread.
                 new System.Threading.Thread(new System.Threading.ThreadStart(async () =>
                 {
                     //Set the background to be the thread
                     System.Threading.Thread.CurrentThread.IsBackground = true;
 
-                    // Obtain user profile for the session
-                    await _profileService.GetUserProfileAsync("Reload", false);
+                    try
+                    {
+                        // Obtain user profile for the session
+                        await _profileService.GetUserProfileAsync("Reload", false);
+                    }
+                    catch (CustomHttpRequestException customException)
+                    {
+                        _logger.Log(customException);
+                    }
+                    catch (Exception ex)
+                    {
+                        _logger.Log(ex);
+                    }
                 })).Start();
             }
             catch (CustomHttpRequestException customException)
