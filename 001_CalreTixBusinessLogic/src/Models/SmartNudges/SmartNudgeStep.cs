@@ -4,10 +4,10 @@ using System.Runtime.CompilerServices;
 namespace CalreTix.BusinessLogic.Models.SmartNudges
 {
     /// <summary>
-    /// A bindable nudge step. It implements PropertyChanged itself without declaring
-    /// INotifyPropertyChanged, so binding systems that check for that interface will not subscribe.
+    /// A bindable nudge step. It implements INotifyPropertyChanged, so binding systems that
+    /// check for that interface will subscribe.
     /// </summary>
-    public class SmartNudgeStep
+    public class SmartNudgeStep : INotifyPropertyChanged
     {
         /// <summary>
         /// Defaults match type 1: image first, second image hidden and header shown.
