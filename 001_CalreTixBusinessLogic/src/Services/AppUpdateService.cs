@@ -27,9 +27,7 @@ namespace CalreTix.BusinessLogic.Services
 
             // if data not found call the api
             string apiUrl = $"{Constants.ApiConstants.GetAppVersionCheckPath}?appVersion={appVersion}&mobilePlatform={mobilePlatform}&osVersion={osVersion}";
-            // The response is cached even when null; the serialized text is then "null", which is
-            // not empty, so later calls return the deserialized null from cache instead of calling
-            // the API again.
+            // A null response is not cached, so later calls call the API again.
             var appUpdateIagetAsync = await RestApiClient.GetAsync<AppUpdateModel>(apiUrl);
 
 
@@ -40,7 +38,10 @@ namespace CalreTix.BusinessLogic.Services
             string appUpdateStatusPostData = JsonConvert.SerializeObject(appUpdateModel);
 
             // store the data in cache
-            await _cacheService.SetCacheDetail(CacheMethods.AppUpdate, appUpdateStatusPostData);
+            if (appUpdateModel != null)
+            {
+                await _cacheService.SetCacheDetail(CacheMethods.AppUpdate, appUpdateStatusPostData);
+            }
 
             return appUpdateModel;
         }
