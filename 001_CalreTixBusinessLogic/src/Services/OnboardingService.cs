@@ -259,7 +259,7 @@ namespace CalreTix.BusinessLogic.Services
         public async Task<RegisteredInfoResponse?> PostRegisteredInfo(string registeredInfo)
         {
             string url = ApiConstants.GetRegisteredInfoPath;
-            _logger.Log(registeredInfo, "PostRegisteredInfo");
+            _logger.Log($"payload length: {registeredInfo?.Length}", "PostRegisteredInfo");
             var responseString = await RestApiClient.GetResponseAsync(url, HttpMethod.Post, registeredInfo);
             // There is no try/catch here, so network or parse errors reach the caller. The
             // response is read as a JSON object, not an array.
@@ -270,14 +270,14 @@ namespace CalreTix.BusinessLogic.Services
             {
                 _registeredInfoResponse.Error = (responseObject[Constants.Error] ?? string.Empty).ToString();
             }
-            if ((responseObject[Constants.StatusCode] ?? string.Empty).HasValues)
+            if (responseObject[Constants.StatusCode] != null)
             {
                 if (int.TryParse((responseObject[Constants.StatusCode] ?? string.Empty).ToString(), out int statusCode))
                 {
                     _registeredInfoResponse.StatusCode = statusCode;
                 }
             }
-            if ((responseObject[Constants.IsSuccessful] ?? string.Empty).HasValues)
+            if (responseObject[Constants.IsSuccessful] != null)
             {
                 if (bool.TryParse((responseObject[Constants.IsSuccessful] ?? string.Empty).ToString(), out bool isSuccessful))
                 {
