@@ -190,10 +190,12 @@ namespace CalreTix.Core.BlockModels
             }
             set
             {
-                // The value from Item is written first and then replaced by SetProperty; if it
-                // equals the new value, no change event is raised.
+                // The value from Item is written first and then replaced by SetProperty; a change
+                // event is raised whenever the new value differs from the previous one.
+                var previous = _isCheckBoxSelected;
                 _isCheckBoxSelected = Item.CheckBoxSelected;
-                SetProperty(ref _isCheckBoxSelected, value);
+                if (!SetProperty(ref _isCheckBoxSelected, value) && previous != value)
+                    RaisePropertyChanged(nameof(IsCheckBoxSelected));
             }
         }
 
@@ -229,10 +231,12 @@ namespace CalreTix.Core.BlockModels
             }
             set
             {
-                // Same pattern: seeding from Item first means assigning the value Item already
-                // holds raises no change. Item must not be null.
+                // Same pattern: seeding from Item first; a change is still raised when the value
+                // differs from the previous one. Item must not be null.
+                var previous = _radioCollections;
                 _radioCollections = Item.RadioCollections;
-                SetProperty(ref _radioCollections, value);
+                if (!SetProperty(ref _radioCollections, value) && !EqualityComparer<List<RadioCollection>>.Default.Equals(previous, value))
+                    RaisePropertyChanged(nameof(RadioCollections));
             }
         }
 
@@ -408,10 +412,12 @@ namespace CalreTix.Core.BlockModels
             }
             set
             {
-                // Seeding from Item first means assigning the value Item already holds raises no
-                // change. Item must not be null here.
+                // Seeding from Item first; a change is still raised when the value differs from
+                // the previous one. Item must not be null here.
+                var previous = _selectedFileData;
                 _selectedFileData = Item.SelectedFileData;
-                SetProperty(ref _selectedFileData, value);
+                if (!SetProperty(ref _selectedFileData, value) && !EqualityComparer<AttachmentModel>.Default.Equals(previous, value))
+                    RaisePropertyChanged(nameof(SelectedFileData));
             }
         }
 
@@ -420,8 +426,10 @@ namespace CalreTix.Core.BlockModels
             get { return _isDocumentUploaded; }
             set
             {
+                var previous = _isDocumentUploaded;
                 _isDocumentUploaded = Item.IsDocumentUploaded;
-                SetProperty(ref _isDocumentUploaded, value);
+                if (!SetProperty(ref _isDocumentUploaded, value) && previous != value)
+                    RaisePropertyChanged(nameof(IsDocumentUploaded));
             }
         }
 
