@@ -164,7 +164,8 @@ namespace CalreTix.Core.BlockModels
                             }
                             else if (ResInterfaceList.Find(x => x.Type == "CardViewType") != null)
                             {
-                                var item2Tuple = GetCardViewItem2(ResInterfaceList.Find(x => x.Type == "item2"));
+                                var item2Resource = ResInterfaceList.Find(x => x.Type == "item2");
+                                var item2Tuple = item2Resource != null ? GetCardViewItem2(item2Resource) : null;
                                 var item3Tuple = GetCardViewItem3(ResInterfaceList.Find(x => x.Type == "item3"));
 
                                 int txtIndex = 0;
