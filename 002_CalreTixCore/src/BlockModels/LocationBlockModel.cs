@@ -51,6 +51,7 @@ namespace CalreTix.Core.BlockModels
         private SearchJobSetViewModel _viewModel;
         private bool _suggestionsFrameIsVisible;
         private bool _invalidTextIsVisible;
+        private int _suggestionRequestId;
         private INavigationService _navigationService;
         public string GooglePlacesApiKey
         {
@@ -103,6 +104,7 @@ namespace CalreTix.Core.BlockModels
         /// </summary>
         private async void OnLocationTextChanged(string? newText)
         {
+            var requestId = ++_suggestionRequestId;
             try
             {
                 // Any edit to the text drops the committed location first, so coordinates from an
@@ -157,6 +159,10 @@ namespace CalreTix.Core.BlockModels
                 }
 
                 string response = await httpClient.GetStringAsync(apiUrl);
+                if (requestId != _suggestionRequestId)
+                {
+                    return;
+                }
                 var data = JsonSerializer.Deserialize<JsonElement>(response);
                 // A response without "predictions" leaves the previous suggestion list in place
                 // rather than clearing it.
@@ -206,7 +212,10 @@ namespace CalreTix.Core.BlockModels
             catch (Exception ex)
             {
                 Log.Error("LocationControl", ex.Message);
-                SuggestionsFrameIsVisible = false;
+                if (requestId == _suggestionRequestId)
+                {
+                    SuggestionsFrameIsVisible = false;
+                }
             }
         }
 
@@ -367,9 +376,9 @@ namespace CalreTix.Core.BlockModels
                 }
                
                 var language = CultureInfo.CurrentCulture.TwoLetterISOLanguageName;
-                // A 100 ms timeout at medium accuracy means the fix may fail quickly. In that case
+                // The request waits up to ten seconds for a medium-accuracy fix. If none comes,
                 // location is null and nothing is committed.
-                var request = new GeolocationRequest(GeolocationAccuracy.Medium, TimeSpan.FromMilliseconds(100));
+                var request = new GeolocationRequest(GeolocationAccuracy.Medium, TimeSpan.FromSeconds(10));
                 var cancellationTokenSource = new CancellationTokenSource();
                 var location = await Geolocation.GetLocationAsync(request, cancellationTokenSource.Token);
 
@@ -731,6 +740,7 @@ namespace CalreTix.Core.BlockModels
                 ViewModel.SearchColor = Colors.SearchJobBtnDisabledColor;
                 ViewModel.SearchTextColor = Colors.WhiteLight1;
                 await GetLocationDetail(selection.Name);
+                bool lookupSucceeded = ViewModel.HasLocation;
                 // If the lookup failed, SelectedText may still hold an earlier value, and the
                 // field shows that value.
                 TextBlockModel.Text = SelectedText;
@@ -740,9 +750,9 @@ namespace CalreTix.Core.BlockModels
                 TextBlockModel.IsCloseIcon = true;
                 LocationSuggestions = new ObservableCollection<Place>();
                 TextBlockModel.HasFocus = false;
-                // HasLocation is forced to true even if the lookup failed. The Text assignment
-                // above has already reset it to false through the text-change handler.
-                ViewModel.HasLocation = true;
+                // HasLocation is true only if the lookup succeeded. The Text assignment above may
+                // have reset it to false through the text-change handler.
+                ViewModel.HasLocation = lookupSucceeded;
             }
           
         }
