@@ -91,10 +91,9 @@ namespace CalreTix.Core.BlockModels
         public override void UpdateProperies()
         {
             base.UpdateProperies();
-            // The list is rebuilt only when there is no saved data. With saved data the existing
-            // entries stay, so the card binding below can swap them in place.
-            if (ArrayData == null)
-                MivarexButtonBlockModelList = new ObservableCollection<BaseBlockModel>();
+            // The list is rebuilt on each call. Placeholder buttons are added first, so the card
+            // binding below can swap them in place.
+            MivarexButtonBlockModelList = new ObservableCollection<BaseBlockModel>();
             try
             {
                 if (ChildrenItemSource != null && ChildrenItemSource.Count > 0 && IsVisible)
@@ -102,14 +101,13 @@ namespace CalreTix.Core.BlockModels
                     // The child count comes from the first child's Description, which must parse
                     // as an integer; otherwise the exception is caught and logged below and the
                     // list may be left partly built. BindDataToCardView walks all of ArrayData, so
-                    // it runs once per child count, not once per child.
+                    // it runs once after the placeholders are built.
                     for (int i = 0; i < int.Parse(ChildrenItemSource[0].Description); i++)
                     {
-                        if (ArrayData != null && ArrayData.Count > 0)
-                            BindDataToCardView();
-                        else
-                            BindDataToButtonControl(i);
+                        BindDataToButtonControl(i);
                     }
+                    if (ArrayData != null && ArrayData.Count > 0)
+                        BindDataToCardView();
                 }
             }
             catch(Exception ex )
@@ -199,9 +197,11 @@ namespace CalreTix.Core.BlockModels
                             // The subheader is the localized key name, and the subtext is that
                             // key's value in the row.
                             MivarexCardViewVm.SubHeader1 = LocalizationService.GetLocalizedString(item.Where(x=> x.Key == item2Tuple.Item1).FirstOrDefault().Key); 
-                            MivarexCardViewVm.SubHeader2 = LocalizationService.GetLocalizedString(item.Where(x=> x.Key == item3Tuple.Item1).FirstOrDefault().Key); 
+                            if (item3Tuple != null)
+                                MivarexCardViewVm.SubHeader2 = LocalizationService.GetLocalizedString(item.Where(x=> x.Key == item3Tuple.Item1).FirstOrDefault().Key); 
                             MivarexCardViewVm.SubText1 = item.Where(x=> x.Key == item2Tuple.Item1).FirstOrDefault().Value;
-                            MivarexCardViewVm.SubText2 = item.Where(x => x.Key == item3Tuple.Item1).FirstOrDefault().Value;
+                            if (item3Tuple != null)
+                                MivarexCardViewVm.SubText2 = item.Where(x => x.Key == item3Tuple.Item1).FirstOrDefault().Value;
                             // RowId is the position within ArrayData, not ChildIndex, so the two
                             // can differ.
                             MivarexCardViewVm.RowId = rowIndex;
