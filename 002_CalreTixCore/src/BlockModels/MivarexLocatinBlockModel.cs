@@ -78,6 +78,7 @@ namespace CalreTix.Core.BlockModels
 
         private bool _suggestionsFrameIsVisible;
         private bool _invalidTextIsVisible;
+        private int _suggestionRequestId;
 
         public MivarexLocatinBlockModel(IColors colors, ILocalizationService localizationService, ILogger logger) : base(localizationService, logger)
         {
@@ -182,12 +183,13 @@ namespace CalreTix.Core.BlockModels
         }
 
         /// <summary>
-        /// This is async void and is started on every keystroke. Several requests can overlap, and
-        /// their results can arrive out of order. Any exception is logged and the list is closed
-        /// instead of being thrown.
+        /// This is async void and is started on every keystroke. Several requests can overlap; only
+        /// the latest one updates the list. Any exception is logged and, for the latest request,
+        /// the list is closed instead of being thrown.
         /// </summary>
         private async void OnLocationTextChanged(string newText)
         {
+            var requestId = ++_suggestionRequestId;
             try
             {
                 Error = string.Empty;
@@ -256,6 +258,10 @@ namespace CalreTix.Core.BlockModels
                     httpClient.DefaultRequestHeaders.Add("Accept-Language", langCode);
                 }
                 var response = await httpClient.GetStringAsync(apiUrl);
+                if (requestId != _suggestionRequestId)
+                {
+                    return;
+                }
                 var root = JsonSerializer.Deserialize<GooglePrediction>(response);
                 string menuItem = string.Empty;
                 if (root != null)
@@ -342,7 +348,10 @@ namespace CalreTix.Core.BlockModels
             catch (Exception ex)
             {
                 Logger.LogException(ex);
-                SuggestionsFrameIsVisible = false;
+                if (requestId == _suggestionRequestId)
+                {
+                    SuggestionsFrameIsVisible = false;
+                }
             }
         }
 
@@ -389,7 +398,14 @@ namespace CalreTix.Core.BlockModels
 
         public ICommand PlaceSelectorCommand => new Command(async (place) =>
         {
-            await TapGestureRecognizer_Tapped(place as Place);
+            try
+            {
+                await TapGestureRecognizer_Tapped(place as Place);
+            }
+            catch (Exception ex)
+            {
+                Logger.LogException(ex);
+            }
         });
 
         /// <summary>
@@ -598,8 +614,8 @@ namespace CalreTix.Core.BlockModels
                     }
                 }
 
-                // The geolocation request has a 100 ms timeout.
-                var request = new GeolocationRequest(GeolocationAccuracy.Medium, TimeSpan.FromMilliseconds(100));
+                // The geolocation request waits up to ten seconds for a fix.
+                var request = new GeolocationRequest(GeolocationAccuracy.Medium, TimeSpan.FromSeconds(10));
                 var cts = new CancellationTokenSource();
                 var location = await Geolocation.GetLocationAsync(request, cts.Token);
 
