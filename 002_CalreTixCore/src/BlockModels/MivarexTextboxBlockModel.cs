@@ -450,7 +450,7 @@ public partial class MivarexTextboxBlockModel : BaseBlockModel
         if (IsVisible)
         {
             // HasValue is computed here from whether Text is null or empty.
-            HasValue = string.IsNullOrEmpty(Text);
+            HasValue = !string.IsNullOrEmpty(Text);
             IsReadOnlyy = !IsEditable;
             if (!string.IsNullOrEmpty(Hint))
             {
