@@ -571,6 +571,16 @@ namespace CalreTix.Core.BlockModels
                                                 DocumentData.IsFileSizeExceed = IsFileSizeExceeded;
                                             }
                                         }
+                                        else
+                                        {
+                                            ResetProperties();
+                                            return;
+                                        }
+                                    }
+                                    else
+                                    {
+                                        ResetProperties();
+                                        return;
                                     }
                                 }
                             }
@@ -881,8 +891,8 @@ namespace CalreTix.Core.BlockModels
                 var image = PlatformImage.FromStream(stream, ImageFormat.Png);
                 if (image != null)
                 {
-                    // Resize is called with height first and width second.
-                    var newImage = image.Resize(height, width, ResizeMode.Bleed, false);
+                    // Resize is called with width first and height second.
+                    var newImage = image.Resize(width, height, ResizeMode.Bleed, false);
                     using (var newIimageStream = new MemoryStream())
                     {
                         newImage.Save(newIimageStream, ImageFormat.Png);
