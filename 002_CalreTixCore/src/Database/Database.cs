@@ -16,8 +16,8 @@ namespace CalreTix.Core.Database
             _configurationService = configurationService;
             var options = new SQLiteConnectionString(dbPath, SQLiteOpenFlags.Create | SQLiteOpenFlags.ReadWrite | SQLiteOpenFlags.SharedCache, true, key: _configurationService.Configuration.DBKey, preKeyAction: null, postKeyAction: c => c.Execute("PRAGMA cipher_compatibility = 3"));
             _database = new SQLiteAsyncConnection(options);
-            // Not awaited, so a call made soon after construction can run before the table exists.
-            _database.CreateTableAsync<SqlData>();
+            // Waited on so the table exists before any call made after construction.
+            _database.CreateTableAsync<SqlData>().GetAwaiter().GetResult();
         }
 
         public Task<List<SqlData>> GetDataAsync()
