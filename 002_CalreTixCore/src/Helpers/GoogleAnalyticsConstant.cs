@@ -105,7 +105,7 @@ namespace CalreTix.Core.Helpers
         /// <summary>
         /// Timesheet events. List views are split by contract, week and month.
         /// </summary>
-        public const string TimesheetsContractsListview = " timesheets_contracts_list_view";
+        public const string TimesheetsContractsListview = "timesheets_contracts_list_view";
         public const string TimesheetsWeeksListview = "timesheets_weeks_list_view";
         public const string TimesheetsMonthsListview = "timesheets_months_list_view";
         public const string TimesheetsAdd = "timesheets_add";
