@@ -26,7 +26,7 @@ namespace CalreTix.Core.Helpers
                 if (string.IsNullOrEmpty(lastRefreshDate))
                 {
                     lastRefreshDate = DateTime.Now.AddDays(-10) //we go back 10 days here so the refresh check is passed
-                        .ToString("yyyy-MM-ddTHH:mm:ss");
+                        .ToString("yyyy-MM-ddTHH:mm:ss", CultureInfo.InvariantCulture);
                 }
 
                 string lastEn = await secureStorageService.GetAsync(Constants.RexLangLastCode);
@@ -37,7 +37,11 @@ namespace CalreTix.Core.Helpers
 
                 // The stored date is written in this same exact format below, so the round trip
                 // must keep that format in step.
-                DateTime last = DateTime.ParseExact(lastRefreshDate, "yyyy-MM-ddTHH:mm:ss", null);
+                DateTime last;
+                if (!DateTime.TryParseExact(lastRefreshDate, "yyyy-MM-ddTHH:mm:ss", CultureInfo.InvariantCulture, DateTimeStyles.None, out last))
+                {
+                    last = DateTime.MinValue;
+                }
                 logger.Log((DateTime.Now - last).TotalDays.ToString(CultureInfo.InvariantCulture), "ResxFileDetails");
                 logger.Log(lastEn, "ResxFileDetails");
 
@@ -45,7 +49,7 @@ namespace CalreTix.Core.Helpers
                 // refresh.
                 if ((DateTime.Now - last).TotalDays > Int32.Parse(configurationService.Configuration.DynLngFetchInDays) || lastEn != deviceLanguage.ToLower())
                 {
-                    lastRefreshDate = DateTime.Now.ToString("yyyy-MM-ddTHH:mm:ss");
+                    lastRefreshDate = DateTime.Now.ToString("yyyy-MM-ddTHH:mm:ss", CultureInfo.InvariantCulture);
                     lastEn = deviceLanguage.ToLower();
 
                     string appVersion = essentialsService.GetAppVersion();
