@@ -113,7 +113,6 @@ namespace CalreTix.Core.Models.Bindable
             get => _showProgressBar;
             set
             {
-                _showProgressBar = value;
                 SetProperty(ref _showProgressBar, value);
             }
         }
