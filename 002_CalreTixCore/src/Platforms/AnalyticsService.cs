@@ -180,14 +180,13 @@ public class AnalyticsService : IAnalyticsService
 
     public void Start()
     {
-        // Start and Stop both copy AnalyticsEnable from configuration, so Stop disables logging
-        // only if that flag is false.
+        // Start copies AnalyticsEnable from configuration, and Stop always disables logging.
         _isStarted = _configurationService.Configuration.AnalyticsEnable;
     }
 
     public void Stop()
     {
-        _isStarted = _configurationService.Configuration.AnalyticsEnable;
+        _isStarted = false;
     }
 
     /// <summary>
