@@ -37,7 +37,8 @@ namespace CalreTix.Core.Platforms
             }
             Bitmap resizedBitmap = Bitmap.CreateScaledBitmap(oldBitmap, (int)newWidth, (int)newHeight, true);
             // Recycle frees each bitmap's pixel memory once it is no longer needed.
-            oldBitmap.Recycle();
+            if (resizedBitmap != oldBitmap)
+                oldBitmap.Recycle();
             using (var ms = new MemoryStream())
             {
                 resizedBitmap.Compress(Bitmap.CompressFormat.Png, 100, ms);
