@@ -6,8 +6,8 @@ namespace CalreTix.Core.Platforms
     {
         public bool IsDeviceRooted()
         {
-            // Rooted only when both checks pass; IsRooted is not called when the first is false.
-            return ExecuteAsRootBase.CanRunRootCommands() && ExecuteAsRootBase.IsRooted();
+            // Rooted when either check passes; IsRooted is not called when the first is true.
+            return ExecuteAsRootBase.CanRunRootCommands() || ExecuteAsRootBase.IsRooted();
         }
     }
 }
