@@ -1516,7 +1516,7 @@ namespace CalreTix.Core.Resources {
         /// </summary>
         public static string EditJobAlert {
             get {
-                return ResourceManager.GetString("JobAlertSetAlert", resourceCulture);
+                return ResourceManager.GetString("EditJobAlert", resourceCulture);
             }
         }
         
@@ -1759,7 +1759,7 @@ namespace CalreTix.Core.Resources {
         /// </summary>
         public static string AccessRestricted {
             get {
-                return ResourceManager.GetString("SessionExpired", resourceCulture);
+                return ResourceManager.GetString("AccessRestricted", resourceCulture);
             }
         }
         
@@ -1768,7 +1768,7 @@ namespace CalreTix.Core.Resources {
         /// </summary>
         public static string AccessRestrictedMessage {
             get {
-                return ResourceManager.GetString("SessionExpiredMessage", resourceCulture);
+                return ResourceManager.GetString("AccessRestrictedMessage", resourceCulture);
             }
         }
         
