@@ -29,6 +29,7 @@ public class AppLinkService : IAppLinkService
     private readonly IEssentialsService _essentialsService;
     private readonly IUserProfileService _userprofileservice;
     private readonly int _maxPageLimit = 1000;
+    private bool _isAppLinkDeferred;
 
     public AppLinkService(
         INavigationService navigationService,
@@ -120,12 +121,13 @@ public class AppLinkService : IAppLinkService
     }
     /// <summary>
     /// The return value is a user-facing message: a localized error text, the marker "ExpireDate",
-    /// or empty when navigation ran or nothing applied. The finally block always clears the pending
-    /// link state, so a second call does nothing until new data is set. PL_MivarexActions and
-    /// IsPL_AppLinkInvokedForSalarySlip are not reset here.
+    /// or empty when navigation ran or nothing applied. The finally block clears the pending link
+    /// state, except a link put off at PIN login, so a second call does nothing until new data is
+    /// set. PL_MivarexActions and IsPL_AppLinkInvokedForSalarySlip are not reset here.
     /// </summary>
     public async Task<string> PushNotification_PageNavigation()
     {
+        _isAppLinkDeferred = false;
         try
         {
             // Actiontype is compared by exact, case-sensitive string, so these values must match
@@ -188,10 +190,14 @@ public class AppLinkService : IAppLinkService
         }
         finally
         {
-            IsAppLinkInvoked = false;
-            CountryCode = string.Empty;
-            JobId = string.Empty;
-            DeepLinkUrl = string.Empty;
+            if (!_isAppLinkDeferred)
+            {
+                IsAppLinkInvoked = false;
+                CountryCode = string.Empty;
+                JobId = string.Empty;
+                DeepLinkUrl = string.Empty;
+                Actiontype = null;
+            }
             IsAppLinkInvokedForMyJobs = false;
             MivarexActions = null;
         }
@@ -221,7 +227,7 @@ public class AppLinkService : IAppLinkService
 	}
 	/// <summary>
 	/// Consumes the action stored by SetMoveToMyJobs. Only "ReEngageJobs" and "SavedJobRmindr"
-	/// navigate. Pending state is cleared in every case.
+	/// navigate. Pending state is cleared in every case but a link put off at PIN login.
 	/// </summary>
 	public async Task MoveToMyJobsPAge()
     {
@@ -250,10 +256,13 @@ public class AppLinkService : IAppLinkService
         }
         finally
         {
-            IsAppLinkInvoked = false;
-            CountryCode = string.Empty;
-            JobId = string.Empty;
-            DeepLinkUrl = string.Empty;
+            if (!_isAppLinkDeferred)
+            {
+                IsAppLinkInvoked = false;
+                CountryCode = string.Empty;
+                JobId = string.Empty;
+                DeepLinkUrl = string.Empty;
+            }
             IsAppLinkInvokedForMyJobs = false;
             MivarexActions = null;
         }
@@ -339,6 +348,7 @@ public class AppLinkService : IAppLinkService
                             {
                                 this.SetIsAppLinkInvoked(true);
                                 isAppLinkProcessed = false;
+                                _isAppLinkDeferred = true;
                                 _logger.Log("AppLinkService:ProcessAppLink:PinLoginViewModel");
                                 return string.Empty;
                             }
