@@ -52,10 +52,10 @@ public class Colors : IColors
 	public Color TintsLightBlue =>Color.FromArgb("#D6E7FF");
 	public Color TintsLightPurple => Color.FromArgb("#F3F3F8");
 	/// <summary>
-	/// Eight-digit hex is read by Color.FromArgb as RRGGBBAA, so the trailing 66 is alpha 0x66 =
+	/// Eight-digit hex is read by Color.FromRgba as RRGGBBAA, so the trailing 66 is alpha 0x66 =
 	/// 102/255, about 40% opacity over the base blue.
 	/// </summary>
-	public Color PrimaryBlueDisabled => Color.FromArgb("#30588F66");
+	public Color PrimaryBlueDisabled => Color.FromRgba("#30588F66");
 	public Color FeedbackBlue => Color.FromArgb("#223F66");
 
 	public Color PrimaryOrange
@@ -94,7 +94,7 @@ public class Colors : IColors
 	/// <summary>
 	/// Same 40% alpha suffix applied to the PrimaryOrange light value.
 	/// </summary>
-	public Color PrimaryOrangeDisabled => Color.FromArgb("#C2570066");
+	public Color PrimaryOrangeDisabled => Color.FromRgba("#C2570066");
 	public Color FeedbackOrange => Color.FromArgb("#A34900");
 
 	public Color NavyBlueTint => Color.FromArgb("#799AC3");
@@ -263,7 +263,7 @@ public class Colors : IColors
 	/// <summary>
 	/// White at 40% alpha via the trailing 66; it does not change with the theme.
 	/// </summary>
-	public Color WhiteDisabled =>Color.FromArgb("#FFFFFF66");
+	public Color WhiteDisabled =>Color.FromRgba("#FFFFFF66");
 
 	public Color TextFieldBorderGray => Color.FromArgb("#979797");
 	public Color TextFieldHintGray => Color.FromArgb("#C4C4C4");
