@@ -787,7 +787,7 @@ namespace CalreTix.Core.Services
         {
             // All rows are inserted in a single transaction, so a failure partway through stores
             // none of them.
-            return new SQLiteConnection(GetDbUrl(), true).InsertAll(resxList, runInTransaction: true);
+            return CheckAndGetConnection().InsertAll(resxList, runInTransaction: true);
         }
 
         /// <summary>
@@ -1305,38 +1305,38 @@ namespace CalreTix.Core.Services
                 // migration below runs either way.
                 if (CheckDataBaseExist())
                 {
-                    await CreateAppCountryTable();
-                    await CreateTable();
+                    bool allCreated = await CreateAppCountryTable();
+                    allCreated &= await CreateTable();
 
-                    await CreateConsentsVersionTable();
+                    allCreated &= await CreateConsentsVersionTable();
 
-                    await CreateTableForLanguageResource();
+                    allCreated &= await CreateTableForLanguageResource();
 
                     //Add bullhorn Id table to get the login credentials
-                    await CreateBullhornIdTable();
+                    allCreated &= await CreateBullhornIdTable();
 
                     //Notifcation table and jobsearchcriteria table
-                    await CreateNotificationsTable();
-                    await CreateJobSearchCriteriaTable();
+                    allCreated &= await CreateNotificationsTable();
+                    allCreated &= await CreateJobSearchCriteriaTable();
 
                     //Add upload document details table
-                    await CreateUploadDocumentTable();
+                    allCreated &= await CreateUploadDocumentTable();
 
                     //Add create SiteCoreUserDetails table
-                    await CreateSiteCoreUserDetailsTable();
+                    allCreated &= await CreateSiteCoreUserDetailsTable();
 
                     //Force Logout Feature
-                    await CreateForceLogoutConfigTable();
+                    allCreated &= await CreateForceLogoutConfigTable();
 
                     //Caching
-                    await CreateCacheconfigTable();
+                    allCreated &= await CreateCacheconfigTable();
 
-                    await CreateBackgroundProcessTable();
+                    allCreated &= await CreateBackgroundProcessTable();
 
                     // This is reached only when every create call above has finished without
-                    // throwing. Any exception sends control to the catch block and the method
-                    // returns false.
-                    isCreated = true;
+                    // throwing, and it is true only when every table was newly created. Any
+                    // exception sends control to the catch block and the method returns false.
+                    isCreated = allCreated;
                 }
 
                 //Migrate Old DB Data
