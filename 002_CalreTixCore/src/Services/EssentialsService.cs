@@ -418,8 +418,8 @@ namespace CalreTix.Core.Services
                 acceptableFileType.Add(FileFormats.Instance.DocxExtension.Replace('.', ' '));
             }
 
-            // Substring(1) throws on an empty extension, for example a file name with no dot.
-            if (!acceptableFileType.Exists(x => x.Trim().Contains(fileExtension.ToLower().Substring(1))))
+            // An empty extension, for example a file name with no dot, is not an acceptable type.
+            if (string.IsNullOrEmpty(fileExtension) || !acceptableFileType.Exists(x => x.Trim().Contains(fileExtension.ToLower().Substring(1))))
             {
                 result = false;
             }
@@ -472,6 +472,7 @@ namespace CalreTix.Core.Services
             {".jpg", "image/jpeg"},
             {".png", "image/png"},
             {".pnz", "image/png"},
+            {".pdf", "application/pdf"},
             {".txt", "text/plain"},
             {".vml", "text/xml"},
             {".vscontent", "application/xml"},
@@ -596,6 +597,7 @@ namespace CalreTix.Core.Services
             }
             catch (Exception)
             {
+                await _secureStorageService.SetAsync("file_picker", "false");
                 return null;
             }
         }
