@@ -131,9 +131,12 @@ namespace CalreTix.Core.Services
         {
             // A fresh source is made for every call. A Close overload must set its result, or the
             // await never ends.
-            CloseCompletionSource = new TaskCompletionSource<object>();
+            var previousSource = CloseCompletionSource;
+            var closeSource = new TaskCompletionSource<object>();
+            CloseCompletionSource = closeSource;
             await Navigation.GoToAsync(typeof(TViewModel).Name);
-            var result = await CloseCompletionSource.Task.WaitAsync(CancellationToken.None);
+            var result = await closeSource.Task.WaitAsync(CancellationToken.None);
+            CloseCompletionSource = previousSource;
             // A result of a different type yields default(TResult) instead of an exception.
             if (result is TResult)
             {
@@ -147,9 +150,12 @@ namespace CalreTix.Core.Services
             var navigationParameters = new Dictionary<string, object> { { typeof(TParameter).Name, parameter } };
 
 
-            CloseCompletionSource = new TaskCompletionSource<object>();
+            var previousSource = CloseCompletionSource;
+            var closeSource = new TaskCompletionSource<object>();
+            CloseCompletionSource = closeSource;
             await Navigation.GoToAsync(typeof(TViewModel).Name, navigationParameters);
-            var result = await CloseCompletionSource.Task.WaitAsync(CancellationToken.None);
+            var result = await closeSource.Task.WaitAsync(CancellationToken.None);
+            CloseCompletionSource = previousSource;
             if (result is TResult)
             {
                 return (TResult)result;
