@@ -69,6 +69,10 @@ namespace CalreTix.Core.Services
 				throw new Exception(AppResources.SecureStorageUnavailable);
 			}
 
+			if (string.IsNullOrEmpty(savedpincode))
+			{
+				return false;
+			}
 			// The salt is read back from the first SaltSize bytes of the saved value, so the PIN
 			// is hashed again with the same salt it was saved with.
 			var hashBytes = Convert.FromBase64String(savedpincode);
