@@ -191,24 +191,31 @@ namespace CalreTix.Core.ViewModels.AssociateInfo
                 IsBusy = true;
                 IsWebViewVisible = false;
                 IsSessionDialogDisplayed = true;
-                // Waits for the user to close the dialog before fetching a fresh token and
-                // reloading the page.
-                await ShowInformationDialog(LocalizationService.GetLocalizedString("WebviewReloadMessage"), LocalizationService.GetLocalizedString("WebviewReloadTitle"), LocalizationService.GetLocalizedString("Ok"));
-                string accessToken = "";
-                accessToken = await _authenticationService.GetIdTokenAsync();
-                var uri = new Uri(WebNavigationUrl);
-                WebviewNavigationParam webviewNavigationParam = new WebviewNavigationParam()
+                try
                 {
-                    NavigationUrl = _associateInfoMenuItem.NavigationUrl,
-                    AccessToken = accessToken,
-                    LinkType = _associateInfoMenuItem.LinkType,
-                    Domain = uri.Host,
-                    CookieName = _configurationService.Configuration?.CookieName,
-                    WebViewType = _associateInfoMenuItem.WebViewType
-                };
+                    // Waits for the user to close the dialog before fetching a fresh token and
+                    // reloading the page.
+                    await ShowInformationDialog(LocalizationService.GetLocalizedString("WebviewReloadMessage"), LocalizationService.GetLocalizedString("WebviewReloadTitle"), LocalizationService.GetLocalizedString("Ok"));
+                    string accessToken = "";
+                    accessToken = await _authenticationService.GetIdTokenAsync();
+                    var uri = new Uri(WebNavigationUrl);
+                    WebviewNavigationParam webviewNavigationParam = new WebviewNavigationParam()
+                    {
+                        NavigationUrl = _associateInfoMenuItem.NavigationUrl,
+                        AccessToken = accessToken,
+                        LinkType = _associateInfoMenuItem.LinkType,
+                        Domain = uri.Host,
+                        CookieName = _configurationService.Configuration?.CookieName,
+                        WebViewType = _associateInfoMenuItem.WebViewType
+                    };
 
-                DoProcessWebviewNavigation?.Invoke(webviewNavigationParam, EventArgs.Empty);
-                IsSessionDialogDisplayed = false;
+                    DoProcessWebviewNavigation?.Invoke(webviewNavigationParam, EventArgs.Empty);
+                }
+                finally
+                {
+                    IsSessionDialogDisplayed = false;
+                    IsBusy = false;
+                }
             }
             // Runs even when the reload was skipped, clearing busy state set elsewhere.
             IsBusy = false;
