@@ -174,7 +174,7 @@ public partial class AutoCompletePopupViewModel : BaseViewModel<AutoSuggestionBl
         AutoSuggestionBlock.SelectedData = (ItemModel)selectedItem;
         // StaticData is matched on Id against the string form of the item's Data, so Id must hold
         // that same string form.
-        if (AutoSuggestionBlock.StaticData != null)
+        if (AutoSuggestionBlock.StaticData != null && selectedItem != null)
             AutoSuggestionBlock.DropdownSelectedItem = AutoSuggestionBlock.StaticData.Where(x => x.Id == ((ItemModel)selectedItem).Data.ToString())?.FirstOrDefault();
         if (AutoSuggestionBlock.SelectedData != null)
         {
