@@ -744,7 +744,7 @@ public partial class DefaultPopupViewModel : BaseViewModel<DefaultPopupParameter
                         {
                             // The upload branch saves through the action found on the field whose
                             // No equals DependentFieldId, not through the step's own interface
-                            // list. A SpainReturn result replaces ProcessId. A failed SpainReturn
+                            // list. A SpainReturn result replaces ProcessId. A failed result
                             // keeps the popup open.
                             var result = await _saveHandler.HandleRequestAsync(eventname, onboardingSaveHandler);
                             if (result.Success && result is Onboarding.Handler.SaveHandler.SpainReturn)
@@ -753,16 +753,15 @@ public partial class DefaultPopupViewModel : BaseViewModel<DefaultPopupParameter
                                 ProcessId = spainReturn.ProcessId;
                                 IsBusy = false;
                             }
-                            else if(!result.Success && result is Onboarding.Handler.SaveHandler.SpainReturn)
+                            else if(!result.Success)
                             {
                                 await ShowAlert(LocalizationService.GetLocalizedString("AlertError"), LocalizationService.GetLocalizedString("AlertErrorDescription"), result.Error);
                                 IsBusy = false;
                                 return;
                             }
 
-                            // The cached upload row is removed after a successful save or a
-                            // non-SpainReturn result. A later popup therefore starts with no
-                            // stored attachment.
+                            // The cached upload row is removed after a successful save. A
+                            // later popup therefore starts with no stored attachment.
                             await _sqliteService.DeleteUploadDocumentData();
                         }
                         catch (Exception exception)
@@ -1036,6 +1035,10 @@ public partial class DefaultPopupViewModel : BaseViewModel<DefaultPopupParameter
             IsCloseButtonCommandTapped = true;
             DocumentData = null;
             IsAvoidReload = true;
+            if (IsUploadPopup)
+            {
+                await _sqliteService.DeleteUploadDocumentData();
+            }
             bool isAdvancePayment = false;
             if (IsTableViewVisible)
             {
@@ -1888,8 +1891,8 @@ public partial class DefaultPopupViewModel : BaseViewModel<DefaultPopupParameter
     /// </returns>
     private async Task<bool> ValidateFields()
     {
-        // The result is true when any field failed. Exceptions are logged and swallowed, so a
-        // field that throws part-way leaves the earlier result in place.
+        // The result is true when any field failed. Exceptions are logged and the result is
+        // then reported as an error.
         bool isError = false;
         try
         {
@@ -2078,6 +2081,7 @@ public partial class DefaultPopupViewModel : BaseViewModel<DefaultPopupParameter
         catch (Exception ex)
         {
             Logger.LogException(ex);
+            isError = true;
         }
         return isError;
     }
