@@ -109,12 +109,17 @@ namespace CalreTix.Core.ViewModels.DocumentManagement
 
         /// <summary>
         /// Synchronous despite its name. It needs a seekable stream because it uses Length, and it
-        /// takes whatever a single Read call returns.
+        /// reads until the buffer is full or the stream ends.
         /// </summary>
         private byte[] ConvertStreamToBytesAsync(Stream stream)
         {
             byte[] imageBytes = new byte[stream.Length];
-            stream.Read(imageBytes, 0, imageBytes.Length);
+            int offset = 0;
+            int read;
+            while (offset < imageBytes.Length && (read = stream.Read(imageBytes, offset, imageBytes.Length - offset)) > 0)
+            {
+                offset += read;
+            }
 
             return imageBytes;
         }
