@@ -661,6 +661,7 @@ namespace CalreTix.Core.ViewModels.DocumentManagement
                         if (DocumentTypeCount < int.Parse(AppConfigService.AppConfigModel.CvCount ?? "0"))
                         {
                             await UploadDocument();
+                            IsUploadButtonTapped = false;
 
                             // The count is raised locally even when UploadDocument returns without
                             // uploading, for example when validation fails or the server rejects
@@ -1010,8 +1011,8 @@ namespace CalreTix.Core.ViewModels.DocumentManagement
                         {
                             var ex = (CustomHttpRequestException)exception;
                             IsBusy = false;
-                            // Only a BadRequest of type MaliciousFile is reported. Other HTTP
-                            // errors just clear IsBusy and stay silent.
+                            // A BadRequest of type MaliciousFile gets its own alert. Other HTTP
+                            // errors are logged and shown as a generic error toast.
                             if (ex.HttpCode == System.Net.HttpStatusCode.BadRequest && ex.Type == "MaliciousFile")
                             {
                                 Logger.LogException(ex);
@@ -1019,6 +1020,8 @@ namespace CalreTix.Core.ViewModels.DocumentManagement
                                LocalizationService.GetLocalizedString("MaliciousFile"));
                                 return;
                             }
+                            Logger.LogException(ex);
+                            _alertService.ShowToastAlert(LocalizationService.GetLocalizedString("AlertError"));
                         }
                         break;
                     case 2:
