@@ -195,6 +195,7 @@ namespace CalreTix.Core.ViewModels.Expenses
             }
             catch (Exception ex)
             {
+                IsBusy = false;
                 ShowErrorView(ex);
             }
         });
