@@ -375,7 +375,7 @@ public partial class ExpenseFilterViewModel : BaseViewModel<ObservableCollection
     public async void UpdateListItemIsCollapse(bool isSectionSelected)
     {
         // Loop through each item in the collection and toggle its collapse state
-        foreach (var item in FilterItems)
+        foreach (var item in new List<ExpenseFilterModel>(FilterItems))
         {
             item.IsSectionSelected = isSectionSelected;
             // Each section changes 300 ms after the previous one, giving a staggered animation.
