@@ -161,10 +161,9 @@ namespace CalreTix.Core.ViewModels.Expenses
                 if (await NavigationService.Navigate<ExpenseAddViewModel, int, bool>(0))
                 {
                     // When the save runs in the background, a placeholder is shown instead of
-                    // reloading, since the new claim may not exist on the server yet. Parse throws
-                    // if the stored value is missing, and the empty catch then leaves
-                    // _restrictExpensesCall set to true.
-                    if (Boolean.Parse(await SecureStorageService.GetAsync("IsSignalRConnected"))
+                    // reloading, since the new claim may not exist on the server yet. A missing
+                    // stored value counts as not connected.
+                    if (Boolean.TryParse(await SecureStorageService.GetAsync("IsSignalRConnected"), out bool isSignalRConnected) && isSignalRConnected
                         && !AppConfigService.IsFeatureBlocked(AppConfigService.AppConfigModel, "backgroundProcessing", "ProcessSaveDeclaration"))
                     {
                         AddExpenseProgressingItems();
@@ -496,6 +495,8 @@ namespace CalreTix.Core.ViewModels.Expenses
             }
             catch (Exception ex)
             {
+                IsBusy = false;
+                IsAvoidReload = false;
 
                 if (await HandleTokenRequiredException(ex))
                 {
@@ -765,30 +766,31 @@ namespace CalreTix.Core.ViewModels.Expenses
             }
             else
             {
-                bool openStatus = false;
-                bool submittedStatus = false;
-                bool approvedStatus = false;
-                bool rejectedStatus = false;
+                // Statuses absent from the previous section start selected.
+                bool openStatus = true;
+                bool submittedStatus = true;
+                bool approvedStatus = true;
+                bool rejectedStatus = true;
 
                 foreach (var item in _filters[0].FilterItems)
                 {
-                    if (item.IsFilterItemSelected)
+                    if (!item.IsFilterItemSelected)
                     {
                         if (item.FilterItemName == LocalizationService.GetLocalizedString("Initial"))
                         {
-                            openStatus = true;
+                            openStatus = false;
                         }
                         else if (item.FilterItemName == LocalizationService.GetLocalizedString("Submitted"))
                         {
-                            submittedStatus = true;
+                            submittedStatus = false;
                         }
                         else if (item.FilterItemName == LocalizationService.GetLocalizedString("Approved"))
                         {
-                            approvedStatus = true;
+                            approvedStatus = false;
                         }
                         else if (item.FilterItemName == LocalizationService.GetLocalizedString("Rejected"))
                         {
-                            rejectedStatus = true;
+                            rejectedStatus = false;
                         }
                     }
                 }
@@ -1041,6 +1043,7 @@ namespace CalreTix.Core.ViewModels.Expenses
                     if (Declarations != null && Declarations.Count > 0)
                     {
                         HasDeclarations = true;
+                        ShowHeader = true;
                     }
 
                     if (Declarations == null || (Declarations != null && Declarations.Count == 0))
