@@ -108,7 +108,7 @@ namespace CalreTix.Core.ViewModels
                         // A blank or whitespace description is reset to empty. The nested set
                         // lands in this branch again, but then the value is already empty and the
                         // reset stops there.
-                        if (!string.IsNullOrEmpty(_feedbackDescription)) FeedbackDescription = string.Empty;
+                        if (!string.IsNullOrEmpty(_feedbackDescription) && string.IsNullOrEmpty(_feedbackDescription.Trim())) FeedbackDescription = string.Empty;
                         MivarexButtonControlBlockModelVm.IsPrimaryButtonVisible = false;
                         MivarexButtonControlBlockModelVm.ButtonType = ButtonType.DisabledButton;
                     }
