@@ -199,7 +199,10 @@ namespace CalreTix.Core.ViewModels
                                 DisplayDataSource = new ObservableCollection<ItemModel>();
                                 // Recomputes Querystring from Filters as it is now, so chips
                                 // removed in the popup are left out of the saved query.
-                                GetUpdateFilterQuerystring();
+                                if (Filters != null)
+                                {
+                                    GetUpdateFilterQuerystring();
+                                }
                                 CreateJobAlert createJobAlert = new CreateJobAlert();
                                 // Frequency is the day count as text, "1" or "7". It throws if no
                                 // mail alert is selected, and the catch below then logs the error
@@ -250,9 +253,9 @@ namespace CalreTix.Core.ViewModels
                         var selectedItem = selectedData as ItemModel;
                         if (selectedItem != null)
                         {
-                            // The chip is matched by Id, which is the category Key. This throws if
-                            // no chip or more than one chip has that Id; the catch below logs it.
-                            DisplayDataSource.Where(x => x.Id == selectedItem.Id).SingleOrDefault().IsSelected = false;
+                            // The chip is matched by Id, which is the category Key, and by its
+                            // Category object. This throws if no chip matches; the catch below logs it.
+                            DisplayDataSource.Where(x => x.Id == selectedItem.Id && x.Data == selectedItem.Data).SingleOrDefault().IsSelected = false;
                             // Data always holds a Category here, because GetAppliedFilters is the
                             // only place chips are made.
                             var model = (Category)selectedItem.Data;
@@ -729,8 +732,8 @@ namespace CalreTix.Core.ViewModels
                     // CategoryType is how CloseIconClickCommand later finds which list the chip
                     // came from.
                     category.CategoryType = filterName;
-                    // The chip Id is the category Key. The close command finds chips by this Id,
-                    // so two chips with the same Key would make SingleOrDefault throw.
+                    // The chip Id is the category Key. The close command finds chips by this Id
+                    // together with Data, so chips with the same Key stay distinct.
                     DisplayDataSource.Add(new ItemModel()
                     {
                         Data = category,
