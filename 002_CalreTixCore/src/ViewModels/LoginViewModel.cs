@@ -283,7 +283,7 @@ namespace CalreTix.Core.ViewModels
                             // Store the value of "CoolOfPeriod" in secure storage only if it is not already there and update the date time
                             if( await _secureStorageService.GetAsync( "CoolOfPeriod" ) == null )
                             {
-                                await _secureStorageService.SetAsync( "CoolOfPeriod", DateTime.Now.ToString( "yyyy-MM-ddTHH:mm:ss" ) );
+                                await _secureStorageService.SetAsync( "CoolOfPeriod", DateTime.Now.ToString( "yyyy-MM-ddTHH:mm:ss", System.Globalization.CultureInfo.InvariantCulture ) );
                             }
                             RestApiClient.LoginedDateTime = DateTime.Now.ToString( "yyyy-MM-ddTHH:mm:ss" );
 
@@ -695,7 +695,7 @@ namespace CalreTix.Core.ViewModels
             try
             {
                 // Set Public Client Application 
-                SetPublicClientApplication(_sqlLiteService);
+                await SetPublicClientApplication(_sqlLiteService);
 
                 // Make sure this call is executed before creating any other common request in a particular view model.
                 await IsDeviceRooted();
@@ -764,7 +764,7 @@ namespace CalreTix.Core.ViewModels
         /// With no stored country, the user is sent to app configuration instead of setting up the
         /// B2C client.
         /// </summary>
-        private async void SetPublicClientApplication( ISqLiteService sqLiteService )
+        private async Task SetPublicClientApplication( ISqLiteService sqLiteService )
         {
             var countryData = await sqLiteService.GetSelectedAppCountry();
 
