@@ -180,6 +180,8 @@ namespace CalreTix.Core.ViewModels.Notifications
                 // falls through and simply builds no groups.
                 if (_notifications is null)
                 {
+                    IsBusy = false;
+                    IsDataLoaded = true;
                     return;
                 }
 
@@ -204,9 +206,9 @@ namespace CalreTix.Core.ViewModels.Notifications
                     if (DateTime.TryParseExact(notification.NotificationDateTime, "yyyy-MM-ddTHH:mm:ss.fff", CultureInfo.InvariantCulture, DateTimeStyles.None, out DateTime notificationDateTime))
                     {
                         notification.IsLink = notification.ActionId != null;
-                        // DayOfYear with Day and Month still ignores the year, so a message from
-                        // the same date a year earlier counts as today.
-                        if (notificationDateTime.DayOfYear == DateTime.Now.DayOfYear &&
+                        // DayOfYear with Day, Month and Year matches only messages from today's
+                        // date.
+                        if (notificationDateTime.Year == DateTime.Now.Year && notificationDateTime.DayOfYear == DateTime.Now.DayOfYear &&
                         notificationDateTime.Day == DateTime.Now.Day && notificationDateTime.Month == DateTime.Now.Month)//Today's
                         {
                             var totalMinutes = (DateTime.Now - notificationDateTime).TotalMinutes;
