@@ -105,9 +105,15 @@ public class NotificationPermissionViewModel : BaseViewModel
                 await ShowAlert(LocalizationService.GetLocalizedString("Error"), LocalizationService.GetLocalizedString("ErrorHeader"), ex);
             }
         }
+        var permissionRequested = _permissionRequested;
         // Waits before the hub setup and navigation; SetupNotificationHub is async void and is not
         // awaited, so navigation can go ahead before registration finishes.
         await Task.Delay(2000);
+        // If ViewAppearing has already finished the flow after the system dialog, stop here;
+        // otherwise finish it and clear the flag, so ViewAppearing does not navigate again.
+        if (permissionRequested && !_permissionRequested)
+            return;
+        _permissionRequested = false;
         SetupNotificationHub();
         await NavigationService.Navigate<SetupDoneViewModel>();
     });
@@ -118,12 +124,19 @@ public class NotificationPermissionViewModel : BaseViewModel
     /// </summary>
     private async void SetupNotificationHub()
     {
-        Analytics.LogAnalytics("notifications_enable");
-        var country = await _sqLiteService.GetCountryDataFromDb();
-        if (!NotificationService.IsNotificationHubEnabled())
-            await NotificationService.SetupNotificationHub(country.CountryCode);
-        await NotificationService.UpdateEmailTags();
-        await SecureStorageService.SetAsync("NotificationStatus", "true");
+        try
+        {
+            Analytics.LogAnalytics("notifications_enable");
+            var country = await _sqLiteService.GetCountryDataFromDb();
+            if (!NotificationService.IsNotificationHubEnabled())
+                await NotificationService.SetupNotificationHub(country.CountryCode);
+            await NotificationService.UpdateEmailTags();
+            await SecureStorageService.SetAsync("NotificationStatus", "true");
+        }
+        catch (Exception ex)
+        {
+            await ShowAlert(LocalizationService.GetLocalizedString("Error"), LocalizationService.GetLocalizedString("ErrorHeader"), ex);
+        }
     }
 
     private Command _setNotificationPermissionLaterCommand;
