@@ -212,8 +212,9 @@ public class SetupDoneViewModel : BaseViewModel
                 if (smartNudgeEssential.IsNavigatedToSmartNudges)
                 {
                     IsBusy = false;
-                    // Navigation is dispatched to the UI thread, and the flag is left true, so
-                    // finally also runs.
+                    isNavigatedToDashboard = false;
+                    // Navigation is dispatched to the UI thread, and the flag is cleared so
+                    // finally does not also open the dashboard.
                     Application.Current.Dispatcher.Dispatch(() =>
                     {
                         NavigationService.Navigate<SmartNudgesViewModel, BusinessLogic.Models.SmartNudges.SmartNudgeEssential>(smartNudgeEssential);
