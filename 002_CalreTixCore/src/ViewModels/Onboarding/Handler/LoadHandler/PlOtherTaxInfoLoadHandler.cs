@@ -298,15 +298,15 @@ public class PLOtherTaxInfoLoadHandler : LoadHandler
                                 }
                                 break;
                             case "taxsettlementaddress":
-                                // The address is shown only for the "Normal" declaration; other
-                                // values hide the row, and a null value shows "-".
+                                // The address is shown only for the "Normal" declaration with a
+                                // correspondence address; other cases hide the row, and a null
+                                // value shows "-".
                                 if (UserProfileService.UserProfile.OfficeData?.PLTaxDeclaration != null)
                                 {
-                                    if(UserProfileService.UserProfile?.OfficeData.PLTaxDeclaration == "Normal")
+                                    if(UserProfileService.UserProfile?.OfficeData.PLTaxDeclaration == "Normal" && UserProfileService.UserProfile.OfficeData.AddressCorrespondence != null)
                                     {
                                         // This uses the city, province and country ids as they are
-                                        // stored, not names. A null AddressCorrespondence throws
-                                        // and fails the load.
+                                        // stored, not names.
                                         string AddressCorrespondenceAddress = UserProfileService.UserProfile.OfficeData?.AddressCorrespondence.Address1+"\n";
                                         AddressCorrespondenceAddress +=UserProfileService.UserProfile.OfficeData?.AddressCorrespondence.CityId + " "+ UserProfileService.UserProfile.OfficeData?.AddressCorrespondence.ProvinceId +"\n";
                                         AddressCorrespondenceAddress += UserProfileService.UserProfile.OfficeData?.AddressCorrespondence.CountryId + "\n";
