@@ -24,14 +24,14 @@ public class SkillsLoadHandler : LoadHandler
             var genericReturn = new GenericReturn { Success = true };
             if (loadEventName is "LoadSkillsDropdown")
             {
-                // Every exception here is swallowed, so the result stays Success true even when
-                // the skills were not loaded.
+                // Every exception here is caught and reported as Success false, so the result
+                // shows when the skills were not loaded.
                 try
                 {
                     OnboardingStepBindableModel onboardingStepBindableModel =
                         onboardingHandelModelParameter.PopupWindowSteps;
                     // Find returns null when no field has the requested id; the dereference below
-                    // then throws and is swallowed.
+                    // then throws and is caught below.
                     var skill = onboardingStepBindableModel.Fields.Find(s => s.No == onboardingHandelModelParameter.FieldId);
                     // The country code is fixed, so the skills list does not depend on the
                     // worker's profile.
@@ -47,6 +47,8 @@ public class SkillsLoadHandler : LoadHandler
                 }
                 catch (Exception e)
                 {
+                    genericReturn.Success = false;
+                    genericReturn.Error = new HandleException(loadEventName, e);
                 }
 
             }
