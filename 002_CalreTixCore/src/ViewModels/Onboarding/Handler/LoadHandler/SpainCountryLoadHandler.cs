@@ -64,11 +64,13 @@ namespace CalreTix.Core.ViewModels.Onboarding.Handler.LoadHandler
                         country.Text = string.Empty;
                     }
                 }
-                catch (System.Exception)
+                catch (System.Exception ex)
                 {
+                    genericReturn.Success = false;
+                    genericReturn.Error = new Exceptions.HandleException(loadEventName, ex);
                 }
 
-                // Any exception is swallowed, so this event always reports Success = true to the
+                // Any exception is caught, and this event then reports Success = false to the
                 // caller.
                 return genericReturn;
             }
