@@ -151,9 +151,7 @@ public class EmergencyContactSaveHandler : SaveHandler
                         }
                         else if (item.Type == nameof(ControlTypes.Dropdown))
                         {
-                            // A dropdown with no selected item throws a NullReferenceException
-                            // here.
-                            fieldValue[item.MappingField] = item.DropdownSelectedItem.Id;
+                            fieldValue[item.MappingField] = item.DropdownSelectedItem?.Id;
                         }
                         else
                         {
@@ -168,7 +166,7 @@ public class EmergencyContactSaveHandler : SaveHandler
                         }
                         else if (item.Type == nameof(ControlTypes.Dropdown))
                         {
-                            fieldValue.Add(item.MappingField, item.DropdownSelectedItem.Id);
+                            fieldValue.Add(item.MappingField, item.DropdownSelectedItem?.Id);
                         }
                         else
                         {
