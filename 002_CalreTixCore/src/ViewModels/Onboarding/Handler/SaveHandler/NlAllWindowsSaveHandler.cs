@@ -79,7 +79,7 @@ public class NlAllWindowsSaveHandler : SaveHandler
                                                         if (Field.Type == nameof(ControlTypes.Dropdown))
                                                         {
                                                             //update the data for api
-                                                            arrObjValues[Field.MappingField] = Field.StaticData.FirstOrDefault(temp => temp.Description == item[key]).Id;
+                                                            arrObjValues[Field.MappingField] = Field.StaticData?.FirstOrDefault(temp => temp.Description == item[key])?.Id ?? item[key];
                                                         }
                                                         else
                                                         {
@@ -202,8 +202,8 @@ public class NlAllWindowsSaveHandler : SaveHandler
 
                 data = data.Replace("RelationType_", ""); //remove this prefix for API calls
 
-                // The full payload, including personal and bank details, goes to the logger.
-                _logger.Log(data);
+                // Only the event name and payload size go to the logger.
+                _logger.Log($"{eventName} payload prepared ({data.Length} chars)");
 
                 var res = await _onboardingService.PostRegisteredInfo(data);
 
