@@ -242,9 +242,8 @@ namespace CalreTix.Core.ViewModels.Onboarding.Handler.SaveHandler
                     parameters.Add(jObject);
 
                     var parameter = JsonConvert.SerializeObject(parameters);
-                    // The full payload is logged, and it includes personal data such as the IBAN
-                    // and birth date.
-                    _logger.Log(parameter);
+                    // Only the payload length is logged, not its content.
+                    _logger.Log($"SpainAllWindows payload length: {parameter.Length}");
 
                     // The onboarding is closed only when the post returns a non-null result. A
                     // null result leaves Success true without closing. The successor must exist
