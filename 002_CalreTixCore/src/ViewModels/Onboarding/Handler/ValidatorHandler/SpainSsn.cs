@@ -1,3 +1,4 @@
+using System.Text.RegularExpressions;
 using CalreTix.Core.Models.Parameters;
 using CalreTix.Core.Resources;
 using CalreTix.Core.Services.Interfaces;
@@ -31,7 +32,7 @@ public class SpainSsn : ValidatorHandler
 
                 double checkDoubleValue = -1;
 
-                double.TryParse(currentControlData.Text, out checkDoubleValue);
+                double.TryParse(Regex.Replace(currentControlData.Text, @"[\s/-]", ""), out checkDoubleValue);
                 if (currentControlData.Text.Length < 12)
                 {
                     currentControlData.Error = _localizationService.GetLocalizedString(nameof(AppResources.lblSSNValidationError));
@@ -62,7 +63,7 @@ public class SpainSsn : ValidatorHandler
 
     #region SSNValidation
     /// <summary>
-    /// Expects 12 digits after hyphens are removed: 2 for the province, 8 as the base and 2 as the
+    /// Expects 12 digits after spaces, slashes and hyphens are removed: 2 for the province, 8 as the base and 2 as the
     /// control. The control must equal the number built from them mod 97.
     /// </summary>
     public bool ValidateSSN(string numSS)
@@ -73,8 +74,8 @@ public class SpainSsn : ValidatorHandler
             bool isSSNValid = true;
             string lcr_NumSS = string.Empty;
 
-            lcr_NumSS = numSS.Replace(@"/\s/g", "");
-            lcr_NumSS = lcr_NumSS.Replace(@"/\//g", "");
+            lcr_NumSS = Regex.Replace(numSS, @"\s", "");
+            lcr_NumSS = lcr_NumSS.Replace("/", "");
             lcr_NumSS = lcr_NumSS.Replace(@"-", "");
             lcr_NumSS = lcr_NumSS.Replace(@"/-/g", "");
 
