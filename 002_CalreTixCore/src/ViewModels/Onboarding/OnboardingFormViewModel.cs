@@ -511,7 +511,7 @@ namespace CalreTix.Core.ViewModels.Onboarding
                             mivarexButtonControlBlockModel.ButtonType = Core.Enums.ButtonType.AnscestorCardView;
                             mivarexButtonControlBlockModel.BindAnscestorDataToCardView();
                         }
-                        else
+                        else if (ascedant != null)
                         {
                             MivarexButtonControlBlockModel mivarexButtonControlBlockModel = (MivarexButtonControlBlockModel)ascedant;
                             mivarexButtonControlBlockModel.Error = string.Empty;
