@@ -270,8 +270,7 @@ namespace CalreTix.Core.ViewModels.Onboarding
                             }
 
                             // A Submit with no document data, or with an empty file, falls through
-                            // without clearing IsUploadButtonClicked, so further uploads are
-                            // ignored until another path clears it.
+                            // and IsUploadButtonClicked is cleared after the branches below.
                             if (returnValue.ReturnButton == ReturnButton.Submit)
                             {
                                 // Only a submitted document with non-empty content updates the UI.
@@ -286,6 +285,8 @@ namespace CalreTix.Core.ViewModels.Onboarding
                             {
                                 IsUploadButtonClicked = false;
                             }
+
+                            IsUploadButtonClicked = false;
                         }
                         catch (Exception ex)
                         {
@@ -358,9 +359,8 @@ namespace CalreTix.Core.ViewModels.Onboarding
                                 try
                                 {
 
-                                    // IsBusy is cleared after a normal return and in the general
-                                    // catch, but not in the HandleException catch, so that path
-                                    // leaves the busy state set.
+                                    // IsBusy is cleared after a normal return and in both
+                                    // catch blocks.
                                     this.IsBusy = true;
                                     var handler = "SpainDownload";
                                     // This path uses the separate _saveHandler field rather than
@@ -408,6 +408,7 @@ namespace CalreTix.Core.ViewModels.Onboarding
                                 catch (HandleException ex)
                                 {
                                     {
+                                        IsBusy = false;
                                         // When the token-required handler takes over, no download
                                         // error is logged or shown.
                                         if (await HandleTokenRequiredException(ex.Exception))
@@ -512,6 +513,7 @@ namespace CalreTix.Core.ViewModels.Onboarding
                         catch (HandleException ex)
                         {
                             {
+                                IsBusy = false;
                                 if (await HandleTokenRequiredException(ex.Exception))
                                 {
                                     return;
