@@ -433,8 +433,12 @@ namespace CalreTix.Core.ViewModels.Onboarding
             }
             catch (Exception ex)
             {
-                // Failures here are only logged and do not reach the caller's catch.
+                // Failures are logged, the busy state and profile flag are restored, and the
+                // error is passed on to the caller's catch.
                 Logger.Log(ex.Message, nameof(RefreshCurrentStep));
+                IsProfileDataUpdatedToModel = true;
+                IsBusy = false;
+                throw;
             }
 
         }
