@@ -153,8 +153,9 @@ namespace CalreTix.Core.ViewModels.Onboarding
                             field.ArrayData.Add(keyValuePairs);
                         }
                     }
-                    else
+                    else if (field != null)
                     {
+                        field.ArrayData = new ObservableCollection<Dictionary<string, string>>();
                         field.ArrayData.Add(keyValuePairs);
                     }
                 }
@@ -178,10 +179,10 @@ namespace CalreTix.Core.ViewModels.Onboarding
                 var field = stepBindableModel.Fields.Find(x => x.No.ToString() == fieldNo);
                 if (field != null)
                 {
-                    var dateList = (MivarexButtonControlBlockModel)field;
+                    var dateList = field as MivarexButtonControlBlockModel;
 
                     // Enum.Parse throws if field.Type is not a ControlTypes member.
-                    if (((ControlTypes)Enum.Parse(typeof(ControlTypes), field.Type)) == ControlTypes.MIVAREXButtonControl)
+                    if (dateList != null && ((ControlTypes)Enum.Parse(typeof(ControlTypes), field.Type)) == ControlTypes.MIVAREXButtonControl)
                     {
                         // Only button controls with a "DashedBorderButton" resource take ancestor
                         // entries.
@@ -242,13 +243,13 @@ namespace CalreTix.Core.ViewModels.Onboarding
                             var cardField = stepBindableModel.Fields.Find(y => y.MappingField == cardViewDetailsMappingFiledId);
                             if (cardField != null && cardField.ArrayData != null)
                             {
-                                // Remove matches by reference, then the entry is reinserted at the
-                                // 1-based ancestor position. For example, ancestor 2 is inserted
-                                // at position 1.
-                                if (isEditCardView && index != null && cardField.ArrayData.Count > index)
+                                // The entry of the edited ancestor (same DependentFieldId) is
+                                // replaced in place, so the card keeps its position.
+                                var editIndex = cardField.ArrayData.IndexOf(cardField.ArrayData.FirstOrDefault(d => d.GetValueOrDefault("DependentFieldId") == fieldNo));
+                                if (isEditCardView && editIndex >= 0)
                                 {
-                                    cardField.ArrayData.Remove(keyValuePairs);
-                                    cardField.ArrayData.Insert(selectedAscedantIndex - 1, keyValuePairs);
+                                    cardField.ArrayData.RemoveAt(editIndex);
+                                    cardField.ArrayData.Insert(editIndex, keyValuePairs);
 
                                 }
                                 else
