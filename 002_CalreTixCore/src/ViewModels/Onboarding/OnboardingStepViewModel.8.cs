@@ -156,11 +156,9 @@ namespace CalreTix.Core.ViewModels.Onboarding
             }
             else if (fieldItem.Type == "Button" && fieldItem.ResInterfaceList != null && fieldItem.ResInterfaceList.Count > 0 && fieldItem.ResInterfaceList.Exists(a => a.Type == "PopUpWindowId"))
             {
-                // This branch looks up the popup window number from the "DashedBorderButton"
-                // entry, not from "PopUpWindowId", even though "PopUpWindowId" is the entry its
-                // condition checks for. Find returns null when no entry has that type, and
-                // int.Parse then throws.
-                var popupStepData = PopupWindowItemSource.Find(w => w.WindowNo == int.Parse(fieldItem.ResInterfaceList.Find(b => b.Type == "DashedBorderButton").Action));
+                // This branch looks up the popup window number from the "PopUpWindowId"
+                // entry, the same entry its condition checks for.
+                var popupStepData = PopupWindowItemSource.Find(w => w.WindowNo == int.Parse(fieldItem.ResInterfaceList.Find(b => b.Type == "PopUpWindowId").Action));
                 // Requires the popup's setup list to contain "BaseWindowId", the same as the
                 // address history branch.
                 var baseStepData = BaseWindowItemSource.Where(w => w.WindowNo == int.Parse(popupStepData.SetupInterfaceList.Find(b => b.Type == "BaseWindowId").Action)).FirstOrDefault();
