@@ -477,6 +477,10 @@ namespace CalreTix.Core.ViewModels.Onboarding
                             await NavigationService.CloseModelPage(this, onboardingStepModel);
                             IsContinueButtonClicked = false;
                         }
+                        else
+                        {
+                            IsContinueButtonClicked = false;
+                        }
                     }
                     else
                     {
@@ -552,6 +556,10 @@ namespace CalreTix.Core.ViewModels.Onboarding
                                 }
                             }
                         }
+                        else
+                        {
+                            IsSubmitButtonClicked = false;
+                        }
                     }
                     else
                     {
@@ -598,7 +606,7 @@ namespace CalreTix.Core.ViewModels.Onboarding
                             await NavigationService.CloseModelPage(this, onboardingStepModel);
                             IsBackArrowClicked = false;
                         }
-                        else if (confirmModelPage != ReturnButton.Cancel)
+                        else
                         {
                             await Task.Delay(1000);
                             IsBackArrowClicked = false;
