@@ -403,6 +403,7 @@ namespace CalreTix.Core.ViewModels.PayRoll
                             // the dashboard.
                             if (popupResult is ReturnButton.Ownbutton)
                             {
+                                IsSelectedPayrollItemEnable = true;
                                 IsApplyVisibile = true;
                                 IsReviewDocument = false;
                                 IsDownloadVisible = false;
@@ -505,6 +506,7 @@ namespace CalreTix.Core.ViewModels.PayRoll
                     }
                     finally
                     {
+                        IsBusy = false;
                         Logger.Log("Exit", nameof(ReviewCommand));
                     }
                 });
