@@ -18,6 +18,7 @@ public class PayrollTaxDetailsViewModel : BaseViewModel
     private bool _isAddPayrollVisibile;
     private Command _navigateAddPayrollTaxCommand;
     private ObservableCollection<PayrollDataModel> _payrollTaxDataList = new();
+    private bool _isErrorVisibile = true;
 
     #region Constructor
 
@@ -41,7 +42,11 @@ public class PayrollTaxDetailsViewModel : BaseViewModel
     /// <summary>
     /// True when there are no entries yet, including before the first load.
     /// </summary>
-    public bool IsErrorVisibile => (PayrollTaxDataList.Count  <= 0);
+    public bool IsErrorVisibile
+    {
+        get => _isErrorVisibile;
+        private set => SetProperty(ref _isErrorVisibile, value);
+    }
 
     #endregion
     #region Command
@@ -56,7 +61,11 @@ public class PayrollTaxDetailsViewModel : BaseViewModel
     public ObservableCollection<PayrollDataModel> PayrollTaxDataList
     {
         get => _payrollTaxDataList;
-        set => SetProperty(ref _payrollTaxDataList, value);
+        set
+        {
+            SetProperty(ref _payrollTaxDataList, value);
+            IsErrorVisibile = (_payrollTaxDataList.Count  <= 0);
+        }
     }
 
     public bool IsAddPayrollVisibile
