@@ -284,9 +284,9 @@ public partial class AdvancePaymentsViewModel : BaseViewModel
             else
             {
                 HasRow = false;
-                // When the service returns null, the collection itself is replaced with null
-                // rather than left empty.
-                YearWiseAdvancePaymentList = null;
+                // When the service returns null, the collection itself is replaced with an empty
+                // one.
+                YearWiseAdvancePaymentList = new();
             }
 
             // HasRow is a plain auto-property, so bindings learn of its change only through this
@@ -305,6 +305,8 @@ public partial class AdvancePaymentsViewModel : BaseViewModel
         catch (Exception ex)
         {
             HasRow = false;
+            IsRespondDeleteClicked = false;
+            IsDeleteButtonClicked = false;
             Logger.LogException(ex);
             if (await HandleTokenRequiredException(ex)) return;
 
@@ -312,6 +314,7 @@ public partial class AdvancePaymentsViewModel : BaseViewModel
             {
                 IsBusy = false;
             });
+            await ShowAlert(LocalizationService.GetLocalizedString(nameof(TextResources.AlertError)), LocalizationService.GetLocalizedString(nameof(TextResources.AlertErrorDescription)));
         }
     }
 
@@ -583,9 +586,10 @@ public partial class AdvancePaymentsViewModel : BaseViewModel
                     }
                     else
                     {
-                        // When the status is not 200, only the send guard is released.
-                        // IsDeleteButtonClicked stays set until the list is reloaded.
+                        // When the status is not 200, both guards are released so the delete
+                        // can be tried again.
                         IsRespondDeleteClicked = false;
+                        IsDeleteButtonClicked = false;
                     }
                 }
                 else
