@@ -224,13 +224,18 @@ public class PayslipDetailsViewModel : BaseViewModel<PayslipItemBindableModel>
         }
         catch(CustomHttpRequestException e)
         {
-            // Only NotFound shows the server message. Other HTTP codes fall through silently, with
-            // no alert and no error view.
+            // Only NotFound shows the server message. Other HTTP codes go through token handling and
+            // then the error view.
             if (e is { HttpCode: System.Net.HttpStatusCode.NotFound })
             {
                 await ShowAlert(LocalizationService.GetLocalizedString("AlertError"), e.Message, null);
                 return;
             }
+            if (await HandleTokenRequiredException(e))
+            {
+                return;
+            }
+            ShowErrorView(e);
         }
         catch (Exception ex)
         {
