@@ -246,7 +246,10 @@ public partial class CountrySelectionViewModel : BaseViewModel
             {
                 ButtonName = LocalizationService.GetLocalizedString("Continue"),
                 PrimaryButtonTapCommand = ContinueCommand,
-                ButtonType = ButtonType.DisabledButton,
+                ButtonType = !string.IsNullOrEmpty(SelectedCountryItem?.CountryCode)
+                    ? ButtonType.PrimaryOrangeButton
+                    : ButtonType.DisabledButton,
+                IsPrimaryButtonVisible = !string.IsNullOrEmpty(SelectedCountryItem?.CountryCode),
             };
 
             
@@ -398,15 +401,15 @@ public partial class CountrySelectionViewModel : BaseViewModel
     /// </summary>
     public ICommand CountrySelectionPopupCommand => new Command(async () =>
     {
-        // The flag blocks a second popup from opening while one is shown; it is cleared only when
-        // the popup returns true.
+        // The flag blocks a second popup from opening while one is shown; it is cleared once
+        // the popup closes.
         if (!isCountryPopVisible)
         {
             // With an empty or missing list the tap does nothing.
             if (CountryList?.Count > 0)
             {
                 isCountryPopVisible = true;
-                var result = await NavigationService.ShowPopupAsync<CountrySelectionPopupViewModel>(
+                await NavigationService.ShowPopupAsync<CountrySelectionPopupViewModel>(
                (viewModel) =>
                    {
                        viewModel.Prepare(new Tuple<CountrySelectionViewModel, string>(this, SelectedCountryItem?.CountryCode));
@@ -415,10 +418,7 @@ public partial class CountrySelectionViewModel : BaseViewModel
                  ReturnData = false
                });
 
-                if ((bool)result)
-                {
-                    isCountryPopVisible = false;
-                }
+                isCountryPopVisible = false;
             }
         }
         
@@ -485,17 +485,29 @@ public partial class CountrySelectionViewModel : BaseViewModel
     });
     private async void InitCountryNavigateLogin(string country)
     {
-        await InitAppConfig(country);
-        IsBusy = true;
-        var pubclient = new ResourceHelper();
-        await pubclient.ResxFileDetails(_secureStorge, Logger, _configurationService, _essentialsService, _iSqliteService, _dataBaseService, country);
-        
-        // Uses the current selection rather than the country argument; the two match only if the
-        // selection has not changed while the awaits above were running.
-        await _azureB2CPublicClientService.SetPublicClientApplication(SelectedCountryItem.CountryCode);
-        
-        await NavigationService.Navigate<LoginViewModel,string>(country);
-        IsBusy = false;
+        try
+        {
+            await InitAppConfig(country);
+            IsBusy = true;
+            var pubclient = new ResourceHelper();
+            await pubclient.ResxFileDetails(_secureStorge, Logger, _configurationService, _essentialsService, _iSqliteService, _dataBaseService, country);
+
+            // Uses the current selection rather than the country argument; the two match only if the
+            // selection has not changed while the awaits above were running.
+            await _azureB2CPublicClientService.SetPublicClientApplication(SelectedCountryItem.CountryCode);
+
+            await NavigationService.Navigate<LoginViewModel,string>(country);
+        }
+        catch (Exception ex)
+        {
+            Logger.Log(ex.Message, "InitCountryNavigateLogin");
+            await ShowAlert(LocalizationService.GetLocalizedString("AlertError"),
+                LocalizationService.GetLocalizedString("AlertErrorDescription"));
+        }
+        finally
+        {
+            IsBusy = false;
+        }
     }
     /// <summary>
     /// Gets the share command.
