@@ -56,6 +56,7 @@ public class PinLoginViewModel : AppLoginBaseViewmodel
     {
         IsAovidDeeplinking = true;
         _fingerprint = fingerprint;
+        _appUpdateService = appUpdateService;
         _cacheService = cacheService;
         _jailBreakService = jailBreakService;
     }
