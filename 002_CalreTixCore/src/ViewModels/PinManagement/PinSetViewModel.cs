@@ -233,6 +233,7 @@ public partial class PinSetViewModel : BaseViewModel
             } catch(Exception ex) {
                 IsBusy = false;
                 Logger.LogException(ex);
+                return;
                 
             }
             
