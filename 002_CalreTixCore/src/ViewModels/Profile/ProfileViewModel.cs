@@ -104,10 +104,10 @@ public class ProfileViewModel : BaseViewModel<bool, bool>
     }
 
     /// <summary>
-    /// A null FirstName gives an empty string. Otherwise this is the first character of the first
+    /// A null or empty FirstName gives an empty string. Otherwise this is the first character of the first
     /// name.
     /// </summary>
-    public string? NameInitials => FirstName?[..1] ?? "";
+    public string? NameInitials => string.IsNullOrEmpty(FirstName) ? "" : FirstName[..1];
 
     public LoadHandler LoadHander { get; set; }
 
@@ -341,13 +341,18 @@ public class ProfileViewModel : BaseViewModel<bool, bool>
         catch (CustomHttpRequestException ex)
         {
             // Type code 3002 closes this modal page and returns true to the caller. Other
-            // CustomHttpRequestException codes are caught here without closing the page or showing
-            // the error view.
+            // CustomHttpRequestException codes are logged and shown in the error view.
             if (ex.TypeCode == BaseConstants.TypeCode3002)
             {
                 Logger.LogException(ex);
                 IsBusy = false;
                 _ = await NavigationService.CloseModelPage<bool>(this, true);
+            }
+            else
+            {
+                Logger.LogException(ex);
+                IsBusy = false;
+                ShowErrorView(ex);
             }
         }
         catch (Exception ex)
