@@ -249,6 +249,10 @@ namespace CalreTix.Core.ViewModels.Referrals
                     }, new PopupClear() { ReturnData = ReturnButton.Ok });
                 }
             }
+            finally
+            {
+                IsBusy = false;
+            }
 
         });
 
