@@ -238,7 +238,8 @@ namespace CalreTix.Core.ViewModels.Salaryslips
                 else
                 {
                     Logger.Log("Sql data missing");
-                    // This early return leaves IsBusy set to true.
+                    // This early return clears IsBusy first.
+                    IsBusy = false;
                     return;
                 }
                 // Matches the selected contract by reference to find the list row, whose formatted
@@ -266,7 +267,7 @@ namespace CalreTix.Core.ViewModels.Salaryslips
                     }
                 }
                 var salarySlipdata = await _salaryslipService.GetSalarySlipsAsync(payslip.Paysliptemplate, payslip.Id);
-                Logger.Log("salary data = " + salarySlipdata);
+                Logger.Log("salary data received");
 
                 // The server response must be a JSON object; each field's MappingField names its
                 // top-level property.
