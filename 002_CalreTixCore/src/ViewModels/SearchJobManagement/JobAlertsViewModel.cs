@@ -161,7 +161,17 @@ namespace CalreTix.Core.ViewModels.SearchJobManagement
                 DeleteAlert deleteAlert = new DeleteAlert();
                 deleteAlert.AlertId = model.AlertID;
 
-                await _searchJobService.DeleteJobAlertsAsync(deleteAlert);
+                try
+                {
+                    await _searchJobService.DeleteJobAlertsAsync(deleteAlert);
+                }
+                catch (Exception ex)
+                {
+                    IsBusy = false;
+                    DisplayToast = false;
+                    Logger.Log(ex);
+                    return;
+                }
                 Analytics.LogAnalytics("jobalerts_delete");
                 IsBusy = false;
                 Prepare("Reload");
@@ -194,7 +204,17 @@ namespace CalreTix.Core.ViewModels.SearchJobManagement
                 UpdateAlert updateAlert = new UpdateAlert();
                 updateAlert.ContactId = ContactId;
                 updateAlert.JobAlerts = selectedJobAlert;
-                await _searchJobService.UpdateJobAlertsAsync(updateAlert);
+                try
+                {
+                    await _searchJobService.UpdateJobAlertsAsync(updateAlert);
+                }
+                catch (Exception ex)
+                {
+                    IsBusy = false;
+                    DisplayToast = false;
+                    Logger.Log(ex);
+                    return;
+                }
                 IsBusy = false;
                 Prepare("Reload");
             }
