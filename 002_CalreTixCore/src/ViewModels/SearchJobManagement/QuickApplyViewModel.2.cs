@@ -139,8 +139,8 @@ public partial class QuickApplyViewModel : BaseViewModel<Tuple<JobDetailsModel, 
             else
             {
                 NoResumeUsVisiblity = false;
-                CoverLetterVisiblity = true;
-                IsCoverLetterPresent = true;
+                CoverLetterVisiblity = CountryCode != "PL";
+                IsCoverLetterPresent = CountryCode != "PL";
                 ResumeFieldsVisibility = true;
             }
 
