@@ -169,6 +169,7 @@ namespace CalreTix.Core.ViewModels.SearchJobManagement
 
                         if (dialogResult == ReturnButton.IntialResult)
                         {
+                            IsBusy = false;
                             return;
                         }
                     }
@@ -229,7 +230,14 @@ namespace CalreTix.Core.ViewModels.SearchJobManagement
         {
             if (CountryCode == "PL")
             {
-                await _userProfileService.GetUserProfileAsync("Reload", false, false);
+                try
+                {
+                    await _userProfileService.GetUserProfileAsync("Reload", false, false);
+                }
+                catch (Exception ex)
+                {
+                    Logger.Log(ex);
+                }
             }
         }
 
