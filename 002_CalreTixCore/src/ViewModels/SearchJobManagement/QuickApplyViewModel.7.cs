@@ -54,7 +54,7 @@ public partial class QuickApplyViewModel : BaseViewModel<Tuple<JobDetailsModel, 
             var storageWriteStatus = await Permissions.CheckStatusAsync<Permissions.StorageRead>();
             if (storageWriteStatus != PermissionStatus.Granted)
             {
-                await Permissions.RequestAsync<Permissions.StorageWrite>();
+                storageWriteStatus = await Permissions.RequestAsync<Permissions.StorageWrite>();
             }
 
             if (storageWriteStatus != PermissionStatus.Granted)
@@ -93,8 +93,8 @@ public partial class QuickApplyViewModel : BaseViewModel<Tuple<JobDetailsModel, 
         try
         {
             // IsBusy is cleared straight after the call rather than in finally. Later awaits, such
-            // as the preview navigation or the alert, then run without the busy indicator. The
-            // generic catch clears it again for the case where the service call throws.
+            // as the preview navigation or the alert, then run without the busy indicator. Both
+            // catch blocks clear it again for the case where the service call throws.
             IsBusy = true;
             DownLoadDocumentResponse downloadDocumentResponse = await _documentService.GetDownLoadDocument(downloadDocumentRequest);
             IsBusy = false;
@@ -150,6 +150,7 @@ public partial class QuickApplyViewModel : BaseViewModel<Tuple<JobDetailsModel, 
         {
             // Token-expiry handling comes first. If it deals with the error, the method returns
             // without logging or showing the error view.
+            IsBusy = false;
             if (await HandleTokenRequiredException(ex)) return;
             Logger.LogException(ex);
 
