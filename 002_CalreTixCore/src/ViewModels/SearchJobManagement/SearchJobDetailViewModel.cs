@@ -791,9 +791,8 @@ namespace CalreTix.Core.ViewModels.SearchJobManagement
                             IsSavedIconVisible = true;
                             await NavigationService.ShowPopupAsync<ToastPopupViewModel>(viewModel => viewModel.Prepare(dialogViewSuccessParameterModel), new PopupClear() { ReturnData = ReturnButton.OK });
 
-                            // If an exception is thrown before this line, IsSaveButtonTapped stays
-                            // true and the save command does nothing until the view model is
-                            // rebuilt.
+                            // If an exception is thrown before this line, the catch blocks below
+                            // clear IsSaveButtonTapped and IsBusy.
                             IsSaveButtonTapped = false;
                         }
                     }
@@ -806,6 +805,9 @@ namespace CalreTix.Core.ViewModels.SearchJobManagement
                 }
                 catch (CustomHttpRequestException ex)
                 {
+                    IsBusy = false;
+                    IsSavedIconVisible = true;
+                    IsSaveButtonTapped = false;
                     if (await HandleTokenRequiredException(ex))
                     {
                         return;
@@ -814,6 +816,9 @@ namespace CalreTix.Core.ViewModels.SearchJobManagement
                 }
                 catch (Exception ex)
                 {
+                    IsBusy = false;
+                    IsSavedIconVisible = true;
+                    IsSaveButtonTapped = false;
                     Logger.LogException(ex);
                     await HandleTokenRequiredException(ex);
                 }
@@ -821,8 +826,7 @@ namespace CalreTix.Core.ViewModels.SearchJobManagement
         }
         public Command UnsaveJobCommand
         {
-            // Unlike save, this does not check for a login and has no try/catch. A service
-            // exception escapes the command, which leaves IsSaveButtonTapped and IsBusy set.
+            // Unlike save, this does not check for a login.
             get => new Command(async () =>
             {
                 if (SearchJobItemBindableModel != null && !IsSaveButtonTapped)
@@ -830,62 +834,73 @@ namespace CalreTix.Core.ViewModels.SearchJobManagement
                     IsSaveButtonTapped = true;
                     IsSavedIconVisible = false;
                     IsBusy = true;
-                    var response = await _searchJobService.RemoveSaveJobAsync(SearchJobItemBindableModel.Item.JobItemId, Country);
-                    DialogViewParameterModel dialogViewSuccessParameterModel;
-                    if (response != null)
+                    try
                     {
-                        if (response.Status == 1000)
+                        var response = await _searchJobService.RemoveSaveJobAsync(SearchJobItemBindableModel.Item.JobItemId, Country);
+                        DialogViewParameterModel dialogViewSuccessParameterModel;
+                        if (response != null)
                         {
-                            // Update the Binding Responce
-                            ((SearchJobItemBindableModel)SearchJobItemBindableModel).IsSaved = false;
-
-                            UpdateSavedJob();
-                            IsSaved = false;
-                            //Update the Db with response data
-                            if (Country == "US")
+                            if (response.Status == 1000)
                             {
-                                try
+                                // Update the Binding Responce
+                                ((SearchJobItemBindableModel)SearchJobItemBindableModel).IsSaved = false;
+
+                                UpdateSavedJob();
+                                IsSaved = false;
+                                //Update the Db with response data
+                                if (Country == "US")
                                 {
-                                    var _dataBaseService = MauiServiceProvider.GetService<IDataBaseService>();
-                                    var data = await _dataBaseService.GetDataAsync();
-                                    var sqlData = data?.Where(x =>
-                                           x.MethodName.Equals("RecommendedJobs")).FirstOrDefault();
-                                    if (sqlData != null)
+                                    try
                                     {
-                                        var dbJobs = JsonConvert.DeserializeObject<SearchJobsModel>(sqlData.ResponseData);
-                                        var job = dbJobs.JobsItems.FirstOrDefault(x => x.JobItemId == SearchJobItemBindableModel.Item.JobItemId);
-                                        job.IsSaved = false;
-                                        sqlData.ResponseData = JsonConvert.SerializeObject(dbJobs);
-                                        await _dataBaseService.UpdateDataAsync(sqlData);
+                                        var _dataBaseService = MauiServiceProvider.GetService<IDataBaseService>();
+                                        var data = await _dataBaseService.GetDataAsync();
+                                        var sqlData = data?.Where(x =>
+                                               x.MethodName.Equals("RecommendedJobs")).FirstOrDefault();
+                                        if (sqlData != null)
+                                        {
+                                            var dbJobs = JsonConvert.DeserializeObject<SearchJobsModel>(sqlData.ResponseData);
+                                            var job = dbJobs.JobsItems.FirstOrDefault(x => x.JobItemId == SearchJobItemBindableModel.Item.JobItemId);
+                                            job.IsSaved = false;
+                                            sqlData.ResponseData = JsonConvert.SerializeObject(dbJobs);
+                                            await _dataBaseService.UpdateDataAsync(sqlData);
+                                        }
+                                    }
+                                    catch (Exception ex)
+                                    {
+                                        Logger.LogException(ex);
                                     }
                                 }
-                                catch (Exception ex)
-                                {
-                                    Logger.LogException(ex);
-                                }
+                                dialogViewSuccessParameterModel = new DialogViewParameterModel(null, TypeButton.LongLoader, null, LocalizationService.GetLocalizedString("UnsavedJobMessage"), "");
                             }
-                            dialogViewSuccessParameterModel = new DialogViewParameterModel(null, TypeButton.LongLoader, null, LocalizationService.GetLocalizedString("UnsavedJobMessage"), "");
+                            else
+                            {
+                                dialogViewSuccessParameterModel = new DialogViewParameterModel(null, TypeButton.ApplicationFailText, null, LocalizationService.GetLocalizedString("UnSaveJobErrorMessage"), "");
+                            }
                         }
                         else
                         {
                             dialogViewSuccessParameterModel = new DialogViewParameterModel(null, TypeButton.ApplicationFailText, null, LocalizationService.GetLocalizedString("UnSaveJobErrorMessage"), "");
                         }
-                    }
-                    else
-                    {
-                        dialogViewSuccessParameterModel = new DialogViewParameterModel(null, TypeButton.ApplicationFailText, null, LocalizationService.GetLocalizedString("UnSaveJobErrorMessage"), "");
-                    }
-                    IsBusy = false;
-                    IsSavedIconVisible = true;
-                    // The remove message is sent even when the unsave failed, so any listeners act
-                    // on a removal that may not have happened.
-                    WeakReferenceMessenger.Default.Send<SavedJobActionModel>(new SavedJobActionModel()
-                    {
-                        ActionType = ListOperations.Remove
-                    });
+                        IsBusy = false;
+                        IsSavedIconVisible = true;
+                        // The remove message is sent even when the unsave failed, so any listeners act
+                        // on a removal that may not have happened.
+                        WeakReferenceMessenger.Default.Send<SavedJobActionModel>(new SavedJobActionModel()
+                        {
+                            ActionType = ListOperations.Remove
+                        });
 
-                    await NavigationService.ShowPopupAsync<ToastPopupViewModel>(viewModel => viewModel.Prepare(dialogViewSuccessParameterModel), new PopupClear() { ReturnData = ReturnButton.OK });
-                    IsSaveButtonTapped = false;
+                        await NavigationService.ShowPopupAsync<ToastPopupViewModel>(viewModel => viewModel.Prepare(dialogViewSuccessParameterModel), new PopupClear() { ReturnData = ReturnButton.OK });
+                        IsSaveButtonTapped = false;
+                    }
+                    catch (Exception ex)
+                    {
+                        Logger.LogException(ex);
+                        IsBusy = false;
+                        IsSavedIconVisible = true;
+                        IsSaveButtonTapped = false;
+                        await HandleTokenRequiredException(ex);
+                    }
                 }
             });
 
@@ -1066,6 +1081,7 @@ namespace CalreTix.Core.ViewModels.SearchJobManagement
                 }
                 catch (CustomHttpRequestException ex)
                 {
+                    IsBusy = false;
                     if (await HandleTokenRequiredException(ex))
                     {
                         return;
