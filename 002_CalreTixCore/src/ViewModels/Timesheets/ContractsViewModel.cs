@@ -128,9 +128,9 @@ namespace CalreTix.Core.ViewModels.Timesheets
             try
             {
                 ContractsOverviewModel contractsModel = await _timesheetService.GetContractsOverviewAsync();
-                // AddRange appends to the existing list, and ReloadAsync calls Initialize again
-                // without clearing it. A reload therefore adds a second copy of each contract and
-                // a second pair of sections to ContractsList.
+                // ReloadAsync calls Initialize again, so the lists are cleared before they are
+                // filled to keep a single copy of each contract and section.
+                CurrentContractsList.Clear();
                 CurrentContractsList.AddRange(PrepareCurrentContractsDataSource(contractsModel.CurrentContracts));
 
                 HasCurrentContracts = CurrentContractsList.Count > 0;
@@ -142,6 +142,7 @@ namespace CalreTix.Core.ViewModels.Timesheets
                     // Logged only when at least one current contract exists.
                     Analytics.LogAnalytics(" timesheets_contracts_list_view");
                 }
+                PreviousContractsList.Clear();
                 PreviousContractsList.AddRange(PrepareContractsDataSource(contractsModel.PreviousContracts));
 
                 HasPreviousContracts = PreviousContractsList.Count > 0;
@@ -150,6 +151,7 @@ namespace CalreTix.Core.ViewModels.Timesheets
                 // The current section is added first and is the one selected by default. Each
                 // section shares its list instance with CurrentContractsList or
                 // PreviousContractsList.
+                ContractsList.Clear();
                 ContractsList.Add(new ContractsBindableModel
                 {
                     IsSectionSelected = true,
