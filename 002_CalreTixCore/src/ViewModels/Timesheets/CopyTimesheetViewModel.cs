@@ -199,9 +199,9 @@ namespace CalreTix.Core.ViewModels.Timesheets
         {
             try
             {
-                // WeekDays is null until a source day is set, so this throws and is caught below
-                // when no day has been chosen.
-                var selectedItems = WeekDays.Where(x => x.IsSelected).ToList();
+                // WeekDays is null until a source day is set, so selectedItems is then null and
+                // the mandatory-fields alert is shown.
+                var selectedItems = WeekDays?.Where(x => x.IsSelected).ToList();
 
                 if (selectedItems != null && selectedItems.Count > 0 && FromDate != null)
                 {
