@@ -453,10 +453,9 @@ namespace CalreTix.Core.ViewModels.Timesheets
                     {
                         var timesheetYearBindableModel = _timesheetYearBindableModel.Where(m => m.Year == dt.Year.ToString()).FirstOrDefault();
                         // A week counts as taken when any sheet in that year has a CurrentPeriod
-                        // whose text contains the week number; "Week 1" therefore also matches
-                        // sheets for weeks 10-19 and 21, 31 and so on.
+                        // whose text contains the week number as a separate word.
                         isSubmitOrApprovedTimesheetExistForSameWeek = timesheetYearBindableModel?.Timesheets != null ?
-                        timesheetYearBindableModel.Timesheets.Any(t => t.CurrentPeriod.Contains(weekNumber.ToString())) : false;
+                        timesheetYearBindableModel.Timesheets.Any(t => t.CurrentPeriod.Split(' ').Contains(weekNumber.ToString())) : false;
                     }
                     if (!isSubmitOrApprovedTimesheetExistForSameWeek)
                     {
