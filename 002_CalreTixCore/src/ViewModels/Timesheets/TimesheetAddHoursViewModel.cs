@@ -237,9 +237,8 @@ namespace CalreTix.Core.ViewModels.Timesheets
 				        {
 				            TypeofHoursAutoSuggestionbox.Text = DayTuple.Item1.TypeofHoursList[0].DisplayText;
 				            TypeofHoursAutoSuggestionbox.TextboxControlBlockVm.Text = DayTuple.Item1.TypeofHoursList[0].DisplayText;
-				            // The single hour type's Data is assigned to SelectedTask through a
-				            // TimesheetDayTaskModel cast. This is not SelectedHourType.
-				            DayTuple.Item1.SelectedTask = ((TimesheetDayTaskModel)DayTuple.Item1.TypeofHoursList[0].Data);
+				            // The single hour type's Data is assigned to SelectedHourType.
+				            DayTuple.Item1.SelectedHourType = ((TimesheetDayHoursTypeModel)DayTuple.Item1.TypeofHoursList[0].Data);
 				        }
 				        else
 				        {
@@ -482,13 +481,10 @@ namespace CalreTix.Core.ViewModels.Timesheets
 		}
 
 		/// <summary>
-		/// Upload runs before validation, so a failing entry may still have sent its attachment.
-		/// The upload result is not checked, and a failed upload does not stop the save.
+		/// Upload runs only after validation passes, and a failed upload stops the save.
 		/// </summary>
 		public Command SaveHoursCommand => new Command(async () =>
 		{
-			await UploadDocument();
-
 			if (!await DayTuple.Item1.ValidateInput())
 			{
 				// All three validation labels are cleared first, so only the one matching the
@@ -514,13 +510,17 @@ namespace CalreTix.Core.ViewModels.Timesheets
 				}
 				return;
 			}
+			if (DocumentData != null && !await UploadDocument())
+			{
+				return;
+			}
 			ValidationMessage = string.Empty;
 			DayTuple.Item1.ValidationError = string.Empty;
 			DayTuple.Item1.SelectedDay.TotalFilledHours = new HoursModel
 
 			{
-				Hours = string.IsNullOrEmpty(InputHours) ? 0 : int.Parse(InputHours),
-				Minutes = string.IsNullOrEmpty(InputMinutes) ? 0 : int.Parse(InputMinutes)
+				Hours = int.TryParse(InputHours?.Replace(".", "").Replace(",", ""), out var hours) ? hours : 0,
+				Minutes = int.TryParse(InputMinutes?.Replace(".", "").Replace(",", ""), out var minutes) ? minutes : 0
 			};
 
 			// The day view reads its own SelectedProject, SelectedTask, SelectedHourType and input
@@ -589,12 +589,14 @@ namespace CalreTix.Core.ViewModels.Timesheets
 			}
 			catch (Exception exception)
 			{
-				// Other exceptions that are not token-related are dropped silently, and the method
+				// Other exceptions that are not token-related are shown to the user, and the method
 				// returns false below.
 				if (await HandleTokenRequiredException(exception))
 				{
 					return false;
 				}
+
+				await ShowAlert(LocalizationService.GetLocalizedString("Error"), exception.Message);
 			}
 
 			IsBusy = false;
