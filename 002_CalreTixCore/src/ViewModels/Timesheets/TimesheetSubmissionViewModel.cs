@@ -127,7 +127,7 @@ namespace CalreTix.Core.ViewModels.Timesheets
         private Command _submitTimesheetCommand;
         public Command SubmitTimesheetCommand => _submitTimesheetCommand ??= new Command(async () =>
         {
-            // Busy is only cleared on success; both catch blocks leave it set.
+            // Busy is cleared on success and in both catch blocks.
             IsBusy = true;
             try
             {
@@ -145,11 +145,13 @@ namespace CalreTix.Core.ViewModels.Timesheets
             }
             catch (CustomHttpRequestException exception)
             {
+                IsBusy = false;
                 if (await HandleTokenRequiredException(exception)) return;
                 ShowErrorView(exception);
             }
             catch (Exception ex)
             {
+                IsBusy = false;
                 // Errors other than the HTTP type are swallowed with no message when they are not
                 // about the token.
                 if (await HandleTokenRequiredException(ex)) return;
