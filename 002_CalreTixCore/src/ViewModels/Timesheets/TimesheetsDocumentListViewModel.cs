@@ -138,16 +138,15 @@ namespace CalreTix.Core.ViewModels.Timesheets
                 var READ_STORAGE_STATUS = await Microsoft.Maui.ApplicationModel.Permissions.CheckStatusAsync<Permissions.StorageRead>();
                 if (READ_STORAGE_STATUS != PermissionStatus.Granted)
                 {
-                    await Microsoft.Maui.ApplicationModel.Permissions.RequestAsync<Permissions.StorageRead>();
+                    READ_STORAGE_STATUS = await Microsoft.Maui.ApplicationModel.Permissions.RequestAsync<Permissions.StorageRead>();
                 }
                 var WRITE_EXTERNAL_STORAGE_STATUS = await Microsoft.Maui.ApplicationModel.Permissions.CheckStatusAsync<Permissions.StorageWrite>();
                 if (WRITE_EXTERNAL_STORAGE_STATUS != PermissionStatus.Granted)
                 {
-                    await Microsoft.Maui.ApplicationModel.Permissions.RequestAsync<Permissions.StorageWrite>();
+                    WRITE_EXTERNAL_STORAGE_STATUS = await Microsoft.Maui.ApplicationModel.Permissions.RequestAsync<Permissions.StorageWrite>();
                 }
-                // These statuses are the ones read before each request, so a permission granted
-                // just now in the prompt still counts as refused here and the user must tap the
-                // document again.
+                // These statuses hold the result of each request, so a permission granted just
+                // now in the prompt counts as granted here.
                 if (READ_STORAGE_STATUS != PermissionStatus.Granted || WRITE_EXTERNAL_STORAGE_STATUS != PermissionStatus.Granted)
                 {
                     var storagePermissionNeed = LocalizationService.GetLocalizedString("StoragePermissionNeed");
@@ -161,8 +160,8 @@ namespace CalreTix.Core.ViewModels.Timesheets
                             ReturnData = ReturnButton.Close,
                         }
                     );
-                    // Stops before any download when either storage permission was missing at
-                    // check time.
+                    // Stops before any download when either storage permission is still missing
+                    // after the request.
                     return;
                 }
             }
@@ -185,8 +184,8 @@ namespace CalreTix.Core.ViewModels.Timesheets
             {
                 IsBusy = true;
                 var response = await _timesheetService.DownloadTimesheetDocument(request);
-                // Busy is cleared only on the success path; an exception skips this line and
-                // leaves the busy state set.
+                // Busy is cleared here on the success path; an exception skips this line and
+                // the catch clears it.
                 IsBusy = false;
                 // A null response ends the download silently, with no message to the user.
                 if (response == null) return;
@@ -217,6 +216,7 @@ namespace CalreTix.Core.ViewModels.Timesheets
             }
             catch (Exception ex)
             {
+                IsBusy = false;
                 // A token-required exception is handled elsewhere and suppresses the error alert
                 // and the logging.
                 if (await HandleTokenRequiredException(ex)) return;
