@@ -323,6 +323,7 @@ public class TimesheetsViewModel : BaseViewModel<ContractItemBindableModel>
                             // The toast and reload only happen when the details page returns true.
                             await DisplaySuccessToastMessage();
                             await Initialize();
+                            return;
                         }
                     }
                 }
