@@ -132,8 +132,9 @@ namespace CalreTix.Core.ViewModels
                 return _closebtnCommand ??
                     (_closebtnCommand = new Command(() =>
                     {
-                        // Setting IsClosePopup is the close signal; the command does not stop the
-                        // timer, so its tick can still set the flag again.
+                        // Setting IsClosePopup is the close signal; the timer is stopped first so
+                        // its tick cannot set the flag again.
+                        timer?.Stop();
                         IsClosePopup = true;
                     }));
             }
@@ -209,32 +210,24 @@ namespace CalreTix.Core.ViewModels
                 timer = Application.Current?.Dispatcher.CreateTimer();
             }
             timer.Interval = TimeSpan.FromSeconds(2.5);
-            // A new lambda instance never matches one already attached, so this removal detaches
-            // nothing.
-            timer.Tick -= (s, e) =>
-            {
-
-                CloseModalPopup();
-
-            };
-            // Every Prepare call on a reused timer adds another handler, so one tick can call
-            // CloseModalPopup more than once.
-            timer.Tick += (s, e) =>
-            {
-                CloseModalPopup();
-
-            };
+            // Removing the named handler first keeps a single handler on a reused timer.
+            timer.Tick -= OnTimerTick;
+            timer.Tick += OnTimerTick;
             timer.Start();
 
         }
+        private void OnTimerTick(object? sender, EventArgs e)
+        {
+            CloseModalPopup();
+        }
+
         /// <summary>
         /// Stops the timer and drops it, so the next Prepare creates a fresh one before raising the
         /// close flag.
         /// </summary>
         private void CloseModalPopup()
         {
-            // After the first handler nulls the field, a second handler on the same tick would
-            // throw here.
+            // Only one handler is attached, so the field is still set here.
             timer.Stop();
             timer = null;
             IsClosePopup = true;
