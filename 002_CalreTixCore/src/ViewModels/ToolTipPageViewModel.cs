@@ -114,29 +114,27 @@ namespace CalreTix.Core.ViewModels
                     timer = Application.Current.Dispatcher.CreateTimer();
                 }
                 timer.Interval = TimeSpan.FromSeconds(2);
-                // A new lambda never matches one already attached, so this removal detaches
-                // nothing.
-                timer.Tick -= (s, e) =>
-                {
-                    CloseModalPopup();
-                };
-                timer.Tick += (s, e) =>
-                {
-                    CloseModalPopup();
-                };
+                // Removing the handler first keeps it attached only once.
+                timer.Tick -= OnTimerTick;
+                timer.Tick += OnTimerTick;
                 timer.Start();
             }
         }
 
+        private void OnTimerTick(object sender, EventArgs e)
+        {
+            CloseModalPopup();
+        }
+
         /// <summary>
-        /// Closing through the background-tap command means an auto-close only happens when
-        /// background-tap closing is also enabled.
+        /// Stops the auto-close timer and closes the popup, whatever the background-tap setting.
         /// </summary>
         private void CloseModalPopup()
         {
-            BackgroudTapCommand.Execute(null);
-            // Dropping the timer makes the next Prepare create a new one, while the old one is
-            // left to the command's Stop.
+            timer?.Stop();
+            IsClosePopup = true;
+            // Dropping the timer makes the next Prepare create a new one, after the old one is
+            // stopped here.
             timer = null;
         }
 
