@@ -30,8 +30,8 @@ public class PlConstactInfoLoadHandler : LoadHandler
                         switch (bindableField.MappingField)
                         {
                             case "mobileNumber":
-                                // Empty values show "-" for phone, email and birth date. The
-                                // address cases have no such fallback.
+                                // Empty values show "-" for phone, email, birth date and a missing
+                                // correspondence address.
                                 bindableField.Text = !string.IsNullOrEmpty(UserProfileService.UserProfile.OfficeData.Phone) ? UserProfileService.UserProfile.OfficeData.Phone : "-";
                                 break;
                             case "email":
@@ -49,6 +49,11 @@ public class PlConstactInfoLoadHandler : LoadHandler
                                 bindableField.Text = residenceaddress;
                                 break;
                             case "correspondeanceaddress":
+                                if (UserProfileService.UserProfile.OfficeData.AddressCorrespondence == null)
+                                {
+                                    bindableField.Text = "-";
+                                    break;
+                                }
                                 var correspondenceaddress = UserProfileService.UserProfile.OfficeData.AddressCorrespondence.Address1 + "\n";
                                 correspondenceaddress += UserProfileService.UserProfile.OfficeData.AddressCorrespondence.CityId + " " + UserProfileService.UserProfile.OfficeData.AddressCorrespondence.ProvinceId + "\n";
                                 correspondenceaddress += UserProfileService.UserProfile.OfficeData.AddressCorrespondence.CountryId + "\n";
