@@ -17,10 +17,9 @@ public partial class OnboardingStepViewModel
     : BaseViewModel<OnboardingStepsParamenterModel, OnboardingFormReturnParameterModel>
 {
     /// <summary>
-    /// Returns true when any editable, mapped field on the step at index fails a check.
-    /// IsPopupDataUpdatedToModel is false while fields are being checked and becomes true only on a
-    /// full pass; when an exception is caught it stays false and the method still returns whatever
-    /// isError held at that point.
+    /// Returns true when any editable, mapped field on the step at index fails a check, or when
+    /// checking throws. IsPopupDataUpdatedToModel is false while fields are being checked and
+    /// becomes true only on a full pass.
     /// </summary>
     private async Task<bool> ValidateFields(int index)
     {
@@ -30,8 +29,8 @@ public partial class OnboardingStepViewModel
             this.IsPopupDataUpdatedToModel = false;
 
             this.IsBusy = true;
-            // Throws when index is out of range. The catch block only logs that exception, so the
-            // method then returns false, the same result as a step with no errors.
+            // Throws when index is out of range. The catch block logs that exception and the step
+            // is then reported as having an error.
             var step = this.BaseWindowItemSource[index];
             if (step != null && step.Fields != null && step.Fields.Any())
             {
@@ -272,6 +271,7 @@ public partial class OnboardingStepViewModel
         catch (Exception ex)
         {
             Logger.LogException(ex);
+            isError = true;
         }
         finally
         {
