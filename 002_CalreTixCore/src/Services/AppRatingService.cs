@@ -1,3 +1,4 @@
+using System.Globalization;
 using CalreTix.BusinessLogic.Models.Configuration;
 using CalreTix.BusinessLogic.Services.Interfaces;
 using CalreTix.Core.Services.Interfaces;
@@ -93,9 +94,9 @@ namespace CalreTix.Core.Services
             // Counts are cleared and the timestamp stored after every prompt, so the next prompt
             // needs a full cool-off plus a fresh run of hits.
             await _sqLiteService.DeleteEventAsync(null);
-            // Stored in the fixed format that ShowAppRating parses back with ParseExact; changing
-            // one side alone makes the parse throw.
-            await _secureStorageService.SetAsync("CoolOfPeriod", DateTime.Now.ToString("yyyy-MM-ddTHH:mm:ss"));
+            // Stored in the fixed invariant format that ShowAppRating parses back; a value that does
+            // not parse counts as a finished cool-off.
+            await _secureStorageService.SetAsync("CoolOfPeriod", DateTime.Now.ToString("yyyy-MM-ddTHH:mm:ss", CultureInfo.InvariantCulture));
             await _secureStorageService.SetAsync("RatingShown", true.ToString());
         }
 
@@ -130,7 +131,7 @@ namespace CalreTix.Core.Services
                     }
                     else
                     {
-                        var coolOfPeriodFrmApp = DateTime.ParseExact(await _secureStorageService.GetAsync("CoolOfPeriod"), "yyyy-MM-ddTHH:mm:ss", null);
+                        DateTime.TryParseExact(await _secureStorageService.GetAsync("CoolOfPeriod"), "yyyy-MM-ddTHH:mm:ss", CultureInfo.InvariantCulture, DateTimeStyles.None, out var coolOfPeriodFrmApp);
                         // Cool-off is measured in whole days since the last prompt, e.g. Cop 30
                         // means no counting resumes until 30 days have passed; events before then
                         // are not recorded at all.
