@@ -1444,9 +1444,9 @@ public partial class ExpenseAddViewModel : BaseViewModel<int, bool>
         }
 
         // The extension is expected to start with a dot, which Substring(1) removes; matching is
-        // by substring, so "doc" also matches an entry containing "docx". An empty extension
-        // throws.
-        if (!extensions.Exists(x => x.Trim().Contains(result.FileExtension.Substring(1))))
+        // by substring, so "doc" also matches an entry containing "docx". An empty extension is
+        // not valid.
+        if (string.IsNullOrEmpty(result.FileExtension) || !extensions.Exists(x => x.Trim().Contains(result.FileExtension.Substring(1))))
         {
             isValidExtensions = false;
         }
