@@ -186,10 +186,10 @@ namespace CalreTix.Core.ViewModels.SearchJobManagement
             }
 
             // Substring(1) drops the first character of the file's extension, so the list is
-            // matched against the bare extension text; an empty FileExtension throws here and is
-            // caught by the caller's general handler. Contains is a substring test, so an
-            // extension that is part of a longer listed entry also passes.
-            if (!fileExtensions.Exists(x => x.Trim().Contains(result.FileExtension.Substring(1))))
+            // matched against the bare extension text; an empty FileExtension is not valid.
+            // Contains is a substring test, so an extension that is part of a longer listed entry
+            // also passes.
+            if (string.IsNullOrEmpty(result.FileExtension) || !fileExtensions.Exists(x => x.Trim().Contains(result.FileExtension.Substring(1))))
             {
                 Logger.Log("Exit", nameof(ValidateDocTypes));
                 return false;
