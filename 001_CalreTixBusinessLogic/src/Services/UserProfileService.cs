@@ -94,7 +94,10 @@ public class UserProfileService : BaseApiService, IUserProfileService
             // network.
             var profileString = JsonConvert.SerializeObject(UserProfile);
 
-            await _cacheService.SetCacheDetail("UserProfile", profileString);
+            if (UserProfile != null)
+            {
+                await _cacheService.SetCacheDetail("UserProfile", profileString);
+            }
         }
         return UserProfile;
     }
