@@ -54,7 +54,10 @@ namespace CalreTix.BusinessLogic.Services
                 string getPath = Constants.ApiConstants.GetUplodedCv ?? "";
                 DocumenListResponse = await RestApiClient.GetAsync<DocumenListResponse>(getPath);
                 var requestString = JsonConvert.SerializeObject(DocumenListResponse);
-                await _cacheService.SetCacheDetail("LatestCv", requestString);//Save
+                if (DocumenListResponse != null)
+                {
+                    await _cacheService.SetCacheDetail("LatestCv", requestString);//Save
+                }
             }
             return DocumenListResponse;
         }
