@@ -198,9 +198,8 @@ namespace CalreTix.Core.ViewModels
         {
             get
             {
-                // Throws if the profile exists but FirstName is null or empty; only a null profile
-                // short-circuits to null.
-                return _profile?.FirstName.Substring(0, 1);
+                // A null profile or a null or empty FirstName gives that FirstName (null or empty).
+                return string.IsNullOrEmpty(_profile?.FirstName) ? _profile?.FirstName : _profile.FirstName.Substring(0, 1);
             }
         }
 
