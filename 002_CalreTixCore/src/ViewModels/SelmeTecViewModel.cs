@@ -165,7 +165,7 @@ namespace CalreTix.Core.ViewModels
 		/// <summary>
 		/// Gets the user's initial.
 		/// </summary>
-		public string? NameInitials => FirstName?[..1] ?? "";
+		public string? NameInitials => string.IsNullOrEmpty(FirstName) ? "" : FirstName[..1];
 
 		public List<AppModuleMenuItem>? FeaturesList
 		{
