@@ -88,7 +88,6 @@ public partial class PhotoCompressionPopupViewModel : BaseViewModel<int?, Compre
         get => _selectedCompressionText;
         set
         {
-            _selectedCompressionText = value;
             SetProperty(ref _selectedCompressionText, value);
         }
     }
