@@ -530,13 +530,13 @@ public partial class TimesheetDetailsViewModel : BaseViewModel<TimesheetItemBind
 
             if (storageReadStatus != PermissionStatus.Granted)
             {
-                await Permissions.RequestAsync<Permissions.StorageRead>();
+                storageReadStatus = await Permissions.RequestAsync<Permissions.StorageRead>();
             }
             var storageWriteStatus = await Permissions.CheckStatusAsync<Permissions.StorageWrite>();
 
             if (storageWriteStatus != PermissionStatus.Granted)
             {
-                await Permissions.RequestAsync<Permissions.StorageWrite>();
+                storageWriteStatus = await Permissions.RequestAsync<Permissions.StorageWrite>();
             }
 
             // A missing read or write permission stops the download with an explanatory popup.
@@ -599,6 +599,7 @@ public partial class TimesheetDetailsViewModel : BaseViewModel<TimesheetItemBind
         }
         catch (Exception ex)
         {
+            IsBusy = false;
             if (await HandleTokenRequiredException(ex))
             {
                 return;
