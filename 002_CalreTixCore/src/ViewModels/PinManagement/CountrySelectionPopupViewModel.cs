@@ -14,7 +14,6 @@ public partial class CountrySelectionPopupViewModel : BaseViewModel<Tuple<Countr
 {
 
     private readonly IColors _colors;
-    [ObservableProperty] private bool isClosePopup;
 
     /// <summary>
     /// Initializes a new instance of the <see cref="CountrySelectionPopupViewModel"/> class.
