@@ -27,6 +27,8 @@ public class OnboardingValidatorTests
     [InlineData("SpainIBAN", "ES91-2100-0418-4502-0005-1332", false)]
     [InlineData("SpainSSN", "281234567840", true)]
     [InlineData("SpainSSN", "080123456774", true)]
+    [InlineData("SpainSSN", "28-12345678-40", true)]
+    [InlineData("SpainSSN", "28/12345678/40", true)]
     [InlineData("NLIBAN", "NL91ABNA0417164300", true)]
     [InlineData("NLIBAN", "NL91ABNA041716430", false)]
     [InlineData("NLCSN", "123456782", true)]

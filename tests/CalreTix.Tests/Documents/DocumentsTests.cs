@@ -110,6 +110,9 @@ public class DocumentsTests(ApiServer api)
         await Until(() => screen.ViewModel is FeedbackViewModel { FeedbackTopics.Count: > 0, IsBusy: false });
         var feedback = (FeedbackViewModel)screen.ViewModel;
         Assert.All(feedback.FeedbackTopics, topic => Assert.NotEqual(string.Empty, topic));
+        // A description typed before a topic is chosen stays.
+        screen.Set(nameof(feedback.FeedbackDescription), "Searching by postal code is slow.");
+        Assert.Equal("Searching by postal code is slow.", feedback.FeedbackDescription);
 
         screen.Run(nameof(feedback.SelectedTopicCommand), "@FeedbackTopics[0]");
         screen.Set(nameof(feedback.FeedbackDescription), "Searching by postal code is slow.");

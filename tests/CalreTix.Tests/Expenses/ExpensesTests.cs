@@ -48,6 +48,18 @@ public class ExpensesTests(ApiServer api)
 
         // 1302 (day -12) is submitted; 1303 and 1304 are older.
         Assert.Equal(new HashSet<int> { 1301 }, EntryNumbers((ExpensesHomeViewModel)screen.ViewModel));
+
+        // Back to this and last month: the statuses that had no declaration in the custom range are
+        // still chosen, so the approved and disapproved 1303 and 1304 list again.
+        screen.Run(nameof(ExpensesHomeViewModel.NavigateToExpenseFilterViewCommand), null);
+        await Until(() => screen.ViewModel is ExpenseFilterViewModel);
+        filter = (ExpenseFilterViewModel)screen.ViewModel;
+        screen.Tap(filter.RadioButtonCommand, filter.FilterItems[1].FilterItems.Single(range => range.IsFilterItemSelected));
+        screen.Tap(filter.RadioButtonCommand, filter.FilterItems[1].FilterItems.Single(range => range.FilterItemName == "ThisAndLastMonth"));
+        screen.Run(nameof(ExpenseFilterViewModel.DoneButtonCommand), null);
+        await Until(() => screen.ViewModel is ExpensesHomeViewModel { IsBusy: false });
+        await screen.SettleAsync();
+        Assert.Subset(EntryNumbers((ExpensesHomeViewModel)screen.ViewModel), new HashSet<int> { 1301, 1303, 1304 });
     }
 
     [Fact]

@@ -71,6 +71,14 @@ public class FormsTests(ApiServer api)
         var familySituation = (MivarexRadioButtonGroupBlockModel)Field(steps, 121);
         screen.Tap(familySituation.RadioButtonClickCommand, familySituation.StaticData[0]);
         screen.Tap(((MivarexCheckboxBlockModel)Field(steps, 122)).CheckBoxSelectedCommand);
+        // Closing the submit confirmation leaves the last window ready to go on.
+        screen.Run(nameof(steps.NextButtonClickedCommand), null);
+        await Until(() => screen.ViewModel is DefaultPopupViewModel);
+        screen.Run(nameof(DefaultPopupViewModel.SubmitCommand), null);
+        await Until(() => screen.ViewModel is DialogViewModel { MessageDetails: "OnboardingSubmitConfirmation" });
+        screen.Run(nameof(DialogViewModel.CloseBtnCommand), null);
+        await Until(() => screen.ViewModel == steps && !steps.IsContinueButtonClicked);
+        Assert.False(steps.IsContinueButtonClicked);
         screen.Run(nameof(steps.NextButtonClickedCommand), null);
         await Until(() => screen.ViewModel is DefaultPopupViewModel);
         screen.Run(nameof(DefaultPopupViewModel.SubmitCommand), null);

@@ -30,6 +30,23 @@ public class StartTests(ApiServer api)
     }
 
     [Fact]
+    public async Task The_country_list_opens_again_after_it_was_closed()
+    {
+        var screen = new Screen(Phone.Start(Directory.CreateTempSubdirectory("phone").FullName));
+        await Until(() => screen.ViewModel is CountrySelectionViewModel { CountryList.Count: > 0 });
+        var countrySelection = screen.ViewModel;
+
+        for (var time = 0; time < 2; time++)
+        {
+            screen.Run(nameof(CountrySelectionViewModel.CountrySelectionPopupCommand), null);
+            await Until(() => screen.ViewModel is CountrySelectionPopupViewModel);
+            Assert.IsType<CountrySelectionPopupViewModel>(screen.ViewModel);
+            screen.Run(nameof(CountrySelectionPopupViewModel.CloseCommand), null);
+            await Until(() => screen.ViewModel == countrySelection);
+        }
+    }
+
+    [Fact]
     public async Task A_popup_hands_its_result_to_the_caller_that_awaits_it()
     {
         var phone = Phone.Start(Directory.CreateTempSubdirectory("phone").FullName);
