@@ -1,5 +1,5 @@
 // Stands in for the CalreTix app's server, which can't be had here: the REST API that the
-// services of 001_CalreTixBusinessLogic call (paths of Constants.ApiConstants) and the SignalR hub
+// services of CalreTix.BusinessLogic call (paths of Constants.ApiConstants) and the SignalR hub
 // of its background actions. Its data lives in memory, seeded from the JSON files in data/, and
 // what the app sends is stored and answered back. It listens on the loopback address of the
 // setting CALRETIX_API_URL (default http://127.0.0.1:5080/), the same setting that points the

@@ -1,6 +1,6 @@
 // Stands in for the app's platform services that the phone provides (on Android the classes in
-// 002's Platforms/ folder): they show what the phone would show, and keep files in the phone's
-// folder.
+// CalreTix.Core's Platforms/ folder): they show what the phone would show, and keep files in the
+// phone's folder.
 using CalreTix.BusinessLogic.Exceptions;
 using CalreTix.BusinessLogic.Services.Interfaces;
 using CalreTix.BusinessLogic.Services.Interfaces.Azure;
