@@ -1,3 +1,5 @@
+#pragma warning disable CS1591
+
 namespace CalreTix.Core.Resources {
     /// <summary>
     ///   A strongly-typed resource class, for looking up localized strings, etc.
@@ -6,1469 +8,1424 @@ namespace CalreTix.Core.Resources {
     // class via a tool like ResGen or Visual Studio.
     // To add or remove a member, edit your .ResX file then rerun ResGen
     // with the /str option, or rebuild your VS project.
+    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("Microsoft.Build.Tasks.StronglyTypedResourceBuilder", "15.1.0.0")]
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+    [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
     internal partial class AppResources_en_US {
         
-        internal static string Hours_ {
-            get {
-                return ResourceManager.GetString("Hours*", resourceCulture);
-            }
-        }
-        
-        internal static string HoursAgo {
-            get {
-                return ResourceManager.GetString("HoursAgo", resourceCulture);
-            }
-        }
-        
-        internal static string HoursHigh {
-            get {
-                return ResourceManager.GetString("HoursHigh", resourceCulture);
-            }
-        }
-        
-        internal static string HourShortText {
-            get {
-                return ResourceManager.GetString("HourShortText", resourceCulture);
-            }
-        }
-        
-        internal static string HoursLongText {
-            get {
-                return ResourceManager.GetString("HoursLongText", resourceCulture);
-            }
-        }
-        
-        internal static string HoursRequired {
-            get {
-                return ResourceManager.GetString("HoursRequired", resourceCulture);
-            }
-        }
-        
-        internal static string HoursShortText {
-            get {
-                return ResourceManager.GetString("HoursShortText", resourceCulture);
-            }
-        }
-        
-        internal static string HoursSummary {
-            get {
-                return ResourceManager.GetString("HoursSummary", resourceCulture);
-            }
-        }
+        private static global::System.Resources.ResourceManager resourceMan;
         
-        internal static string HourTypeRequired {
-            get {
-                return ResourceManager.GetString("HourTypeRequired", resourceCulture);
-            }
-        }
+        private static global::System.Globalization.CultureInfo resourceCulture;
         
-        internal static string HowManyHoursAndMinutes {
-            get {
-                return ResourceManager.GetString("HowManyHoursAndMinutes", resourceCulture);
-            }
+        [global::System.Diagnostics.CodeAnalysis.SuppressMessageAttribute("Microsoft.Performance", "CA1811:AvoidUncalledPrivateCode")]
+        internal AppResources_en_US() {
         }
         
-        internal static string IconNoResume {
+        /// <summary>
+        ///   Returns the cached ResourceManager instance used by this class.
+        /// </summary>
+        [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
+        internal static global::System.Resources.ResourceManager ResourceManager {
             get {
-                return ResourceManager.GetString("IconNoResume", resourceCulture);
+                if (object.ReferenceEquals(resourceMan, null)) {
+                    global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager("CalreTix.Core.Resources.AppResources.en-US", typeof(AppResources_en_US).Assembly);
+                    resourceMan = temp;
+                }
+                return resourceMan;
             }
         }
         
-        internal static string IconResume {
+        /// <summary>
+        ///   Overrides the current thread's CurrentUICulture property for all
+        ///   resource lookups using this strongly typed resource class.
+        /// </summary>
+        [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
+        internal static global::System.Globalization.CultureInfo Culture {
             get {
-                return ResourceManager.GetString("IconResume", resourceCulture);
+                return resourceCulture;
             }
-        }
-        
-        internal static string Id {
-            get {
-                return ResourceManager.GetString("Id", resourceCulture);
+            set {
+                resourceCulture = value;
             }
         }
         
-        internal static string Id_mandatory {
+        internal static string AccessRestricted {
             get {
-                return ResourceManager.GetString("Id_mandatory", resourceCulture);
+                return ResourceManager.GetString("AccessRestricted", resourceCulture);
             }
         }
         
-        internal static string IdType {
+        internal static string AccessRestrictedMessage {
             get {
-                return ResourceManager.GetString("IdType", resourceCulture);
+                return ResourceManager.GetString("AccessRestrictedMessage", resourceCulture);
             }
         }
         
-        internal static string IdType_mandatory {
+        internal static string Account {
             get {
-                return ResourceManager.GetString("IdType_mandatory", resourceCulture);
+                return ResourceManager.GetString("Account", resourceCulture);
             }
         }
         
-        internal static string In {
+        internal static string AccountCreated {
             get {
-                return ResourceManager.GetString("In", resourceCulture);
+                return ResourceManager.GetString("AccountCreated", resourceCulture);
             }
         }
         
-        internal static string InactiveDetails {
+        internal static string AccountCreatedMessage {
             get {
-                return ResourceManager.GetString("InactiveDetails", resourceCulture);
+                return ResourceManager.GetString("AccountCreatedMessage", resourceCulture);
             }
         }
         
-        internal static string InactiveHeader {
+        internal static string ActiveContract {
             get {
-                return ResourceManager.GetString("InactiveHeader", resourceCulture);
+                return ResourceManager.GetString("ActiveContract", resourceCulture);
             }
         }
         
-        internal static string IncomeSupport {
+        internal static string ActualHours {
             get {
-                return ResourceManager.GetString("IncomeSupport", resourceCulture);
+                return ResourceManager.GetString("ActualHours", resourceCulture);
             }
         }
         
-        internal static string Incoming {
+        internal static string ActualThisMonth {
             get {
-                return ResourceManager.GetString("Incoming", resourceCulture);
+                return ResourceManager.GetString("ActualThisMonth", resourceCulture);
             }
         }
         
-        internal static string Industries {
+        internal static string Add {
             get {
-                return ResourceManager.GetString("Industries", resourceCulture);
+                return ResourceManager.GetString("Add", resourceCulture);
             }
         }
         
-        internal static string Initial {
+        internal static string AddANewTimesheet {
             get {
-                return ResourceManager.GetString("Initial", resourceCulture);
+                return ResourceManager.GetString("AddANewTimesheet", resourceCulture);
             }
         }
         
-        internal static string Institue_University {
+        internal static string AddAttachment {
             get {
-                return ResourceManager.GetString("Institue_University", resourceCulture);
+                return ResourceManager.GetString("AddAttachment", resourceCulture);
             }
         }
         
-        internal static string Institue_University_Mandatory {
+        internal static string AddDetails {
             get {
-                return ResourceManager.GetString("Institue_University_Mandatory", resourceCulture);
+                return ResourceManager.GetString("AddDetails", resourceCulture);
             }
         }
         
-        internal static string InvalidFileType {
+        internal static string AddExpense {
             get {
-                return ResourceManager.GetString("InvalidFileType", resourceCulture);
+                return ResourceManager.GetString("AddExpense", resourceCulture);
             }
         }
         
-        internal static string InvalidFirstName {
+        internal static string AddHour {
             get {
-                return ResourceManager.GetString("InvalidFirstName", resourceCulture);
+                return ResourceManager.GetString("AddHour", resourceCulture);
             }
         }
         
-        internal static string InvalidLastName {
+        internal static string AddHours {
             get {
-                return ResourceManager.GetString("InvalidLastName", resourceCulture);
+                return ResourceManager.GetString("AddHours", resourceCulture);
             }
         }
         
-        internal static string InvalidLocation {
+        internal static string AdditionalInformation {
             get {
-                return ResourceManager.GetString("InvalidLocation", resourceCulture);
+                return ResourceManager.GetString("AdditionalInformation", resourceCulture);
             }
         }
         
-        internal static string InvalidPinMessage {
+        internal static string AddPayrollCheckbox {
             get {
-                return ResourceManager.GetString("InvalidPinMessage", resourceCulture);
+                return ResourceManager.GetString("AddPayrollCheckbox", resourceCulture);
             }
         }
         
-        internal static string InvalidZipcode {
+        internal static string AddPayrollHeader {
             get {
-                return ResourceManager.GetString("InvalidZipcode", resourceCulture);
+                return ResourceManager.GetString("AddPayrollHeader", resourceCulture);
             }
         }
         
-        internal static string IsItDescription {
+        internal static string AddPayslipHeader {
             get {
-                return ResourceManager.GetString("IsItDescription", resourceCulture);
+                return ResourceManager.GetString("AddPayslipHeader", resourceCulture);
             }
         }
         
-        internal static string job_title_key_word_industry {
+        internal static string Address {
             get {
-                return ResourceManager.GetString("job_title_key_word_industry", resourceCulture);
+                return ResourceManager.GetString("Address", resourceCulture);
             }
         }
         
-        internal static string jobaAlertAvailable {
+        internal static string Address2 {
             get {
-                return ResourceManager.GetString("jobaAlertAvailable", resourceCulture);
+                return ResourceManager.GetString("Address2", resourceCulture);
             }
         }
         
-        internal static string jobaAlertNoJobsFoundMessage {
+        internal static string AddressChangeSubmissionMessage {
             get {
-                return ResourceManager.GetString("jobaAlertNoJobsFoundMessage", resourceCulture);
+                return ResourceManager.GetString("AddressChangeSubmissionMessage", resourceCulture);
             }
         }
         
-        internal static string JobAlertDaily {
+        internal static string AddressChangeSubmissionMessageDetailed {
             get {
-                return ResourceManager.GetString("JobAlertDaily", resourceCulture);
+                return ResourceManager.GetString("AddressChangeSubmissionMessageDetailed", resourceCulture);
             }
         }
         
-        internal static string JobAlertDeleted {
+        internal static string AddressPrivacy_Policy {
             get {
-                return ResourceManager.GetString("JobAlertDeleted", resourceCulture);
+                return ResourceManager.GetString("AddressPrivacy_Policy", resourceCulture);
             }
         }
         
-        internal static string JobAlertEmailFrequency {
+        internal static string AddText {
             get {
-                return ResourceManager.GetString("JobAlertEmailFrequency", resourceCulture);
+                return ResourceManager.GetString("AddText", resourceCulture);
             }
         }
         
-        internal static string JobAlertFilters {
+        internal static string AddTypeOfHours {
             get {
-                return ResourceManager.GetString("JobAlertFilters", resourceCulture);
+                return ResourceManager.GetString("AddTypeOfHours", resourceCulture);
             }
         }
         
-        internal static string JobAlertNoFilter {
+        internal static string AdvancedEducation {
             get {
-                return ResourceManager.GetString("JobAlertNoFilter", resourceCulture);
+                return ResourceManager.GetString("AdvancedEducation", resourceCulture);
             }
         }
         
-        internal static string JobAlertPlaceholder {
+        internal static string AlertError {
             get {
-                return ResourceManager.GetString("JobAlertPlaceholder", resourceCulture);
+                return ResourceManager.GetString("AlertError", resourceCulture);
             }
         }
         
-        internal static string JobAlerts {
+        internal static string AlertErrorDescription {
             get {
-                return ResourceManager.GetString("JobAlerts", resourceCulture);
+                return ResourceManager.GetString("AlertErrorDescription", resourceCulture);
             }
         }
         
-        internal static string JobAlertsDesc {
+        internal static string AlertLogin {
             get {
-                return ResourceManager.GetString("JobAlertsDesc", resourceCulture);
+                return ResourceManager.GetString("AlertLogin", resourceCulture);
             }
         }
         
-        internal static string JobAlertSetAlert {
+        internal static string AlertLoginSession {
             get {
-                return ResourceManager.GetString("JobAlertSetAlert", resourceCulture);
+                return ResourceManager.GetString("AlertLoginSession", resourceCulture);
             }
         }
         
-        internal static string JobAlertUpdated {
+        internal static string AlertMessage {
             get {
-                return ResourceManager.GetString("JobAlertUpdated", resourceCulture);
+                return ResourceManager.GetString("AlertMessage", resourceCulture);
             }
         }
         
-        internal static string JobAlertValidName {
+        internal static string Allow {
             get {
-                return ResourceManager.GetString("JobAlertValidName", resourceCulture);
+                return ResourceManager.GetString("Allow", resourceCulture);
             }
         }
         
-        internal static string JobAlertWeekly {
+        internal static string AlreadyApplied {
             get {
-                return ResourceManager.GetString("JobAlertWeekly", resourceCulture);
+                return ResourceManager.GetString("AlreadyApplied", resourceCulture);
             }
         }
         
-        internal static string jobAlertWithQuestion {
+        internal static string AlreadyAppliedHeader {
             get {
-                return ResourceManager.GetString("jobAlertWithQuestion", resourceCulture);
+                return ResourceManager.GetString("AlreadyAppliedHeader", resourceCulture);
             }
         }
         
-        internal static string JobApplicationSent {
+        internal static string AlreadyAppliedJobMsg {
             get {
-                return ResourceManager.GetString("JobApplicationSent", resourceCulture);
+                return ResourceManager.GetString("AlreadyAppliedJobMsg", resourceCulture);
             }
         }
         
-        internal static string JobApplicationSentUS {
+        internal static string AlreadyAppliedJobs {
             get {
-                return ResourceManager.GetString("JobApplicationSentUS", resourceCulture);
+                return ResourceManager.GetString("AlreadyAppliedJobs", resourceCulture);
             }
         }
         
-        internal static string JobApplied {
+        internal static string AlreadyAppliedKOError {
             get {
-                return ResourceManager.GetString("JobApplied", resourceCulture);
+                return ResourceManager.GetString("AlreadyAppliedKOError", resourceCulture);
             }
         }
         
-        internal static string JobApply {
+        internal static string AlreadyAppliedMessage {
             get {
-                return ResourceManager.GetString("JobApply", resourceCulture);
+                return ResourceManager.GetString("AlreadyAppliedMessage", resourceCulture);
             }
         }
         
-        internal static string JobApply_Status_Applied {
+        internal static string AlreadyExists {
             get {
-                return ResourceManager.GetString("JobApply_Status_Applied", resourceCulture);
+                return ResourceManager.GetString("AlreadyExists", resourceCulture);
             }
         }
         
-        internal static string JobApply_Status_Received {
+        internal static string AlreadyExistsDescription {
             get {
-                return ResourceManager.GetString("JobApply_Status_Received", resourceCulture);
+                return ResourceManager.GetString("AlreadyExistsDescription", resourceCulture);
             }
         }
         
-        internal static string JobApply_Status_Submitted {
+        internal static string AlreadyExistsMsg {
             get {
-                return ResourceManager.GetString("JobApply_Status_Submitted", resourceCulture);
+                return ResourceManager.GetString("AlreadyExistsMsg", resourceCulture);
             }
         }
         
-        internal static string JobApplyDetailPage {
+        internal static string AmountLabel {
             get {
-                return ResourceManager.GetString("JobApplyDetailPage", resourceCulture);
+                return ResourceManager.GetString("AmountLabel", resourceCulture);
             }
         }
         
-        internal static string JobCompany {
+        internal static string AmountPaid {
             get {
-                return ResourceManager.GetString("JobCompany", resourceCulture);
+                return ResourceManager.GetString("AmountPaid", resourceCulture);
             }
         }
         
-        internal static string JobDescriptionTitle {
+        internal static string AncestorDelete {
             get {
-                return ResourceManager.GetString("JobDescriptionTitle", resourceCulture);
+                return ResourceManager.GetString("AncestorDelete", resourceCulture);
             }
         }
         
-        internal static string JobEducation {
+        internal static string And {
             get {
-                return ResourceManager.GetString("JobEducation", resourceCulture);
+                return ResourceManager.GetString("And", resourceCulture);
             }
         }
         
-        internal static string JobEducationHeader {
+        internal static string AnnualPayspill {
             get {
-                return ResourceManager.GetString("JobEducationHeader", resourceCulture);
+                return ResourceManager.GetString("AnnualPayspill", resourceCulture);
             }
         }
         
-        internal static string JobEmploymentFrom {
+        internal static string AppConfigurationLoadingMessage {
             get {
-                return ResourceManager.GetString("JobEmploymentFrom", resourceCulture);
+                return ResourceManager.GetString("AppConfigurationLoadingMessage", resourceCulture);
             }
         }
         
-        internal static string JobHoursHeader {
+        internal static string Application {
             get {
-                return ResourceManager.GetString("JobHoursHeader", resourceCulture);
+                return ResourceManager.GetString("Application", resourceCulture);
             }
         }
         
-        internal static string JobIndustry {
+        internal static string ApplicationSettings {
             get {
-                return ResourceManager.GetString("JobIndustry", resourceCulture);
+                return ResourceManager.GetString("ApplicationSettings", resourceCulture);
             }
         }
         
-        internal static string JobIndustryHeader {
+        internal static string ApplicationSettingsDescription {
             get {
-                return ResourceManager.GetString("JobIndustryHeader", resourceCulture);
+                return ResourceManager.GetString("ApplicationSettingsDescription", resourceCulture);
             }
         }
         
-        internal static string JobLocation {
+        internal static string AppliedHeader {
             get {
-                return ResourceManager.GetString("JobLocation", resourceCulture);
+                return ResourceManager.GetString("AppliedHeader", resourceCulture);
             }
         }
         
-        internal static string JobLocationHeader {
+        internal static string AppliedOnText {
             get {
-                return ResourceManager.GetString("JobLocationHeader", resourceCulture);
+                return ResourceManager.GetString("AppliedOnText", resourceCulture);
             }
         }
         
-        internal static string JobMoreDetails {
+        internal static string ApplyAddPayroll {
             get {
-                return ResourceManager.GetString("JobMoreDetails", resourceCulture);
+                return ResourceManager.GetString("ApplyAddPayroll", resourceCulture);
             }
         }
         
-        internal static string JobName {
+        internal static string ApplyingForLabel {
             get {
-                return ResourceManager.GetString("JobName", resourceCulture);
+                return ResourceManager.GetString("ApplyingForLabel", resourceCulture);
             }
         }
         
-        internal static string JobNew {
+        internal static string ApplyTax {
             get {
-                return ResourceManager.GetString("JobNew", resourceCulture);
+                return ResourceManager.GetString("ApplyTax", resourceCulture);
             }
         }
         
-        internal static string JobOfferDescription {
+        internal static string Approved {
             get {
-                return ResourceManager.GetString("JobOfferDescription", resourceCulture);
+                return ResourceManager.GetString("Approved", resourceCulture);
             }
         }
         
-        internal static string JobOfferHeader {
+        internal static string AppsettingsLink {
             get {
-                return ResourceManager.GetString("JobOfferHeader", resourceCulture);
+                return ResourceManager.GetString("AppsettingsLink", resourceCulture);
             }
         }
         
-        internal static string JobOfferOverlayDescription {
+        internal static string ascBirthYear {
             get {
-                return ResourceManager.GetString("JobOfferOverlayDescription", resourceCulture);
+                return ResourceManager.GetString("ascBirthYear", resourceCulture);
             }
         }
         
-        internal static string JobOfferOverlayHeader {
+        internal static string Ascendant1 {
             get {
-                return ResourceManager.GetString("JobOfferOverlayHeader", resourceCulture);
+                return ResourceManager.GetString("Ascendant1", resourceCulture);
             }
         }
         
-        internal static string JobOfferType {
+        internal static string Ascendant2 {
             get {
-                return ResourceManager.GetString("JobOfferType", resourceCulture);
+                return ResourceManager.GetString("Ascendant2", resourceCulture);
             }
         }
         
-        internal static string JobPostade {
+        internal static string AssociateInfo_assignments {
             get {
-                return ResourceManager.GetString("JobPostade", resourceCulture);
+                return ResourceManager.GetString("AssociateInfo_assignments", resourceCulture);
             }
         }
         
-        internal static string JobPostedDateHeader {
+        internal static string AssociateInfo_AssociateDashboard {
             get {
-                return ResourceManager.GetString("JobPostedDateHeader", resourceCulture);
+                return ResourceManager.GetString("AssociateInfo_AssociateDashboard", resourceCulture);
             }
         }
         
-        internal static string JobReference {
+        internal static string AssociateInfo_benefits {
             get {
-                return ResourceManager.GetString("JobReference", resourceCulture);
+                return ResourceManager.GetString("AssociateInfo_benefits", resourceCulture);
             }
         }
         
-        internal static string JobReferenceHeader {
+        internal static string AssociateInfo_DedicatedSupport {
             get {
-                return ResourceManager.GetString("JobReferenceHeader", resourceCulture);
+                return ResourceManager.GetString("AssociateInfo_DedicatedSupport", resourceCulture);
             }
         }
         
-        internal static string JobRequirmentsHeader {
+        internal static string AssociateInfo_PaymentOptions {
             get {
-                return ResourceManager.GetString("JobRequirmentsHeader", resourceCulture);
+                return ResourceManager.GetString("AssociateInfo_PaymentOptions", resourceCulture);
             }
         }
         
-        internal static string JobRequirmentsTitle {
+        internal static string AssociateInfo_paymentStubs {
             get {
-                return ResourceManager.GetString("JobRequirmentsTitle", resourceCulture);
+                return ResourceManager.GetString("AssociateInfo_paymentStubs", resourceCulture);
             }
         }
         
-        internal static string Jobs {
+        internal static string AssociateInfo_payroll {
             get {
-                return ResourceManager.GetString("Jobs", resourceCulture);
+                return ResourceManager.GetString("AssociateInfo_payroll", resourceCulture);
             }
         }
         
-        internal static string Jobs_JobAlert_message {
+        internal static string AssociateInfo_Profile {
             get {
-                return ResourceManager.GetString("Jobs_JobAlert_message", resourceCulture);
+                return ResourceManager.GetString("AssociateInfo_Profile", resourceCulture);
             }
         }
         
-        internal static string Jobs_JobAlert_title {
+        internal static string AssociateInfo_ReportAnIncident {
             get {
-                return ResourceManager.GetString("Jobs_JobAlert_title", resourceCulture);
+                return ResourceManager.GetString("AssociateInfo_ReportAnIncident", resourceCulture);
             }
         }
         
-        internal static string Jobs_NewJob_message {
+        internal static string AssociateInfo_ResourceLibrary {
             get {
-                return ResourceManager.GetString("Jobs_NewJob_message", resourceCulture);
+                return ResourceManager.GetString("AssociateInfo_ResourceLibrary", resourceCulture);
             }
         }
         
-        internal static string Jobs_NewJob_title {
+        internal static string AssociateInfo_settings {
             get {
-                return ResourceManager.GetString("Jobs_NewJob_title", resourceCulture);
+                return ResourceManager.GetString("AssociateInfo_settings", resourceCulture);
             }
         }
         
-        internal static string jobs_sorted_by {
+        internal static string AssociateInfo_TaxForms {
             get {
-                return ResourceManager.GetString("jobs_sorted_by", resourceCulture);
+                return ResourceManager.GetString("AssociateInfo_TaxForms", resourceCulture);
             }
         }
         
-        internal static string JobSalaryRate {
+        internal static string AssociateInfo_wish {
             get {
-                return ResourceManager.GetString("JobSalaryRate", resourceCulture);
+                return ResourceManager.GetString("AssociateInfo_wish", resourceCulture);
             }
         }
         
-        internal static string JobSalaryRateHeader {
-            get {
-                return ResourceManager.GetString("JobSalaryRateHeader", resourceCulture);
-            }
-        }
-
-        internal static string JobSearchDefaultNoDataMessage {
+        internal static string AssociateInfo_WorkingForManpower {
             get {
-                return ResourceManager.GetString("JobSearchDefaultNoDataMessage", resourceCulture);
+                return ResourceManager.GetString("AssociateInfo_WorkingForManpower", resourceCulture);
             }
         }
         
-        internal static string JobsFor {
+        internal static string AssociateInfoDescription {
             get {
-                return ResourceManager.GetString("JobsFor", resourceCulture);
+                return ResourceManager.GetString("AssociateInfoDescription", resourceCulture);
             }
         }
         
-        internal static string JobsForInSortedBy {
+        internal static string AssociateInformation {
             get {
-                return ResourceManager.GetString("JobsForInSortedBy", resourceCulture);
+                return ResourceManager.GetString("AssociateInformation", resourceCulture);
             }
         }
         
-        internal static string JobsForSortedBy {
+        internal static string AttachDocument {
             get {
-                return ResourceManager.GetString("JobsForSortedBy", resourceCulture);
+                return ResourceManager.GetString("AttachDocument", resourceCulture);
             }
         }
         
-        internal static string JobsIn {
+        internal static string AttachedDocuments {
             get {
-                return ResourceManager.GetString("JobsIn", resourceCulture);
+                return ResourceManager.GetString("AttachedDocuments", resourceCulture);
             }
         }
         
-        internal static string JobsSortedBy {
+        internal static string AttachFile {
             get {
-                return ResourceManager.GetString("JobsSortedBy", resourceCulture);
+                return ResourceManager.GetString("AttachFile", resourceCulture);
             }
         }
         
-        internal static string JobSuccessMessage {
+        internal static string Attachments {
             get {
-                return ResourceManager.GetString("JobSuccessMessage", resourceCulture);
+                return ResourceManager.GetString("Attachments", resourceCulture);
             }
         }
         
-        internal static string JobType {
+        internal static string AttachmentSizeLimitMessage {
             get {
-                return ResourceManager.GetString("JobType", resourceCulture);
+                return ResourceManager.GetString("AttachmentSizeLimitMessage", resourceCulture);
             }
         }
         
-        internal static string JobTypeHeader {
+        internal static string AttentionText {
             get {
-                return ResourceManager.GetString("JobTypeHeader", resourceCulture);
+                return ResourceManager.GetString("AttentionText", resourceCulture);
             }
         }
         
-        internal static string JobTypes {
+        internal static string Back {
             get {
-                return ResourceManager.GetString("JobTypes", resourceCulture);
+                return ResourceManager.GetString("Back", resourceCulture);
             }
         }
         
-        internal static string JustNow {
+        internal static string BalancePosted {
             get {
-                return ResourceManager.GetString("JustNow", resourceCulture);
+                return ResourceManager.GetString("BalancePosted", resourceCulture);
             }
         }
         
-        internal static string KillerQuestionIncorrect {
+        internal static string BankHoliday {
             get {
-                return ResourceManager.GetString("KillerQuestionIncorrect", resourceCulture);
+                return ResourceManager.GetString("BankHoliday", resourceCulture);
             }
         }
         
-        internal static string KOError {
+        internal static string BitMoreInfoText {
             get {
-                return ResourceManager.GetString("KOError", resourceCulture);
+                return ResourceManager.GetString("BitMoreInfoText", resourceCulture);
             }
         }
         
-        internal static string Languages {
+        internal static string Branch {
             get {
-                return ResourceManager.GetString("Languages", resourceCulture);
+                return ResourceManager.GetString("Branch", resourceCulture);
             }
         }
         
-        internal static string LastMonth {
+        internal static string BranchAssignmentErrorMessage {
             get {
-                return ResourceManager.GetString("LastMonth", resourceCulture);
+                return ResourceManager.GetString("BranchAssignmentErrorMessage", resourceCulture);
             }
         }
         
-        internal static string LastName {
+        internal static string btnAddAscedant {
             get {
-                return ResourceManager.GetString("LastName", resourceCulture);
+                return ResourceManager.GetString("btnAddAscedant", resourceCulture);
             }
         }
         
-        internal static string LastName_ {
+        internal static string btnAddAscedant1 {
             get {
-                return ResourceManager.GetString("LastName*", resourceCulture);
+                return ResourceManager.GetString("btnAddAscedant1", resourceCulture);
             }
         }
         
-        internal static string LastNameRequired {
+        internal static string btnAddAscedant2 {
             get {
-                return ResourceManager.GetString("LastNameRequired", resourceCulture);
+                return ResourceManager.GetString("btnAddAscedant2", resourceCulture);
             }
         }
         
-        internal static string LastNameTxt {
+        internal static string btnAddChild {
             get {
-                return ResourceManager.GetString("LastNameTxt", resourceCulture);
+                return ResourceManager.GetString("btnAddChild", resourceCulture);
             }
         }
         
-        internal static string LastQuarter {
+        internal static string btnAddMore {
             get {
-                return ResourceManager.GetString("LastQuarter", resourceCulture);
+                return ResourceManager.GetString("btnAddMore", resourceCulture);
             }
         }
         
-        internal static string LastWeek {
+        internal static string btnAddressHistory {
             get {
-                return ResourceManager.GetString("LastWeek", resourceCulture);
+                return ResourceManager.GetString("btnAddressHistory", resourceCulture);
             }
         }
         
-        internal static string LastYear {
+        internal static string btnBankCertificateUpload {
             get {
-                return ResourceManager.GetString("LastYear", resourceCulture);
+                return ResourceManager.GetString("btnBankCertificateUpload", resourceCulture);
             }
         }
         
-        internal static string lblAcquisitionPayement {
+        internal static string btnCloseDocument {
             get {
-                return ResourceManager.GetString("lblAcquisitionPayement", resourceCulture);
+                return ResourceManager.GetString("btnCloseDocument", resourceCulture);
             }
         }
         
-        internal static string lblAverage {
+        internal static string btnDNIBackUpload {
             get {
-                return ResourceManager.GetString("lblAverage", resourceCulture);
+                return ResourceManager.GetString("btnDNIBackUpload", resourceCulture);
             }
         }
         
-        internal static string lblBankAccount {
+        internal static string btnDNIFrontUpload {
             get {
-                return ResourceManager.GetString("lblBankAccount", resourceCulture);
+                return ResourceManager.GetString("btnDNIFrontUpload", resourceCulture);
             }
         }
         
-        internal static string lblBankAccountCertificate {
+        internal static string btnEditAscedant {
             get {
-                return ResourceManager.GetString("lblBankAccountCertificate", resourceCulture);
+                return ResourceManager.GetString("btnEditAscedant", resourceCulture);
             }
         }
         
-        internal static string lblBankAccountValidationError {
+        internal static string btnEditDescendents {
             get {
-                return ResourceManager.GetString("lblBankAccountValidationError", resourceCulture);
+                return ResourceManager.GetString("btnEditDescendents", resourceCulture);
             }
         }
         
-        internal static string lblChangeBankDetailsWarning {
+        internal static string btnEmergencyContact {
             get {
-                return ResourceManager.GetString("lblChangeBankDetailsWarning", resourceCulture);
+                return ResourceManager.GetString("btnEmergencyContact", resourceCulture);
             }
         }
         
-        internal static string lblCompress {
+        internal static string btnLaboralFileUpload {
             get {
-                return ResourceManager.GetString("lblCompress", resourceCulture);
+                return ResourceManager.GetString("btnLaboralFileUpload", resourceCulture);
             }
         }
         
-        internal static string lblCompressionPercentage {
+        internal static string btnPhotoUpload {
             get {
-                return ResourceManager.GetString("lblCompressionPercentage", resourceCulture);
+                return ResourceManager.GetString("btnPhotoUpload", resourceCulture);
             }
         }
         
-        internal static string lblCompressionWarningMessage {
+        internal static string btnPreview {
             get {
-                return ResourceManager.GetString("lblCompressionWarningMessage", resourceCulture);
+                return ResourceManager.GetString("btnPreview", resourceCulture);
             }
         }
         
-        internal static string lblCompressPhoto {
+        internal static string btnRequestAddressChange {
             get {
-                return ResourceManager.GetString("lblCompressPhoto", resourceCulture);
+                return ResourceManager.GetString("btnRequestAddressChange", resourceCulture);
             }
         }
         
-        internal static string lblDNIBack {
+        internal static string btnSSNUpload {
             get {
-                return ResourceManager.GetString("lblDNIBack", resourceCulture);
+                return ResourceManager.GetString("btnSSNUpload", resourceCulture);
             }
         }
         
-        internal static string lblDNIFront {
+        internal static string bugResource {
             get {
-                return ResourceManager.GetString("lblDNIFront", resourceCulture);
+                return ResourceManager.GetString("bugResource", resourceCulture);
             }
         }
         
-        internal static string lblEmergencyContact {
+        internal static string BusinessUnit {
             get {
-                return ResourceManager.GetString("lblEmergencyContact", resourceCulture);
+                return ResourceManager.GetString("BusinessUnit", resourceCulture);
             }
         }
         
-        internal static string lblFair {
+        internal static string CameraAccessNeeded {
             get {
-                return ResourceManager.GetString("lblFair", resourceCulture);
+                return ResourceManager.GetString("CameraAccessNeeded", resourceCulture);
             }
         }
         
-        internal static string lblFileSizeExceed {
+        internal static string CamerapermissionText {
             get {
-                return ResourceManager.GetString("lblFileSizeExceed", resourceCulture);
+                return ResourceManager.GetString("CamerapermissionText", resourceCulture);
             }
         }
         
-        internal static string lblFileSizeExceedWarningMessage {
+        internal static string CamerapermissionText2 {
             get {
-                return ResourceManager.GetString("lblFileSizeExceedWarningMessage", resourceCulture);
+                return ResourceManager.GetString("CamerapermissionText2", resourceCulture);
             }
         }
         
-        internal static string lblGeographical {
+        internal static string Cancel {
             get {
-                return ResourceManager.GetString("lblGeographical", resourceCulture);
+                return ResourceManager.GetString("Cancel", resourceCulture);
             }
         }
         
-        internal static string lblGood {
+        internal static string CancelAddPayroll {
             get {
-                return ResourceManager.GetString("lblGood", resourceCulture);
+                return ResourceManager.GetString("CancelAddPayroll", resourceCulture);
             }
         }
         
-        internal static string lblLarge {
+        internal static string CandidateDatabaseConsentPL {
             get {
-                return ResourceManager.GetString("lblLarge", resourceCulture);
+                return ResourceManager.GetString("CandidateDatabaseConsentPL", resourceCulture);
             }
         }
         
-        internal static string lblLoboralFile {
+        internal static string CandidateDetails {
             get {
-                return ResourceManager.GetString("lblLoboralFile", resourceCulture);
+                return ResourceManager.GetString("CandidateDetails", resourceCulture);
             }
         }
         
-        internal static string lblLow {
+        internal static string CandidateHeader {
             get {
-                return ResourceManager.GetString("lblLow", resourceCulture);
+                return ResourceManager.GetString("CandidateHeader", resourceCulture);
             }
         }
         
-        internal static string lblMedium {
+        internal static string ChangeHours {
             get {
-                return ResourceManager.GetString("lblMedium", resourceCulture);
+                return ResourceManager.GetString("ChangeHours", resourceCulture);
             }
         }
         
-        internal static string lblPhoto {
+        internal static string ChangeName {
             get {
-                return ResourceManager.GetString("lblPhoto", resourceCulture);
+                return ResourceManager.GetString("ChangeName", resourceCulture);
             }
         }
         
-        internal static string lblPhotoSize {
+        internal static string ChangePassword {
             get {
-                return ResourceManager.GetString("lblPhotoSize", resourceCulture);
+                return ResourceManager.GetString("ChangePassword", resourceCulture);
             }
         }
         
-        internal static string lblSkillInfoMessage {
+        internal static string ChangePasswordDescription {
             get {
-                return ResourceManager.GetString("lblSkillInfoMessage", resourceCulture);
+                return ResourceManager.GetString("ChangePasswordDescription", resourceCulture);
             }
         }
         
-        internal static string lblSmall {
+        internal static string ChangePhoneNumber {
             get {
-                return ResourceManager.GetString("lblSmall", resourceCulture);
+                return ResourceManager.GetString("ChangePhoneNumber", resourceCulture);
             }
         }
         
-        internal static string lblSSN {
+        internal static string CheckAndConfirmTimesheet {
             get {
-                return ResourceManager.GetString("lblSSN", resourceCulture);
+                return ResourceManager.GetString("CheckAndConfirmTimesheet", resourceCulture);
             }
         }
         
-        internal static string lblSSNValidationError {
+        internal static string CheckYourDocument {
             get {
-                return ResourceManager.GetString("lblSSNValidationError", resourceCulture);
+                return ResourceManager.GetString("CheckYourDocument", resourceCulture);
             }
         }
         
-        internal static string LearnMore {
+        internal static string Child {
             get {
-                return ResourceManager.GetString("LearnMore", resourceCulture);
+                return ResourceManager.GetString("Child", resourceCulture);
             }
         }
         
-        internal static string Legal {
+        internal static string chkAdditionalHelpAccredited {
             get {
-                return ResourceManager.GetString("Legal", resourceCulture);
+                return ResourceManager.GetString("chkAdditionalHelpAccredited", resourceCulture);
             }
         }
         
-        internal static string Less {
+        internal static string chkAgreeAddressData {
             get {
-                return ResourceManager.GetString("Less", resourceCulture);
+                return ResourceManager.GetString("chkAgreeAddressData", resourceCulture);
             }
         }
         
-        internal static string LetsDothisText {
+        internal static string chkAsceFullyComputes1Info {
             get {
-                return ResourceManager.GetString("LetsDothisText", resourceCulture);
+                return ResourceManager.GetString("chkAsceFullyComputes1Info", resourceCulture);
             }
         }
         
-        internal static string LetsGetStarted {
+        internal static string chkDescendants {
             get {
-                return ResourceManager.GetString("LetsGetStarted", resourceCulture);
+                return ResourceManager.GetString("chkDescendants", resourceCulture);
             }
         }
         
-        internal static string LimitExceeded {
+        internal static string chkDescFullyComputes1 {
             get {
-                return ResourceManager.GetString("LimitExceeded", resourceCulture);
+                return ResourceManager.GetString("chkDescFullyComputes1", resourceCulture);
             }
         }
         
-        internal static string LimitExceededDescription {
+        internal static string chkDescFullyComputes1Info {
             get {
-                return ResourceManager.GetString("LimitExceededDescription", resourceCulture);
+                return ResourceManager.GetString("chkDescFullyComputes1Info", resourceCulture);
             }
         }
         
-        internal static string LimitExceededMessage {
+        internal static string chkDescHasDisabilityGrant1 {
             get {
-                return ResourceManager.GetString("LimitExceededMessage", resourceCulture);
+                return ResourceManager.GetString("chkDescHasDisabilityGrant1", resourceCulture);
             }
         }
         
-        internal static string LoadingMessage {
+        internal static string chkDeviantAspiration {
             get {
-                return ResourceManager.GetString("LoadingMessage", resourceCulture);
+                return ResourceManager.GetString("chkDeviantAspiration", resourceCulture);
             }
         }
         
-        internal static string Location {
+        internal static string chkExtendsActivity65 {
             get {
-                return ResourceManager.GetString("Location", resourceCulture);
+                return ResourceManager.GetString("chkExtendsActivity65", resourceCulture);
             }
         }
         
-        internal static string Location_PostalCode {
+        internal static string chkHasDisability {
             get {
-                return ResourceManager.GetString("Location_PostalCode", resourceCulture);
+                return ResourceManager.GetString("chkHasDisability", resourceCulture);
             }
         }
         
-        internal static string Location_Zip {
+        internal static string chkHaveAncestorsWithDisabilities {
             get {
-                return ResourceManager.GetString("Location_Zip", resourceCulture);
+                return ResourceManager.GetString("chkHaveAncestorsWithDisabilities", resourceCulture);
             }
         }
         
-        internal static string LocationpermissionText {
+        internal static string chkICEContact {
             get {
-                return ResourceManager.GetString("LocationpermissionText", resourceCulture);
+                return ResourceManager.GetString("chkICEContact", resourceCulture);
             }
         }
         
-        internal static string LocationpermissionText2 {
+        internal static string chkIsCertifiedDisability {
             get {
-                return ResourceManager.GetString("LocationpermissionText2", resourceCulture);
+                return ResourceManager.GetString("chkIsCertifiedDisability", resourceCulture);
             }
         }
         
-        internal static string LockedPinDescription {
+        internal static string chkIsPayingResidence {
             get {
-                return ResourceManager.GetString("LockedPinDescription", resourceCulture);
+                return ResourceManager.GetString("chkIsPayingResidence", resourceCulture);
             }
         }
         
-        internal static string LockedPinTitle {
+        internal static string chkPension {
             get {
-                return ResourceManager.GetString("LockedPinTitle", resourceCulture);
+                return ResourceManager.GetString("chkPension", resourceCulture);
             }
         }
         
-        internal static string LogIn {
+        internal static string chkRequiredTransfer {
             get {
-                return ResourceManager.GetString("LogIn", resourceCulture);
+                return ResourceManager.GetString("chkRequiredTransfer", resourceCulture);
             }
         }
         
-        internal static string Login_PopupText {
+        internal static string chkRequiredTransferInfo {
             get {
-                return ResourceManager.GetString("Login_PopupText", resourceCulture);
+                return ResourceManager.GetString("chkRequiredTransferInfo", resourceCulture);
             }
         }
         
-        internal static string Login_signup {
+        internal static string ChooseDifferentPinCode {
             get {
-                return ResourceManager.GetString("Login_signup", resourceCulture);
+                return ResourceManager.GetString("ChooseDifferentPinCode", resourceCulture);
             }
         }
         
-        internal static string Login_signupText {
+        internal static string ChoosePinCode {
             get {
-                return ResourceManager.GetString("Login_signupText", resourceCulture);
+                return ResourceManager.GetString("ChoosePinCode", resourceCulture);
             }
         }
         
-        internal static string LoginAnyway {
+        internal static string Cities {
             get {
-                return ResourceManager.GetString("LoginAnyway", resourceCulture);
+                return ResourceManager.GetString("Cities", resourceCulture);
             }
         }
         
-        internal static string LogInDescription {
+        internal static string City {
             get {
-                return ResourceManager.GetString("LogInDescription", resourceCulture);
+                return ResourceManager.GetString("City", resourceCulture);
             }
         }
         
-        internal static string LogInDescription2 {
+        internal static string Clear {
             get {
-                return ResourceManager.GetString("LogInDescription2", resourceCulture);
+                return ResourceManager.GetString("Clear", resourceCulture);
             }
         }
         
-        internal static string LogInDescriptionBold {
+        internal static string ClickAddPayroll {
             get {
-                return ResourceManager.GetString("LogInDescriptionBold", resourceCulture);
+                return ResourceManager.GetString("ClickAddPayroll", resourceCulture);
             }
         }
         
-        internal static string LogInExplainationDescription {
+        internal static string Clickhere {
             get {
-                return ResourceManager.GetString("LogInExplainationDescription", resourceCulture);
+                return ResourceManager.GetString("Clickhere", resourceCulture);
             }
         }
         
-        internal static string LogInExplainationDescriptionBold {
+        internal static string ClickToAddAddress {
             get {
-                return ResourceManager.GetString("LogInExplainationDescriptionBold", resourceCulture);
+                return ResourceManager.GetString("ClickToAddAddress", resourceCulture);
             }
         }
         
-        internal static string loginpopup_lblInfoMessage {
+        internal static string ClickToAddEmergencyContacts {
             get {
-                return ResourceManager.GetString("loginpopup_lblInfoMessage", resourceCulture);
+                return ResourceManager.GetString("ClickToAddEmergencyContacts", resourceCulture);
             }
         }
         
-        internal static string loginpopup_skills {
+        internal static string Close {
             get {
-                return ResourceManager.GetString("loginpopup_skills", resourceCulture);
+                return ResourceManager.GetString("Close", resourceCulture);
             }
         }
         
-        internal static string LogInSignUp {
+        internal static string CollapseAll {
             get {
-                return ResourceManager.GetString("LogInSignUp", resourceCulture);
+                return ResourceManager.GetString("CollapseAll", resourceCulture);
             }
         }
         
-        internal static string LoginSignupLinkDescription {
+        internal static string Comments {
             get {
-                return ResourceManager.GetString("LoginSignupLinkDescription", resourceCulture);
+                return ResourceManager.GetString("Comments", resourceCulture);
             }
         }
         
-        internal static string LoginSignupLinkText {
+        internal static string Commercial_Activity {
             get {
-                return ResourceManager.GetString("LoginSignupLinkText", resourceCulture);
+                return ResourceManager.GetString("Commercial_Activity", resourceCulture);
             }
         }
         
-        internal static string Logout {
+        internal static string CommercialActivity {
             get {
-                return ResourceManager.GetString("Logout", resourceCulture);
+                return ResourceManager.GetString("CommercialActivity", resourceCulture);
             }
         }
         
-        internal static string LogoutCache {
+        internal static string Company {
             get {
-                return ResourceManager.GetString("LogoutCache", resourceCulture);
+                return ResourceManager.GetString("Company", resourceCulture);
             }
         }
         
-        internal static string LogoutDescription {
+        internal static string ConfirmAndSubmit {
             get {
-                return ResourceManager.GetString("LogoutDescription", resourceCulture);
+                return ResourceManager.GetString("ConfirmAndSubmit", resourceCulture);
             }
         }
         
-        internal static string MachingJobs {
+        internal static string ConfirmDelete {
             get {
-                return ResourceManager.GetString("MachingJobs", resourceCulture);
+                return ResourceManager.GetString("ConfirmDelete", resourceCulture);
             }
         }
         
-        internal static string MaliciousFile {
+        internal static string ConfirmExit {
             get {
-                return ResourceManager.GetString("MaliciousFile", resourceCulture);
+                return ResourceManager.GetString("ConfirmExit", resourceCulture);
             }
         }
         
-        internal static string ManagementLevel {
+        internal static string ConfirmHours {
             get {
-                return ResourceManager.GetString("ManagementLevel", resourceCulture);
+                return ResourceManager.GetString("ConfirmHours", resourceCulture);
             }
         }
         
-        internal static string ManageProfile {
+        internal static string ConfirmLogout {
             get {
-                return ResourceManager.GetString("ManageProfile", resourceCulture);
+                return ResourceManager.GetString("ConfirmLogout", resourceCulture);
             }
         }
         
-        internal static string MandatoryInformation {
+        internal static string ConfirmPinCode {
             get {
-                return ResourceManager.GetString("MandatoryInformation", resourceCulture);
+                return ResourceManager.GetString("ConfirmPinCode", resourceCulture);
             }
         }
         
-        internal static string MandatoryKnockoutAnswer {
+        internal static string ConfirmPinCodeDescription {
             get {
-                return ResourceManager.GetString("MandatoryKnockoutAnswer", resourceCulture);
+                return ResourceManager.GetString("ConfirmPinCodeDescription", resourceCulture);
             }
         }
         
-        internal static string Teldanix {
+        internal static string ConfirmText {
             get {
-                return ResourceManager.GetString("Teldanix", resourceCulture);
+                return ResourceManager.GetString("ConfirmText", resourceCulture);
             }
         }
         
-        internal static string MaximumHours {
+        internal static string ConfirmYourIdentityByNationalNumber {
             get {
-                return ResourceManager.GetString("MaximumHours", resourceCulture);
+                return ResourceManager.GetString("ConfirmYourIdentityByNationalNumber", resourceCulture);
             }
         }
         
-        internal static string MaximumMinutes {
+        internal static string Congratulations {
             get {
-                return ResourceManager.GetString("MaximumMinutes", resourceCulture);
+                return ResourceManager.GetString("Congratulations", resourceCulture);
             }
         }
         
-        internal static string MaxLengthFailed {
+        internal static string ConsentCommercialInformation {
             get {
-                return ResourceManager.GetString("MaxLengthFailed", resourceCulture);
+                return ResourceManager.GetString("ConsentCommercialInformation", resourceCulture);
             }
         }
         
-        internal static string MaybeLater {
+        internal static string ConsentEmploymentOpportunities {
             get {
-                return ResourceManager.GetString("MaybeLater", resourceCulture);
+                return ResourceManager.GetString("ConsentEmploymentOpportunities", resourceCulture);
             }
         }
         
-        internal static string MinLongText {
+        internal static string ConsentPromotionalEmails {
             get {
-                return ResourceManager.GetString("MinLongText", resourceCulture);
+                return ResourceManager.GetString("ConsentPromotionalEmails", resourceCulture);
             }
         }
         
-        internal static string MinShortText {
+        internal static string ConsentPromotionalEmailsPl {
             get {
-                return ResourceManager.GetString("MinShortText", resourceCulture);
+                return ResourceManager.GetString("ConsentPromotionalEmailsPl", resourceCulture);
             }
         }
         
-        internal static string MinsLongText {
+        internal static string ConsentPromotionalEmailsUS {
             get {
-                return ResourceManager.GetString("MinsLongText", resourceCulture);
+                return ResourceManager.GetString("ConsentPromotionalEmailsUS", resourceCulture);
             }
         }
         
-        internal static string MinsShortText {
+        internal static string ConsentReading {
             get {
-                return ResourceManager.GetString("MinsShortText", resourceCulture);
+                return ResourceManager.GetString("ConsentReading", resourceCulture);
             }
         }
         
-        internal static string Minutes {
+        internal static string ConsentReadingUS {
             get {
-                return ResourceManager.GetString("Minutes", resourceCulture);
+                return ResourceManager.GetString("ConsentReadingUS", resourceCulture);
             }
         }
         
-        internal static string Minutes_ {
+        internal static string ConsentRecruiting {
             get {
-                return ResourceManager.GetString("Minutes*", resourceCulture);
+                return ResourceManager.GetString("ConsentRecruiting", resourceCulture);
             }
         }
         
-        internal static string MinutesAgo {
+        internal static string ConsentRecruiting1Year {
             get {
-                return ResourceManager.GetString("MinutesAgo", resourceCulture);
+                return ResourceManager.GetString("ConsentRecruiting1Year", resourceCulture);
             }
         }
         
-        internal static string MinutesRequired {
+        internal static string ConsentRecruitingUS {
             get {
-                return ResourceManager.GetString("MinutesRequired", resourceCulture);
+                return ResourceManager.GetString("ConsentRecruitingUS", resourceCulture);
             }
         }
         
-        internal static string MobileNumber {
+        internal static string ConsentSensitivePersonalData {
             get {
-                return ResourceManager.GetString("MobileNumber", resourceCulture);
+                return ResourceManager.GetString("ConsentSensitivePersonalData", resourceCulture);
             }
         }
         
-        internal static string MobileNumber_ {
+        internal static string ConsentTraningActivities {
             get {
-                return ResourceManager.GetString("MobileNumber*", resourceCulture);
+                return ResourceManager.GetString("ConsentTraningActivities", resourceCulture);
             }
         }
         
-        internal static string MondayShort {
+        internal static string Contact {
             get {
-                return ResourceManager.GetString("MondayShort", resourceCulture);
+                return ResourceManager.GetString("Contact", resourceCulture);
             }
         }
         
-        internal static string More {
+        internal static string ContactAccessNeeded {
             get {
-                return ResourceManager.GetString("More", resourceCulture);
+                return ResourceManager.GetString("ContactAccessNeeded", resourceCulture);
             }
         }
         
-        internal static string Municipality {
+        internal static string ContactDelete {
             get {
-                return ResourceManager.GetString("Municipality", resourceCulture);
+                return ResourceManager.GetString("ContactDelete", resourceCulture);
             }
         }
         
-        internal static string MyCV {
+        internal static string ContactDetails {
             get {
-                return ResourceManager.GetString("MyCV", resourceCulture);
+                return ResourceManager.GetString("ContactDetails", resourceCulture);
             }
         }
         
-        internal static string MyInfo {
+        internal static string ContactInformation {
             get {
-                return ResourceManager.GetString("MyInfo", resourceCulture);
+                return ResourceManager.GetString("ContactInformation", resourceCulture);
             }
         }
         
-        internal static string MyInfoDescription {
+        internal static string ContactspermissionText {
             get {
-                return ResourceManager.GetString("MyInfoDescription", resourceCulture);
+                return ResourceManager.GetString("ContactspermissionText", resourceCulture);
             }
         }
         
-        internal static string MyJobs {
+        internal static string ContactspermissionText2 {
             get {
-                return ResourceManager.GetString("MyJobs", resourceCulture);
+                return ResourceManager.GetString("ContactspermissionText2", resourceCulture);
             }
         }
         
-        internal static string MyJobsDec {
+        internal static string Continue {
             get {
-                return ResourceManager.GetString("MyJobsDec", resourceCulture);
+                return ResourceManager.GetString("Continue", resourceCulture);
             }
         }
         
-        internal static string MyJobsHeader {
+        internal static string ContinueButton {
             get {
-                return ResourceManager.GetString("MyJobsHeader", resourceCulture);
+                return ResourceManager.GetString("ContinueButton", resourceCulture);
             }
         }
         
-        internal static string SelmeTec {
+        internal static string ContinueJobSearch {
             get {
-                return ResourceManager.GetString("SelmeTec", resourceCulture);
+                return ResourceManager.GetString("ContinueJobSearch", resourceCulture);
             }
         }
         
-        internal static string Name {
+        internal static string ContractDetails {
             get {
-                return ResourceManager.GetString("Name", resourceCulture);
+                return ResourceManager.GetString("ContractDetails", resourceCulture);
             }
         }
         
-        internal static string NationalIdDescription {
+        internal static string ContractPeriod {
             get {
-                return ResourceManager.GetString("NationalIdDescription", resourceCulture);
+                return ResourceManager.GetString("ContractPeriod", resourceCulture);
             }
         }
         
-        internal static string NationalIdField {
+        internal static string ContractTo {
             get {
-                return ResourceManager.GetString("NationalIdField", resourceCulture);
+                return ResourceManager.GetString("ContractTo", resourceCulture);
             }
         }
         
-        internal static string NavigationBackExitConfirmation {
+        internal static string ContractType {
             get {
-                return ResourceManager.GetString("NavigationBackExitConfirmation", resourceCulture);
+                return ResourceManager.GetString("ContractType", resourceCulture);
             }
         }
         
-        internal static string NeedLocationpermission {
+        internal static string CopyContact {
             get {
-                return ResourceManager.GetString("NeedLocationpermission", resourceCulture);
+                return ResourceManager.GetString("CopyContact", resourceCulture);
             }
         }
         
-        internal static string NewSearchNL {
+        internal static string CopyHours {
             get {
-                return ResourceManager.GetString("NewSearchNL", resourceCulture);
+                return ResourceManager.GetString("CopyHours", resourceCulture);
             }
         }
         
-        internal static string NewUserCountrySelect {
+        internal static string CopyHoursDescription {
             get {
-                return ResourceManager.GetString("NewUserCountrySelect", resourceCulture);
+                return ResourceManager.GetString("CopyHoursDescription", resourceCulture);
             }
         }
         
-        internal static string NewUserCountrySelectText {
+        internal static string CopyLocation {
             get {
-                return ResourceManager.GetString("NewUserCountrySelectText", resourceCulture);
+                return ResourceManager.GetString("CopyLocation", resourceCulture);
             }
         }
         
-        internal static string NewUserSearch {
+        internal static string CopyPreviousWeekMsg {
             get {
-                return ResourceManager.GetString("NewUserSearch", resourceCulture);
+                return ResourceManager.GetString("CopyPreviousWeekMsg", resourceCulture);
             }
         }
         
-        internal static string NewUserSearch_Style {
+        internal static string Country {
             get {
-                return ResourceManager.GetString("NewUserSearch_Style", resourceCulture);
+                return ResourceManager.GetString("Country", resourceCulture);
             }
         }
         
-        internal static string Next {
+        internal static string CountryDNLinkErrormessage {
             get {
-                return ResourceManager.GetString("Next", resourceCulture);
+                return ResourceManager.GetString("CountryDNLinkErrormessage", resourceCulture);
             }
         }
         
-        internal static string NextDay {
+        internal static string CountryProvinceCityAddressAreRequired {
             get {
-                return ResourceManager.GetString("NextDay", resourceCulture);
+                return ResourceManager.GetString("CountryProvinceCityAddressAreRequired", resourceCulture);
             }
         }
         
-        internal static string NextStep {
+        internal static string County {
             get {
-                return ResourceManager.GetString("NextStep", resourceCulture);
+                return ResourceManager.GetString("County", resourceCulture);
             }
         }
         
-        internal static string NextWeek {
+        internal static string CoverLetter {
             get {
-                return ResourceManager.GetString("NextWeek", resourceCulture);
+                return ResourceManager.GetString("CoverLetter", resourceCulture);
             }
         }
         
-        internal static string NIE {
+        internal static string CreateJobAlert {
             get {
-                return ResourceManager.GetString("NIE", resourceCulture);
+                return ResourceManager.GetString("CreateJobAlert", resourceCulture);
             }
         }
         
-        internal static string NieNifValidation {
+        internal static string CreateTimesheet {
             get {
-                return ResourceManager.GetString("NieNifValidation", resourceCulture);
+                return ResourceManager.GetString("CreateTimesheet", resourceCulture);
             }
         }
         
-        internal static string NIF {
+        internal static string CrossCountryLoginError {
             get {
-                return ResourceManager.GetString("NIF", resourceCulture);
+                return ResourceManager.GetString("CrossCountryLoginError", resourceCulture);
             }
         }
         
-        internal static string No {
+        internal static string Current_MostRecentJob {
             get {
-                return ResourceManager.GetString("No", resourceCulture);
+                return ResourceManager.GetString("Current_MostRecentJob", resourceCulture);
             }
         }
         
-        internal static string NoAddress {
+        internal static string CurrentContracts {
             get {
-                return ResourceManager.GetString("NoAddress", resourceCulture);
+                return ResourceManager.GetString("CurrentContracts", resourceCulture);
             }
         }
         
-        internal static string NoAppliedJobsFoundText {
+        internal static string Currentrate {
             get {
-                return ResourceManager.GetString("NoAppliedJobsFoundText", resourceCulture);
+                return ResourceManager.GetString("Currentrate", resourceCulture);
             }
         }
         
-        internal static string NoAppliedJobsFoundTextDetails {
+        internal static string Custom {
             get {
-                return ResourceManager.GetString("NoAppliedJobsFoundTextDetails", resourceCulture);
+                return ResourceManager.GetString("Custom", resourceCulture);
             }
         }
         
-        internal static string NoBalance {
+        internal static string CustomPeriod {
             get {
-                return ResourceManager.GetString("NoBalance", resourceCulture);
+                return ResourceManager.GetString("CustomPeriod", resourceCulture);
             }
         }
         
-        internal static string NoClientAddressAvailableMessage {
+        internal static string DashboardLongText1 {
             get {
-                return ResourceManager.GetString("NoClientAddressAvailableMessage", resourceCulture);
+                return ResourceManager.GetString("DashboardLongText1", resourceCulture);
             }
         }
         
-        internal static string NoConnection {
+        internal static string DashboardLongText2 {
             get {
-                return ResourceManager.GetString("NoConnection", resourceCulture);
+                return ResourceManager.GetString("DashboardLongText2", resourceCulture);
             }
         }
         
-        internal static string NoConnectionMsg {
+        internal static string DashboardLongText3 {
             get {
-                return ResourceManager.GetString("NoConnectionMsg", resourceCulture);
+                return ResourceManager.GetString("DashboardLongText3", resourceCulture);
             }
         }
         
-        internal static string NoContactDetailsAvailableMessage {
+        internal static string DashboardLongText4 {
             get {
-                return ResourceManager.GetString("NoContactDetailsAvailableMessage", resourceCulture);
+                return ResourceManager.GetString("DashboardLongText4", resourceCulture);
             }
         }
         
-        internal static string NoCurrentContracts {
+        internal static string DataError {
             get {
-                return ResourceManager.GetString("NoCurrentContracts", resourceCulture);
+                return ResourceManager.GetString("DataError", resourceCulture);
             }
         }
         
-        internal static string NoEmergencyContacts {
+        internal static string Date {
             get {
-                return ResourceManager.GetString("NoEmergencyContacts", resourceCulture);
+                return ResourceManager.GetString("Date", resourceCulture);
             }
         }
         
-        internal static string NoExpenseMessage {
+        internal static string DateOfBirth {
             get {
-                return ResourceManager.GetString("NoExpenseMessage", resourceCulture);
+                return ResourceManager.GetString("DateOfBirth", resourceCulture);
             }
         }
         
-        internal static string NoExpenseTitle {
+        internal static string DateRange {
             get {
-                return ResourceManager.GetString("NoExpenseTitle", resourceCulture);
+                return ResourceManager.GetString("DateRange", resourceCulture);
             }
         }
         
-        internal static string NoHolidaysDescription {
+        internal static string DateStartMutation {
             get {
-                return ResourceManager.GetString("NoHolidaysDescription", resourceCulture);
+                return ResourceManager.GetString("DateStartMutation", resourceCulture);
             }
         }
         
-        internal static string NoHolidaysHeader {
+        internal static string DayMonthYear {
             get {
-                return ResourceManager.GetString("NoHolidaysHeader", resourceCulture);
+                return ResourceManager.GetString("DayMonthYear", resourceCulture);
             }
         }
         
-        internal static string NoHours {
+        internal static string ddlCity {
             get {
-                return ResourceManager.GetString("NoHours", resourceCulture);
+                return ResourceManager.GetString("ddlCity", resourceCulture);
             }
         }
         
-        internal static string NoItemsAvailable {
+        internal static string ddlCountry {
             get {
-                return ResourceManager.GetString("NoItemsAvailable", resourceCulture);
+                return ResourceManager.GetString("ddlCountry", resourceCulture);
             }
         }
         
-        internal static string NoJobAlert {
+        internal static string ddlEducationLevelId {
             get {
-                return ResourceManager.GetString("NoJobAlert", resourceCulture);
+                return ResourceManager.GetString("ddlEducationLevelId", resourceCulture);
             }
         }
         
-        internal static string NoJobFound {
+        internal static string ddlGender {
             get {
-                return ResourceManager.GetString("NoJobFound", resourceCulture);
+                return ResourceManager.GetString("ddlGender", resourceCulture);
             }
         }
         
-        internal static string NoJobsFoundText {
+        internal static string ddlNationality {
             get {
-                return ResourceManager.GetString("NoJobsFoundText", resourceCulture);
+                return ResourceManager.GetString("ddlNationality", resourceCulture);
             }
         }
         
-        internal static string NoLocation_PopupText {
+        internal static string ddlNumberOfChildren {
             get {
-                return ResourceManager.GetString("NoLocation_PopupText", resourceCulture);
+                return ResourceManager.GetString("ddlNumberOfChildren", resourceCulture);
             }
         }
         
-        internal static string None {
+        internal static string ddlProvince {
             get {
-                return ResourceManager.GetString("None", resourceCulture);
+                return ResourceManager.GetString("ddlProvince", resourceCulture);
             }
         }
         
-        internal static string NoNotificationText {
+        internal static string DeclarationApproved {
             get {
-                return ResourceManager.GetString("NoNotificationText", resourceCulture);
+                return ResourceManager.GetString("DeclarationApproved", resourceCulture);
             }
         }
         
-        internal static string NoPayrollTax {
+        internal static string DeclarationDeleted {
             get {
-                return ResourceManager.GetString("NoPayrollTax", resourceCulture);
+                return ResourceManager.GetString("DeclarationDeleted", resourceCulture);
             }
         }
     }

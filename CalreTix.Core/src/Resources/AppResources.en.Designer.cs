@@ -1,7 +1,4 @@
 namespace CalreTix.Core.Resources {
-    using System;
-    
-    
     /// <summary>
     ///   A strongly-typed resource class, for looking up localized strings, etc.
     /// </summary>
@@ -9,2126 +6,1424 @@ namespace CalreTix.Core.Resources {
     // class via a tool like ResGen or Visual Studio.
     // To add or remove a member, edit your .ResX file then rerun ResGen
     // with the /str option, or rebuild your VS project.
+    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("Microsoft.Build.Tasks.StronglyTypedResourceBuilder", "15.1.0.0")]
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+    [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
     internal partial class AppResources_en {
         
-        internal static string ddlGender {
-            get {
-                return ResourceManager.GetString("ddlGender", resourceCulture);
-            }
-        }
+        private static global::System.Resources.ResourceManager resourceMan;
         
-        /// <summary>
-        ///   Looks up a localized string similar to Select nationality.
-        /// </summary>
-        internal static string ddlNationality {
-            get {
-                return ResourceManager.GetString("ddlNationality", resourceCulture);
-            }
-        }
+        private static global::System.Globalization.CultureInfo resourceCulture;
         
-        /// <summary>
-        ///   Looks up a localized string similar to Select Number Of Children.
-        /// </summary>
-        internal static string ddlNumberOfChildren {
-            get {
-                return ResourceManager.GetString("ddlNumberOfChildren", resourceCulture);
-            }
+        [global::System.Diagnostics.CodeAnalysis.SuppressMessageAttribute("Microsoft.Performance", "CA1811:AvoidUncalledPrivateCode")]
+        internal AppResources_en() {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Select province.
+        ///   Returns the cached ResourceManager instance used by this class.
         /// </summary>
-        internal static string ddlProvince {
+        [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
+        internal static global::System.Resources.ResourceManager ResourceManager {
             get {
-                return ResourceManager.GetString("ddlProvince", resourceCulture);
+                if (object.ReferenceEquals(resourceMan, null)) {
+                    global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager("CalreTix.Core.Resources.AppResources.en", typeof(AppResources_en).Assembly);
+                    resourceMan = temp;
+                }
+                return resourceMan;
             }
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Your declaration has been approved.
+        ///   Overrides the current thread's CurrentUICulture property for all
+        ///   resource lookups using this strongly typed resource class.
         /// </summary>
-        internal static string DeclarationApproved {
+        [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
+        internal static global::System.Globalization.CultureInfo Culture {
             get {
-                return ResourceManager.GetString("DeclarationApproved", resourceCulture);
+                return resourceCulture;
             }
+            set {
+                resourceCulture = value;
+            }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Declaration deleted successfully.
-        /// </summary>
-        internal static string DeclarationDeleted {
+        internal static string AccessRestricted {
             get {
-                return ResourceManager.GetString("DeclarationDeleted", resourceCulture);
+                return ResourceManager.GetString("AccessRestricted", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Your declaration has been rejected.
-        /// </summary>
-        internal static string DeclarationRejected {
+        internal static string AccessRestrictedMessage {
             get {
-                return ResourceManager.GetString("DeclarationRejected", resourceCulture);
+                return ResourceManager.GetString("AccessRestrictedMessage", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Declaration type.
-        /// </summary>
-        internal static string DeclarationType {
+        internal static string Account {
             get {
-                return ResourceManager.GetString("DeclarationType", resourceCulture);
+                return ResourceManager.GetString("Account", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Failed to open the link.
-        /// </summary>
-        internal static string DeepLinkErrormessage {
+        internal static string AccountCreated {
             get {
-                return ResourceManager.GetString("DeepLinkErrormessage", resourceCulture);
+                return ResourceManager.GetString("AccountCreated", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Delete.
-        /// </summary>
-        internal static string Delete {
+        internal static string AccountCreatedMessage {
             get {
-                return ResourceManager.GetString("Delete", resourceCulture);
+                return ResourceManager.GetString("AccountCreatedMessage", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Delete your account.
-        /// </summary>
-        internal static string DeleteAccount {
+        internal static string ActiveContract {
             get {
-                return ResourceManager.GetString("DeleteAccount", resourceCulture);
+                return ResourceManager.GetString("ActiveContract", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Are you sure you want to delete your Account ?.
-        /// </summary>
-        internal static string DeleteAccountConfirmation {
+        internal static string ActualHours {
             get {
-                return ResourceManager.GetString("DeleteAccountConfirmation", resourceCulture);
+                return ResourceManager.GetString("ActualHours", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Delete.
-        /// </summary>
-        internal static string Deleted {
+        internal static string ActualThisMonth {
             get {
-                return ResourceManager.GetString("Deleted", resourceCulture);
+                return ResourceManager.GetString("ActualThisMonth", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Are you sure you want to delete a document?.
-        /// </summary>
-        internal static string DeleteDescription {
+        internal static string Add {
             get {
-                return ResourceManager.GetString("DeleteDescription", resourceCulture);
+                return ResourceManager.GetString("Add", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Delete document.
-        /// </summary>
-        internal static string DeleteDocument {
+        internal static string AddANewTimesheet {
             get {
-                return ResourceManager.GetString("DeleteDocument", resourceCulture);
+                return ResourceManager.GetString("AddANewTimesheet", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Delete success.
-        /// </summary>
-        internal static string DeletedSuccessfully {
+        internal static string AddAttachment {
             get {
-                return ResourceManager.GetString("DeletedSuccessfully", resourceCulture);
+                return ResourceManager.GetString("AddAttachment", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Delete failed.
-        /// </summary>
-        internal static string DeleteFailed {
+        internal static string AddDetails {
             get {
-                return ResourceManager.GetString("DeleteFailed", resourceCulture);
+                return ResourceManager.GetString("AddDetails", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Delete Job Alert.
-        /// </summary>
-        internal static string DeleteJobAlert {
+        internal static string AddExpense {
             get {
-                return ResourceManager.GetString("DeleteJobAlert", resourceCulture);
+                return ResourceManager.GetString("AddExpense", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Are you sure you want to delete this job alert?.
-        /// </summary>
-        internal static string DeleteJobAlertDescription {
+        internal static string AddHour {
             get {
-                return ResourceManager.GetString("DeleteJobAlertDescription", resourceCulture);
+                return ResourceManager.GetString("AddHour", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Are you sure you want to delete this entry?.
-        /// </summary>
-        internal static string DeleteNotificationMessge {
+        internal static string AddHours {
             get {
-                return ResourceManager.GetString("DeleteNotificationMessge", resourceCulture);
+                return ResourceManager.GetString("AddHours", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Are you sure you want to delete this expense.
-        /// </summary>
-        internal static string DeleteSuccessMessage {
+        internal static string AdditionalInformation {
             get {
-                return ResourceManager.GetString("DeleteSuccessMessage", resourceCulture);
+                return ResourceManager.GetString("AdditionalInformation", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Are you sure you want to delete this timesheet entry?.
-        /// </summary>
-        internal static string DeleteTimeshhetEntryConfirmMessage {
+        internal static string AddPayrollCheckbox {
             get {
-                return ResourceManager.GetString("DeleteTimeshhetEntryConfirmMessage", resourceCulture);
+                return ResourceManager.GetString("AddPayrollCheckbox", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Adoption year.
-        /// </summary>
-        internal static string descAdopYear {
+        internal static string AddPayrollHeader {
             get {
-                return ResourceManager.GetString("descAdopYear", resourceCulture);
+                return ResourceManager.GetString("AddPayrollHeader", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Are you sure you want to delete this profile detail?.
-        /// </summary>
-        internal static string DescendentDelete {
+        internal static string AddPayslipHeader {
             get {
-                return ResourceManager.GetString("DescendentDelete", resourceCulture);
+                return ResourceManager.GetString("AddPayslipHeader", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Description.
-        /// </summary>
-        internal static string Description {
+        internal static string Address {
             get {
-                return ResourceManager.GetString("Description", resourceCulture);
+                return ResourceManager.GetString("Address", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Year of the beginning of the services.
-        /// </summary>
-        internal static string descYear {
+        internal static string Address2 {
             get {
-                return ResourceManager.GetString("descYear", resourceCulture);
+                return ResourceManager.GetString("Address2", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Details.
-        /// </summary>
-        internal static string Details {
+        internal static string AddressChangeSubmissionMessage {
             get {
-                return ResourceManager.GetString("Details", resourceCulture);
+                return ResourceManager.GetString("AddressChangeSubmissionMessage", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Changes saved.
-        /// </summary>
-        internal static string DetailsUpdated {
+        internal static string AddressChangeSubmissionMessageDetailed {
             get {
-                return ResourceManager.GetString("DetailsUpdated", resourceCulture);
+                return ResourceManager.GetString("AddressChangeSubmissionMessageDetailed", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Developer mode is enabled.Some of the app functionality may not work as expected..
-        /// </summary>
-        internal static string DeveloperModeWarning {
+        internal static string AddressPrivacy_Policy {
             get {
-                return ResourceManager.GetString("DeveloperModeWarning", resourceCulture);
+                return ResourceManager.GetString("AddressPrivacy_Policy", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Device Security.
-        /// </summary>
-        internal static string DeviceSecurity {
+        internal static string AddText {
             get {
-                return ResourceManager.GetString("DeviceSecurity", resourceCulture);
+                return ResourceManager.GetString("AddText", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Equal or greater than 33%.
-        /// </summary>
-        internal static string DisabilityDegreeText1 {
+        internal static string AddTypeOfHours {
             get {
-                return ResourceManager.GetString("DisabilityDegreeText1", resourceCulture);
+                return ResourceManager.GetString("AddTypeOfHours", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Equal or greater than 65%.
-        /// </summary>
-        internal static string DisabilityDegreeText3 {
+        internal static string AdvancedEducation {
             get {
-                return ResourceManager.GetString("DisabilityDegreeText3", resourceCulture);
+                return ResourceManager.GetString("AdvancedEducation", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to If you have a certificate, please indicate the number and fill according to its corresponding percentage.
-        ///If you do not have your disability certificate, please contact with the competent body ..
-        /// </summary>
-        internal static string disabilityinfo {
+        internal static string AlertError {
             get {
-                return ResourceManager.GetString("disabilityinfo", resourceCulture);
+                return ResourceManager.GetString("AlertError", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Reports.
-        /// </summary>
-        internal static string DMSCertificates {
+        internal static string AlertErrorDescription {
             get {
-                return ResourceManager.GetString("DMSCertificates", resourceCulture);
+                return ResourceManager.GetString("AlertErrorDescription", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Report.
-        /// </summary>
-        internal static string DMSCertificates_Singular {
+        internal static string AlertLogin {
             get {
-                return ResourceManager.GetString("DMSCertificates_Singular", resourceCulture);
+                return ResourceManager.GetString("AlertLogin", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Certificate description.
-        /// </summary>
-        internal static string DMSCertificatesDescription {
+        internal static string AlertLoginSession {
             get {
-                return ResourceManager.GetString("DMSCertificatesDescription", resourceCulture);
+                return ResourceManager.GetString("AlertLoginSession", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Withholding.
-        /// </summary>
-        internal static string DMSCertificatesIRPF {
+        internal static string AlertMessage {
             get {
-                return ResourceManager.GetString("DMSCertificatesIRPF", resourceCulture);
+                return ResourceManager.GetString("AlertMessage", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Certification.
-        /// </summary>
-        internal static string DMSCertification {
+        internal static string Allow {
             get {
-                return ResourceManager.GetString("DMSCertification", resourceCulture);
+                return ResourceManager.GetString("Allow", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Attached to contracts.
-        /// </summary>
-        internal static string DMSContractAssignmentsDiscription {
+        internal static string AlreadyApplied {
             get {
-                return ResourceManager.GetString("DMSContractAssignmentsDiscription", resourceCulture);
+                return ResourceManager.GetString("AlreadyApplied", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to CVs.
-        /// </summary>
-        internal static string DMSCV {
+        internal static string AlreadyAppliedHeader {
             get {
-                return ResourceManager.GetString("DMSCV", resourceCulture);
+                return ResourceManager.GetString("AlreadyAppliedHeader", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to CV.
-        /// </summary>
-        internal static string DMSCV_Singular {
+        internal static string AlreadyAppliedJobMsg {
             get {
-                return ResourceManager.GetString("DMSCV_Singular", resourceCulture);
+                return ResourceManager.GetString("AlreadyAppliedJobMsg", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to CV, profile, experience, mobility...
-        /// </summary>
-        internal static string DMSCVdescription {
+        internal static string AlreadyAppliedJobs {
             get {
-                return ResourceManager.GetString("DMSCVdescription", resourceCulture);
+                return ResourceManager.GetString("AlreadyAppliedJobs", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Cover letter, staff...
-        /// </summary>
-        internal static string dMSESCertificateDescription {
+        internal static string AlreadyAppliedKOError {
             get {
-                return ResourceManager.GetString("dMSESCertificateDescription", resourceCulture);
+                return ResourceManager.GetString("AlreadyAppliedKOError", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to documento.
-        /// </summary>
-        internal static string dMSESCertificateDocumentType {
+        internal static string AlreadyAppliedMessage {
             get {
-                return ResourceManager.GetString("dMSESCertificateDocumentType", resourceCulture);
+                return ResourceManager.GetString("AlreadyAppliedMessage", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Cover Letters.
-        /// </summary>
-        internal static string dMSESCertificateTypeCoverLetter {
+        internal static string AlreadyExists {
             get {
-                return ResourceManager.GetString("dMSESCertificateTypeCoverLetter", resourceCulture);
+                return ResourceManager.GetString("AlreadyExists", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Cover Letter.
-        /// </summary>
-        internal static string dMSESCertificateTypeCoverLetter_Singular {
+        internal static string AlreadyExistsDescription {
             get {
-                return ResourceManager.GetString("dMSESCertificateTypeCoverLetter_Singular", resourceCulture);
+                return ResourceManager.GetString("AlreadyExistsDescription", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Certificate, preemployment file, confidentiality agreement...
-        /// </summary>
-        internal static string dMSESCertificateTypeDescription {
+        internal static string AlreadyExistsMsg {
             get {
-                return ResourceManager.GetString("dMSESCertificateTypeDescription", resourceCulture);
+                return ResourceManager.GetString("AlreadyExistsMsg", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Cover letter, engagement...
-        /// </summary>
-        internal static string dMSESCertificateTypeDescriptionCoverLetter {
+        internal static string AmountLabel {
             get {
-                return ResourceManager.GetString("dMSESCertificateTypeDescriptionCoverLetter", resourceCulture);
+                return ResourceManager.GetString("AmountLabel", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Withholding certificate, engagement...
-        /// </summary>
-        internal static string dMSESCertificateTypeDescriptionWithholding {
+        internal static string AmountPaid {
             get {
-                return ResourceManager.GetString("dMSESCertificateTypeDescriptionWithholding", resourceCulture);
+                return ResourceManager.GetString("AmountPaid", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Withholdings.
-        /// </summary>
-        internal static string dMSESCertificateTypeWithholding {
+        internal static string AncestorDelete {
             get {
-                return ResourceManager.GetString("dMSESCertificateTypeWithholding", resourceCulture);
+                return ResourceManager.GetString("AncestorDelete", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Office Documents.
-        /// </summary>
-        internal static string dMSOfficeDocuments {
+        internal static string And {
             get {
-                return ResourceManager.GetString("dMSOfficeDocuments", resourceCulture);
+                return ResourceManager.GetString("And", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to office documents.
-        /// </summary>
-        internal static string dMSOfficeDocumentType {
+        internal static string AnnualPayspill {
             get {
-                return ResourceManager.GetString("dMSOfficeDocumentType", resourceCulture);
+                return ResourceManager.GetString("AnnualPayspill", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Engagement offers, job changes, others.
-        /// </summary>
-        internal static string dMSOfficeDocumentTypeModification {
+        internal static string AppConfigurationLoadingMessage {
             get {
-                return ResourceManager.GetString("dMSOfficeDocumentTypeModification", resourceCulture);
+                return ResourceManager.GetString("AppConfigurationLoadingMessage", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Letters of resignation, undue payment claims, others.
-        /// </summary>
-        internal static string dMSOfficeDocumentTypeTermination {
+        internal static string Application {
             get {
-                return ResourceManager.GetString("dMSOfficeDocumentTypeTermination", resourceCulture);
+                return ResourceManager.GetString("Application", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Engagement offers, job changes, others, cover letters.
-        /// </summary>
-        internal static string dMSOfficeTypeDiscription {
+        internal static string ApplicationSettings {
             get {
-                return ResourceManager.GetString("dMSOfficeTypeDiscription", resourceCulture);
+                return ResourceManager.GetString("ApplicationSettings", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Engagement offers, job changes, others.
-        /// </summary>
-        internal static string dMSOfficeTypeDiscriptionModification {
+        internal static string ApplicationSettingsDescription {
             get {
-                return ResourceManager.GetString("dMSOfficeTypeDiscriptionModification", resourceCulture);
+                return ResourceManager.GetString("ApplicationSettingsDescription", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Letters of resignation, undue payment claims, others.
-        /// </summary>
-        internal static string dMSOfficeTypeDiscriptionTermination {
+        internal static string AppliedHeader {
             get {
-                return ResourceManager.GetString("dMSOfficeTypeDiscriptionTermination", resourceCulture);
+                return ResourceManager.GetString("AppliedHeader", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Other.
-        /// </summary>
-        internal static string DMSOther {
+        internal static string AppliedOnText {
             get {
-                return ResourceManager.GetString("DMSOther", resourceCulture);
+                return ResourceManager.GetString("AppliedOnText", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Other.
-        /// </summary>
-        internal static string DMSOther_Singular {
+        internal static string ApplyAddPayroll {
             get {
-                return ResourceManager.GetString("DMSOther_Singular", resourceCulture);
+                return ResourceManager.GetString("ApplyAddPayroll", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to CV, certificates, titles, profile, photograph, etc..
-        /// </summary>
-        internal static string DMSOtherDescription {
+        internal static string ApplyingForLabel {
             get {
-                return ResourceManager.GetString("DMSOtherDescription", resourceCulture);
+                return ResourceManager.GetString("ApplyingForLabel", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to My profile.
-        /// </summary>
-        internal static string DMSProfileDocuments {
+        internal static string ApplyTax {
             get {
-                return ResourceManager.GetString("DMSProfileDocuments", resourceCulture);
+                return ResourceManager.GetString("ApplyTax", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Document Deleted Successfully.
-        /// </summary>
-        internal static string DocDeleteMessge {
+        internal static string Approved {
             get {
-                return ResourceManager.GetString("DocDeleteMessge", resourceCulture);
+                return ResourceManager.GetString("Approved", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Document Title .
-        /// </summary>
-        internal static string DocSearchText {
+        internal static string AppsettingsLink {
             get {
-                return ResourceManager.GetString("DocSearchText", resourceCulture);
+                return ResourceManager.GetString("AppsettingsLink", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Document Title.
-        /// </summary>
-        internal static string DocTypeHintText {
+        internal static string ascBirthYear {
             get {
-                return ResourceManager.GetString("DocTypeHintText", resourceCulture);
+                return ResourceManager.GetString("ascBirthYear", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Document type not found.Please call the call center..
-        /// </summary>
-        internal static string DocTypeNotFoundCallDesc {
+        internal static string Ascendant1 {
             get {
-                return ResourceManager.GetString("DocTypeNotFoundCallDesc", resourceCulture);
+                return ResourceManager.GetString("Ascendant1", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to The document type was not found..
-        /// </summary>
-        internal static string DocTypeNotFoundDesc {
+        internal static string Ascendant2 {
             get {
-                return ResourceManager.GetString("DocTypeNotFoundDesc", resourceCulture);
+                return ResourceManager.GetString("Ascendant2", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Document type not found.
-        /// </summary>
-        internal static string DocTypeNotFoundHeader {
+        internal static string AssociateInfo_assignments {
             get {
-                return ResourceManager.GetString("DocTypeNotFoundHeader", resourceCulture);
+                return ResourceManager.GetString("AssociateInfo_assignments", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Document Title.
-        /// </summary>
-        internal static string Document {
+        internal static string AssociateInfo_AssociateDashboard {
             get {
-                return ResourceManager.GetString("Document", resourceCulture);
+                return ResourceManager.GetString("AssociateInfo_AssociateDashboard", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Dashboard.
-        /// </summary>
-        internal static string DocumentDashboard {
+        internal static string AssociateInfo_benefits {
             get {
-                return ResourceManager.GetString("DocumentDashboard", resourceCulture);
+                return ResourceManager.GetString("AssociateInfo_benefits", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to A dedicated space to view and download all your documents..
-        /// </summary>
-        internal static string DocumentDashboardDesc {
+        internal static string AssociateInfo_DedicatedSupport {
             get {
-                return ResourceManager.GetString("DocumentDashboardDesc", resourceCulture);
+                return ResourceManager.GetString("AssociateInfo_DedicatedSupport", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Document Management.
-        /// </summary>
-        internal static string DocumentHeaderNl {
+        internal static string AssociateInfo_PaymentOptions {
             get {
-                return ResourceManager.GetString("DocumentHeaderNl", resourceCulture);
+                return ResourceManager.GetString("AssociateInfo_PaymentOptions", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Dedicated space to view and download Nominal Lists..
-        /// </summary>
-        internal static string DocumentManagementDashboard {
+        internal static string AssociateInfo_paymentStubs {
             get {
-                return ResourceManager.GetString("DocumentManagementDashboard", resourceCulture);
+                return ResourceManager.GetString("AssociateInfo_paymentStubs", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Document not found.
-        /// </summary>
-        internal static string DocumentNotFound {
+        internal static string AssociateInfo_payroll {
             get {
-                return ResourceManager.GetString("DocumentNotFound", resourceCulture);
+                return ResourceManager.GetString("AssociateInfo_payroll", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Title.
-        /// </summary>
-        internal static string DocumentTitle {
+        internal static string AssociateInfo_Profile {
             get {
-                return ResourceManager.GetString("DocumentTitle", resourceCulture);
+                return ResourceManager.GetString("AssociateInfo_Profile", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Please select the type of document to upload.
-        /// </summary>
-        internal static string DocumentTypeSelectMessage {
+        internal static string AssociateInfo_ReportAnIncident {
             get {
-                return ResourceManager.GetString("DocumentTypeSelectMessage", resourceCulture);
+                return ResourceManager.GetString("AssociateInfo_ReportAnIncident", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Certificates.
-        /// </summary>
-        internal static string DocUploadCertificate {
+        internal static string AssociateInfo_ResourceLibrary {
             get {
-                return ResourceManager.GetString("DocUploadCertificate", resourceCulture);
+                return ResourceManager.GetString("AssociateInfo_ResourceLibrary", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Cover letters.
-        /// </summary>
-        internal static string DocUploadCoverletter {
+        internal static string AssociateInfo_settings {
             get {
-                return ResourceManager.GetString("DocUploadCoverletter", resourceCulture);
+                return ResourceManager.GetString("AssociateInfo_settings", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to CV, imported...
-        /// </summary>
-        internal static string DocUploadCV {
+        internal static string AssociateInfo_TaxForms {
             get {
-                return ResourceManager.GetString("DocUploadCV", resourceCulture);
+                return ResourceManager.GetString("AssociateInfo_TaxForms", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Other documents.
-        /// </summary>
-        internal static string DocUploadDiploma {
+        internal static string AssociateInfo_wish {
             get {
-                return ResourceManager.GetString("DocUploadDiploma", resourceCulture);
+                return ResourceManager.GetString("AssociateInfo_wish", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Something went wrong, Upload error.
-        /// </summary>
-        internal static string DocUploadErorrMsg {
+        internal static string AssociateInfo_WorkingForManpower {
             get {
-                return ResourceManager.GetString("DocUploadErorrMsg", resourceCulture);
+                return ResourceManager.GetString("AssociateInfo_WorkingForManpower", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Select a file.
-        /// </summary>
-        internal static string DocUploadfile {
+        internal static string AssociateInfoDescription {
             get {
-                return ResourceManager.GetString("DocUploadfile", resourceCulture);
+                return ResourceManager.GetString("AssociateInfoDescription", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Or.
-        /// </summary>
-        internal static string DocUploadOr {
+        internal static string AssociateInformation {
             get {
-                return ResourceManager.GetString("DocUploadOr", resourceCulture);
+                return ResourceManager.GetString("AssociateInformation", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to CV, profile Picture, experience, mobility...
-        /// </summary>
-        internal static string DocUploadOther {
+        internal static string AttachDocument {
             get {
-                return ResourceManager.GetString("DocUploadOther", resourceCulture);
+                return ResourceManager.GetString("AttachDocument", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Photographs.
-        /// </summary>
-        internal static string DocUploadphoto {
+        internal static string AttachedDocuments {
             get {
-                return ResourceManager.GetString("DocUploadphoto", resourceCulture);
+                return ResourceManager.GetString("AttachedDocuments", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Please select a document type..
-        /// </summary>
-        internal static string DocUploadSelect {
+        internal static string AttachFile {
             get {
-                return ResourceManager.GetString("DocUploadSelect", resourceCulture);
+                return ResourceManager.GetString("AttachFile", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Document uploaded successfully.
-        /// </summary>
-        internal static string DocUploadSuccess {
+        internal static string Attachments {
             get {
-                return ResourceManager.GetString("DocUploadSuccess", resourceCulture);
+                return ResourceManager.GetString("Attachments", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Done.
-        /// </summary>
-        internal static string Done {
+        internal static string AttachmentSizeLimitMessage {
             get {
-                return ResourceManager.GetString("Done", resourceCulture);
+                return ResourceManager.GetString("AttachmentSizeLimitMessage", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Dont Allow.
-        /// </summary>
-        internal static string DontAllow {
+        internal static string AttentionText {
             get {
-                return ResourceManager.GetString("DontAllow", resourceCulture);
+                return ResourceManager.GetString("AttentionText", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Download.
-        /// </summary>
-        internal static string Download {
+        internal static string Back {
             get {
-                return ResourceManager.GetString("Download", resourceCulture);
+                return ResourceManager.GetString("Back", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Sorry, the document you are trying to download is not available. 
-        ///Please call call the call center..
-        /// </summary>
-        internal static string DownloadErrorMsg {
+        internal static string BalancePosted {
             get {
-                return ResourceManager.GetString("DownloadErrorMsg", resourceCulture);
+                return ResourceManager.GetString("BalancePosted", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Download failed.
-        /// </summary>
-        internal static string DownloadErrorTitle {
+        internal static string BankHoliday {
             get {
-                return ResourceManager.GetString("DownloadErrorTitle", resourceCulture);
+                return ResourceManager.GetString("BankHoliday", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Do you really want to logout?.
-        /// </summary>
-        internal static string DoYouReallyWantToLogout {
+        internal static string BitMoreInfoText {
             get {
-                return ResourceManager.GetString("DoYouReallyWantToLogout", resourceCulture);
+                return ResourceManager.GetString("BitMoreInfoText", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Birth date.
-        /// </summary>
-        internal static string dtpBirth {
+        internal static string Branch {
             get {
-                return ResourceManager.GetString("dtpBirth", resourceCulture);
+                return ResourceManager.GetString("Branch", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Expiration Date.
-        /// </summary>
-        internal static string dtpDateGeographicalMobility {
+        internal static string BranchAssignmentErrorMessage {
             get {
-                return ResourceManager.GetString("dtpDateGeographicalMobility", resourceCulture);
+                return ResourceManager.GetString("BranchAssignmentErrorMessage", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Date of entry in Spain.
-        /// </summary>
-        internal static string dtpEntryDateCountry {
+        internal static string btnAddAscedant {
             get {
-                return ResourceManager.GetString("dtpEntryDateCountry", resourceCulture);
+                return ResourceManager.GetString("btnAddAscedant", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Duration.
-        /// </summary>
-        internal static string Duration {
+        internal static string btnAddAscedant1 {
             get {
-                return ResourceManager.GetString("Duration", resourceCulture);
+                return ResourceManager.GetString("btnAddAscedant1", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Edit.
-        /// </summary>
-        internal static string Edit {
+        internal static string btnAddAscedant2 {
             get {
-                return ResourceManager.GetString("Edit", resourceCulture);
+                return ResourceManager.GetString("btnAddAscedant2", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Edit details.
-        /// </summary>
-        internal static string EditDetails {
+        internal static string btnAddChild {
             get {
-                return ResourceManager.GetString("EditDetails", resourceCulture);
+                return ResourceManager.GetString("btnAddChild", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Expense Details.
-        /// </summary>
-        internal static string EditExpenseDetails {
+        internal static string btnAddMore {
             get {
-                return ResourceManager.GetString("EditExpenseDetails", resourceCulture);
+                return ResourceManager.GetString("btnAddMore", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Edit hours.
-        /// </summary>
-        internal static string EditHours {
+        internal static string btnAddressHistory {
             get {
-                return ResourceManager.GetString("EditHours", resourceCulture);
+                return ResourceManager.GetString("btnAddressHistory", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Edit Job Alert.
-        /// </summary>
-        internal static string EditJobAlert {
+        internal static string btnBankCertificateUpload {
             get {
-                return ResourceManager.GetString("EditJobAlert", resourceCulture);
+                return ResourceManager.GetString("btnBankCertificateUpload", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Edit timesheet.
-        /// </summary>
-        internal static string EditTimesheet {
+        internal static string btnCloseDocument {
             get {
-                return ResourceManager.GetString("EditTimesheet", resourceCulture);
+                return ResourceManager.GetString("btnCloseDocument", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Education.
-        /// </summary>
-        internal static string Education {
+        internal static string btnDNIBackUpload {
             get {
-                return ResourceManager.GetString("Education", resourceCulture);
+                return ResourceManager.GetString("btnDNIBackUpload", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Please select your education.
-        /// </summary>
-        internal static string EducationMandatory {
+        internal static string btnDNIFrontUpload {
             get {
-                return ResourceManager.GetString("EducationMandatory", resourceCulture);
+                return ResourceManager.GetString("btnDNIFrontUpload", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Please select your Education.
-        /// </summary>
-        internal static string EducationValidationText {
+        internal static string btnEditAscedant {
             get {
-                return ResourceManager.GetString("EducationValidationText", resourceCulture);
+                return ResourceManager.GetString("btnEditAscedant", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Correo.
-        /// </summary>
-        internal static string Email {
+        internal static string btnEditDescendents {
             get {
-                return ResourceManager.GetString("Email", resourceCulture);
+                return ResourceManager.GetString("btnEditDescendents", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Email address.
-        /// </summary>
-        internal static string EmailAddress {
+        internal static string btnEmergencyContact {
             get {
-                return ResourceManager.GetString("EmailAddress", resourceCulture);
+                return ResourceManager.GetString("btnEmergencyContact", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Email address*.
-        /// </summary>
-        internal static string EmailAddress_ {
+        internal static string btnLaboralFileUpload {
             get {
-                return ResourceManager.GetString("EmailAddress*", resourceCulture);
+                return ResourceManager.GetString("btnLaboralFileUpload", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to This email address is already registered. Try using a different email address.
-        /// </summary>
-        internal static string EmailExist {
+        internal static string btnPhotoUpload {
             get {
-                return ResourceManager.GetString("EmailExist", resourceCulture);
+                return ResourceManager.GetString("btnPhotoUpload", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to The email address is incorrect. Please enter a valid email address..
-        /// </summary>
-        internal static string EmailValid {
+        internal static string btnPreview {
             get {
-                return ResourceManager.GetString("EmailValid", resourceCulture);
+                return ResourceManager.GetString("btnPreview", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Emergency Contact Added.
-        /// </summary>
-        internal static string EmergencyContactAdded {
+        internal static string btnRequestAddressChange {
             get {
-                return ResourceManager.GetString("EmergencyContactAdded", resourceCulture);
+                return ResourceManager.GetString("btnRequestAddressChange", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Employer&apos;s Name.
-        /// </summary>
-        internal static string Employername {
+        internal static string btnSSNUpload {
             get {
-                return ResourceManager.GetString("Employername", resourceCulture);
+                return ResourceManager.GetString("btnSSNUpload", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Employment Type.
-        /// </summary>
-        internal static string EmploymentType {
+        internal static string bugResource {
             get {
-                return ResourceManager.GetString("EmploymentType", resourceCulture);
+                return ResourceManager.GetString("bugResource", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Enable notifications.
-        /// </summary>
-        internal static string EnableNotifications {
+        internal static string BusinessUnit {
             get {
-                return ResourceManager.GetString("EnableNotifications", resourceCulture);
+                return ResourceManager.GetString("BusinessUnit", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to End Date.
-        /// </summary>
-        internal static string EndDate {
+        internal static string CameraAccessNeeded {
             get {
-                return ResourceManager.GetString("EndDate", resourceCulture);
+                return ResourceManager.GetString("CameraAccessNeeded", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to End Time.
-        /// </summary>
-        internal static string EndTime {
+        internal static string CamerapermissionText {
             get {
-                return ResourceManager.GetString("EndTime", resourceCulture);
+                return ResourceManager.GetString("CamerapermissionText", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to End time cannot be before start time.
-        /// </summary>
-        internal static string EndTimeCannotBeBeforeStartTime {
+        internal static string CamerapermissionText2 {
             get {
-                return ResourceManager.GetString("EndTimeCannotBeBeforeStartTime", resourceCulture);
+                return ResourceManager.GetString("CamerapermissionText2", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to End time cannot be the same as start time.
-        /// </summary>
-        internal static string EndTimeCannotBeTheSameAsStartTime {
+        internal static string Cancel {
             get {
-                return ResourceManager.GetString("EndTimeCannotBeTheSameAsStartTime", resourceCulture);
+                return ResourceManager.GetString("Cancel", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to End time cannot be blank.
-        /// </summary>
-        internal static string EndTimeIsRequired {
+        internal static string CancelAddPayroll {
             get {
-                return ResourceManager.GetString("EndTimeIsRequired", resourceCulture);
+                return ResourceManager.GetString("CancelAddPayroll", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Enter your PIN Code.
-        /// </summary>
-        internal static string EnterYourPinCode {
+        internal static string CandidateDatabaseConsentPL {
             get {
-                return ResourceManager.GetString("EnterYourPinCode", resourceCulture);
+                return ResourceManager.GetString("CandidateDatabaseConsentPL", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to ¡Uy! An error has occurred.
-        /// </summary>
-        internal static string Error {
+        internal static string CandidateDetails {
             get {
-                return ResourceManager.GetString("Error", resourceCulture);
+                return ResourceManager.GetString("CandidateDetails", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to &lt;Div class=&quot;text-center&quot;&gt;
-        ///&lt;h3&gt;We&apos;re having some technical problems.&lt;/h3&gt;
-        ///Sorry to have interrupted you. Try again and if it doesn&apos;t work, don&apos;t hesitate to call us
-        ///now&lt;/Div&gt;.
-        /// </summary>
-        internal static string ErrorDescription {
+        internal static string CandidateHeader {
             get {
-                return ResourceManager.GetString("ErrorDescription", resourceCulture);
+                return ResourceManager.GetString("CandidateHeader", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Seems there was an error.
-        /// </summary>
-        internal static string ErrorHeader {
+        internal static string ChangeHours {
             get {
-                return ResourceManager.GetString("ErrorHeader", resourceCulture);
+                return ResourceManager.GetString("ChangeHours", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to An error occurred.
-        /// </summary>
-        internal static string ErrorText {
+        internal static string ChangeName {
             get {
-                return ResourceManager.GetString("ErrorText", resourceCulture);
+                return ResourceManager.GetString("ChangeName", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Your title and contract document were sent to your email..
-        /// </summary>
-        internal static string eSign_NewDocument_message {
+        internal static string ChangePassword {
             get {
-                return ResourceManager.GetString("eSign_NewDocument_message", resourceCulture);
+                return ResourceManager.GetString("ChangePassword", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to You have a new document to sign.
-        /// </summary>
-        internal static string eSign_NewDocument_title {
+        internal static string ChangePasswordDescription {
             get {
-                return ResourceManager.GetString("eSign_NewDocument_title", resourceCulture);
+                return ResourceManager.GetString("ChangePasswordDescription", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Sign your contract.
-        /// </summary>
-        internal static string ESignDescription {
+        internal static string ChangePhoneNumber {
             get {
-                return ResourceManager.GetString("ESignDescription", resourceCulture);
+                return ResourceManager.GetString("ChangePhoneNumber", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Your title and contract document were sent to  your email..
-        /// </summary>
-        internal static string ESignInfo {
+        internal static string CheckAndConfirmTimesheet {
             get {
-                return ResourceManager.GetString("ESignInfo", resourceCulture);
+                return ResourceManager.GetString("CheckAndConfirmTimesheet", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Sorry, the link you are trying to sign is not available. Please call the call center..
-        /// </summary>
-        internal static string ESignLinkMissing {
+        internal static string CheckYourDocument {
             get {
-                return ResourceManager.GetString("ESignLinkMissing", resourceCulture);
+                return ResourceManager.GetString("CheckYourDocument", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Euro.
-        /// </summary>
-        internal static string Euro {
+        internal static string Child {
             get {
-                return ResourceManager.GetString("Euro", resourceCulture);
+                return ResourceManager.GetString("Child", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Exit.
-        /// </summary>
-        internal static string Exit {
+        internal static string chkAdditionalHelpAccredited {
             get {
-                return ResourceManager.GetString("Exit", resourceCulture);
+                return ResourceManager.GetString("chkAdditionalHelpAccredited", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Expand all.
-        /// </summary>
-        internal static string ExpandAll {
+        internal static string chkAgreeAddressData {
             get {
-                return ResourceManager.GetString("ExpandAll", resourceCulture);
+                return ResourceManager.GetString("chkAgreeAddressData", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Expense Alert.
-        /// </summary>
-        internal static string ExpenseAlert {
+        internal static string chkAsceFullyComputes1Info {
             get {
-                return ResourceManager.GetString("ExpenseAlert", resourceCulture);
+                return ResourceManager.GetString("chkAsceFullyComputes1Info", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Expense Deleted Successfully.
-        /// </summary>
-        internal static string ExpenseDelete {
+        internal static string chkDescendants {
             get {
-                return ResourceManager.GetString("ExpenseDelete", resourceCulture);
+                return ResourceManager.GetString("chkDescendants", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Delete Expense.
-        /// </summary>
-        internal static string ExpenseDeleteHeader {
+        internal static string chkDescFullyComputes1 {
             get {
-                return ResourceManager.GetString("ExpenseDeleteHeader", resourceCulture);
+                return ResourceManager.GetString("chkDescFullyComputes1", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Expense details.
-        /// </summary>
-        internal static string ExpenseDetails {
+        internal static string chkDescFullyComputes1Info {
             get {
-                return ResourceManager.GetString("ExpenseDetails", resourceCulture);
+                return ResourceManager.GetString("chkDescFullyComputes1Info", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Expense details canʻt be saved At the moment. 
-        ///Please try after some time..
-        /// </summary>
-        internal static string ExpenseFailureMessage {
+        internal static string chkDescHasDisabilityGrant1 {
             get {
-                return ResourceManager.GetString("ExpenseFailureMessage", resourceCulture);
+                return ResourceManager.GetString("chkDescHasDisabilityGrant1", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Filter.
-        /// </summary>
-        internal static string ExpenseFilter {
+        internal static string chkDeviantAspiration {
             get {
-                return ResourceManager.GetString("ExpenseFilter", resourceCulture);
+                return ResourceManager.GetString("chkDeviantAspiration", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Expenses.
-        /// </summary>
-        internal static string Expenses {
+        internal static string chkExtendsActivity65 {
             get {
-                return ResourceManager.GetString("Expenses", resourceCulture);
+                return ResourceManager.GetString("chkExtendsActivity65", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Expense Saved Successfully.
-        /// </summary>
-        internal static string ExpenseSaved {
+        internal static string chkHasDisability {
             get {
-                return ResourceManager.GetString("ExpenseSaved", resourceCulture);
+                return ResourceManager.GetString("chkHasDisability", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Expense details saved as draft. 
-        ///You can submit the expense detail in the Expenses section..
-        /// </summary>
-        internal static string ExpenseSavedText {
+        internal static string chkHaveAncestorsWithDisabilities {
             get {
-                return ResourceManager.GetString("ExpenseSavedText", resourceCulture);
+                return ResourceManager.GetString("chkHaveAncestorsWithDisabilities", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Expenses.
-        /// </summary>
-        internal static string ExpensesDashboard {
+        internal static string chkICEContact {
             get {
-                return ResourceManager.GetString("ExpensesDashboard", resourceCulture);
+                return ResourceManager.GetString("chkICEContact", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Expense Search.
-        /// </summary>
-        internal static string ExpenseSearchHint {
+        internal static string chkIsCertifiedDisability {
             get {
-                return ResourceManager.GetString("ExpenseSearchHint", resourceCulture);
+                return ResourceManager.GetString("chkIsCertifiedDisability", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Expense details have been successfully submitted.
-        ///We will proceed to analyze and check the expense in question..
-        /// </summary>
-        internal static string ExpenseSubmitted {
+        internal static string chkIsPayingResidence {
             get {
-                return ResourceManager.GetString("ExpenseSubmitted", resourceCulture);
+                return ResourceManager.GetString("chkIsPayingResidence", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Success.
-        /// </summary>
-        internal static string ExpenseSuccess {
+        internal static string chkPension {
             get {
-                return ResourceManager.GetString("ExpenseSuccess", resourceCulture);
+                return ResourceManager.GetString("chkPension", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Experience.
-        /// </summary>
-        internal static string Experience {
+        internal static string chkRequiredTransfer {
             get {
-                return ResourceManager.GetString("Experience", resourceCulture);
+                return ResourceManager.GetString("chkRequiredTransfer", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Experience Level.
-        /// </summary>
-        internal static string ExperienceLevel {
+        internal static string chkRequiredTransferInfo {
             get {
-                return ResourceManager.GetString("ExperienceLevel", resourceCulture);
+                return ResourceManager.GetString("chkRequiredTransferInfo", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Failed.
-        /// </summary>
-        internal static string FailedText {
+        internal static string ChooseDifferentPinCode {
             get {
-                return ResourceManager.GetString("FailedText", resourceCulture);
+                return ResourceManager.GetString("ChooseDifferentPinCode", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Have any questions about our app ?.
-        /// </summary>
-        internal static string FaqHelpMessage {
+        internal static string ChoosePinCode {
             get {
-                return ResourceManager.GetString("FaqHelpMessage", resourceCulture);
+                return ResourceManager.GetString("ChoosePinCode", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Learn more about our app and frequently asked questions..
-        /// </summary>
-        internal static string FaqMenuDescription {
+        internal static string Cities {
             get {
-                return ResourceManager.GetString("FaqMenuDescription", resourceCulture);
+                return ResourceManager.GetString("Cities", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to FAQ.
-        /// </summary>
-        internal static string FaqMenuTitle {
+        internal static string City {
             get {
-                return ResourceManager.GetString("FaqMenuTitle", resourceCulture);
+                return ResourceManager.GetString("City", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to This feature is coming soon.
-        /// </summary>
-        internal static string featureResource {
+        internal static string Clear {
             get {
-                return ResourceManager.GetString("featureResource", resourceCulture);
+                return ResourceManager.GetString("Clear", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Send feedback.
-        /// </summary>
-        internal static string Feedback {
+        internal static string ClickAddPayroll {
             get {
-                return ResourceManager.GetString("Feedback", resourceCulture);
+                return ResourceManager.GetString("ClickAddPayroll", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Email Address.
-        /// </summary>
-        internal static string FeedbackContact {
+        internal static string Clickhere {
             get {
-                return ResourceManager.GetString("FeedbackContact", resourceCulture);
+                return ResourceManager.GetString("Clickhere", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Enter your feedback detail.
-        /// </summary>
-        internal static string FeedbackDescription {
+        internal static string ClickToAddAddress {
             get {
-                return ResourceManager.GetString("FeedbackDescription", resourceCulture);
+                return ResourceManager.GetString("ClickToAddAddress", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Feedback.
-        /// </summary>
-        internal static string FeedbackEditHintText {
+        internal static string ClickToAddEmergencyContacts {
             get {
-                return ResourceManager.GetString("FeedbackEditHintText", resourceCulture);
+                return ResourceManager.GetString("ClickToAddEmergencyContacts", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Send feedback.
-        /// </summary>
-        internal static string FeedbackSubmit {
+        internal static string Close {
             get {
-                return ResourceManager.GetString("FeedbackSubmit", resourceCulture);
+                return ResourceManager.GetString("Close", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Thank you for sharing your experience with us. 
-        ///Believe that our work is to listen to you..
-        /// </summary>
-        internal static string FeedbackSuccess {
+        internal static string CollapseAll {
             get {
-                return ResourceManager.GetString("FeedbackSuccess", resourceCulture);
+                return ResourceManager.GetString("CollapseAll", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Support.
-        /// </summary>
-        internal static string FeedbackSupport {
+        internal static string Comments {
             get {
-                return ResourceManager.GetString("FeedbackSupport", resourceCulture);
+                return ResourceManager.GetString("Comments", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Feedback.
-        /// </summary>
-        internal static string FeedbackTypeHintText {
+        internal static string Commercial_Activity {
             get {
-                return ResourceManager.GetString("FeedbackTypeHintText", resourceCulture);
+                return ResourceManager.GetString("Commercial_Activity", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to File.
-        /// </summary>
-        internal static string File {
+        internal static string CommercialActivity {
             get {
-                return ResourceManager.GetString("File", resourceCulture);
+                return ResourceManager.GetString("CommercialActivity", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to File Details.
-        /// </summary>
-        internal static string FileDetails {
+        internal static string Company {
             get {
-                return ResourceManager.GetString("FileDetails", resourceCulture);
+                return ResourceManager.GetString("Company", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to File Type.
-        /// </summary>
-        internal static string FileHeader {
+        internal static string Completed {
             get {
-                return ResourceManager.GetString("FileHeader", resourceCulture);
+                return ResourceManager.GetString("Completed", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to File not Supported.
-        /// </summary>
-        internal static string FileNotSupported {
+        internal static string ConfirmAndSubmit {
             get {
-                return ResourceManager.GetString("FileNotSupported", resourceCulture);
+                return ResourceManager.GetString("ConfirmAndSubmit", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Upload the file from your galley.
-        /// </summary>
-        internal static string FileSizeExceedMessage {
+        internal static string ConfirmDelete {
             get {
-                return ResourceManager.GetString("FileSizeExceedMessage", resourceCulture);
+                return ResourceManager.GetString("ConfirmDelete", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to File Size Exceeds.
-        /// </summary>
-        internal static string FileSizeExceeds {
+        internal static string ConfirmExit {
             get {
-                return ResourceManager.GetString("FileSizeExceeds", resourceCulture);
+                return ResourceManager.GetString("ConfirmExit", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Please enter all Mandetory fields.
-        /// </summary>
-        internal static string FillMandatoryFields {
+        internal static string ConfirmHours {
             get {
-                return ResourceManager.GetString("FillMandatoryFields", resourceCulture);
+                return ResourceManager.GetString("ConfirmHours", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Filters.
-        /// </summary>
-        internal static string filter {
+        internal static string ConfirmLogout {
             get {
-                return ResourceManager.GetString("filter", resourceCulture);
+                return ResourceManager.GetString("ConfirmLogout", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Filter.
-        /// </summary>
-        internal static string filterjob {
+        internal static string ConfirmPinCode {
             get {
-                return ResourceManager.GetString("filterjob", resourceCulture);
+                return ResourceManager.GetString("ConfirmPinCode", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Filter Jobs.
-        /// </summary>
-        internal static string FilterJobs {
+        internal static string ConfirmPinCodeDescription {
             get {
-                return ResourceManager.GetString("FilterJobs", resourceCulture);
+                return ResourceManager.GetString("ConfirmPinCodeDescription", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Find a Branch.
-        /// </summary>
-        internal static string FindABranch {
+        internal static string ConfirmText {
             get {
-                return ResourceManager.GetString("FindABranch", resourceCulture);
+                return ResourceManager.GetString("ConfirmText", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Find a job.
-        /// </summary>
-        internal static string findajob {
+        internal static string ConfirmYourIdentityByNationalNumber {
             get {
-                return ResourceManager.GetString("findajob", resourceCulture);
+                return ResourceManager.GetString("ConfirmYourIdentityByNationalNumber", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Distance.
-        /// </summary>
-        internal static string FindDistance {
+        internal static string Congratulations {
             get {
-                return ResourceManager.GetString("FindDistance", resourceCulture);
+                return ResourceManager.GetString("Congratulations", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Find the job that suits you.
-        /// </summary>
-        internal static string FindTheJobThatSuits {
+        internal static string ConsentCommercialInformation {
             get {
-                return ResourceManager.GetString("FindTheJobThatSuits", resourceCulture);
+                return ResourceManager.GetString("ConsentCommercialInformation", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Check your details.
-        /// </summary>
-        internal static string FirstGreaterThanSecond {
+        internal static string ConsentEmploymentOpportunities {
             get {
-                return ResourceManager.GetString("FirstGreaterThanSecond", resourceCulture);
+                return ResourceManager.GetString("ConsentEmploymentOpportunities", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to First Name.
-        /// </summary>
-        internal static string FirstName {
+        internal static string ConsentMarketingCommunication {
             get {
-                return ResourceManager.GetString("FirstName", resourceCulture);
+                return ResourceManager.GetString("ConsentMarketingCommunication", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to First Name*.
-        /// </summary>
-        internal static string FirstName_ {
+        internal static string ConsentPromotionalEmails {
             get {
-                return ResourceManager.GetString("FirstName*", resourceCulture);
+                return ResourceManager.GetString("ConsentPromotionalEmails", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Please enter your first name.
-        /// </summary>
-        internal static string FirstNameRequired {
+        internal static string ConsentPromotionalEmailsPl {
             get {
-                return ResourceManager.GetString("FirstNameRequired", resourceCulture);
+                return ResourceManager.GetString("ConsentPromotionalEmailsPl", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Please enter your First Name.
-        /// </summary>
-        internal static string FirstNameValidation {
+        internal static string ConsentPromotionalEmailsUS {
             get {
-                return ResourceManager.GetString("FirstNameValidation", resourceCulture);
+                return ResourceManager.GetString("ConsentPromotionalEmailsUS", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to For.
-        /// </summary>
-        internal static string For {
+        internal static string ConsentReading {
             get {
-                return ResourceManager.GetString("For", resourceCulture);
+                return ResourceManager.GetString("ConsentReading", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Seems there is some processing happning in the background. Please shutdown your app before logging out..
-        /// </summary>
-        internal static string ForceLogoutWithBackgroundProcessing {
+        internal static string ConsentReadingUS {
             get {
-                return ResourceManager.GetString("ForceLogoutWithBackgroundProcessing", resourceCulture);
+                return ResourceManager.GetString("ConsentReadingUS", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Forgot Password?.
-        /// </summary>
-        internal static string ForgotPassword {
+        internal static string ConsentRecruiting {
             get {
-                return ResourceManager.GetString("ForgotPassword", resourceCulture);
+                return ResourceManager.GetString("ConsentRecruiting", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Forgot your PIN?.
-        /// </summary>
-        internal static string ForgotPIN {
+        internal static string ConsentRecruiting1Year {
             get {
-                return ResourceManager.GetString("ForgotPIN", resourceCulture);
+                return ResourceManager.GetString("ConsentRecruiting1Year", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Forgot PIN code.
-        /// </summary>
-        internal static string ForgotPinCode {
+        internal static string ConsentRecruitingConsent {
             get {
-                return ResourceManager.GetString("ForgotPinCode", resourceCulture);
+                return ResourceManager.GetString("ConsentRecruitingConsent", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Submit your details to reset your PIN code.
-        /// </summary>
-        internal static string ForgotPinCodeDescription {
+        internal static string ConsentRecruitingUS {
             get {
-                return ResourceManager.GetString("ForgotPinCodeDescription", resourceCulture);
+                return ResourceManager.GetString("ConsentRecruitingUS", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Fri.
-        /// </summary>
-        internal static string FridayShort {
+        internal static string ConsentSensitiveData {
             get {
-                return ResourceManager.GetString("FridayShort", resourceCulture);
+                return ResourceManager.GetString("ConsentSensitiveData", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Provide the full name of your family member..
-        /// </summary>
-        internal static string FrienddDetails {
+        internal static string ConsentSensitivePersonalData {
             get {
-                return ResourceManager.GetString("FrienddDetails", resourceCulture);
+                return ResourceManager.GetString("ConsentSensitivePersonalData", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to From.
-        /// </summary>
-        internal static string From {
+        internal static string ConsentTraningActivities {
             get {
-                return ResourceManager.GetString("From", resourceCulture);
+                return ResourceManager.GetString("ConsentTraningActivities", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to From*.
-        /// </summary>
-        internal static string From_mandatory {
+        internal static string Contact {
             get {
-                return ResourceManager.GetString("From_mandatory", resourceCulture);
+                return ResourceManager.GetString("Contact", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to From Date can&apos;t be higher than To date.
-        /// </summary>
-        internal static string FromDateCannotBeHigherThanToDate {
+        internal static string ContactAccessNeeded {
             get {
-                return ResourceManager.GetString("FromDateCannotBeHigherThanToDate", resourceCulture);
+                return ResourceManager.GetString("ContactAccessNeeded", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Please select a date of start.
-        /// </summary>
-        internal static string FromValidationText {
+        internal static string ContactDelete {
             get {
-                return ResourceManager.GetString("FromValidationText", resourceCulture);
+                return ResourceManager.GetString("ContactDelete", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Please enter a correct value in the field highlighted in red. Each field has a specific value required to register a user..
-        /// </summary>
-        internal static string GenericValidationErrorMessage {
+        internal static string ContactDetails {
             get {
-                return ResourceManager.GetString("GenericValidationErrorMessage", resourceCulture);
+                return ResourceManager.GetString("ContactDetails", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Get Started.
-        /// </summary>
-        internal static string GetStarted {
+        internal static string ContactInformation {
             get {
-                return ResourceManager.GetString("GetStarted", resourceCulture);
+                return ResourceManager.GetString("ContactInformation", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Go Back.
-        /// </summary>
-        internal static string GoBack {
+        internal static string ContactspermissionText {
             get {
-                return ResourceManager.GetString("GoBack", resourceCulture);
+                return ResourceManager.GetString("ContactspermissionText", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Good Afternoon.
-        /// </summary>
-        internal static string Goodafternoon {
+        internal static string ContactspermissionText2 {
             get {
-                return ResourceManager.GetString("Goodafternoon", resourceCulture);
+                return ResourceManager.GetString("ContactspermissionText2", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Good Evening.
-        /// </summary>
-        internal static string Goodevening {
+        internal static string Continue {
             get {
-                return ResourceManager.GetString("Goodevening", resourceCulture);
+                return ResourceManager.GetString("Continue", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Good Morning.
-        /// </summary>
-        internal static string Goodmorning {
+        internal static string ContinueButton {
             get {
-                return ResourceManager.GetString("Goodmorning", resourceCulture);
+                return ResourceManager.GetString("ContinueButton", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Good Night.
-        /// </summary>
-        internal static string Goodnight {
+        internal static string ContinueJobSearch {
             get {
-                return ResourceManager.GetString("Goodnight", resourceCulture);
+                return ResourceManager.GetString("ContinueJobSearch", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Go To Expenses.
-        /// </summary>
-        internal static string GotoExpense {
+        internal static string ContractDetails {
             get {
-                return ResourceManager.GetString("GotoExpense", resourceCulture);
+                return ResourceManager.GetString("ContractDetails", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Go to Homescreen.
-        /// </summary>
-        internal static string GoToHomescreen {
+        internal static string ContractPeriod {
             get {
-                return ResourceManager.GetString("GoToHomescreen", resourceCulture);
+                return ResourceManager.GetString("ContractPeriod", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Go to the company website.
-        /// </summary>
-        internal static string GoToManpowerWebsite {
+        internal static string ContractTo {
             get {
-                return ResourceManager.GetString("GoToManpowerWebsite", resourceCulture);
+                return ResourceManager.GetString("ContractTo", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Go To Timesheet.
-        /// </summary>
-        internal static string GotoTimesheet {
+        internal static string ContractType {
             get {
-                return ResourceManager.GetString("GotoTimesheet", resourceCulture);
+                return ResourceManager.GetString("ContractType", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Graduated.
-        /// </summary>
-        internal static string Graduated {
+        internal static string CopyContact {
             get {
-                return ResourceManager.GetString("Graduated", resourceCulture);
+                return ResourceManager.GetString("CopyContact", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Value has to be greater than 0.
-        /// </summary>
-        internal static string GreatThanZero {
+        internal static string CopyHours {
             get {
-                return ResourceManager.GetString("GreatThanZero", resourceCulture);
+                return ResourceManager.GetString("CopyHours", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Gross Salary.
-        /// </summary>
-        internal static string gross {
+        internal static string CopyHoursDescription {
             get {
-                return ResourceManager.GetString("gross", resourceCulture);
+                return ResourceManager.GetString("CopyHoursDescription", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Contract Assignments.
-        /// </summary>
-        internal static string hdnDMSContractAssignments {
+        internal static string CopyLocation {
             get {
-                return ResourceManager.GetString("hdnDMSContractAssignments", resourceCulture);
+                return ResourceManager.GetString("CopyLocation", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Office Documentation.
-        /// </summary>
-        internal static string hdnDMSOffice {
+        internal static string CopyPreviousWeekMsg {
             get {
-                return ResourceManager.GetString("hdnDMSOffice", resourceCulture);
+                return ResourceManager.GetString("CopyPreviousWeekMsg", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Profile Information.
-        /// </summary>
-        internal static string hdnDMSProfile {
+        internal static string Country {
             get {
-                return ResourceManager.GetString("hdnDMSProfile", resourceCulture);
+                return ResourceManager.GetString("Country", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Line No :.
-        /// </summary>
-        internal static string hdnPersonalContactLineNo {
+        internal static string CountryDNLinkErrormessage {
             get {
-                return ResourceManager.GetString("hdnPersonalContactLineNo", resourceCulture);
+                return ResourceManager.GetString("CountryDNLinkErrormessage", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Select Relationship Type.
-        /// </summary>
-        internal static string hdnRelationType {
+        internal static string CountryProvinceCityAddressAreRequired {
             get {
-                return ResourceManager.GetString("hdnRelationType", resourceCulture);
+                return ResourceManager.GetString("CountryProvinceCityAddressAreRequired", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Add Address.
-        /// </summary>
-        internal static string hdrAddAddress {
+        internal static string County {
             get {
-                return ResourceManager.GetString("hdrAddAddress", resourceCulture);
+                return ResourceManager.GetString("County", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Add Emergency Contacts.
-        /// </summary>
-        internal static string hdrAddEmergencyContact {
+        internal static string CoverLetter {
             get {
-                return ResourceManager.GetString("hdrAddEmergencyContact", resourceCulture);
+                return ResourceManager.GetString("CoverLetter", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Address details.
-        /// </summary>
-        internal static string hdrAddress {
+        internal static string CreateJobAlert {
             get {
-                return ResourceManager.GetString("hdrAddress", resourceCulture);
+                return ResourceManager.GetString("CreateJobAlert", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Ancestors.
-        /// </summary>
-        internal static string hdrAncestors {
+        internal static string CreateTimesheet {
             get {
-                return ResourceManager.GetString("hdrAncestors", resourceCulture);
+                return ResourceManager.GetString("CreateTimesheet", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Account details.
-        /// </summary>
-        internal static string hdrBankDetails {
+        internal static string CreateTimesheetDayFrom {
             get {
-                return ResourceManager.GetString("hdrBankDetails", resourceCulture);
+                return ResourceManager.GetString("CreateTimesheetDayFrom", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Contact details.
-        /// </summary>
-        internal static string hdrContactInfo {
+        internal static string CreateTimesheetFrom {
             get {
-                return ResourceManager.GetString("hdrContactInfo", resourceCulture);
+                return ResourceManager.GetString("CreateTimesheetFrom", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Contract details.
-        /// </summary>
-        internal static string hdrContractInfo {
+        internal static string CrossCountryLoginError {
             get {
-                return ResourceManager.GetString("hdrContractInfo", resourceCulture);
+                return ResourceManager.GetString("CrossCountryLoginError", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Descendants.
-        /// </summary>
-        internal static string hdrDescendents {
+        internal static string Current_MostRecentJob {
             get {
-                return ResourceManager.GetString("hdrDescendents", resourceCulture);
+                return ResourceManager.GetString("Current_MostRecentJob", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Edit Contact Information.
-        /// </summary>
-        internal static string hdrEditContactInfo {
+        internal static string CurrentContracts {
             get {
-                return ResourceManager.GetString("hdrEditContactInfo", resourceCulture);
+                return ResourceManager.GetString("CurrentContracts", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Edit personal details.
-        /// </summary>
-        internal static string hdrEditPersonalInfo {
+        internal static string Currentrate {
             get {
-                return ResourceManager.GetString("hdrEditPersonalInfo", resourceCulture);
+                return ResourceManager.GetString("Currentrate", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Education details.
-        /// </summary>
-        internal static string hdrEducation {
+        internal static string Custom {
             get {
-                return ResourceManager.GetString("hdrEducation", resourceCulture);
+                return ResourceManager.GetString("Custom", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Emergency contacts.
-        /// </summary>
-        internal static string hdrEmergencyContact {
+        internal static string CustomPeriod {
             get {
-                return ResourceManager.GetString("hdrEmergencyContact", resourceCulture);
+                return ResourceManager.GetString("CustomPeriod", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Civil situation.
-        /// </summary>
-        internal static string hdrFamilySituation {
+        internal static string DashboardLongText1 {
             get {
-                return ResourceManager.GetString("hdrFamilySituation", resourceCulture);
+                return ResourceManager.GetString("DashboardLongText1", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to General details.
-        /// </summary>
-        internal static string hdrGeneralInfo {
+        internal static string DashboardLongText2 {
             get {
-                return ResourceManager.GetString("hdrGeneralInfo", resourceCulture);
+                return ResourceManager.GetString("DashboardLongText2", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to My documents.
-        /// </summary>
-        internal static string hdrMyDocuments {
+        internal static string DashboardLongText3 {
             get {
-                return ResourceManager.GetString("hdrMyDocuments", resourceCulture);
+                return ResourceManager.GetString("DashboardLongText3", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Other details.
-        /// </summary>
-        internal static string hdrOtherInfo {
+        internal static string DashboardLongText4 {
             get {
-                return ResourceManager.GetString("hdrOtherInfo", resourceCulture);
+                return ResourceManager.GetString("DashboardLongText4", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Payroll and taxes.
-        /// </summary>
-        internal static string hdrPayrollTax {
+        internal static string DataError {
             get {
-                return ResourceManager.GetString("hdrPayrollTax", resourceCulture);
+                return ResourceManager.GetString("DataError", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Payroll and tax details.
-        /// </summary>
-        internal static string hdrPayrollTaxDetails {
+        internal static string Date {
             get {
-                return ResourceManager.GetString("hdrPayrollTaxDetails", resourceCulture);
+                return ResourceManager.GetString("Date", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Personal details.
-        /// </summary>
-        internal static string hdrPersonalInfo {
+        internal static string DateOfBirth {
             get {
-                return ResourceManager.GetString("hdrPersonalInfo", resourceCulture);
+                return ResourceManager.GetString("DateOfBirth", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Recruitment details.
-        /// </summary>
-        internal static string hdrRecuritmentInfo {
+        internal static string DateRange {
             get {
-                return ResourceManager.GetString("hdrRecuritmentInfo", resourceCulture);
+                return ResourceManager.GetString("DateRange", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Tax Information.
-        /// </summary>
-        internal static string hdrtaxinformation {
+        internal static string DateStartMutation {
             get {
-                return ResourceManager.GetString("hdrtaxinformation", resourceCulture);
+                return ResourceManager.GetString("DateStartMutation", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Upload Bank account certificate.
-        /// </summary>
-        internal static string hdrUploadBankAccountCertificate {
+        internal static string DayMonthYear {
             get {
-                return ResourceManager.GetString("hdrUploadBankAccountCertificate", resourceCulture);
+                return ResourceManager.GetString("DayMonthYear", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Upload DNI back.
-        /// </summary>
-        internal static string hdrUploadDNIBack {
+        internal static string ddlCity {
             get {
-                return ResourceManager.GetString("hdrUploadDNIBack", resourceCulture);
+                return ResourceManager.GetString("ddlCity", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Upload DNI front.
-        /// </summary>
-        internal static string hdrUploadDNIFront {
+        internal static string ddlCountry {
             get {
-                return ResourceManager.GetString("hdrUploadDNIFront", resourceCulture);
+                return ResourceManager.GetString("ddlCountry", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Upload Labor file.
-        /// </summary>
-        internal static string hdrUploadLaboralFile {
+        internal static string ddlEducationLevelId {
             get {
-                return ResourceManager.GetString("hdrUploadLaboralFile", resourceCulture);
+                return ResourceManager.GetString("ddlEducationLevelId", resourceCulture);
             }
         }
     }
