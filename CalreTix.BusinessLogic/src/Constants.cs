@@ -79,7 +79,7 @@ namespace CalreTix.BusinessLogic
         /// 7340032 = 7 × 1048576 bytes, which is 7 MiB. FileLengthInBytes and FileSizeSevenMb give
         /// the same product.
         /// </summary>
-        public static readonly int MaxUploadFileSizeTenMegabyte = 7340032;
+        public static readonly int MaxUploadFileSizeSevenMegabytes = 7340032;
 
         /// <summary>
         /// 1048576 = 1024 × 1024, the number of bytes in one MiB. Multiply the *Mb sizes below by
@@ -274,12 +274,9 @@ namespace CalreTix.BusinessLogic
         /// </summary>
         public static readonly string Asterisk = " *";
 
-        /// <summary>
-        /// The member name says "Is", but the value is the header id string "hdrDescendents".
-        /// </summary>
-        public static readonly string IsDescendents = "hdrDescendents";
+        public static readonly string HdrDescendents = "hdrDescendents";
 
-        public static readonly string IsAncestors = "hdrAncestors";
+        public static readonly string HdrAncestors = "hdrAncestors";
 
         public static readonly string ChildIndex = "ChildIndex";
 
@@ -367,14 +364,13 @@ namespace CalreTix.BusinessLogic
             public const string MMDYYYY = "MM/d/yyyy";
 
             /// <summary>
-            /// Despite the name, the order is month/day/year with a 12-hour clock; "tt" needs an
-            /// AM/PM designator.
+            /// Month/day/year with a 12-hour clock; "tt" needs an AM/PM designator.
             /// </summary>
-            public const string YearMonthDayWithTime = "MM/dd/yyyy hh:mm:ss tt";
+            public const string MonthDayYearWithTime = "MM/dd/yyyy hh:mm:ss tt";
 
-            public const string YearMonthDayWithTime1 = "M/dd/yyyy hh:mm:ss tt";
+            public const string MonthDayYearWithTime1 = "M/dd/yyyy hh:mm:ss tt";
 
-            public const string YearMonthDayWithTime2 = "M/d/yyyy hh:mm:ss tt";
+            public const string MonthDayYearWithTime2 = "M/d/yyyy hh:mm:ss tt";
 
             public const string YearMonthDayWithTime3 = "yyyy-MM-ddTHH:mm:ss.fff";
 
@@ -441,10 +437,10 @@ namespace CalreTix.BusinessLogic
             {
                 // The "MMMM yyyy" literal here has the same value as MonthYearName and
                 // MonthNameSpaceYear.
-                var dateFormats = new string[] { YearMonthDayWithTime, DayMonthYearWithBackSlash, YearMonthDayWithTime1, YearMonthDayWithTime2, YearMonthDayWithTime4, DayMonthYear,
+                var dateFormats = new string[] { MonthDayYearWithTime, DayMonthYearWithBackSlash, MonthDayYearWithTime1, MonthDayYearWithTime2, YearMonthDayWithTime4, DayMonthYear,
                 AlphaDayAlphaMonthDay, DayMonthName3Year, DayMonthNameYear, MonthName, "MMMM yyyy", MonthNameSpaceYear, ShortMonthNameYear, TwentyFourHoursMinutes, TwentyFourHoursMinutesSeconds,
                 YearMonthDay, YearMonthName, YearMonthDayWithTime3, YearMonthDayWithTime4, YearMonthDayWithTime5, MMDDYYYY, MMDYYYY, MDDYYYY, MDYYYY,
-                DDMMYYYYHHMMSSTT, DDMMYYYYHHMMSSTTWITHSPACE, DDMMYYYYHMMSSTT, MMDDYYYYHMMSSTT, MMDDYYYYHMMSSTTWITHSPACE, MMDDYYYYHHMMSS, MMDDYYYYHMMSS, DDMMYYYYHHMMSS, DDMMYYYYHMMSS, ddMMyyyyHHmmss, ddMyyyyhmmsstt, ddMyyyyhhmmsstt, ddMyyyyhhmmssttSpace, ddMyyyyhmmssttSpace, MMdyyyyhmmsstt, MMddyyyyhhmmsstt, MMdyyyyhmmssttSpace, YearMonthDayWithTime };
+                DDMMYYYYHHMMSSTT, DDMMYYYYHHMMSSTTWITHSPACE, DDMMYYYYHMMSSTT, MMDDYYYYHMMSSTT, MMDDYYYYHMMSSTTWITHSPACE, MMDDYYYYHHMMSS, MMDDYYYYHMMSS, DDMMYYYYHHMMSS, DDMMYYYYHMMSS, ddMMyyyyHHmmss, ddMyyyyhmmsstt, ddMyyyyhhmmsstt, ddMyyyyhhmmssttSpace, ddMyyyyhmmssttSpace, MMdyyyyhmmsstt, MMddyyyyhhmmsstt, MMdyyyyhmmssttSpace, MonthDayYearWithTime };
                 return dateFormats;
             }
         }

@@ -80,10 +80,10 @@ namespace CalreTix.Core.BlockModels
         {
             if(data != null)
             {
-                var data1 = (MivarexButtonControlBlockModel)data;
-                if (data1 != null)
+                var buttonControl = (MivarexButtonControlBlockModel)data;
+                if (buttonControl != null)
                 {
-                    var addChildParameter = new Models.Parameters.AddChildParameterModel(LocalizationService.GetLocalizedString(ResId), data1.ChildIndex, null);
+                    var addChildParameter = new Models.Parameters.AddChildParameterModel(LocalizationService.GetLocalizedString(ResId), buttonControl.ChildIndex, null);
                     AddChildCommand.Execute(addChildParameter);
                 }
             }
@@ -234,12 +234,12 @@ namespace CalreTix.Core.BlockModels
         {
             if (data != null)
             {
-                var data1 = (DynamicCardViewBlockModel)data;
-                if (data1 != null)
+                var cardView = (DynamicCardViewBlockModel)data;
+                if (cardView != null)
                 {
                     // This block is passed along with the card's data, so the handler can refresh
                     // the list after an edit.
-                    var CardViewEditParameter = new Models.Parameters.CardViewEditParameterModel(data1.KeyValuePairs, data1.RowId, this);
+                    var CardViewEditParameter = new Models.Parameters.CardViewEditParameterModel(cardView.KeyValuePairs, cardView.RowId, this);
                     CardViewEditCommand.Execute(CardViewEditParameter);
                 }
             }
@@ -249,10 +249,10 @@ namespace CalreTix.Core.BlockModels
         {
             if (data != null)
             {
-                var data1 = (DynamicCardViewBlockModel)data;
-                if (data1 != null)
+                var cardView = (DynamicCardViewBlockModel)data;
+                if (cardView != null)
                 {
-                    var CardViewDeleteParameter = new Models.Parameters.CardViewDeleteParameterModel(data1.KeyValuePairs, this);
+                    var CardViewDeleteParameter = new Models.Parameters.CardViewDeleteParameterModel(cardView.KeyValuePairs, this);
                     CardViewDeleteCommand.Execute(CardViewDeleteParameter);
                 }
             }

@@ -545,11 +545,11 @@ namespace CalreTix.Core.BlockModels
                                                 return;
                                             }
 
-                                            var stream1 = new MemoryStream(DocumentData.File);
+                                            var resizeStream = new MemoryStream(DocumentData.File);
                                             // The second round ignores the compression choice and
                                             // always asks ResizeImage for width 640 and height
                                             // 1136.
-                                            var newFileSecond = await ResizeImage(stream1, 640,1136);
+                                            var newFileSecond = await ResizeImage(resizeStream, 640,1136);
 
                                             DocumentData.File = newFileSecond;
                             

@@ -4,6 +4,6 @@ public static class OnboardingConstants
 {
     public static readonly string BaseWindow = BusinessLogic.Constants.BaseWindow;
     public static readonly string Popup = BusinessLogic.Constants.Popup;
-    public static readonly string IsDescendents = BusinessLogic.Constants.IsDescendents;
-    public static readonly string IsAncestors = BusinessLogic.Constants.IsAncestors;
+    public static readonly string HdrDescendents = BusinessLogic.Constants.HdrDescendents;
+    public static readonly string HdrAncestors = BusinessLogic.Constants.HdrAncestors;
 }

@@ -166,7 +166,7 @@ namespace CalreTix.Core.Services
                 // Returns null when the table is missing, when the query fails or when no row
                 // matches. Any of these leads to the insert branch and a new row with a count of
                 // 1.
-                var eventData = GetEventAsync(eventName);
+                var eventData = GetEvent(eventName);
                 if (eventData != null)
                 {
                     // The stored count is read, increased by one and written back as a whole row.
@@ -197,11 +197,11 @@ namespace CalreTix.Core.Services
         }
 
         /// <summary>
-        /// GetEventAsync
+        /// GetEvent
         /// </summary>
         /// <param name="eventName">eventName</param>
         /// <returns>EventSqlData</returns>
-        public EventSqlData GetEventAsync(string eventName)
+        public EventSqlData GetEvent(string eventName)
         {
             try
             {

@@ -381,7 +381,7 @@ namespace CalreTix.Core.Services
         /// <summary>
         /// A positive maxFileSize is read in units of Constants.FileLengthInBytes. For example, 5
         /// means 5 times that many bytes. Null, zero or negative falls back to
-        /// Constants.MaxUploadFileSizeTenMegabyte.
+        /// Constants.MaxUploadFileSizeSevenMegabytes.
         /// </summary>
         public bool IsFileSizeExceed(byte[] fileSizeInByte, int? maxFileSize)
         {
@@ -394,7 +394,7 @@ namespace CalreTix.Core.Services
                     isFileSizeExceed = true;
                 }
             }
-            else if (fileSizeInByte.Length > Constants.MaxUploadFileSizeTenMegabyte)
+            else if (fileSizeInByte.Length > Constants.MaxUploadFileSizeSevenMegabytes)
             {
                 isFileSizeExceed = true;
             }

@@ -268,7 +268,7 @@ namespace CalreTix.Core.Services
             // Returns null when the event table does not exist, without creating it.
             if (_dataBaseService.CheckEventTableExist())
             {
-                eventSqlData = _dataBaseService.GetEventAsync(eventName);
+                eventSqlData = _dataBaseService.GetEvent(eventName);
             }
 
             return eventSqlData;

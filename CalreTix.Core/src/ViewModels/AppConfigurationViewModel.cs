@@ -46,7 +46,7 @@ namespace CalreTix.Core.ViewModels
 			ISqLiteService sqLiteService,
 			IDataBaseService dataBaseService,
 			IConfigurationService configurationService,
-			IEssentialsService xamarinEssentialsService,
+			IEssentialsService essentialsService,
 			IPinCodeService pinCodeService,
 			IServiceProvider serviceProvider,
 			IAuthenticationService authenticationService, IUserProfileService userProfileService, IAlertService alertService, IAppLinkService appLinkService, IAppUpdateService appUpdateService, IFaceAndBiometric fingerprint, ICacheService cacheService)
@@ -57,7 +57,7 @@ namespace CalreTix.Core.ViewModels
 			_sqLiteService = sqLiteService;
 			_dataBaseService = dataBaseService;
 			_configurationService = configurationService;
-			_essentialsService = xamarinEssentialsService;
+			_essentialsService = essentialsService;
 			_pinCodeService = pinCodeService;
 			_authenticationService = authenticationService;
             _userProfileService = userProfileService;

@@ -24,7 +24,7 @@ namespace CalreTix.Core.ViewModels
 
         private readonly IFeedbackService _feedbackService;
         private readonly IColors _colors;
-        private readonly IEssentialsService _xamarinEssentialsService;
+        private readonly IEssentialsService _essentialsService;
         private readonly IAppConfigService _appConfigService;
 
         private string _countryIso;
@@ -149,11 +149,11 @@ namespace CalreTix.Core.ViewModels
             }
         }
 
-        public FeedbackViewModel(IColors colors, IFeedbackService feedbackService, IEssentialsService xamarinEssentialsService, IAppConfigService appConfigService, IServiceProvider serviceProvider) : base(colors, serviceProvider)
+        public FeedbackViewModel(IColors colors, IFeedbackService feedbackService, IEssentialsService essentialsService, IAppConfigService appConfigService, IServiceProvider serviceProvider) : base(colors, serviceProvider)
         {
             _colors = colors;
             _feedbackService = feedbackService;
-            _xamarinEssentialsService = xamarinEssentialsService;
+            _essentialsService = essentialsService;
             _appConfigService = appConfigService;
             ModuleName = "Profile";
         }
@@ -308,10 +308,10 @@ namespace CalreTix.Core.ViewModels
                     Country = country,
                     FeedbackTopics = SelectedFeedbackTopic,
                     FeedbackDescription = FeedbackDescription,
-                    FeedbackDeviceName = _xamarinEssentialsService.GetDeviceName(),
-                    FeedbackDeviceOs = _xamarinEssentialsService.GetDevicePlatform(),
-                    FeedbackDeviceOsVersion = _xamarinEssentialsService.GetDeviceOsVersion(),
-                    FeedbackAppVersion = _xamarinEssentialsService.GetAppVersion(),
+                    FeedbackDeviceName = _essentialsService.GetDeviceName(),
+                    FeedbackDeviceOs = _essentialsService.GetDevicePlatform(),
+                    FeedbackDeviceOsVersion = _essentialsService.GetDeviceOsVersion(),
+                    FeedbackAppVersion = _essentialsService.GetAppVersion(),
                     FeedbackContactConcent = IsFeedbackContactConsentChecked
                 };
                 var response = await _feedbackService.SubmitFeedback(result);
@@ -320,9 +320,9 @@ namespace CalreTix.Core.ViewModels
                 if (response != null)
                 {
                     // GA Logging 
-                    Dictionary<string, Object> addInGAData1 = new Dictionary<string, Object>();
-                    addInGAData1.Add("feedback_topic", SelectedFeedbackTopic);
-                    Analytics.LogAnalytics("profile_feedback_submit", addInGAData1);
+                    Dictionary<string, Object> analyticsData = new Dictionary<string, Object>();
+                    analyticsData.Add("feedback_topic", SelectedFeedbackTopic);
+                    Analytics.LogAnalytics("profile_feedback_submit", analyticsData);
                     DialogViewParameterModel dialogParameter = new DialogViewParameterModel(
                         null,
                         TypeButton.FeedbackSubmitted,

@@ -115,9 +115,9 @@ namespace CalreTix.Core.Services.Interfaces
         Task<bool> CreateTableForEvent();
         Task<int> SaveEventAsync(string eventName);
         /// <summary>
-        /// Despite the name this is synchronous and returns the entity directly.
+        /// Synchronous: returns the entity directly.
         /// </summary>
-        EventSqlData GetEventAsync(string eventName);
+        EventSqlData GetEvent(string eventName);
         Task<int> DeleteEventAsync(EventSqlData eventSqlData);
         Task<bool> CreateBackgroundProcessTable();
         bool CheckBackgroundProcessTableExist();

@@ -736,10 +736,10 @@ namespace CalreTix.Core.ViewModels.DocumentManagement
                                         item1.LblJobPosition = LocalizationService.GetLocalizedString(LocalizationConstants.Position) + " : ";
                                         item1.LblContractType = LocalizationService.GetLocalizedString(LocalizationConstants.Typeofcontract) + " : ";
                                         item1.LblCurentRateSalary = LocalizationService.GetLocalizedString(LocalizationConstants.Currentrate) + " : ";
-                                        var dt1 = Formatedates(item1.ContractEndDate);
+                                        var contractEndDate = Formatedates(item1.ContractEndDate);
 
 
-                                        item1.ContractDate = (dt1 == DateTime.MinValue) ? "-" : dt1.ToString("dd/MM/yyyy");
+                                        item1.ContractDate = (contractEndDate == DateTime.MinValue) ? "-" : contractEndDate.ToString("dd/MM/yyyy");
 
                                     }
                                     else
@@ -750,20 +750,20 @@ namespace CalreTix.Core.ViewModels.DocumentManagement
                                         item1.LblJobPosition = LocalizationService.GetLocalizedString(LocalizationConstants.Position) + " : ";
                                         item1.LblContractType = LocalizationService.GetLocalizedString(LocalizationConstants.Typeofcontract) + " : ";
                                         item1.LblCurentRateSalary = LocalizationService.GetLocalizedString(LocalizationConstants.Currentrate) + " : ";
-                                        var dt = Formatedates(item1.ContractStartDate);
-                                        var dt1 = Formatedates(item1.ContractEndDate);
+                                        var contractStartDate = Formatedates(item1.ContractStartDate);
+                                        var contractEndDate = Formatedates(item1.ContractEndDate);
 
-                                        item1.ContractDate = dt.ToString("dd/MM/yyyy") + waivedOffDateFormatter
-                                                + dt1.ToString("dd/MM/yyyy");
+                                        item1.ContractDate = contractStartDate.ToString("dd/MM/yyyy") + waivedOffDateFormatter
+                                                + contractEndDate.ToString("dd/MM/yyyy");
                                     }
                                 }
                             }
                             else if (!string.IsNullOrEmpty(item1.ContractStartDate) && !string.IsNullOrEmpty(item1.ContractEndDate))
                             {
-                                var dt = Formatedates(item1.ContractStartDate);
-                                var dt1 = Formatedates(item1.ContractEndDate);
-                                item1.ContractDate = dt.ToString("dd/MM/yyyy") + waivedOffDateFormatter
-                                + dt1.ToString("dd/MM/yyyy");
+                                var contractStartDate = Formatedates(item1.ContractStartDate);
+                                var contractEndDate = Formatedates(item1.ContractEndDate);
+                                item1.ContractDate = contractStartDate.ToString("dd/MM/yyyy") + waivedOffDateFormatter
+                                + contractEndDate.ToString("dd/MM/yyyy");
                             }
                         }
                         documentCatgoryItemBindableModelsTypes.Add(document); //this is added to maintain the state of the expanded values
@@ -845,10 +845,10 @@ namespace CalreTix.Core.ViewModels.DocumentManagement
                             if (documentlist.Item.DocumentLists != null && documentlist.Item.DocumentLists.Count > 0)
                             {
                                 documentlist.Item.DocumentLists = documentlist.Item.DocumentLists.OrderBy(a => a.IsDeleted).ToList();
-                                foreach (var documentList1 in documentlist.Item.DocumentLists)
+                                foreach (var document in documentlist.Item.DocumentLists)
                                 {
-                                    documentList1.IsClientNameDisplayed = documentlist.Item.IsClientNameDisplayed;
-                                    documentList1.IsRemovable = documentlist.Item.IsRemovable;
+                                    document.IsClientNameDisplayed = documentlist.Item.IsClientNameDisplayed;
+                                    document.IsRemovable = documentlist.Item.IsRemovable;
                                 }
                                 // Groups left with no matching documents are dropped from the
                                 // visible list entirely rather than shown empty.

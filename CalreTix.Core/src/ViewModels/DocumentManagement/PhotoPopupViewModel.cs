@@ -79,7 +79,7 @@ namespace CalreTix.Core.ViewModels.DocumentManagement
                 _captured = true;
                 byte[] imageBytes = null;
                 Stream stream = image;
-                imageBytes = ConvertStreamToBytesAsync(stream);
+                imageBytes = ConvertStreamToBytes(stream);
                 // The current tick count is used as the file name. FileNameWithoutExtension reads
                 // the clock a second time, so it can differ from the stem of FileName.
                 var uniqueName = DateTime.Now.Ticks.ToString();
@@ -108,10 +108,10 @@ namespace CalreTix.Core.ViewModels.DocumentManagement
         }
 
         /// <summary>
-        /// Synchronous despite its name. It needs a seekable stream because it uses Length, and it
+        /// It needs a seekable stream because it uses Length, and it
         /// reads until the buffer is full or the stream ends.
         /// </summary>
-        private byte[] ConvertStreamToBytesAsync(Stream stream)
+        private byte[] ConvertStreamToBytes(Stream stream)
         {
             byte[] imageBytes = new byte[stream.Length];
             int offset = 0;

@@ -1026,10 +1026,9 @@ namespace CalreTix.Core.ViewModels.DocumentManagement
                         break;
                     case 2:
                         {
-                            var ex = (Exception)exception;
                             // If the token handling has taken over, IsBusy is left as the handler
                             // sets it and no error view is shown.
-                            if (await HandleTokenRequiredException(ex))
+                            if (await HandleTokenRequiredException(exception))
                             {
                                 return;
                             }

@@ -100,12 +100,12 @@ public partial class ExpenseAddViewModel : BaseViewModel<int, bool>
     [ObservableProperty]
     private AutoSuggestionBlockModel workTypesAutoSuggestionbox;
 
-    public ExpenseAddViewModel(IColors colors, IExpensesService expensesService, IEssentialsService xamarinEssentialsService, IAlertService alertService, ISecureStorage secureStorageService, IServiceProvider serviceProvider, IAppRatingService appRatingService)
+    public ExpenseAddViewModel(IColors colors, IExpensesService expensesService, IEssentialsService essentialsService, IAlertService alertService, ISecureStorage secureStorageService, IServiceProvider serviceProvider, IAppRatingService appRatingService)
 		: base(colors, serviceProvider)
 	{
         _colors = colors;
         _expensesService = expensesService;
-        _essentialsService = xamarinEssentialsService;
+        _essentialsService = essentialsService;
         _appRatingService = appRatingService;
         _alertService = alertService;
         _documentList = new List<FileAttachmentModel>();

@@ -354,15 +354,15 @@ namespace CalreTix.Core.ViewModels.Onboarding
 
                 // Each Action is split on "$MIVAREX$", and the token at position 1 is taken as a field
                 // No.
-                string[] splitValues = actionChecked.Split("$MIVAREX$");
-                string[] splitValues2 = actionSelected.Split("$MIVAREX$");
+                string[] checkedParts = actionChecked.Split("$MIVAREX$");
+                string[] selectedParts = actionSelected.Split("$MIVAREX$");
 
-                BaseBlockModel enableCheckboxOnChildren = splitValues != null && splitValues.Count() > 0 ? stepBindableModel.Fields.Find(x => x.No.ToString() == splitValues[1]) : null;
+                BaseBlockModel enableCheckboxOnChildren = checkedParts != null && checkedParts.Count() > 0 ? stepBindableModel.Fields.Find(x => x.No.ToString() == checkedParts[1]) : null;
                 if (enableCheckboxOnChildren != null)
                 {
                     enableCheckboxOnChildren.IsChecked = true;
                 }
-                BaseBlockModel saveFamily = splitValues != null && splitValues.Count() > 0 ? stepBindableModel.Fields.Find(x => x.No.ToString() == splitValues2[1]) : null;
+                BaseBlockModel saveFamily = checkedParts != null && checkedParts.Count() > 0 ? stepBindableModel.Fields.Find(x => x.No.ToString() == selectedParts[1]) : null;
                 if (saveFamily != null)
                 {
                     // An empty or null value counts as 0 children.
@@ -406,10 +406,10 @@ namespace CalreTix.Core.ViewModels.Onboarding
             }
 
 
-            catch (Exception Ex)
+            catch (Exception ex)
 
             {
-                Logger.LogException(Ex);
+                Logger.LogException(ex);
 
             }
         }

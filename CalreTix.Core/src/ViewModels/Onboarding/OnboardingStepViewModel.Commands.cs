@@ -327,12 +327,12 @@ namespace CalreTix.Core.ViewModels.Onboarding
                             {
                                 // iOS previews in an in-app page while Android saves the file and
                                 // opens it with an external app; other platforms do nothing.
-                                if (_xamarinEssentialsService.GetPlatform() == DevicePlatform.iOS)
+                                if (_essentialsService.GetPlatform() == DevicePlatform.iOS)
                                 {
                                     await NavigationService.Navigate<DocumentPreviewViewModel, AttachmentModel>(parameterModel.SelectedFileData);
                                 }
 
-                                if (_xamarinEssentialsService.GetPlatform() == DevicePlatform.Android)
+                                if (_essentialsService.GetPlatform() == DevicePlatform.Android)
                                 {
                                     try
                                     {
@@ -377,12 +377,12 @@ namespace CalreTix.Core.ViewModels.Onboarding
                                     // it stays null, this line throws and the outer catch logs it.
                                     if (handlerData.Success && parameterModel.SelectedFileData.File.Length > 0)
                                     {
-                                        if (_xamarinEssentialsService.GetPlatform() == DevicePlatform.iOS)
+                                        if (_essentialsService.GetPlatform() == DevicePlatform.iOS)
                                         {
                                             await NavigationService.Navigate<DocumentPreviewViewModel, AttachmentModel>(parameterData.BindableModel.SelectedFileData);
                                         }
 
-                                        if (_xamarinEssentialsService.GetPlatform() == DevicePlatform.Android)
+                                        if (_essentialsService.GetPlatform() == DevicePlatform.Android)
                                         {
 
                                             try
@@ -485,12 +485,12 @@ namespace CalreTix.Core.ViewModels.Onboarding
 
                             if (handlerData.Success && parameterModel.SelectedFileData.File.Length > 0)
                             {
-                                if (_xamarinEssentialsService.GetPlatform() == DevicePlatform.iOS)
+                                if (_essentialsService.GetPlatform() == DevicePlatform.iOS)
                                 {
                                     await NavigationService.Navigate<DocumentPreviewViewModel, AttachmentModel>(parameterData.BindableModel.SelectedFileData);
                                 }
 
-                                if (_xamarinEssentialsService.GetPlatform() == DevicePlatform.Android)
+                                if (_essentialsService.GetPlatform() == DevicePlatform.Android)
                                 {
                                     try
                                     {

@@ -37,16 +37,16 @@ namespace CalreTix.Core.ViewModels.Onboarding
         /// </summary>
         /// <param name="colors">The colors.</param>
         /// <param name="onboardingService">The onboarding service.</param>
-        /// <param name="xamarinEssentialsService">The xamarin essentials service.</param>
+        /// <param name="essentialsService">The essentials service.</param>
         /// <param name="fileService">The file service.</param>
         /// <param name="loadHandlerService">The load handler service.</param>
         /// <param name="serviceProvider">The service provider.</param>
-        public OnboardingStepViewModel(IColors colors, IOnboardingService onboardingService, IEssentialsService xamarinEssentialsService, IFileService fileService, ILoadHandlerService loadHandlerService, ISecureStorage secureStorageService, IServiceProvider serviceProvider, IAlertService alertService, IUserProfileService userProfileService)
+        public OnboardingStepViewModel(IColors colors, IOnboardingService onboardingService, IEssentialsService essentialsService, IFileService fileService, ILoadHandlerService loadHandlerService, ISecureStorage secureStorageService, IServiceProvider serviceProvider, IAlertService alertService, IUserProfileService userProfileService)
             : base(colors, serviceProvider)
         {
             _colors = colors;
             _onboardingService = onboardingService;
-            _xamarinEssentialsService = xamarinEssentialsService;
+            _essentialsService = essentialsService;
             _fileService = fileService;
             _loadHandlerService = loadHandlerService;
             _secureStorageService = secureStorageService;
@@ -398,11 +398,11 @@ namespace CalreTix.Core.ViewModels.Onboarding
                         // ancestors, and everything else as contacts.
                         fieldItem.CardViewDeleteCommand = new Command<CardViewDeleteParameterModel>(async tupleParameter =>
                         {
-                            if (tupleParameter.BindableModel.MappingField == OnboardingConstants.IsDescendents)
+                            if (tupleParameter.BindableModel.MappingField == OnboardingConstants.HdrDescendents)
                             {
                                 tupleParameter.DialogMessage = LocalizationService.GetLocalizedString(nameof(AppResources.DescendentDelete));
                             }
-                            else if (tupleParameter.BindableModel.MappingField == OnboardingConstants.IsAncestors)
+                            else if (tupleParameter.BindableModel.MappingField == OnboardingConstants.HdrAncestors)
                             {
                                 tupleParameter.DialogMessage = LocalizationService.GetLocalizedString(nameof(AppResources.AncestorDelete));
                             }

@@ -28,7 +28,7 @@ namespace CalreTix.Core.ViewModels.Onboarding
         public event StepviewChange StepViewChanged;
 
         readonly IOnboardingService _onboardingService;
-        readonly IEssentialsService _xamarinEssentialsService;
+        readonly IEssentialsService _essentialsService;
         readonly IFileService _fileService;
 
         readonly ILoadHandlerService _loadHandlerService;

@@ -116,21 +116,21 @@ namespace CalreTix.Core.ViewModels.PinManagement
             var IsPayslipInTheStack = false;
             var IsDashboardInTheStack = false;
 
-            var ivm = NavigationService.GetNavigationStack();
+            var navigationStack = NavigationService.GetNavigationStack();
 
-            if (ivm != null)
+            if (navigationStack != null)
             {
                 // The loop stops before 0 and the inner check skips index 1, so the bottom page is
                 // never inspected. With 4 pages, only pages 2 and 1 are checked.
-                for (int i = ivm.Length - 1; i > 0; i--)
+                for (int i = navigationStack.Length - 1; i > 0; i--)
                 {
                     if ((i - 1) > 0)
                     {
-                        if (ivm[i - 1].BindingContext is AssociateInfo.AssociateInfoDetailPageViewModel)
+                        if (navigationStack[i - 1].BindingContext is AssociateInfo.AssociateInfoDetailPageViewModel)
                         {
                             IsPayslipInTheStack = true;
                         }
-                        else if (ivm[i - 1].BindingContext is DashboardViewModel)
+                        else if (navigationStack[i - 1].BindingContext is DashboardViewModel)
                         {
                             IsDashboardInTheStack = true;
                         }

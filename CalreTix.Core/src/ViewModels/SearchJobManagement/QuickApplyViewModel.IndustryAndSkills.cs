@@ -143,7 +143,7 @@ public partial class QuickApplyViewModel : BaseViewModel<Tuple<JobDetailsModel, 
             // The argument must be an ItemModel whose Data is StaticData; otherwise the null
             // dereference below lands in the catch and is only logged.
             ItemModel deleteItem = deletedItem as ItemModel;
-            StaticData? sda = deleteItem.Data as StaticData;
+            StaticData? staticData = deleteItem.Data as StaticData;
             if (GetSelectedIndustryID != null &&
                 GetSelectedIndustryID.Count > 0)
             {
@@ -151,13 +151,13 @@ public partial class QuickApplyViewModel : BaseViewModel<Tuple<JobDetailsModel, 
                 GetSelectedIndustryID.Remove(deleteItem.DisplayText);
             }
 
-            if (sda.LoadSkill != null &&
-                sda.LoadSkill.Count > 0)
+            if (staticData.LoadSkill != null &&
+                staticData.LoadSkill.Count > 0)
             {
                 var LoadedSkill = this.SelectSkillLevelBlockVm.DataSource;
 
 
-                foreach (var skill in sda.LoadSkill)
+                foreach (var skill in staticData.LoadSkill)
                 {
                     // Every copy of a loaded skill with the same id is removed, so duplicates in
                     // the data source are cleared together.

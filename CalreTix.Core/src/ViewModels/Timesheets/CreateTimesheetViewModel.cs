@@ -299,11 +299,11 @@ namespace CalreTix.Core.ViewModels.Timesheets
 
         public Command PreviousSelectedWeekCommand => new Command((selectedItem) =>
         {
-            CustomPickerParams params0 = (CustomPickerParams)selectedItem;
+            CustomPickerParams pickerParams = (CustomPickerParams)selectedItem;
 
-            if (params0?.SelectedIndex >= 0)
+            if (pickerParams?.SelectedIndex >= 0)
             {
-                WeeksModel week = (WeeksModel)params0.SelectedItem;
+                WeeksModel week = (WeeksModel)pickerParams.SelectedItem;
                 PreviousSelectedDate = week.StartDate;
                 PreviousSelectedWeek = week.Week;
                 PreviousWeeklistAutoSuggestionbox.Text = week.Week;

@@ -170,11 +170,11 @@ namespace CalreTix.Core.ViewModels.Timesheets
                 // week and year by it. Sunday (0) counts as 7, e.g. Sunday 5 Jan 2025 moves back
                 // to Thursday 2 Jan, week 1 of 2025.
                 date = date.AddDays(4 - ((int)day == 0 ? 7 : (int)day));
-                var W = cal.GetWeekOfYear(date, System.Globalization.CalendarWeekRule.FirstFourDayWeek, DayOfWeek.Monday);
+                var weekNumber = cal.GetWeekOfYear(date, System.Globalization.CalendarWeekRule.FirstFourDayWeek, DayOfWeek.Monday);
 
                 // The year comes from the Thursday, so a week starting 30 Dec 2024 is shown as
                 // week 1 of 2025.
-                return $"{LocalizationService.GetLocalizedString("Week")} {W} - {date.Year}";
+                return $"{LocalizationService.GetLocalizedString("Week")} {weekNumber} - {date.Year}";
             }
             var calendarWeek = this._timesheetDetailsDataModel.Weeks.Days?.FirstOrDefault();
             if (calendarWeek != null)
