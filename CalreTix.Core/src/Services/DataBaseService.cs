@@ -1158,7 +1158,7 @@ namespace CalreTix.Core.Services
             // The version number is kept in Preferences, outside the database. It stays there even
             // if the database file is deleted. Because of that, a fresh file on a device that
             // already stores version 10 skips this whole block.
-            if (Preferences.Get("DatabaseVersion", 0) < 10)
+            if (Preferences.Get("DatabaseVersion", 0) < BusinessLogic.Constants.DatabaseVersion)
             {
                 // When the tables were created in this pass, they already have every current
                 // column. So the ALTER steps are skipped and the method returns early.
@@ -1166,11 +1166,11 @@ namespace CalreTix.Core.Services
                 {
                     // Version 10 is the current schema. Any stored value below it triggers table
                     // creation or column additions.
-                    Preferences.Set("DatabaseVersion", 10);
+                    Preferences.Set("DatabaseVersion", BusinessLogic.Constants.DatabaseVersion);
                     return;
                 }
                 //increment DB version
-                Preferences.Set("DatabaseVersion", 10);
+                Preferences.Set("DatabaseVersion", BusinessLogic.Constants.DatabaseVersion);
 
                 // Existing tables: add any missing column (fails silently when the column already exists)
                 await UpdateTableAsync(database, "AppCountries", "CountryId", "INTEGER");

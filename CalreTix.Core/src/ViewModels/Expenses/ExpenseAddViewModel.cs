@@ -1180,7 +1180,7 @@ public partial class ExpenseAddViewModel : BaseViewModel<int, bool>
                 _documentList.Add(documents);
                 FileDetails = documents.Description;
                 _fileNameWithExtension = documents.FileName;
-                FileName = FileNameTrailTruncate.GetTailTruncatedDocumentName(documents.FileName, 15);
+                FileName = FileNameTrailTruncate.GetTailTruncatedDocumentName(documents.FileName, FileLength15);
 
                 // Content that does not look like Base64 leaves Attachment null and is cleared so
                 // it is not re-sent as document content.
@@ -1394,7 +1394,7 @@ public partial class ExpenseAddViewModel : BaseViewModel<int, bool>
                 {
                     Attachment = attachmentData.File;
                     _fileNameWithExtension = attachmentData.FileName;
-                    FileName = FileNameTrailTruncate.GetTailTruncatedDocumentName(attachmentData.FileName, 15);
+                    FileName = FileNameTrailTruncate.GetTailTruncatedDocumentName(attachmentData.FileName, FileLength15);
                 }
             }
             else

@@ -100,7 +100,7 @@ public class PinLoginViewModel : AppLoginBaseViewmodel
         try
         {
             ShowPinErrorMessage = false;
-            if (PinCode.Length < 5 || !PinCodeService.IsNumeric(PinCode))
+            if (PinCode.Length < BusinessLogic.Constants.PinCode.Length || !PinCodeService.IsNumeric(PinCode))
                 return;
                 
 
@@ -154,7 +154,7 @@ public class PinLoginViewModel : AppLoginBaseViewmodel
         
         await PinCodeService.SavePinLockCounterAsync(_pinLockCounter);
 
-        if (_pinLockCounter == 3)
+        if (_pinLockCounter == BusinessLogic.Constants.PinCode.MaximumTrialAttempts)
         {
             long pinLockTimestamp = await PinCodeService.GetPinLockTimestampAsync();
             

@@ -185,7 +185,7 @@ public partial class PinSetViewModel : BaseViewModel
 
             UpdatePinStack();
 
-            if (_pinCode.Length < 5)
+            if (_pinCode.Length < BusinessLogic.Constants.PinCode.Length)
             {
                 IsPinMatch = false;
                 IsPinNotMatch = false;
@@ -270,7 +270,7 @@ public partial class PinSetViewModel : BaseViewModel
     public Command ConfirmCommand => _confirmCommand ??= new Command(async (object textValue) =>
     {
         var textValueText = (string)textValue;
-        if (!string.IsNullOrEmpty(textValueText) && textValueText.Length == 5 && textValueText == PinCode)
+        if (!string.IsNullOrEmpty(textValueText) && textValueText.Length == BusinessLogic.Constants.PinCode.Length && textValueText == PinCode)
         {
             IsPinMatch = true;
             IsPinNotMatch = false;
@@ -285,7 +285,7 @@ public partial class PinSetViewModel : BaseViewModel
         {
             IsPinMatch = false;
             // A whole confirmation that differs from the PIN shows PinDoesntMatchErrorMessage.
-            IsPinNotMatch = textValueText?.Length == 5;
+            IsPinNotMatch = textValueText?.Length == BusinessLogic.Constants.PinCode.Length;
             ConfirmButtonTextColor = _colors.White;
             ConfirmButtonBackgroundColor = _colors.Grey;
             MivarexButtonControlBlockModelVm.IsPrimaryButtonVisible = true;

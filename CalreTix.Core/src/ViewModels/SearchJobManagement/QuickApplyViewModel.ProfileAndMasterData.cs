@@ -94,7 +94,7 @@ namespace CalreTix.Core.ViewModels.SearchJobManagement
                         string? resumeDocumentName = result.FileName;
                         // Only the displayed name is truncated to 20 characters. ResumeModel keeps
                         // the full file name.
-                        ResumeDocumentName = FileNameTrailTruncate.GetTailTruncatedDocumentName(resumeDocumentName, 20);
+                        ResumeDocumentName = FileNameTrailTruncate.GetTailTruncatedDocumentName(resumeDocumentName, FileLength20);
                         ResumeFileType = result.ContentType;
                         IsPreviewAvailable = true;
                         // Preview is enabled only for résumés, never for cover letters.
@@ -107,7 +107,7 @@ namespace CalreTix.Core.ViewModels.SearchJobManagement
                     {
                         CoverLetterModel = result;
                         string? coverDocumentName = result.FileName;
-                        CoverLetterName = FileNameTrailTruncate.GetTailTruncatedDocumentName(coverDocumentName, 20);
+                        CoverLetterName = FileNameTrailTruncate.GetTailTruncatedDocumentName(coverDocumentName, FileLength20);
                         CoverLetterFileType = result.ContentType;
                     }
 

@@ -107,7 +107,7 @@ namespace CalreTix.Core.ViewModels.SearchJobManagement
                         var fileNameWithoutUnderScore = attachmentData.FileName;
                         // The displayed name is tail-truncated to 20 characters; the full name
                         // stays in CoverLetterModel.FileName.
-                        CoverLetterName = FileNameTrailTruncate.GetTailTruncatedDocumentName(fileNameWithoutUnderScore, 20);
+                        CoverLetterName = FileNameTrailTruncate.GetTailTruncatedDocumentName(fileNameWithoutUnderScore, FileLength20);
                         CoverLetterFileType = attachmentData.ContentType;
                         MivarexUploadControlBlockModelVM.MivarexSelectedFileBlockVm.Placeholder = LocalizationService.GetLocalizedString("CoverLetter");
                         MivarexUploadControlBlockModelVM.MivarexSelectedFileBlockVm.FileName = CoverLetterName;

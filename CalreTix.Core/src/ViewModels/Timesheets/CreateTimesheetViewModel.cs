@@ -426,8 +426,8 @@ namespace CalreTix.Core.ViewModels.Timesheets
 
         private void GenerateListOfWeeks()
         {
-            DateTime start = DateTime.Now.AddDays(-42);
-            DateTime end = DateTime.Now.AddDays(42);
+            DateTime start = DateTime.Now.AddDays(-BusinessLogic.Constants.SixWeeks);
+            DateTime end = DateTime.Now.AddDays(BusinessLogic.Constants.SixWeeks);
             var currentCulture = CultureInfo.CurrentCulture;
             var listOfAddedWeek = new List<int>();
 
