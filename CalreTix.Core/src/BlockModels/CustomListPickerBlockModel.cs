@@ -65,7 +65,7 @@ namespace CalreTix.Core.BlockModels
                     SelectedItem = SelctedItemText
                 };
 
-                var result = await _navigationService.ShowPopupAsync<ListPickerPopupViewModel>((viewModel) =>
+                await _navigationService.ShowPopupAsync<ListPickerPopupViewModel>((viewModel) =>
                 {
                     viewModel.Prepare(parameer);
                 }, new PopupClear

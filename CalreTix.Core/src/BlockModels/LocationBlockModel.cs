@@ -375,7 +375,6 @@ namespace CalreTix.Core.BlockModels
                     }
                 }
                
-                var language = CultureInfo.CurrentCulture.TwoLetterISOLanguageName;
                 // The request waits up to ten seconds for a medium-accuracy fix. If none comes,
                 // location is null and nothing is committed.
                 var request = new GeolocationRequest(GeolocationAccuracy.Medium, TimeSpan.FromSeconds(10));

@@ -202,7 +202,7 @@ namespace CalreTix.Core.BlockModels
                     var parameter = new ToolTipViewParameterModel(InfoPopupMessage);
 
                     // The popup result is awaited but not used.
-                    var returnResult = await _navigationService.ShowPopupAsync<ToolTipPageViewModel>(onPresenting: viewModel =>
+                    await _navigationService.ShowPopupAsync<ToolTipPageViewModel>(onPresenting: viewModel =>
                     {
                         viewModel.Prepare(parameter);
                     }, new PopupClear { ReturnData = ReturnButton.Cancel });

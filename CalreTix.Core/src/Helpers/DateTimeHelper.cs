@@ -73,8 +73,7 @@ namespace CalreTix.Core.Helpers
             int month = int.Parse(dateString.Substring(3, 2));
             int day = int.Parse(dateString.Substring(0, 2));
 
-            DateTime date = new DateTime(year, month, day);
-            return date;
+            return new DateTime(year, month, day);
         }
 
         public static string GetTwentyFourHoursMinutes(int hours, int minutes)

@@ -601,8 +601,7 @@ namespace CalreTix.Core.Services
         {
             try
             {
-                var searchSqlData = await CheckAndGetAsyncConnection().Table<JobSearchCriteriaSqlData>().FirstOrDefaultAsync();
-                return searchSqlData;
+                return await CheckAndGetAsyncConnection().Table<JobSearchCriteriaSqlData>().FirstOrDefaultAsync();
             }
             catch (Exception)
             {
@@ -618,8 +617,7 @@ namespace CalreTix.Core.Services
         {
             try
             {
-                var docDetails = await CheckAndGetAsyncConnection().Table<UploadDocumentDataModel>().FirstOrDefaultAsync();
-                return docDetails;
+                return await CheckAndGetAsyncConnection().Table<UploadDocumentDataModel>().FirstOrDefaultAsync();
             }
             catch (Exception)
             {

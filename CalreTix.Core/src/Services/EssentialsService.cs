@@ -169,7 +169,7 @@ namespace CalreTix.Core.Services
                 FileNameWithoutExtension = fileName,
                 IsFileSizeExceed = isFileSizeExceed,
                 IsValidFileType = isValidFileType,
-                FileSize = (double)(fileData.Length) / (double)Constants.FileLengthInBytes
+                FileSize = (double)fileData.Length / Constants.FileLengthInBytes
             };
         }
 
@@ -236,7 +236,7 @@ namespace CalreTix.Core.Services
                 FileNameWithoutExtension = fileName,
                 IsFileSizeExceed = isFileSizeExceed,
                 IsValidFileType = isValidFileType,
-                FileSize = Math.Round((double)(fileData.Length) / (double)Constants.FileLengthInBytes,2)
+                FileSize = Math.Round((double)fileData.Length / Constants.FileLengthInBytes,2)
             };
         }
 
@@ -292,7 +292,7 @@ namespace CalreTix.Core.Services
                 FileExtension = fileType.ToLower(),
                 IsFileSizeExceed = isFileSizeExceed,
                 IsValidFileType = isValidFileType,
-                FileSize = (double)(fileData.Length) / (double)Constants.FileLengthInBytes
+                FileSize = (double)fileData.Length / Constants.FileLengthInBytes
             };
         }
 

@@ -252,8 +252,7 @@ namespace CalreTix.Core.Services
 			var curretTimestamp = new DateTimeOffset(DateTime.Now).ToUnixTimeMilliseconds() - pinLockTimestamp;
 			// A zero timestamp means no lock was ever saved; otherwise the lock holds until the
 			// elapsed milliseconds reach PinLockDurationMilliseconds.
-			var isPinLockedFlag = pinLockTimestamp > 0 && curretTimestamp < PinCode.PinLockDurationMilliseconds;
-			return isPinLockedFlag;
+			return pinLockTimestamp > 0 && curretTimestamp < PinCode.PinLockDurationMilliseconds;
 		}
 
 		public void ClearAllPinData()

@@ -983,7 +983,7 @@ public partial class DefaultPopupViewModel : BaseViewModel<DefaultPopupParameter
                 if (selectedData != null)
                 {
                     MobilePhoneContactModel mobileData = (MobilePhoneContactModel)selectedData;
-                    PopupStepData = (OnboardingStepBindableModel)(object)mobileData.PopupData;
+                    PopupStepData = (OnboardingStepBindableModel)mobileData.PopupData;
                     // Picking a contact replaces PopupStepData with the step carried by the
                     // contact. Only the name and first-phone fields are filled in, and missing
                     // parts become empty strings.

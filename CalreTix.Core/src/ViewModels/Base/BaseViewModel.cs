@@ -978,8 +978,7 @@ public abstract partial class BaseViewModel : ObservableObject, IViewModel, IQue
     public async Task<string> GetUserNif()
     {
         var userContext = await AuthenticationService.GetUserContextAsync();
-        var nif = Validation.DniValidation(userContext?.Nif) ? userContext?.Nif : string.Empty;
-        return nif;
+        return Validation.DniValidation(userContext?.Nif) ? userContext?.Nif : string.Empty;
     }
 
     public async Task<string> GetAzureB2CObjectId()
@@ -1547,7 +1546,6 @@ public abstract partial class BaseViewModel : ObservableObject, IViewModel, IQue
             await GetUserContext();
             if (Profile != null)
             {
-                var showDashboardWelcomeMessage = ShowWelcombackMessage;
                 if (!AppConfigService.IsFeatureBlocked(AppConfigService.AppConfigModel, "login", "smartNudges"))
                 {
                     userType = Profile.UserType;
@@ -1744,7 +1742,6 @@ public abstract partial class BaseViewModel : ObservableObject, IViewModel, IQue
     }
     public string GetHtmlString(string text)
     {
-        var htmlString = string.Empty;
         return text;
     }
     #region  Smart Nudges Related Methods

@@ -1033,7 +1033,7 @@ namespace CalreTix.Core.ViewModels.DocumentManagement
                                 return;
                             }
                             IsBusy = false;
-                            ShowErrorView(ex);
+                            ShowErrorView(exception);
                         }
                         break;
                 }

@@ -561,7 +561,7 @@ namespace CalreTix.Core.ViewModels.SearchJobManagement
         private async Task DisplayToastMessage()
         {
             var dialogViewSuccessParameterModel = new DialogViewParameterModel(null, ButtonType, LocalizationService.GetLocalizedString("Success"), DialogMessage);
-            var result1 = (ReturnButton)await NavigationService.ShowPopupAsync<ToastPopupViewModel>(viewModel => viewModel.Prepare(dialogViewSuccessParameterModel), new PopupClear { ReturnData = ReturnButton.Cancel });
+            _ = (ReturnButton)await NavigationService.ShowPopupAsync<ToastPopupViewModel>(viewModel => viewModel.Prepare(dialogViewSuccessParameterModel), new PopupClear { ReturnData = ReturnButton.Cancel });
 
             // Cleared after the popup closes, so a later reload does not show the toast again.
             DisplayToast = false;

@@ -747,7 +747,7 @@ namespace CalreTix.Core.ViewModels.SearchJobManagement
                                 if (response.Status == 1000)
                                 {
                                     // Update the Binding Seachresults
-                                    ((SearchJobItemBindableModel)SearchJobItemBindableModel).IsSaved = true;
+                                    SearchJobItemBindableModel.IsSaved = true;
                                     dialogViewSuccessParameterModel = new DialogViewParameterModel(null, TypeButton.LongLoader, null, LocalizationService.GetLocalizedString(("SavedJobMessage")), "");
                                     IsSaved = true;
                                     // My jobs, when open below, fetches its saved list again.
@@ -799,7 +799,7 @@ namespace CalreTix.Core.ViewModels.SearchJobManagement
                     else
                     {
                         var dialogViewParameterModel = new DialogViewParameterModel(null, TypeButton.Login_signup, LocalizationService.GetLocalizedString("Login_signup"), LocalizationService.GetLocalizedString("Login_PopupText"), "");
-                        var result = (ReturnButton)await NavigationService.ShowPopupAsync<DialogViewModel>(viewModel => viewModel.Prepare(dialogViewParameterModel), new PopupClear() { ReturnData = ReturnButton.OK });
+                        _ = (ReturnButton)await NavigationService.ShowPopupAsync<DialogViewModel>(viewModel => viewModel.Prepare(dialogViewParameterModel), new PopupClear() { ReturnData = ReturnButton.OK });
                     }
 
                 }
@@ -843,7 +843,7 @@ namespace CalreTix.Core.ViewModels.SearchJobManagement
                             if (response.Status == 1000)
                             {
                                 // Update the Binding Responce
-                                ((SearchJobItemBindableModel)SearchJobItemBindableModel).IsSaved = false;
+                                SearchJobItemBindableModel.IsSaved = false;
 
                                 UpdateSavedJob();
                                 IsSaved = false;

@@ -366,8 +366,7 @@ public partial class TimesheetDetailsViewModel : BaseViewModel<TimesheetItemBind
 
             // Calculate the week number
             var weekNumber = cal.GetWeekOfYear(date, System.Globalization.CalendarWeekRule.FirstFourDayWeek, DayOfWeek.Monday);
-            var result = $"{LocalizationService.GetLocalizedString("Week")} {weekNumber}";
-            return result;
+            return $"{LocalizationService.GetLocalizedString("Week")} {weekNumber}";
         }
         else
         {
