@@ -198,8 +198,8 @@ public class TimesheetTests(ApiServer api)
         var details = await OpenAsync(screen, "nl-ts-3");
         var total = int.Parse(details.TotalFilledHours) * 60 + int.Parse(details.TotalFilledMinutes);
 
-        // 7:45 on Thursday, confirmed, then 8:30 on Friday.
-        foreach (var (day, hours, minutes) in new[] { (3, "7", "45"), (4, "8", "30") })
+        // 7:45 on Thursday, confirmed, then 8:30 on Friday, the hours typed with a decimal point.
+        foreach (var (day, hours, minutes) in new[] { (3, "7", "45"), (4, "8.", "30") })
         {
             screen.Tap(details.SelectDayCommand, details.Days[day]);
             var dayView = await On<TimesheetDayViewModel>(screen, d => d.Projects?.Count > 0);
@@ -216,34 +216,12 @@ public class TimesheetTests(ApiServer api)
             (addHours.InputHours, addHours.InputMinutes) = (hours, minutes);
             screen.Tap(addHours.SaveHoursCommand);
             await On<TimesheetDayViewModel>(screen);
-            total += int.Parse(hours) * 60 + int.Parse(minutes);
+            var wholeHours = int.Parse(hours.TrimEnd('.'));
+            total += wholeHours * 60 + int.Parse(minutes);
             Assert.Equal(($"{total / 60}", $"{total % 60}"), (dayView.TotalFilledHours, dayView.TotalFilledMinutes));
             screen.Tap(dayView.ConfirmHoursCommand);
-            details = await On<TimesheetDetailsViewModel>(screen, d => d.Days[day].Hours == int.Parse(hours));
+            details = await On<TimesheetDetailsViewModel>(screen, d => d.Days[day].Hours == wholeHours);
         }
-    }
-
-    [Fact]
-    public async Task Hours_typed_with_a_decimal_point_are_saved_as_whole_hours()
-    {
-        var (_, screen, _) = await TimesheetsAsync("nl-c-1");
-        var details = await OpenAsync(screen, "nl-ts-3");
-        var total = int.Parse(details.TotalFilledHours) * 60 + int.Parse(details.TotalFilledMinutes) + 6 * 60 + 30;
-        screen.Tap(details.SelectDayCommand, details.Days[2]);
-        var dayView = await On<TimesheetDayViewModel>(screen, d => d.Projects?.Count > 0);
-        screen.Tap(dayView.AddHoursCommand);
-        var addHours = await On<TimesheetAddHoursViewModel>(screen);
-        foreach (var (picker, choice) in new[] { ("ProjectListAutoSuggestionbox", 1), ("TypeofHoursAutoSuggestionbox", 0) })
-        {
-            screen.Run(picker + ".Expand_moreIconClickCommand", null);
-            var list = await On<AutoCompletePopupViewModel>(screen);
-            screen.Tap(list.SuggetionTappedCommand, list.DisplayList[choice]);
-            await On<TimesheetAddHoursViewModel>(screen);
-        }
-        (addHours.InputHours, addHours.InputMinutes) = ("6.", "30");
-        screen.Tap(addHours.SaveHoursCommand);
-        await On<TimesheetDayViewModel>(screen);
-        Assert.Equal(($"{total / 60}", $"{total % 60}"), (dayView.TotalFilledHours, dayView.TotalFilledMinutes));
     }
 
     private static async Task<(Phone Phone, Screen Screen, string Folder)> TimesheetsAsync(string contractId)
