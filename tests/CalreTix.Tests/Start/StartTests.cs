@@ -64,13 +64,26 @@ public class StartTests(ApiServer api)
     }
 
     /// <summary>
-    /// Waits for the app to reach a state, as a user would look at the screen until it does.
+    /// Waits for the app to reach a state, as a user would look at the screen until it does. A list
+    /// that the app changes while it is read is looked at again.
     /// </summary>
     public static async Task Until(Func<bool> condition, int seconds = 30)
     {
-        for (var waited = 0; !condition() && waited < seconds * 10; waited++)
+        for (var waited = 0; !Holds(condition) && waited < seconds * 10; waited++)
         {
             await Task.Delay(100);
+        }
+    }
+
+    private static bool Holds(Func<bool> condition)
+    {
+        try
+        {
+            return condition();
+        }
+        catch (InvalidOperationException)
+        {
+            return false;
         }
     }
 
