@@ -190,12 +190,9 @@ namespace CalreTix.Core.BlockModels
             }
             set
             {
-                // The value from Item is written first and then replaced by SetProperty; a change
-                // event is raised whenever the new value differs from the previous one.
-                var previous = _isCheckBoxSelected;
-                _isCheckBoxSelected = Item.CheckBoxSelected;
-                if (!SetProperty(ref _isCheckBoxSelected, value) && previous != value)
-                    RaisePropertyChanged(nameof(IsCheckBoxSelected));
+                // The value from Item is written first and then replaced; a change event is
+                // raised whenever the new value differs from the previous one.
+                SetPropertySeededFromItem(ref _isCheckBoxSelected, Item.CheckBoxSelected, value);
             }
         }
 
@@ -233,10 +230,7 @@ namespace CalreTix.Core.BlockModels
             {
                 // Same pattern: seeding from Item first; a change is still raised when the value
                 // differs from the previous one. Item must not be null.
-                var previous = _radioCollections;
-                _radioCollections = Item.RadioCollections;
-                if (!SetProperty(ref _radioCollections, value) && !EqualityComparer<List<RadioCollection>>.Default.Equals(previous, value))
-                    RaisePropertyChanged(nameof(RadioCollections));
+                SetPropertySeededFromItem(ref _radioCollections, Item.RadioCollections, value);
             }
         }
 
@@ -414,10 +408,7 @@ namespace CalreTix.Core.BlockModels
             {
                 // Seeding from Item first; a change is still raised when the value differs from
                 // the previous one. Item must not be null here.
-                var previous = _selectedFileData;
-                _selectedFileData = Item.SelectedFileData;
-                if (!SetProperty(ref _selectedFileData, value) && !EqualityComparer<AttachmentModel>.Default.Equals(previous, value))
-                    RaisePropertyChanged(nameof(SelectedFileData));
+                SetPropertySeededFromItem(ref _selectedFileData, Item.SelectedFileData, value);
             }
         }
 
@@ -426,10 +417,7 @@ namespace CalreTix.Core.BlockModels
             get { return _isDocumentUploaded; }
             set
             {
-                var previous = _isDocumentUploaded;
-                _isDocumentUploaded = Item.IsDocumentUploaded;
-                if (!SetProperty(ref _isDocumentUploaded, value) && previous != value)
-                    RaisePropertyChanged(nameof(IsDocumentUploaded));
+                SetPropertySeededFromItem(ref _isDocumentUploaded, Item.IsDocumentUploaded, value);
             }
         }
 
@@ -502,6 +490,18 @@ namespace CalreTix.Core.BlockModels
         {
             OnPropertyChanged(new System.ComponentModel.PropertyChangedEventArgs(propertyName));
             return Task.CompletedTask;
+        }
+
+        /// <summary>
+        /// Writes the value held by Item into the field, then sets the new value. The change is
+        /// raised when the new value differs from Item's or from the field's previous value.
+        /// </summary>
+        private void SetPropertySeededFromItem<T>(ref T field, T itemValue, T value, [CallerMemberName] string propertyName = null)
+        {
+            var previous = field;
+            field = itemValue;
+            if (!SetProperty(ref field, value, propertyName) && !EqualityComparer<T>.Default.Equals(previous, value))
+                RaisePropertyChanged(propertyName);
         }
 
         /// <summary>
