@@ -56,7 +56,7 @@ namespace CalreTix.Core.BlockModels
             set { SetProperty(ref _valueType, value); }
         }
 
-        public void OnDecrementIconButton_Tapped()
+        public void OnIncrementIconButton_Tapped()
         {
             try
             {
@@ -91,7 +91,7 @@ namespace CalreTix.Core.BlockModels
             
         }
 
-        public void OnIncrementIconButton_Tapped()
+        public void OnDecrementIconButton_Tapped()
         {
             try
             {

@@ -73,6 +73,13 @@ public class ExpensesTests(ApiServer api)
         await Pick(screen, add.ProjectListAutoSuggestionbox, 0);
         await Pick(screen, add.WbsListAutoSuggestionbox, 1);
         await Pick(screen, add.WorkTypesAutoSuggestionbox, 1);
+        // The amount's plus and minus buttons step it by one.
+        add.MivarexSpinnerVmAmount.SpinnerText = "11";
+        screen.Tap(add.MivarexSpinnerVmAmount.OnIncrementIconButton);
+        Assert.Equal(12m, add.Amount);
+        screen.Tap(add.MivarexSpinnerVmAmount.OnDecrementIconButton);
+        screen.Tap(add.MivarexSpinnerVmAmount.OnDecrementIconButton);
+        Assert.Equal(10m, add.Amount);
         add.MivarexSpinnerVmAmount.SpinnerText = "12,75";
         add.Description = "Parking at the station";
         var receipt = Path.Combine(Directory.CreateTempSubdirectory("receipt").FullName, "receipt.pdf");
