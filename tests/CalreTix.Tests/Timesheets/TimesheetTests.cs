@@ -78,23 +78,13 @@ public class TimesheetTests(ApiServer api)
     [Fact]
     public async Task Hours_entered_for_a_day_with_their_notes_read_back_on_that_day()
     {
-        var (_, screen, _) = await TimesheetsAsync("nl-c-2");
+        var (phone, screen, _) = await TimesheetsAsync("nl-c-2");
         var details = await OpenAsync(screen, "nl-ts-5");
         var day = details.Days.Single(d => d.Id != null && d.DayNumber == 3);
 
         screen.Tap(details.SelectDayCommand, day);
         var dayView = await On<TimesheetDayViewModel>(screen, d => d.TypeofHoursList?.Count > 0);
-        screen.Tap(dayView.AddHoursCommand);
-        await On<TimesheetAddHoursViewModel>(screen);
-        screen.Run("TypeofHoursAutoSuggestionbox.Expand_moreIconClickCommand", null);
-        var choice = await On<AutoCompletePopupViewModel>(screen);
-        screen.Tap(choice.SuggetionTappedCommand, choice.DisplayList.Single(i => i.DisplayText == "Overtime"));
-        var addHours = await On<TimesheetAddHoursViewModel>(screen);
-        addHours.InputHours = "2";
-        addHours.InputMinutes = "15";
-        addHours.Notes = "Stock count";
-        screen.Tap(addHours.SaveHoursCommand);
-        await On<TimesheetDayViewModel>(screen);
+        await AddHours(screen, dayView, "Overtime", "2", "15");
         screen.Tap(dayView.ConfirmHoursCommand);
 
         details = await On<TimesheetDetailsViewModel>(screen, d => d.Days.Any(d => d.Id == day.Id && d.Hours == 2));
@@ -103,6 +93,42 @@ public class TimesheetTests(ApiServer api)
         dayView = await On<TimesheetDayViewModel>(screen, d => d.HoursEntries?.Count > 0);
         var entry = Assert.Single(dayView.HoursEntries);
         Assert.Equal(("h-over", 2, 15, "Stock count"), (entry.HourTypeId, entry.Hours, entry.Minutes, entry.Notes));
+        Assert.Equal(phone.Services.GetRequiredService<IColors>().PrimaryGreen, entry.ColourBarColour);
+    }
+
+    [Fact]
+    public async Task Normal_hours_added_after_switching_days_in_the_day_screen_are_the_planned_hours_of_that_day()
+    {
+        var (_, screen, _) = await TimesheetsAsync("nl-c-2");
+        var details = await OpenAsync(screen, "nl-ts-5");
+        // The month's second Saturday (no planned hours), and the Wednesday before it (4:00 planned),
+        // three days back on the day screen's strip.
+        var saturday = details.Days.Where(d => d.Id != null).Select(d => DateTime.ParseExact(d.Id, "yyyyMMdd", null)).Where(date => date.DayOfWeek == DayOfWeek.Saturday).ElementAt(1);
+        screen.Tap(details.SelectDayCommand, details.Days.Single(d => d.Id == saturday.ToString("yyyyMMdd")));
+        var dayView = await On<TimesheetDayViewModel>(screen, d => d.TypeofHoursList?.Count > 0);
+        await AddHours(screen, dayView, "Overtime", "1", "0");
+        screen.Tap(dayView.SelectDayCommand, dayView.Days.Single(d => d.Date.Date == saturday.AddDays(-3)));
+        dayView = await On<TimesheetDayViewModel>(screen, d => d.TypeofHoursList?.Count > 0 && d.HoursEntries?.Count == 0);
+        await AddHours(screen, dayView, "Normal hours", "1", "0");
+
+        var normal = Assert.Single(dayView.HoursEntries);
+        Assert.Equal(("h-norm", 4, 0), (normal.HourTypeId, normal.Hours, normal.Minutes));
+    }
+
+    /// <summary>
+    /// Adds an entry of an hour type on the day screen, with notes, and comes back to it.
+    /// </summary>
+    private static async Task AddHours(Screen screen, TimesheetDayViewModel dayView, string hourType, string hours, string minutes)
+    {
+        screen.Tap(dayView.AddHoursCommand);
+        await On<TimesheetAddHoursViewModel>(screen);
+        screen.Run("TypeofHoursAutoSuggestionbox.Expand_moreIconClickCommand", null);
+        var choice = await On<AutoCompletePopupViewModel>(screen);
+        screen.Tap(choice.SuggetionTappedCommand, choice.DisplayList.Single(i => i.DisplayText == hourType));
+        var addHours = await On<TimesheetAddHoursViewModel>(screen);
+        (addHours.InputHours, addHours.InputMinutes, addHours.Notes) = (hours, minutes, "Stock count");
+        screen.Tap(addHours.SaveHoursCommand);
+        await On<TimesheetDayViewModel>(screen);
     }
 
     [Fact]

@@ -19,9 +19,10 @@ namespace CalreTix.Core.Models.Bindable
         private readonly IColors _colors;
 
         public TimesheetDayHoursEntryBindableModel(TimesheetDayHoursEntryModel timesheetDayHoursEntryModel,
-            bool isTimesheetDayEditable, ILocalizationService localizationService)
+            bool isTimesheetDayEditable, ILocalizationService localizationService, IColors colors)
         {
             TimesheetDayHoursEntryModel = timesheetDayHoursEntryModel;
+            _colors = colors;
             _isTimesheetDayEditable = isTimesheetDayEditable;
             LocalizationService = localizationService;
         }

@@ -52,7 +52,6 @@ public partial class TimesheetDayViewModel : BaseViewModel<TimesheetDayParameter
         get { return _projectsList; }
         set
         {
-            _projectsList = value;
             SetProperty(ref _projectsList, value, nameof(ProjectList));
         }
     }
@@ -62,7 +61,6 @@ public partial class TimesheetDayViewModel : BaseViewModel<TimesheetDayParameter
         get { return _taskList; }
         set
         {
-            _taskList = value;
             SetProperty(ref _taskList, value, nameof(TaskList));
         }
     }
@@ -72,7 +70,6 @@ public partial class TimesheetDayViewModel : BaseViewModel<TimesheetDayParameter
         get { return _typeofHoursList; }
         set
         {
-            _typeofHoursList = value;
             SetProperty(ref _typeofHoursList, value, nameof(TypeofHoursList));
         }
     }
@@ -502,8 +499,8 @@ public partial class TimesheetDayViewModel : BaseViewModel<TimesheetDayParameter
     {
         get
         {
-            // -1 marks "not computed yet". The value is read once, on first use, and then reused
-            // for the life of this view model.
+            // -1 marks "not computed yet". The value is read on first use, and then reused until
+            // another day is loaded.
             if (_scheduledMinutes == -1)
             {
                 _scheduledMinutes = GetScheduledMinutes();
@@ -1251,6 +1248,7 @@ public partial class TimesheetDayViewModel : BaseViewModel<TimesheetDayParameter
         {
             TimesheetDayModel timesheetDay = await _timesheetService.GetTimesheetDayAsync(_timesheetDayParameter?.Timesheet?.TimesheetId, dayId);
             _timesheetDayModel = timesheetDay;
+            _scheduledMinutes = -1;
             // The work type decides the layout: "project" is the weekly per-project view and
             // "hour" is the monthly per-hour-type view. Any other value sets neither mode.
             IsWeeklyTimesheet = _timesheetDayModel?.WorkTypes?.Type == "project";
@@ -2267,7 +2265,7 @@ public partial class TimesheetDayViewModel : BaseViewModel<TimesheetDayParameter
                 TimesheetDayProjectHoursEntryBindableModel projectHoursEntry = new TimesheetDayProjectHoursEntryBindableModel(GetProjectById(hourEntry.Project.Id), new List<TimesheetDayHoursEntryBindableModel>(), SelectHoursEntryCommand);
                 projectHoursEntriesGroup.Add(hourEntry.Project.Id, projectHoursEntry);
             }
-            TimesheetDayHoursEntryBindableModel hoursEntry = new TimesheetDayHoursEntryBindableModel(hourEntry, _timesheetDayModel.IsEditable, LocalizationService);
+            TimesheetDayHoursEntryBindableModel hoursEntry = new TimesheetDayHoursEntryBindableModel(hourEntry, _timesheetDayModel.IsEditable, LocalizationService, _colors);
             projectHoursEntriesGroup[hourEntry.Project.Id].HoursEntries.Add(hoursEntry);
         }
 
@@ -2330,11 +2328,11 @@ public partial class TimesheetDayViewModel : BaseViewModel<TimesheetDayParameter
             // The default entry goes first.
             if (hoursEntry.HourType.IsDefault)
             {
-                tempHoursEntries.Insert(0, new TimesheetDayHoursEntryBindableModel(hoursEntry, _timesheetDayModel.IsEditable, LocalizationService));
+                tempHoursEntries.Insert(0, new TimesheetDayHoursEntryBindableModel(hoursEntry, _timesheetDayModel.IsEditable, LocalizationService, _colors));
             }
             else
             {
-                tempHoursEntries.Add(new TimesheetDayHoursEntryBindableModel(hoursEntry, _timesheetDayModel.IsEditable,LocalizationService));
+                tempHoursEntries.Add(new TimesheetDayHoursEntryBindableModel(hoursEntry, _timesheetDayModel.IsEditable,LocalizationService, _colors));
             }
         }
 
@@ -2428,11 +2426,11 @@ public partial class TimesheetDayViewModel : BaseViewModel<TimesheetDayParameter
         {
             if (hoursEntry.HourType.IsDefault)
             {
-                tempHoursEntries.Insert(0, new TimesheetDayHoursEntryBindableModel(hoursEntry, _timesheetDayModel.IsEditable, LocalizationService));
+                tempHoursEntries.Insert(0, new TimesheetDayHoursEntryBindableModel(hoursEntry, _timesheetDayModel.IsEditable, LocalizationService, _colors));
             }
             else
             {
-                tempHoursEntries.Add(new TimesheetDayHoursEntryBindableModel(hoursEntry, _timesheetDayModel.IsEditable, LocalizationService));
+                tempHoursEntries.Add(new TimesheetDayHoursEntryBindableModel(hoursEntry, _timesheetDayModel.IsEditable, LocalizationService, _colors));
             }
         }
 
