@@ -429,8 +429,8 @@ public partial class DashboardViewModel : BaseViewModel
 
     /// <summary>
     /// The order matters. GetUserContext sets _countryIso and emailaddress, which the profile load,
-    /// the SQLite seeding, the notification fetch and the web URLs all read. An empty catch
-    /// swallows any failure, so IsBusy stays true if a step throws.
+    /// the SQLite seeding, the notification fetch and the web URLs all read. A step that throws
+    /// skips the rest; the failure is logged and IsBusy is cleared.
     /// </summary>
     public override async Task Initialize()
     {
@@ -469,8 +469,11 @@ public partial class DashboardViewModel : BaseViewModel
             await ConnectAndDisconnectSignalR();
             IsBusy = false;
         }
-        catch
-        { }
+        catch (Exception ex)
+        {
+            Logger.LogException(ex);
+            IsBusy = false;
+        }
     }
 
     public async Task LoadBackgroundDetails()
@@ -1455,6 +1458,7 @@ public partial class DashboardViewModel : BaseViewModel
                     base.ApplyQueryAttributes(query);
                 }
             }
+            IsBusy = false;
 
             // Read after the branches above have set IsAvoidReload, which the returning page
             // checks before this await ends.

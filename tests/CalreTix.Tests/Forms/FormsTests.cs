@@ -41,6 +41,13 @@ public class FormsTests(ApiServer api)
     public async Task The_spanish_onboarding_is_filled_window_by_window_with_a_child_submitted_and_comes_back_on_reopening()
     {
         var (_, screen) = await Dashboard(Spain);
+        // Leaving the form by its back button brings back a dashboard that is not busy.
+        screen.Run("NavigateToOnboardingCommand", null);
+        await Until(() => screen.ViewModel is OnboardingFormViewModel { Steps.Count: > 0, IsBusy: false });
+        screen.Run(nameof(OnboardingFormViewModel.BackButtonCommand), null);
+        await Until(() => screen.ViewModel is DashboardViewModel);
+        await screen.SettleAsync();
+        Assert.False(((DashboardViewModel)screen.ViewModel).IsBusy);
         var steps = await Onboarding(screen);
 
         var upload = (MivarexButtonControlBlockModel)Field(steps, 111);
