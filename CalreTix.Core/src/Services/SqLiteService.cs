@@ -195,8 +195,8 @@ namespace CalreTix.Core.Services
         #region CheckAndUpdateLanguageResource
         /// <summary>
         /// Resources are refreshed only when the resource table already exists; this method never
-        /// creates it. The table is cleared before the hash comparison. When the server hash
-        /// matches the stored one, 0 is returned and the table stays empty.
+        /// creates it. The table is cleared only when new rows replace it: with an unchanged hash
+        /// 0 is returned and the stored resources stay, as they do when the fetch fails.
         /// </summary>
         public async Task<int> SaveLanguageResourceDataToSqlLiteDb(string appVersion, string countryCode, string deviceLanguage)
         {
@@ -204,9 +204,6 @@ namespace CalreTix.Core.Services
             var LanguageResxTableIsExist = _dataBaseService.CheckTableForLanguageResourceExists();
             if (LanguageResxTableIsExist)
             {
-                // DeleteAllResx is not awaited, so the clear is started before the new rows are
-                // fetched.
-                _dataBaseService.DeleteAllResx();
                 saveCount = await SaveLanguageResourceData(appVersion, countryCode, deviceLanguage);
             }
             return saveCount;
@@ -377,6 +374,8 @@ namespace CalreTix.Core.Services
                 }
                 // Returns the count reported by SaveAllLanguageData.
                 // SaveLanguageResourceDataToSqlLiteDb passes it on as its result.
+                // The old rows are cleared only here, where new ones replace them.
+                _dataBaseService.DeleteAllResx();
                 saveCount = _dataBaseService.SaveAllLanguageData(dataModels);
             }
 
