@@ -223,8 +223,8 @@ namespace CalreTix.Core.ViewModels.SearchJobManagement
         /// <summary>
         /// Loads the country and the alert list, then sets up each alert for display. It runs at
         /// startup and again after every delete or edit. Being async void, callers continue before
-        /// it finishes. A null alert list returns early, so the back button stays disabled. A null
-        /// JobAlerts shows the empty view instead.
+        /// it finishes. A null alert list returns early, leaving the list as it was but the screen
+        /// no longer busy. A null JobAlerts shows the empty view instead.
         /// </summary>
         public override async void Prepare(string parameter)
         {
@@ -295,6 +295,8 @@ namespace CalreTix.Core.ViewModels.SearchJobManagement
                 }
                 else
                 {
+                    IsBusy = false;
+                    EnableBackButton = true;
                     return;
                 }
                 // Recomputed on each load so it follows SelectedCountry. GetJobRequest may later

@@ -987,13 +987,15 @@ namespace CalreTix.Core.ViewModels.SearchJobManagement
         }
 
         /// <summary>
-        /// Seeds _returnFilterDetails from the parent's saved selection. This way a later click
-        /// sends the earlier choices along with the new one. SelectedFilters must not be null here.
+        /// Seeds _returnFilterDetails afresh from the parent's saved selection. This way a later
+        /// click sends the earlier choices along with the new one, each group once. SelectedFilters
+        /// must not be null here.
         /// </summary>
         private void SetupAlreadySelectedFilters()
         {
             this.IsBusy = true;
             Logger.Log(StringConstants.Enter, nameof(SetupAlreadySelectedFilters));
+            _returnFilterDetails.Clear();
 
             if (SelectedFilters.Industries != null && SelectedFilters.Industries.Count > 0)
             {

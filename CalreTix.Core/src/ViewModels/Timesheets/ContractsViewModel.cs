@@ -182,6 +182,7 @@ namespace CalreTix.Core.ViewModels.Timesheets
                 {
                     return;
                 }
+                ShowErrorView(ex);
             }
         }
 
