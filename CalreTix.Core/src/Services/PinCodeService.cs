@@ -349,7 +349,7 @@ namespace CalreTix.Core.Services
 		/// Set User Biometric Status
 		/// </summary>
 		/// <param name="isEnabled"></param>
-		public async void SetBiometricEnabled(bool isEnabled, string azureB2CObjectId)
+		public async Task SetBiometricEnabled(bool isEnabled, string azureB2CObjectId)
 		{
 			_essentialsService.SetPreferences("BiometricAuthentication", isEnabled);
 			var userpinDetails = await _sqLiteService.GetUserPinDetails(azureB2CObjectId);			

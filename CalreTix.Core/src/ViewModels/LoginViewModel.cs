@@ -669,7 +669,7 @@ namespace CalreTix.Core.ViewModels
                     // Set biometric according to the instruction provided by the platform SDK Biometric plugin that was used to implement biometric change detection.
                     if( userPinDetails.IsBiometricEnabled )
                     {
-                        PinCodeService.SetBiometricEnabled( userPinDetails.IsBiometricEnabled, b2cObjectId );
+                        await PinCodeService.SetBiometricEnabled( userPinDetails.IsBiometricEnabled, b2cObjectId );
                     }
 
                     await NavigationService.Navigate<SetupDoneViewModel>();

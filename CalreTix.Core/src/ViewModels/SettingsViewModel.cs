@@ -456,7 +456,7 @@ namespace CalreTix.Core.ViewModels
                             var azureObjectId = await GetAzureB2CObjectId();
                             // Disabling biometrics is stored for the current B2C object id. The
                             // user is then sent to the PIN login page.
-                            PinCodeService.SetBiometricEnabled(false, azureObjectId);
+                            await PinCodeService.SetBiometricEnabled(false, azureObjectId);
                             Analytics.LogAnalytics("settings_biometrics_off");
                             await _secureStorageService.SetAsync("BiometricResetRequestConfirmation", bool.TrueString);
                             await NavigationService.Navigate<PinLoginViewModel>();
@@ -507,7 +507,7 @@ namespace CalreTix.Core.ViewModels
                 if (authenticationResponse.Status == FaceBiometricResponseStatus.Success)
                 {
                     var azureObjectId = await GetAzureB2CObjectId();
-                    PinCodeService.SetBiometricEnabled(true, azureObjectId);
+                    await PinCodeService.SetBiometricEnabled(true, azureObjectId);
                     Analytics.LogAnalytics("settings_biometrics_on");
                 }
                 else

@@ -338,7 +338,7 @@ namespace CalreTix.Core.Services.Interfaces
         /// <summary>
         /// Biometric state is tied to one signed-in user by object id.
         /// </summary>
-        public void SetBiometricEnabled(bool isEnabled, string azureB2CObjectId);
+        public Task SetBiometricEnabled(bool isEnabled, string azureB2CObjectId);
         bool IsBiometricEnabled();
     }
 

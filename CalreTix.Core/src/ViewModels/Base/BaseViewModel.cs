@@ -296,7 +296,7 @@ public abstract partial class BaseViewModel : ObservableObject, IViewModel, IQue
         // so the object id may still resolve. If it is null, biometrics is disabled with a null
         // id.
         var azureObjId = await GetAzureB2CObjectId();
-        PinCodeService.SetBiometricEnabled(false, azureObjId);
+        await PinCodeService.SetBiometricEnabled(false, azureObjId);
         try
         {
             if (!isFromAppConfig)

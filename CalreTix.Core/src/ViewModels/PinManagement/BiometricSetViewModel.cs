@@ -121,7 +121,7 @@ public partial class BiometricSetViewModel : BaseViewModel
                 var objectId = await GetAzureB2CObjectId();
                 // The flag is stored against the signed-in object id, so it applies to this
                 // account and not to the device as a whole.
-                PinCodeService.SetBiometricEnabled(true, objectId);
+                await PinCodeService.SetBiometricEnabled(true, objectId);
                 Analytics.LogAnalytics("settings_biometrics_on");
                 await NavigationService.Navigate<SetupDoneViewModel>();
             }
