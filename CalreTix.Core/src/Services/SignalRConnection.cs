@@ -278,7 +278,7 @@ namespace CalreTix.Core.Services
         /// </summary>
         private async Task<bool> ConnectSignalR()
         {
-            var isConnected = bool.Parse(await _secureStorageService?.GetAsync("IsSignalRConnected"));
+            var isConnected = bool.Parse(await _secureStorageService?.GetAsync("IsSignalRConnected") ?? bool.FalseString);
 
             var signalRBlocked = _appConfigService.IsModuleBlocked(_appConfigService.AppConfigModel, "backgroundProcessing");
 

@@ -1661,13 +1661,12 @@ public abstract partial class BaseViewModel : ObservableObject, IViewModel, IQue
     }
 
     /// <summary>
-    /// bool.Parse throws if the key is missing, and that call sits outside the try. The flag is set
-    /// to true before the connect attempt, so the re-read after 100 ms shows whether the attempt
-    /// failed.
+    /// A missing flag reads as not connected. The flag is set to true before the connect attempt,
+    /// so the re-read after 100 ms shows whether the attempt failed.
     /// </summary>
     public async Task<bool> ConnectSignalR()
     {
-        bool isConnected = bool.Parse(await SecureStorageService.GetAsync("IsSignalRConnected"));
+        bool isConnected = bool.Parse(await SecureStorageService.GetAsync("IsSignalRConnected") ?? bool.FalseString);
         bool isFeatureDisabled = AppConfigService.IsModuleBlocked(AppConfigService.AppConfigModel, "backgroundProcessing");
         try
         {
