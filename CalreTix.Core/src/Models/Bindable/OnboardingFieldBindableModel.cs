@@ -7,6 +7,7 @@ namespace CalreTix.Core.Models.Bindable
     using CalreTix.Core.Models.Parameters;
     using System;
     using System.Collections.Generic;
+    using System.Runtime.CompilerServices;
     using System.Windows.Input;
     using CalreTix.Core.BlockModels;
     using System.Linq;
@@ -92,9 +93,9 @@ namespace CalreTix.Core.Models.Bindable
         }
 
         /// <summary>
-        /// This setter first copies Item.IsVisible into the field and then lets SetProperty store
-        /// value. The notification fires only if value differs from Item's flag, and Item itself is
-        /// not updated. IsEditable, IsCheckBoxSelected, RadioCollections, ArrayData,
+        /// This setter first copies Item.IsVisible into the field and then stores value. The
+        /// notification fires when value differs from Item's flag or from the previous value, and
+        /// Item itself is not updated. IsEditable, IsCheckBoxSelected, RadioCollections, ArrayData,
         /// ChildrenItemSource, SelectedFileData and IsDocumentUploaded follow the same pattern.
         /// </summary>
         public bool IsVisible
@@ -102,8 +103,7 @@ namespace CalreTix.Core.Models.Bindable
             get => _isVisible;
             set
             {
-                _isVisible = Item.IsVisible;
-                SetProperty(ref _isVisible, value);
+                SetPropertySeededFromItem(ref _isVisible, Item.IsVisible, value);
             }
         }
 
@@ -112,8 +112,7 @@ namespace CalreTix.Core.Models.Bindable
             get => _isEditable;
             set
             {
-                _isEditable = Item.IsEditable;
-                SetProperty(ref _isEditable, value);
+                SetPropertySeededFromItem(ref _isEditable, Item.IsEditable, value);
             }
         }
 
@@ -122,8 +121,7 @@ namespace CalreTix.Core.Models.Bindable
             get => _isCheckBoxSelected;
             set
             {
-                _isCheckBoxSelected = Item.CheckBoxSelected;
-                SetProperty(ref _isCheckBoxSelected, value);
+                SetPropertySeededFromItem(ref _isCheckBoxSelected, Item.CheckBoxSelected, value);
             }
         }
 
@@ -145,8 +143,7 @@ namespace CalreTix.Core.Models.Bindable
             get => _radioCollections;
             set
             {
-                _radioCollections = Item.RadioCollections;
-                SetProperty(ref _radioCollections, value);
+                SetPropertySeededFromItem(ref _radioCollections, Item.RadioCollections, value);
             }
         }
 
@@ -155,8 +152,7 @@ namespace CalreTix.Core.Models.Bindable
             get => _arrayData;
             set
             {
-                _arrayData = Item.ArrayData;
-                SetProperty(ref _arrayData, value);
+                SetPropertySeededFromItem(ref _arrayData, Item.ArrayData, value);
             }
         }
 
@@ -171,8 +167,7 @@ namespace CalreTix.Core.Models.Bindable
             get => _childrenItemSource;
             set
             {
-                _childrenItemSource = Item.ChildrenItemSource;
-                SetProperty(ref _childrenItemSource, value);
+                SetPropertySeededFromItem(ref _childrenItemSource, Item.ChildrenItemSource, value);
             }
         }
         /// <summary>
@@ -273,8 +268,7 @@ namespace CalreTix.Core.Models.Bindable
             get => _selectedFileData;
             set
             {
-                _selectedFileData = Item.SelectedFileData;
-                SetProperty(ref _selectedFileData, value);
+                SetPropertySeededFromItem(ref _selectedFileData, Item.SelectedFileData, value);
             }
         }
 
@@ -283,9 +277,20 @@ namespace CalreTix.Core.Models.Bindable
             get => _isDocumentUploaded;
             set
             {
-                _isDocumentUploaded = Item.IsDocumentUploaded;
-                SetProperty(ref _isDocumentUploaded, value);
+                SetPropertySeededFromItem(ref _isDocumentUploaded, Item.IsDocumentUploaded, value);
             }
+        }
+
+        /// <summary>
+        /// Writes the value held by Item into the field, then sets the new value. The change is
+        /// raised when the new value differs from Item's or from the field's previous value.
+        /// </summary>
+        private void SetPropertySeededFromItem<T>(ref T field, T itemValue, T value, [CallerMemberName] string propertyName = null)
+        {
+            var previous = field;
+            field = itemValue;
+            if (!SetProperty(ref field, value, propertyName) && !EqualityComparer<T>.Default.Equals(previous, value))
+                RaisePropertyChanged(propertyName);
         }
         public Command<DependentFieldParameterModel> EnableDependentFieldsCommand { get; set; }
         /// <summary>
