@@ -372,10 +372,10 @@ namespace CalreTix.Core.Services
                     };
                     dataModels.Add(rexSqlData);
                 }
-                // Returns the count reported by SaveAllLanguageData.
-                // SaveLanguageResourceDataToSqlLiteDb passes it on as its result.
                 // The old rows are cleared only here, where new ones replace them.
                 _dataBaseService.DeleteAllResx();
+                // Returns the count reported by SaveAllLanguageData.
+                // SaveLanguageResourceDataToSqlLiteDb passes it on as its result.
                 saveCount = _dataBaseService.SaveAllLanguageData(dataModels);
             }
 
