@@ -134,7 +134,12 @@ public class ExpensesTests(ApiServer api)
             screen.Run(nameof(ExpenseDetailsViewModel.EditExpenseCommand), null);
             await Until(() => screen.ViewModel is ExpenseAddViewModel { IsBusy: false, Quantity: 42 });
             await screen.SettleAsync();
-            ((ExpenseAddViewModel)screen.ViewModel).Description = "Client visit in Utrecht";
+            var edit = (ExpenseAddViewModel)screen.ViewModel;
+            // The quantity cleared counts as none, then 43 typed.
+            edit.MivarexSpinnerVmQuantity.SpinnerText = "";
+            Assert.Equal(0, edit.Quantity);
+            edit.MivarexSpinnerVmQuantity.SpinnerText = "43";
+            edit.Description = "Client visit in Utrecht";
             screen.Run(nameof(ExpenseAddViewModel.SaveCommand), null);
             await Until(() => screen.ViewModel is DialogViewModel);
             screen.Run(nameof(DialogViewModel.CloseBtnCommand), null);
@@ -144,7 +149,7 @@ public class ExpensesTests(ApiServer api)
             await screen.SettleAsync();
 
             var edited = ((ExpensesHomeViewModel)screen.ViewModel).Declarations.Single(d => d.EntryNo == 1301);
-            Assert.Equal(("Client visit in Utrecht", date), (edited.Description, edited.Date));
+            Assert.Equal(("Client visit in Utrecht", date, "43.0"), (edited.Description, edited.Date, edited.Quantity));
             Assert.DoesNotContain(shown, line => line.StartsWith("[toast]"));
         }
         finally

@@ -1625,8 +1625,9 @@ public partial class ExpenseAddViewModel : BaseViewModel<int, bool>
     {
         if (e.PropertyName == "SpinnerText")
         {
-            // int.Parse throws on empty or non-numeric text such as "", and null becomes 0.
-            Quantity = this.MivarexSpinnerVmQuantity.SpinnerText != null ? int.Parse(this.MivarexSpinnerVmQuantity.SpinnerText) : 0;
+            // Empty or non-numeric text such as "", and null, set Quantity to 0.
+            int.TryParse(this.MivarexSpinnerVmQuantity.SpinnerText, out int value);
+            Quantity = value;
         }
     }
     #endregion
