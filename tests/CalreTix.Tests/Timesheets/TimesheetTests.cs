@@ -134,13 +134,18 @@ public class TimesheetTests(ApiServer api)
     [Fact]
     public async Task A_document_attached_on_a_day_is_among_the_timesheets_attachments_and_downloads()
     {
-        var (_, screen, folder) = await TimesheetsAsync("nl-c-2");
+        var (phone, screen, folder) = await TimesheetsAsync("nl-c-2");
         var details = await OpenAsync(screen, "nl-ts-5");
         var file = Path.Combine(Directory.CreateTempSubdirectory("files").FullName, "overtime-approval.txt");
         await File.WriteAllTextAsync(file, "Approved by the line manager");
 
         screen.Tap(details.SelectDayCommand, details.Days.First(d => d.Id != null));
         var dayView = await On<TimesheetDayViewModel>(screen);
+        // A file that can't be read is an error on the day screen.
+        Device.PickedFiles.Enqueue(file + ".missing");
+        screen.Tap(dayView.AttachDocumentCommand);
+        await StartTests.Until(() => dayView.ShowDayError);
+        Assert.Equal(phone.Services.GetRequiredService<ILocalizationService>().GetLocalizedString("Error"), dayView.ValidationError);
         Device.PickedFiles.Enqueue(file);
         screen.Tap(dayView.AttachDocumentCommand);
         var upload = await On<TimesheetUploadAttachmentViewModel>(screen);
@@ -224,29 +229,58 @@ public class TimesheetTests(ApiServer api)
         var details = await OpenAsync(screen, "nl-ts-3");
         var total = int.Parse(details.TotalFilledHours) * 60 + int.Parse(details.TotalFilledMinutes);
 
-        // 7:45 on Thursday, confirmed, then 8:30 on Friday, the hours typed with a decimal point.
-        foreach (var (day, hours, minutes) in new[] { (3, "7", "45"), (4, "8.", "30") })
+        // 7:45 on Thursday, confirmed, then 8:30 on Friday, the hours typed as 8.5, of which the whole hours count.
+        foreach (var (day, hours, minutes) in new[] { (3, "7", "45"), (4, "8.5", "30") })
         {
             screen.Tap(details.SelectDayCommand, details.Days[day]);
             var dayView = await On<TimesheetDayViewModel>(screen, d => d.Projects?.Count > 0);
             screen.Tap(dayView.AddHoursCommand);
             var addHours = await On<TimesheetAddHoursViewModel>(screen);
-            // The Warehouse project, then normal hours.
-            foreach (var (picker, choice) in new[] { ("ProjectListAutoSuggestionbox", 1), ("TypeofHoursAutoSuggestionbox", 0) })
-            {
-                screen.Run(picker + ".Expand_moreIconClickCommand", null);
-                var list = await On<AutoCompletePopupViewModel>(screen);
-                screen.Tap(list.SuggetionTappedCommand, list.DisplayList[choice]);
-                await On<TimesheetAddHoursViewModel>(screen);
-            }
+            await PickWarehouseNormalHours(screen);
             (addHours.InputHours, addHours.InputMinutes) = (hours, minutes);
             screen.Tap(addHours.SaveHoursCommand);
             await On<TimesheetDayViewModel>(screen);
-            var wholeHours = int.Parse(hours.TrimEnd('.'));
+            var wholeHours = int.Parse(hours.Split('.')[0]);
             total += wholeHours * 60 + int.Parse(minutes);
             Assert.Equal(($"{total / 60}", $"{total % 60}"), (dayView.TotalFilledHours, dayView.TotalFilledMinutes));
             screen.Tap(dayView.ConfirmHoursCommand);
             details = await On<TimesheetDetailsViewModel>(screen, d => d.Days[day].Hours == wholeHours);
+        }
+    }
+
+    [Fact]
+    public async Task Hours_added_after_switching_days_on_the_weekly_day_screen_count_on_that_day()
+    {
+        var (_, screen, _) = await TimesheetsAsync("nl-c-1");
+        var details = await OpenAsync(screen, "nl-ts-3");
+        // Wednesday (8:00), then Thursday on the day screen's strip.
+        screen.Tap(details.SelectDayCommand, details.Days[2]);
+        var dayView = await On<TimesheetDayViewModel>(screen, d => d.Projects?.Count > 0);
+        var (wednesday, thursday) = (dayView.Days[2].DayId, dayView.Days[3].DayId);
+        screen.Tap(dayView.SelectDayCommand, dayView.Days[3]);
+        dayView = await On<TimesheetDayViewModel>(screen, d => d.SelectedDay?.DayId == thursday && d.Projects?.Count > 0);
+        screen.Tap(dayView.AddHoursCommand);
+        var addHours = await On<TimesheetAddHoursViewModel>(screen);
+        await PickWarehouseNormalHours(screen);
+        (addHours.InputHours, addHours.InputMinutes) = ("6", "15");
+        screen.Tap(addHours.SaveHoursCommand);
+        await On<TimesheetDayViewModel>(screen);
+
+        var totals = dayView.Days.Where(d => d.DayId == wednesday || d.DayId == thursday).Select(d => (d.TotalFilledHours.Hours, d.TotalFilledHours.Minutes));
+        Assert.Equal([(8, 0), (6, 15)], totals);
+    }
+
+    /// <summary>
+    /// On the weekly add-hours screen, picks the Warehouse project, then normal hours.
+    /// </summary>
+    private static async Task PickWarehouseNormalHours(Screen screen)
+    {
+        foreach (var (picker, choice) in new[] { ("ProjectListAutoSuggestionbox", 1), ("TypeofHoursAutoSuggestionbox", 0) })
+        {
+            screen.Run(picker + ".Expand_moreIconClickCommand", null);
+            var list = await On<AutoCompletePopupViewModel>(screen);
+            screen.Tap(list.SuggetionTappedCommand, list.DisplayList[choice]);
+            await On<TimesheetAddHoursViewModel>(screen);
         }
     }
 

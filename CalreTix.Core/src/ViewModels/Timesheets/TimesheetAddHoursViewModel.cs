@@ -519,8 +519,8 @@ namespace CalreTix.Core.ViewModels.Timesheets
 			DayTuple.Item1.SelectedDay.TotalFilledHours = new HoursModel
 
 			{
-				Hours = int.TryParse(InputHours?.Replace(".", "").Replace(",", ""), out var hours) ? hours : 0,
-				Minutes = int.TryParse(InputMinutes?.Replace(".", "").Replace(",", ""), out var minutes) ? minutes : 0
+				Hours = int.TryParse(InputHours?.Split('.', ',')[0], out var hours) ? hours : 0,
+				Minutes = int.TryParse(InputMinutes?.Split('.', ',')[0], out var minutes) ? minutes : 0
 			};
 
 			// The day view reads its own SelectedProject, SelectedTask, SelectedHourType and input
@@ -680,10 +680,10 @@ namespace CalreTix.Core.ViewModels.Timesheets
 					DayTuple.Item1.InputHours = "0";
 					return;
 				}
-				// Dots and commas are stripped before parsing, so "1.5" becomes "15" and "1,000"
-				// becomes "1000". Input that still fails to parse leaves the day view's last
-				// accepted value untouched.
-				var formatedData = InputHours.Replace(".", "").Replace(",", "");
+				// A dot or comma ends the whole hours, so "1.5" and "1,5" become "1" and "8." becomes
+				// "8". Input that still fails to parse leaves the day view's last accepted value
+				// untouched.
+				var formatedData = InputHours.Split('.', ',')[0];
 				if (!int.TryParse(formatedData, out _))
 				{
 					return;
@@ -698,14 +698,14 @@ namespace CalreTix.Core.ViewModels.Timesheets
 			set
 			{
 				SetProperty(ref _inputMinutes, value);
-				// Same rule as for hours: empty means "0", separators are stripped ("3,0" becomes
-				// "30"), and unparsable text is not forwarded.
+				// Same rule as for hours: empty means "0", a separator ends the whole minutes ("3,0"
+				// becomes "3"), and unparsable text is not forwarded.
 				if (string.IsNullOrEmpty(InputMinutes))
 				{
 					DayTuple.Item1.InputMinutes = "0";
 					return;
 				}
-				var formatedData = InputMinutes.Replace(".", "").Replace(",", "");
+				var formatedData = InputMinutes.Split('.', ',')[0];
 				if (!int.TryParse(formatedData, out _))
 				{
 					return;

@@ -741,8 +741,8 @@ public partial class TimesheetDayViewModel : BaseViewModel<TimesheetDayParameter
                 SelectedTask = tasks[0];
             }
             TaskList = new ObservableCollection<BlockModels.ItemModel>();
-            // This throws if the project is not found in Projects, because tasks would be null.
-            foreach(var task in tasks)
+            // A project without a task list adds no tasks.
+            foreach(var task in tasks ?? new List<TimesheetDayTaskModel>())
             {
                 TaskList.Add(new CalreTix.Core.BlockModels.ItemModel { DisplayText = task.Name, Data = task });
             }
@@ -1120,6 +1120,7 @@ public partial class TimesheetDayViewModel : BaseViewModel<TimesheetDayParameter
                 model.IsSelected = true;
 
                 SelectedDay = model;
+                _timesheetDayParameter.DayId = SelectedDay.DayId;
                 SelectedDate = SelectedDay.Date.Day.ToString() + " " + SelectedDay.Date.ToString("dddd") + ", " + SelectedDay.Date.ToString("MMM") + " " + SelectedDay.Date.ToString("yyyy");
                 HeaderSelectedDate = SelectedDay.Date.ToString("dddd") + ", " + SelectedDay.Date.ToString("MMM") + " " + SelectedDay.Date.Day.ToString();
 
@@ -1236,6 +1237,7 @@ public partial class TimesheetDayViewModel : BaseViewModel<TimesheetDayParameter
                 // day would index past the end.
                 SelectedDay = Days[i + 1];
                 Days[i + 1].IsSelected = true;
+                _timesheetDayParameter.DayId = SelectedDay.DayId;
                 return;
             }
         }
@@ -1394,6 +1396,7 @@ public partial class TimesheetDayViewModel : BaseViewModel<TimesheetDayParameter
                 Days[i].IsSelected = false;
                 SelectedDay = Days[i - 1];
                 Days[i - 1].IsSelected = true;
+                _timesheetDayParameter.DayId = SelectedDay.DayId;
                 return;
             }
         }
@@ -2032,9 +2035,10 @@ public partial class TimesheetDayViewModel : BaseViewModel<TimesheetDayParameter
                     IsUploaded = uploadResult?.Uploaded == true;
                     await RaisePropertyChanged(nameof(IsUploaded));
                 }
-                catch (Exception)
+                catch (Exception exception)
                 {
-                    throw new Exception(LocalizationService.GetLocalizedString("Error"));
+                    Logger.Log(exception.Message, nameof(AttachDocumentCommand));
+                    await ShowError(LocalizationService.GetLocalizedString("Error"));
                 }
             });
         }
@@ -2069,7 +2073,12 @@ public partial class TimesheetDayViewModel : BaseViewModel<TimesheetDayParameter
             HoursModel maximumTotalHours = _timesheetDayModel.MaxHours;
 
             // On monthly timesheets a single entry is compared against the day's MaxHours, for
-            // example 10h = 600 minutes. This throws if MaxHours is null.
+            // example 10h = 600 minutes. No MaxHours means no limit.
+            if (maximumTotalHours == null)
+            {
+                return true;
+            }
+
             int totalMinutesEnteredOnTaskFolder = (NewHourEntryModel.Hours * 60 + NewHourEntryModel.Minutes);
             int maximumTotalMinutes = (maximumTotalHours.Hours * 60 + maximumTotalHours.Minutes);
             string maximumTotalHoursString = DateTimeHelper.GetHoursMinutesString(maximumTotalHours.Hours, maximumTotalHours.Minutes);
