@@ -93,8 +93,8 @@ public partial class AdvancePaymentsViewModel : BaseViewModel
     #region Overridden methods
 
     /// <summary>
-    /// Loads both the popup step definitions and the request list. Both calls are async void, so
-    /// they are not awaited, and their failures are not caught by this try block.
+    /// Loads the popup step definitions, then the request list. Both are awaited, so busy stays
+    /// set until they end and a failure of either is caught by this try block.
     /// </summary>
     public override async void Prepare()
     {
@@ -103,8 +103,8 @@ public partial class AdvancePaymentsViewModel : BaseViewModel
         {
             IsBusy = true;
             ModuleName = nameof(TextResources.Payslips);
-            GetAdvancePaymentMetaData();
-            GetAdvancePaymentList();
+            await GetAdvancePaymentMetaData();
+            await GetAdvancePaymentList();
             IsBusy = false;
         }
         catch (Exception ex)
@@ -119,7 +119,7 @@ public partial class AdvancePaymentsViewModel : BaseViewModel
 
     #region Private methods
 
-    public async void GetAdvancePaymentMetaData()
+    public async Task GetAdvancePaymentMetaData()
     {     
       // The step definitions for the add popup come from the onboarding service. Steps[0] is later
       // passed to the popup, so at least one step must be loaded before a request is added.
@@ -146,7 +146,7 @@ public partial class AdvancePaymentsViewModel : BaseViewModel
       ClearRequestAmountTextField(Steps.FirstOrDefault()?.Fields, new KeyValuePair<string, string>());
     }
 
-    public async void GetAdvancePaymentList()
+    public async Task GetAdvancePaymentList()
     {
         try
         {
@@ -497,7 +497,7 @@ public partial class AdvancePaymentsViewModel : BaseViewModel
 
                         // The list is reloaded after success so IsAnyPending turns true and blocks
                         // a second request right away.
-                        GetAdvancePaymentList();
+                        await GetAdvancePaymentList();
                         return;
                     }
 
@@ -582,7 +582,7 @@ public partial class AdvancePaymentsViewModel : BaseViewModel
                             viewModel.Prepare(dialogViewSuccessParameterModel);
                         }, new PopupClear() { ReturnData = ReturnButton.Close });
 
-                        GetAdvancePaymentList();
+                        await GetAdvancePaymentList();
                     }
                     else
                     {
