@@ -164,8 +164,8 @@ namespace CalreTix.Core.ViewModels.Onboarding
                             if (!handleData.Success)
                             {
                                 // The handler's error is rethrown so it lands in the catch below,
-                                // which only logs it; the popup data is then not mapped into the
-                                // base window.
+                                // which logs it and shows the error; the popup data is then not
+                                // mapped into the base window.
                                 throw handleData.Error;
                             }
 
@@ -193,7 +193,7 @@ namespace CalreTix.Core.ViewModels.Onboarding
                     await this.RefreshCurrentStep();
 
                     // CurrentIndex is treated as one-based here, so a value of 0 throws
-                    // ArgumentOutOfRangeException, which the outer catch only logs.
+                    // ArgumentOutOfRangeException, which the outer catch logs and shows as an error.
                     OnboardingStepBindableModel currentStep = this.BaseWindowItemSource[CurrentIndex - 1];
 
                     if (currentStep.Header == LocalizationService.GetLocalizedString("hdrPersonalInfo") || currentStep.Header == LocalizationService.GetLocalizedString("hdrContactInfo"))
@@ -228,6 +228,7 @@ namespace CalreTix.Core.ViewModels.Onboarding
             {
 
                 Logger.Log(ex.Message, nameof(PopupButtonClick), null);
+                await ShowAlert(LocalizationService.GetLocalizedString("Error"), LocalizationService.GetLocalizedString("AlertErrorDescription"));
             }
         }
 
