@@ -322,7 +322,7 @@ namespace CalreTix.Core.Services
                 await _dataBaseService.SaveNotificationDataAsync(notificationSqlData);
             }
         }
-        private async void SaveNSearchCriteriaData(JobSearchCriteriaSqlData jobRequest)
+        private async Task SaveNSearchCriteriaData(JobSearchCriteriaSqlData jobRequest)
         {
             if (jobRequest != null)
             {
@@ -668,7 +668,7 @@ namespace CalreTix.Core.Services
                 if (ret)
                 {
                     // A null jobRequest creates or clears the table but saves nothing.
-                    SaveNSearchCriteriaData(jobRequest);
+                    await SaveNSearchCriteriaData(jobRequest);
                 }
             }
             else
@@ -677,7 +677,7 @@ namespace CalreTix.Core.Services
                 bool ret = await _dataBaseService.CreateTableForSearchCriteria();
                 if (ret)
                 {
-                    SaveNSearchCriteriaData(jobRequest);
+                    await SaveNSearchCriteriaData(jobRequest);
                 }
             }
         }
