@@ -994,6 +994,12 @@ namespace CalreTix.Core.ViewModels
                 return new Command(async () =>
                 {
                     LogAnalytics("Manage Profile");
+                    // A profile load that failed before the address was set leaves none to open.
+                    if (string.IsNullOrEmpty(ProfileManageUrl))
+                    {
+                        return;
+                    }
+
                     await OpenBrowser(ProfileManageUrl);
                 });
             }
